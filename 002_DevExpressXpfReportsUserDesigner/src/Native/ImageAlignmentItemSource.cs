@@ -1,0 +1,21 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Markup;
+using DevExpress.XtraPrinting;
+
+namespace DevExpress.Xpf.Reports.UserDesigner.Native {
+	public class ImageAlignmentItemSource : MarkupExtension {
+		static IEnumerable<ImageAlignment> imageAligments;
+
+		static ImageAlignmentItemSource() {
+			// Default is left out so the gallery offers only explicit alignments; the array is
+			// built once and shared by every consumer.
+			imageAligments = Enum.GetValues(typeof(ImageAlignment)).Cast<ImageAlignment>().Where(a => a != ImageAlignment.Default).ToArray();
+		}
+
+		public override object ProvideValue(IServiceProvider serviceProvider) {
+			return imageAligments;
+		}
+	}
+}

@@ -1,0 +1,19 @@
+using DevExpress.Mvvm.DataAnnotations;
+using DevExpress.Xpf.Diagram;
+using DevExpress.Xpf.Diagram.Native;
+using DevExpress.Xpf.Reports.UserDesigner.Native.Controls;
+using DevExpress.Xpf.Reports.UserDesigner.Themes;
+using DevExpress.XtraReports.UI;
+
+namespace DevExpress.Xpf.Reports.UserDesigner.Native.Metadata {
+    /// <summary>
+    /// Calculated fields are edited with the collection editor, and the property grid template
+    /// comes from a themed resource key.
+    /// </summary>
+    public class CalculatedFieldCollectionMetadata : IMetadataProvider<CalculatedFieldCollection> {
+        public void BuildMetadata(MetadataBuilder<CalculatedFieldCollection> builder) {
+            builder.UseCollectionEditor();
+            builder.PropertyGridEditor(new PropertyGridEditorThemeKeyExtension("DevExpress_Xpf_Reports_UserDesigner_PropertyGrid_PropertyDefinitions_CalculatedFieldCollection_PropertyGridEditor"));
+        }
+    }
+}

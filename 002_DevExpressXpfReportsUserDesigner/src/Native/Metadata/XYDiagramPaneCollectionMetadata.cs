@@ -1,0 +1,19 @@
+using DevExpress.Mvvm.DataAnnotations;
+using DevExpress.Xpf.Diagram;
+using DevExpress.Xpf.Diagram.Native;
+using DevExpress.Xpf.Reports.UserDesigner.Native.Controls;
+using DevExpress.Xpf.Reports.UserDesigner.Themes;
+using DevExpress.XtraCharts;
+
+namespace DevExpress.Xpf.Reports.UserDesigner.Native.Metadata {
+    /// <summary>
+    /// XY diagram panes use the collection editor, and the property grid template comes from a
+    /// themed resource key.
+    /// </summary>
+    public class XYDiagramPaneCollectionMetadata : IMetadataProvider<XYDiagramPaneCollection> {
+        public void BuildMetadata(MetadataBuilder<XYDiagramPaneCollection> builder) {
+            builder.UseCollectionEditor();
+            builder.PropertyGridEditor(new PropertyGridEditorThemeKeyExtension("DevExpress_Xpf_Reports_UserDesigner_PropertyGrid_PropertyDefinitions_XYDiagramPaneCollection_PropertyGridEditor"));
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using System;
+using System.Windows.Markup;
+
+namespace DevExpress.Xpf.Reports.UserDesigner.Native {
+	public class PaddingInfoToThicknessConverterExtension : MarkupExtension {
+		public override object ProvideValue(IServiceProvider serviceProvider) { return new PaddingInfoToThicknessConverter(); }
+	}
+}

@@ -1,0 +1,22 @@
+using DevExpress.Xpf.Reports.UserDesigner.XRDiagram;
+
+namespace DevExpress.Xpf.Reports.UserDesigner.Native {
+    /// <summary>
+    /// Pairs a cell covered by a row span with the cell that owns the span.
+    /// </summary>
+    public class RowSpanningCellData {
+        readonly XRTableCellDiagramItem rowSpanningCell;
+        readonly XRTableCellDiagramItem mainCell;
+
+        public RowSpanningCellData(XRTableCellDiagramItem rowSpanningCell, XRTableCellDiagramItem mainCell) {
+            this.rowSpanningCell = rowSpanningCell;
+            this.mainCell = mainCell;
+        }
+        public XRTableCellDiagramItem RowSpanningCell {
+            get { return rowSpanningCell; }
+        }
+        public XRTableCellDiagramItem MainCell {
+            get { return mainCell; }
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using DevExpress.Mvvm.DataAnnotations;
+using DevExpress.Mvvm.POCO;
+
+namespace DevExpress.Xpf.Reports.UserDesigner.Native {
+    /// <summary>
+    /// Created only through Create, so the POCO proxy can raise property change notifications for
+    /// the virtual properties.
+    /// </summary>
+    [POCOViewModel]
+    public class SummaryFunctionArgumentViewModel {
+        public static SummaryFunctionArgumentViewModel Create(string argumentName, string argument) {
+            return ViewModelSource.Create(() => new SummaryFunctionArgumentViewModel(argumentName, argument));
+        }
+        protected SummaryFunctionArgumentViewModel(string argumentName, string argument) {
+            ArgumentName = argumentName;
+            Argument = argument;
+        }
+        public virtual string ArgumentName { get; set; }
+        public virtual string Argument { get; set; }
+    }
+}

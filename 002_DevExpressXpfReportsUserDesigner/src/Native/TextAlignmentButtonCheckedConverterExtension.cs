@@ -1,0 +1,15 @@
+using System;
+using System.Windows.Markup;
+using DevExpress.XtraPrinting;
+
+namespace DevExpress.Xpf.Reports.UserDesigner.Native {
+	/// <summary>
+	/// Passes TextAlignment through to each new checked-state converter it creates.
+	/// </summary>
+	public class TextAlignmentButtonCheckedConverterExtension : MarkupExtension { 
+		public TextAlignment TextAlignment { get; set; }
+		public override object ProvideValue(IServiceProvider serviceProvider) {
+			return new TextAlignmentButtonCheckedConverter { TextAlignment = TextAlignment };
+		}
+	}
+}

@@ -1,0 +1,29 @@
+using System.Windows.Input;
+using DevExpress.Mvvm;
+using DevExpress.Utils;
+
+namespace DevExpress.Xpf.Reports.UserDesigner.XRDiagram {
+	/// <summary>
+	/// Abstract set of editor commands the designer exposes; each concrete subclass supplies the
+	/// ICommand instances. LoadFile is the only typed command and takes the designer UI as its
+	/// parameter.
+	/// </summary>
+	public abstract class BaseXREditorCommands : ImmutableObject {
+		public abstract ICommand RunChartDesignerCommand { get; }
+		public abstract ICommand RunPivotGridDesignerCommand { get; }
+		public abstract ICommand RunRichTextEditorCommand { get; }
+		public abstract ICommand RunBandsCollectionEditorCommand { get; }
+		public abstract ICommand SaveChartLayout { get; }
+		public abstract ICommand LoadChartLayout { get; }
+		public abstract DevExpress.Mvvm.ICommand<IReportDesignerUI> LoadFile { get; }
+		public abstract ICommand ConfigureConnectionCommand { get; }
+		public abstract ICommand RunWatermarkEditorCommand { get; }
+		public abstract ICommand RunStyleSheetEditorCommand { get; }
+		public abstract ICommand SplitCells { get; }
+		public abstract ICommand RunObjectConstructorEditorCommand { get; }
+		public abstract ICommand RunObjectDataSourceEditorCommand { get; }
+		public abstract ICommand RunObjectParametersEditorCommand { get; }
+		public abstract ICommand RunObjectDataMemberEditorCommand { get; }
+		public abstract ICommand RunJsonSourceEditorCommand { get; }
+	}
+}

@@ -1,0 +1,35 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace IxsaRen.ProjectCost.WebSuite.DataContracts
+{
+    /// <summary>
+    /// One rate for a currency, table and rate type in effect on a given date.
+    /// </summary>
+    [DataContract(Namespace = WebSuiteNameSpace.Types2015)]
+    public class ExchangeRate
+    {
+        public ExchangeRate()
+        {
+            CurrencyId = String.Empty;
+            ExchangeTableId = String.Empty;
+            RateTypeId = String.Empty;
+        }
+
+        [DataMember]
+        public string CurrencyId { get; set; }
+        [DataMember]
+        public DateTime ExchangeDateTime { get; set; }
+        [DataMember]
+        public string ExchangeTableId { get; set; }
+        /// <summary>
+        /// Decimal keeps the rate exact; floating point would add rounding in conversions.
+        /// </summary>
+        [DataMember]
+        public decimal Rate { get; set; }
+        [DataMember]
+        public string RateTypeId { get; set; }
+        [DataMember]
+        public DateTime TransactionDate { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace IxsaRen.ProjectCost.WebSuite.Reporting.Shared
+{
+    public enum DatabaseType
+    {
+        System, 
+        Company
+    }
+}

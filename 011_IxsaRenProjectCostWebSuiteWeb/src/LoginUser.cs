@@ -1,0 +1,28 @@
+namespace IxsaRen.ProjectCost.WebSuite.Web
+{
+    /// <summary>
+    /// Read-only snapshot of a user record; values are stored as given, with no checks.
+    /// </summary>
+    internal class LoginUser
+    {
+        public LoginUser(string userId, string userName, string emailAddress, bool mustChangePassword, string windowsId, string encryptedPassword)
+        {
+            this.EmailAddress = emailAddress;
+            this.EncryptedPassword = encryptedPassword;
+            this.MustChangePassword = mustChangePassword;
+            this.UserId = userId;
+            this.UserName = userName;
+            this.WindowsId = windowsId;
+        }
+
+        public string EmailAddress { get; private set; }
+        /// <summary>
+        /// Holds the password in the encrypted form it was supplied in, not plain text.
+        /// </summary>
+        public string EncryptedPassword { get; private set; }
+        public bool MustChangePassword { get; private set; }
+        public string UserId { get; private set; }
+        public string UserName { get; private set; }
+        public string WindowsId { get; private set; }
+    }
+}

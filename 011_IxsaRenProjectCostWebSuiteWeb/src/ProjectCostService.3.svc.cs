@@ -1,0 +1,8 @@
+namespace IxsaRen.ProjectCost.WebSuite.Web
+{
+    using DataContracts;
+
+    public partial class ProjectCostService : IProjectCostService
+    {
+    }
+}

@@ -1,0 +1,5 @@
+namespace IxsaRen.Reporting.WebSuite.Shared {
+	public static class Constants {
+		public static string WEB_SUITE_SQL_LOGIN_PREFIX = "IxsaRenReporting_";
+	}
+}

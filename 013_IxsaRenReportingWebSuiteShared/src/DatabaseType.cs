@@ -1,0 +1,6 @@
+namespace IxsaRen.Reporting.WebSuite.Shared {
+    public enum DatabaseType {
+        System = 0,
+        Company = 1
+    }
+}
