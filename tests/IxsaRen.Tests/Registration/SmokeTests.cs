@@ -1,0 +1,9 @@
+using Xunit;
+namespace IxsaRen.Tests.Registration
+{
+    public class SmokeTests
+    {
+        [Fact]
+        public void Runs() { Assert.True(true); }
+    }
+}
