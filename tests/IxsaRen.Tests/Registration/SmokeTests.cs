@@ -1,9 +1,0 @@
-using Xunit;
-namespace IxsaRen.Tests.Registration
-{
-    public class SmokeTests
-    {
-        [Fact]
-        public void Runs() { Assert.True(true); }
-    }
-}
