@@ -18,4 +18,12 @@ namespace IxsaRen.ProjectCost.WebSuite.DataContracts
         public const string ApprovalDataContractNamespace = APINamespace+"/Types/2015/02/Approval";
         public const string TimeExpenseDataContractNamespace = APINamespace+"/Types/2015/02/TimeExpense";
     }
+
+    /// <summary>
+    /// The name the 2015 types use for the data contract namespace.
+    /// </summary>
+    public static class WebSuiteNameSpace
+    {
+        public const string Types2015 = WcfNamespaces.DataContractNamespace;
+    }
 }

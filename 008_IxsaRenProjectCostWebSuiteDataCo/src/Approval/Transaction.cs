@@ -240,6 +240,16 @@ namespace IxsaRen.ProjectCost.WebSuite.DataContracts.Approval
 			set;
 		}
 
+		/// <summary>
+		/// The transaction date and description in one line, as the approval list shows them.
+		/// </summary>
+		[DataMember]
+		public string Description
+		{
+			get;
+			set;
+		}
+
 		[DataMember]
 		public string TransactionDescription
 		{

@@ -10,11 +10,11 @@ namespace IxsaRen.ProjectCost.WebSuite.DataContracts.V2
     public class UserTimeExpenseDefaults
     {
         /// <summary>
-        /// StartOfWeek comes from the TimeExpense namespace imported above, not from this V2
-        /// namespace.
+        /// StartOfWeek is the TimeExpense one (sent as a day name, as V1 sends it), not the root
+        /// WCF enum.
         /// </summary>
         [JsonProperty("defaultStartOfWeek")]
-        public StartOfWeek DefaultStartOfWeek { get; set; }
+        public DataContracts.TimeExpense.StartOfWeek DefaultStartOfWeek { get; set; }
 
         [JsonProperty("defaultSubmitShowBillingDescription")]
         public bool DefaultSubmitShowBillingDescription { get; set; }

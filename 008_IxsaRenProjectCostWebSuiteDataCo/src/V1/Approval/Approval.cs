@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using IxsaRen.ProjectCost.WebSuite.DataContracts.Approval;
-using IxsaRen.ProjectCost.WebSuite.DataContracts.Converters;
 using IxsaRen.ProjectCost.WebSuite.DataContracts.V2;
 using IxsaRen.ProjectCost.WebSuite.DataContracts.V2.Approval;
 using System;

@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using IxsaRen.ProjectCost.WebSuite.DataContracts.Converters;
 using IxsaRen.ProjectCost.WebSuite.DataContracts.V2.TimeExpense;
 using System.ComponentModel.DataAnnotations;
 

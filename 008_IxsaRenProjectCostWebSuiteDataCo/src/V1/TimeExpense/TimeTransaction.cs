@@ -5,31 +5,10 @@ using IxsaRen.ProjectCost.WebSuite.DataContracts.V2.TimeExpense;
 
 #region UsingStatements
 
-using static IxsaRen.ProjectCost.Shared.ConstFunctions;
-using static IxsaRen.ProjectCost.Shared.CloneFunctions;
-using static IxsaRen.ProjectCost.Shared.CompareFunctions;
-using static IxsaRen.ProjectCost.Shared.ExceptionFunctions;
-using static IxsaRen.ProjectCost.Shared.FormattingFunctions;
-using static IxsaRen.ProjectCost.Shared.ObjectAssertions;
-using static IxsaRen.ProjectCost.Shared.ObjectLogging;
-using static IxsaRen.ProjectCost.Shared.DateFormattingFunctions;
-using static IxsaRen.ProjectCost.Shared.DictionaryFunctions;
-using static IxsaRen.ProjectCost.Shared.DataContractExtraction;
-using static IxsaRen.ProjectCost.Shared.HashFunctions;
 
 using V2Prime = IxsaRen.ProjectCost.WebSuite.DataContracts.V2;
 using V1 = IxsaRen.ProjectCost.WebSuite.DataContracts.V1;
 using V2 = IxsaRen.ProjectCost.WebSuite.DataContracts.V2;
-using MiscUtil;
-using static IxsaRen.ProjectCost.Shared.ConvertFunctions;
-using static IxsaRen.ProjectCost.Shared.ToJsonFunctions;
-using static IxsaRen.ProjectCost.Shared.WebApiFunctions;
-using IxsaRen.ProjectCost.Shared.Dto;
-using static IxsaRen.ProjectCost.Shared.CachingFunctions;
-using static IxsaRen.ProjectCost.Shared.UriFunctions;
-using static IxsaRen.ProjectCost.Shared.HttpFunctions;
-using IxsaRen.ProjectCost.Shared.DataObjects;
-using static IxsaRen.ProjectCost.Shared.CsvReadWriteFunctions;
 
 #endregion
 

@@ -1,4 +1,4 @@
-namespace IxsaRen.SytaZo.WebSuite.DataContracts.TimeExpense
+namespace IxsaRen.ProjectCost.WebSuite.DataContracts.TimeExpense
 {
     using System;
     using System.Runtime.Serialization;

@@ -1,7 +1,6 @@
-namespace IxsaRen.SytaZo.WebSuite.DataContracts.TimeExpense
+namespace IxsaRen.ProjectCost.WebSuite.DataContracts.TimeExpense
 {
     using System.Runtime.Serialization;
-    using System.Threading.Tasks;
 
     /// <summary>
     /// One entry with the context needed to edit it.
@@ -14,10 +13,6 @@ namespace IxsaRen.SytaZo.WebSuite.DataContracts.TimeExpense
         {
         }
 
-        /// <summary>
-        /// Task here resolves to the contract type in this namespace, although
-        /// System.Threading.Tasks is imported.
-        /// </summary>
         public GetTransactionResponse(Transaction transaction, Project project, Task task, PayCodeRates payCodeRates, ExchangeRate exchangeRate)
         {
             this.ExchangeRate = exchangeRate;
