@@ -551,24 +551,5 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
         protected virtual bool CanAlignHorizontalCenters() {
             return CanExecuteLayoutCommandWithMultiSelection(typeof(XRTableCell), typeof(XRTableRow), typeof(XRCrossBandControl));
         }
-        /// <summary>
-        /// Forwards CanExecuteChanged from a diagram command to the matching designer command.
-        /// Detach must be called, because the source holds a reference back to the relay.
-        /// </summary>
-        class CommandEventRelay {
-            readonly IDelegateCommand source;
-            readonly IDelegateCommand target;
-            public CommandEventRelay(IDelegateCommand source, IDelegateCommand target) {
-                this.source = source;
-                this.target = target;
-                this.source.CanExecuteChanged += OnSourceCanExecuteChanged;
-            }
-            public void Detach() {
-                source.CanExecuteChanged -= OnSourceCanExecuteChanged;
-            }
-            void OnSourceCanExecuteChanged(object sender, EventArgs e) {
-                target.RaiseCanExecuteChanged();
-            }
-        }
     }
 }

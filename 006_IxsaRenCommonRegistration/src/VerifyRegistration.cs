@@ -42,6 +42,10 @@ namespace IxsaRen.Common.Registration
         public string FailureReason { get; private set; }
         public bool IsValid { get; private set; }
         public object RegistrationObject { get; private set; }
+        /// <summary>
+        /// Digest of a verified document; null, since no document verifies.
+        /// </summary>
+        public byte[] RegistrationDigest { get; private set; }
         public string RegistrationVersion { get; private set; }
         public string RegistrationXml { get; private set; }
     }

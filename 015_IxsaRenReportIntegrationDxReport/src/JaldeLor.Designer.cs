@@ -4,6 +4,7 @@ using IxsaRen.ReportIntegration.DexAssembly;
 using IxsaRen.ReportIntegration.DxReporting.Errors;
 using IxsaRen.ReportIntegration.DxReporting.Services;
 using IxsaRen.ReportIntegration.DxReporting.Views;
+using Response = IxsaRen.ReportIntegration.DxReporting.Errors.Response;
 using System;
 using System.Linq;
 using System.Windows;

@@ -1,4 +1,4 @@
-namespace DevExpress.Xpf.Reports.UserDesigner.ReportModel {
+namespace DevExpress.Xpf.Reports.UserDesigner.Native {
     /// <summary>
     /// Empty placeholder type that only keeps this namespace declared in the assembly.
     /// </summary>

@@ -501,7 +501,7 @@ namespace IxsaRen.ReportIntegration.DexAssembly.Registration
       private void SetTelemetryOption()
       {
          // Decided only once per process; later calls keep the first answer.
-         if (processTelemetry == ProcessTelemetryOption.Unspecified && this.olympicRegistration != null)
+         if (processTelemetry == ProcessTelemetryOption.NotSet && this.olympicRegistration != null)
          {
             bool renewalDateWithin = false;
             bool expirationDateWithin = false;

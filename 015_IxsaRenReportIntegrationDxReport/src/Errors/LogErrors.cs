@@ -18,7 +18,7 @@ namespace IxsaRen.ReportIntegration.DxReporting.Errors
             {
                 bool? success = false;
 
-                using (DataAccess dataAccess = new DataAccess(UseDatabase.DYNAMICS))
+                using (DataAccess dataAccess = new DataAccess(UseDatabase.System))
                 {
                     using (var command = dataAccess.CreateSqlCommand("exec [dbo].[deLogError] @DatabaseName, @UserID, @TableName, @KeyFieldValue1, @KeyFieldValue2, @Location, @Operation, @ErrorValue, @WindowName, @ErrorComment, @ErrorNumber out, @Success out;"))
                     {

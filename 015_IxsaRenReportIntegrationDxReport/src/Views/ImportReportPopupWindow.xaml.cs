@@ -7,7 +7,6 @@ using System.Windows.Data;
 using System.IO;
 using Microsoft.Win32;
 using DevExpress.XtraReports.UI;
-using JaldeLor;
 using IxsaRen.ReportIntegration.DxReporting.Errors;
 using IxsaRen.ReportIntegration.DxReporting.Models;
 
@@ -171,12 +170,12 @@ namespace IxsaRen.ReportIntegration.DxReporting.Views
                         }
 
                         // ImportReport returning null counts as a failed save.
-                        if (ReportManager.ReportRepository.ImportReport(report) == null)
+                        if (JaldeLor.ReportManager.ReportRepository.ImportReport(report) == null)
                         {
                             string failCaption = "Import Error";
                             if (MessageBox.Show("Report failed to save. See log for details.", failCaption, MessageBoxButton.OK) == MessageBoxResult.OK)
                             {
-                                ReportManager.UpdateProgressOnTaskComplete("Error! Unable to Import Report...");
+                                JaldeLor.ReportManager.UpdateProgressOnTaskComplete("Error! Unable to Import Report...");
                                 this.DialogResult = false;
                                 this.Close();
                             }
@@ -186,7 +185,7 @@ namespace IxsaRen.ReportIntegration.DxReporting.Views
                             string caption = "Import Success";
                             if (MessageBox.Show("Success! Report has been imported.", caption, MessageBoxButton.OK) == MessageBoxResult.OK)
                             {
-                                ReportManager.UpdateProgressOnTaskComplete("Success! Imported new report... ");
+                                JaldeLor.ReportManager.UpdateProgressOnTaskComplete("Success! Imported new report... ");
                                 this.DialogResult = true;
                                 this.Close();
                             }
@@ -204,11 +203,11 @@ namespace IxsaRen.ReportIntegration.DxReporting.Views
         {
             try
             {
-                ReportManager.ActiveReport = null;
+                JaldeLor.ReportManager.ActiveReport = null;
 
-                if (CollectionViewSource.GetDefaultView(ReportManager.ReportCollectionView) != null)
+                if (CollectionViewSource.GetDefaultView(JaldeLor.ReportManager.ReportCollectionView) != null)
                 {
-                    CollectionViewSource.GetDefaultView(ReportManager.ReportCollectionView).Filter = null;
+                    CollectionViewSource.GetDefaultView(JaldeLor.ReportManager.ReportCollectionView).Filter = null;
                 }
 
             }
@@ -222,7 +221,7 @@ namespace IxsaRen.ReportIntegration.DxReporting.Views
         private void btnCancel_Click(object sender, RoutedEventArgs e)
         {
             // Cancel does not set DialogResult. With IsCancel, a ShowDialog caller gets false.
-            ReportManager.Status.Message = "";
+            JaldeLor.ReportManager.Status.Message = "";
             this.Close();
         }
 
@@ -353,7 +352,7 @@ namespace IxsaRen.ReportIntegration.DxReporting.Views
                 {
                     // Close window and return status to Ready...
                     DialogResult = false;
-                    ReportManager.UpdateProgressOnTaskComplete("Ready...");
+                    JaldeLor.ReportManager.UpdateProgressOnTaskComplete("Ready...");
                     this.Close();
                 }
             }

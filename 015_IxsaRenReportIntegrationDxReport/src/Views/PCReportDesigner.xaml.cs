@@ -1,5 +1,8 @@
+using DevExpress.DataAccess.Wizard.Services;
 using DevExpress.Mvvm.UI;
+using DevExpress.Xpf.DataAccess.DataSourceWizard;
 using DevExpress.Xpf.Docking;
+using DevExpress.Xpf.Reports.UserDesigner.ReportWizard;
 using DevExpress.XtraReports.UI;
 using DevExpress.XtraReports.UserDesigner;
 using IxsaRen.ReportIntegration.DexAssembly;
@@ -36,6 +39,11 @@ namespace IxsaRen.ReportIntegration.DxReporting.Views
             // the handler is static and idempotent, so repeats only cost time.
             XtraReport.FilterComponentProperties += XtraReport_FilterComponentProperties;
             reportDesigner.ReportStorage = new ReportStorage();
+            // The report and data source wizards and their one connection come from the add-in.
+            var reportWizard = new ReportWizard();
+            reportDesigner.ServicesRegistry.Add(new InstanceEntry { ServiceType = typeof(IWizardCustomizationService), Instance = reportWizard });
+            reportDesigner.ServicesRegistry.Add(new InstanceEntry { ServiceType = typeof(IDataSourceWizardCustomizationService), Instance = reportWizard });
+            reportDesigner.ServicesRegistry.Add(new InstanceEntry { ServiceType = typeof(IConnectionStorageService), Instance = new ConnectionStorage() });
             reportDesigner.ActiveDocumentChanged += Designer_ActiveDocumentChanged;
         }
 

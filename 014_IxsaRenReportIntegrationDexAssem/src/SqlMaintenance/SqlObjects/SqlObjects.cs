@@ -360,7 +360,7 @@ namespace IxsaRen.ReportIntegration.DexAssembly.SqlMaintenance.SqlObjects
         private void OnStatusUpdate(int itemIndex, string statusMessage) =>
             StatusUpdate?.Invoke(
                 this,
-                new ReportIntegration.DexAssembly.StatusUpdateEventArgs(
+                new ReportIntegration.DexAssembly.SqlMaintenance.StatusUpdateEventArgs(
                     ProcessType.Objects,
                     itemIndex,
                     statusMessage

@@ -1,0 +1,40 @@
+// The designer's storage contracts, which 002's storage helpers and commands and 015's ReportStorage use
+// but the copy lacks; written from those callers.
+using System;
+using System.IO;
+using DevExpress.XtraReports.UI;
+
+namespace DevExpress.Xpf.Reports.UserDesigner {
+    public interface IReportSerializer {
+        void Save(Stream stream, XtraReport report);
+        XtraReport Load(Stream stream);
+    }
+    public interface IReportProvider {
+        XtraReport GetReport();
+    }
+    public interface IReportDesignerUI { }
+    public interface IReportStorage {
+        bool CanCreateNew();
+        XtraReport CreateNew();
+        XtraReport CreateNewSubreport();
+        bool CanOpen();
+        string Open(IReportDesignerUI designer);
+        XtraReport Load(string reportID, IReportSerializer designerReportSerializer);
+        string Save(string reportID, IReportProvider reportProvider, bool saveAs, string reportTitle, IReportDesignerUI designer);
+        string GetErrorMessage(Exception exception);
+    }
+}
+
+namespace DevExpress.Xpf.Reports.UserDesigner.Native {
+    public interface IReportDesignerDocumentEventArgs {
+        ReportDesignerDocument Document { get; }
+    }
+    public static class ExceptionHelper {
+        public static string GetInnerErrorMessage(Exception exception) {
+            var e = exception;
+            while(e != null && e.InnerException != null)
+                e = e.InnerException;
+            return e == null ? string.Empty : e.Message;
+        }
+    }
+}

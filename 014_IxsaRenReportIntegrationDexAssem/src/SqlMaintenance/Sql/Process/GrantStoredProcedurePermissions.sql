@@ -1,0 +1,7 @@
+set @GrantSuccess = 0;
+if object_id(@ObjectName, 'P') is not null
+begin
+    declare @Sql nvarchar(max) = N'grant execute on ' + quotename(@ObjectName) + N' to [DYNGRP];';
+    exec (@Sql);
+    set @GrantSuccess = 1;
+end

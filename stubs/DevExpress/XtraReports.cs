@@ -1,0 +1,368 @@
+// Stand-in for DevExpress XtraReports (reports, controls, parameters, layout files), written from the calls
+// in 002 and 015. The layout is kept as plain XML: report name, data member, parameters, controls and the
+// SQL data source, so a saved report loads back with the same content.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
+using DevExpress.DataAccess.Sql;
+using DevExpress.XtraPrinting;
+using DevExpress.XtraReports.Parameters;
+
+namespace DevExpress.XtraReports.UI {
+    public class XRControlCollection : Collection<XRControl> {
+        readonly XRControl owner;
+        public XRControlCollection(XRControl owner) { this.owner = owner; }
+        protected override void InsertItem(int index, XRControl item) {
+            base.InsertItem(index, item);
+            item.Parent = owner;
+        }
+    }
+    public enum BandKind { None, TopMargin, ReportHeader, PageHeader, GroupHeader, Detail, DetailReport, GroupFooter, ReportFooter, PageFooter, BottomMargin, SubBand, VerticalHeader, VerticalDetail, VerticalTotal }
+    public enum ReportUnit { HundredthsOfAnInch, TenthsOfAMillimeter, Pixels }
+    public enum DataBindingMode { Bindings, Expressions, ExpressionsAdvanced }
+    public static class DataBindingModeExtensions {
+        public static bool HasBindings(this DataBindingMode mode) { return mode == DataBindingMode.Bindings; }
+        public static bool HasExpressions(this DataBindingMode mode) { return mode != DataBindingMode.Bindings; }
+    }
+    public class XRControl : Component {
+        XRControlCollection controls;
+        public string Name { get; set; }
+        public string Text { get; set; }
+        public bool Visible { get; set; } = true;
+        public object Tag { get; set; }
+        public string StyleName { get; set; }
+        public float LeftF { get; set; }
+        public float TopF { get; set; }
+        public float WidthF { get; set; }
+        public float HeightF { get; set; }
+        public System.Drawing.SizeF SizeF { get { return new System.Drawing.SizeF(WidthF, HeightF); } set { WidthF = value.Width; HeightF = value.Height; } }
+        public System.Drawing.PointF LocationF { get { return new System.Drawing.PointF(LeftF, TopF); } set { LeftF = value.X; TopF = value.Y; } }
+        public System.Drawing.RectangleF BoundsF { get { return new System.Drawing.RectangleF(LocationF, SizeF); } set { LocationF = value.Location; SizeF = value.Size; } }
+        public float Dpi { get; set; } = 100f;
+        public XRControl Parent { get; internal set; }
+        public XRControlCollection Controls { get { return controls ?? (controls = new XRControlCollection(this)); } }
+        public XtraReport Report {
+            get {
+                for(var c = this; c != null; c = c.Parent)
+                    if(c is XtraReport)
+                        return (XtraReport)c;
+                return null;
+            }
+        }
+        public XtraReport RootReport {
+            get {
+                XtraReport root = null;
+                for(var c = this; c != null; c = c.Parent)
+                    if(c is XtraReport)
+                        root = (XtraReport)c;
+                return root;
+            }
+        }
+        public Band Band {
+            get {
+                for(var c = Parent; c != null; c = c.Parent)
+                    if(c is Band)
+                        return (Band)c;
+                return null;
+            }
+        }
+        public IEnumerable<T> AllControls<T>() where T : XRControl {
+            foreach(var c in Controls) {
+                if(c is T)
+                    yield return (T)c;
+                foreach(var inner in c.AllControls<T>())
+                    yield return inner;
+            }
+        }
+    }
+    public class XRSubreport : XRControl {
+        public string ReportSourceUrl { get; set; }
+        public XtraReport ReportSource { get; set; }
+    }
+    public class XRLabel : XRControl { }
+    public class XRPanel : XRControl { }
+    public class XRTable : XRControl { }
+    public class XRTableRow : XRControl {
+        public XRTable Table { get { return Parent as XRTable; } }
+        public XRTableCell CreateCell() {
+            var cell = new XRTableCell();
+            Controls.Add(cell);
+            return cell;
+        }
+    }
+    public class XRTableCell : XRLabel {
+        public XRTableRow Row { get { return Parent as XRTableRow; } }
+    }
+    public class XRPictureBox : XRControl { }
+    public class XRLine : XRControl { }
+    public class XRShape : XRControl { }
+    public class XRRichText : XRControl { }
+    public class XRCheckBox : XRControl { }
+    public class XRBarCode : XRControl { }
+    public class XRZipCode : XRControl { }
+    public class XRPageInfo : XRControl { }
+    public class XRPageBreak : XRControl { }
+    public class XRCharacterComb : XRControl { }
+    public class XRSparkline : XRControl { }
+    public class XRGauge : XRControl { }
+    public class XRChart : XRControl { }
+    public class XRTableOfContents : XRControl { }
+    public abstract class XRCrossBandControl : XRControl {
+        public Band StartBand { get; set; }
+        public Band EndBand { get; set; }
+    }
+    public class XRCrossBandLine : XRCrossBandControl { }
+    public class XRCrossBandBox : XRCrossBandControl { }
+
+    public abstract class Band : XRControl {
+        public abstract BandKind BandKind { get; }
+        public virtual int Level { get; set; }
+        internal int LevelInternal { get { return Level; } set { Level = value; } }
+    }
+    // The bands of a report: its controls that are bands.
+    public class BandCollection : IEnumerable<Band> {
+        readonly XRControl owner;
+        internal BandCollection(XRControl owner) { this.owner = owner; }
+        public int Count { get { return this.Count(); } }
+        public Band this[int index] { get { return this.ElementAt(index); } }
+        public Band this[BandKind kind] { get { return this.FirstOrDefault(b => b.BandKind == kind); } }
+        public Band GetBandByType(Type type) { return this.FirstOrDefault(b => type.IsInstanceOfType(b)); }
+        public void Add(Band band) { owner.Controls.Add(band); }
+        public void Remove(Band band) { owner.Controls.Remove(band); }
+        public bool Contains(Band band) { return owner.Controls.Contains(band); }
+        public IEnumerator<Band> GetEnumerator() { return owner.Controls.OfType<Band>().GetEnumerator(); }
+        IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
+    }
+    public class TopMarginBand : Band { public override BandKind BandKind { get { return BandKind.TopMargin; } } }
+    public class BottomMarginBand : Band { public override BandKind BandKind { get { return BandKind.BottomMargin; } } }
+    public class ReportHeaderBand : Band { public override BandKind BandKind { get { return BandKind.ReportHeader; } } }
+    public class ReportFooterBand : Band { public override BandKind BandKind { get { return BandKind.ReportFooter; } } }
+    public class PageHeaderBand : Band { public override BandKind BandKind { get { return BandKind.PageHeader; } } }
+    public class PageFooterBand : Band { public override BandKind BandKind { get { return BandKind.PageFooter; } } }
+    public abstract class GroupBand : Band { }
+    public class GroupHeaderBand : GroupBand { public override BandKind BandKind { get { return BandKind.GroupHeader; } } }
+    public class GroupFooterBand : GroupBand { public override BandKind BandKind { get { return BandKind.GroupFooter; } } }
+    public class DetailBand : Band { public override BandKind BandKind { get { return BandKind.Detail; } } }
+    public class SubBand : Band { public override BandKind BandKind { get { return BandKind.SubBand; } } }
+    public abstract class VerticalBand : Band { }
+    public class VerticalHeaderBand : VerticalBand { public override BandKind BandKind { get { return BandKind.VerticalHeader; } } }
+    public class VerticalDetailBand : VerticalBand { public override BandKind BandKind { get { return BandKind.VerticalDetail; } } }
+    public class VerticalTotalBand : VerticalBand { public override BandKind BandKind { get { return BandKind.VerticalTotal; } } }
+    public abstract class XtraReportBase : Band {
+        public object DataSource { get; set; }
+        public string DataMember { get; set; }
+        public BandCollection Bands { get { return new BandCollection(this); } }
+        public IEnumerable<Band> AllBands {
+            get {
+                foreach(var band in Bands) {
+                    yield return band;
+                    var detail = band as XtraReportBase;
+                    if(detail != null)
+                        foreach(var inner in detail.AllBands)
+                            yield return inner;
+                }
+            }
+        }
+    }
+    public class DetailReportBand : XtraReportBase { public override BandKind BandKind { get { return BandKind.DetailReport; } } }
+    public class XRControlStyleSheet : Collection<XRControlStyle> { }
+    public class FormattingRuleSheet : Collection<FormattingRule> { }
+    public class XRControlStyle : Component {
+        public string Name { get; set; }
+    }
+    public class FormattingRule : Component {
+        public string Name { get; set; }
+        public string Condition { get; set; }
+    }
+    public class XtraReport : XtraReportBase {
+        public override BandKind BandKind { get { return BandKind.None; } }
+        public ReportUnit ReportUnit { get; set; }
+        public DataBindingMode DataBindingMode { get; set; }
+        public static event EventHandler<UserDesigner.FilterComponentPropertiesEventArgs> FilterComponentProperties;
+        ParameterCollection parameters;
+        PrintingSystemBase printingSystem;
+        public ParameterCollection Parameters { get { return parameters ?? (parameters = new ParameterCollection()); } }
+        public string SourceUrl { get; set; }
+        public XRControlStyleSheet StyleSheet { get; } = new XRControlStyleSheet();
+        public FormattingRuleSheet FormattingRuleSheet { get; } = new FormattingRuleSheet();
+        public Dictionary<string, string> Extensions { get; } = new Dictionary<string, string>();
+        public System.Drawing.Printing.Margins Margins { get; set; } = new System.Drawing.Printing.Margins(100, 100, 100, 100);
+        public System.Drawing.Printing.PaperKind PaperKind { get; set; } = System.Drawing.Printing.PaperKind.Letter;
+        public bool Landscape { get; set; }
+        // A new report: top margin, detail and bottom margin bands.
+        public static XtraReport GetDefaultReport() {
+            var report = new XtraReport();
+            report.Bands.Add(new TopMarginBand { HeightF = 100 });
+            report.Bands.Add(new DetailBand { HeightF = 100 });
+            report.Bands.Add(new BottomMarginBand { HeightF = 100 });
+            return report;
+        }
+        public PrintingSystemBase PrintingSystem { get { return printingSystem ?? (printingSystem = new PrintingSystemBase()); } }
+        public event EventHandler<ParametersRequestEventArgs> ParametersRequestBeforeShow;
+
+        public void CreateDocument(bool buildPagesInBackground) {
+            IsBuildingPages = true;
+            PrintingSystem.Pages.Clear();
+            var infos = Parameters.Select(p => new ParameterInfo(p)).ToArray();
+            ParametersRequestBeforeShow?.Invoke(this, new ParametersRequestEventArgs(infos));
+            if(IsBuildingPages)
+                PrintingSystem.Pages.Add(this);
+            IsBuildingPages = false;
+        }
+        public bool IsBuildingPages { get; private set; }
+        public void StopPageBuilding() { IsBuildingPages = false; }
+        public void SaveLayout(Stream stream) { SaveLayoutToXml(stream); }
+        public void SaveLayoutToXml(string fileName) {
+            using(var stream = File.Create(fileName))
+                SaveLayoutToXml(stream);
+        }
+        public void SaveLayoutToXml(Stream stream) {
+            LayoutXml.Write(this).Save(stream);
+        }
+        public void LoadLayout(Stream stream) {
+            Parameters.Clear();
+            Controls.Clear();
+            LayoutXml.Read(this, XDocument.Load(stream).Root);
+        }
+        public static XtraReport FromFile(string path, bool loadState) {
+            using(var stream = File.OpenRead(path))
+                return FromStream(stream, loadState);
+        }
+        public static XtraReport FromStream(Stream stream, bool loadState) {
+            var report = new XtraReport();
+            report.LoadLayout(stream);
+            return report;
+        }
+    }
+
+    static class LayoutXml {
+        internal static XDocument Write(XtraReport report) {
+            var root = WriteControl(report, "XtraReportsLayoutSerializer");
+            root.SetAttributeValue("DataMember", report.DataMember);
+            if(report.Parameters.Count > 0)
+                root.Add(new XElement("Parameters", report.Parameters.Select(p => new XElement("Item",
+                    new XAttribute("Name", p.Name ?? string.Empty),
+                    new XAttribute("Type", (p.Type ?? typeof(string)).FullName),
+                    new XAttribute("Visible", p.Visible),
+                    p.Value == null ? null : new XAttribute("Value", Convert.ToString(p.Value, CultureInfo.InvariantCulture)),
+                    p.Description == null ? null : new XAttribute("Description", p.Description)))));
+            var sql = report.DataSource as SqlDataSource;
+            if(sql != null)
+                root.Add(new XElement("DataSource",
+                    new XAttribute("Name", sql.Name ?? string.Empty),
+                    new XAttribute("ConnectionName", sql.ConnectionName ?? string.Empty),
+                    sql.Queries.OfType<CustomSqlQuery>().Select(q => new XElement("Query", new XAttribute("Name", q.Name ?? string.Empty), q.Sql))));
+            return new XDocument(root);
+        }
+        static XElement WriteControl(XRControl control, string elementName) {
+            var e = new XElement(elementName, new XAttribute("ControlType", control.GetType().FullName));
+            e.SetAttributeValue("Name", control.Name);
+            var subreport = control as XRSubreport;
+            if(subreport != null)
+                e.SetAttributeValue("ReportSourceUrl", subreport.ReportSourceUrl);
+            if(control.Controls.Count > 0)
+                e.Add(new XElement("Controls", control.Controls.Select(c => WriteControl(c, "Item"))));
+            return e;
+        }
+        internal static void Read(XtraReport report, XElement root) {
+            if(root.Name != "XtraReportsLayoutSerializer")
+                throw new FormatException("The stream holds no report layout.");
+            ReadControl(report, root);
+            report.DataMember = (string)root.Attribute("DataMember");
+            foreach(var p in root.Elements("Parameters").Elements("Item")) {
+                var parameter = new Parameter { Name = (string)p.Attribute("Name"), Description = (string)p.Attribute("Description"), Visible = (bool?)p.Attribute("Visible") ?? true };
+                parameter.Type = Type.GetType((string)p.Attribute("Type") ?? "System.String") ?? typeof(string);
+                var value = (string)p.Attribute("Value");
+                try {
+                    parameter.Value = value == null ? null : Convert.ChangeType(value, parameter.Type, CultureInfo.InvariantCulture);
+                } catch(Exception e) {
+                    Trace(new FormatException(string.Format("The value of parameter '{0}' can't be read.", parameter.Name), e));
+                }
+                report.Parameters.Add(parameter);
+            }
+            var ds = root.Element("DataSource");
+            if(ds != null) {
+                var sql = new SqlDataSource { Name = (string)ds.Attribute("Name"), ConnectionName = (string)ds.Attribute("ConnectionName") };
+                foreach(var q in ds.Elements("Query"))
+                    sql.Queries.Add(new CustomSqlQuery((string)q.Attribute("Name"), q.Value));
+                report.DataSource = sql;
+            }
+        }
+        static void ReadControl(XRControl control, XElement e) {
+            control.Name = (string)e.Attribute("Name");
+            var subreport = control as XRSubreport;
+            if(subreport != null)
+                subreport.ReportSourceUrl = (string)e.Attribute("ReportSourceUrl");
+            foreach(var item in e.Elements("Controls").Elements("Item")) {
+                var typeName = (string)item.Attribute("ControlType");
+                var type = typeof(XRControl).Assembly.GetType(typeName ?? string.Empty);
+                if(type == null || !typeof(XRControl).IsAssignableFrom(type)) {
+                    Trace(new TypeLoadException(string.Format("The control type '{0}' is unknown.", typeName)));
+                    continue;
+                }
+                var child = (XRControl)Activator.CreateInstance(type);
+                ReadControl(child, item);
+                control.Controls.Add(child);
+            }
+        }
+        static void Trace(Exception e) {
+            Utils.Tracer.GetSource("DXperience.Reporting").TraceData(TraceEventType.Error, 0, e);
+        }
+    }
+}
+
+namespace DevExpress.XtraReports.Native {
+    static class NamespaceHolder { }
+}
+
+namespace DevExpress.XtraReports.UserDesigner {
+    public class FilterComponentPropertiesEventArgs : EventArgs {
+        public FilterComponentPropertiesEventArgs(IComponent component, IDictionary properties) {
+            Component = component;
+            Properties = properties;
+        }
+        public IComponent Component { get; private set; }
+        public IDictionary Properties { get; private set; }
+    }
+}
+
+namespace DevExpress.XtraReports.Parameters {
+    public class Parameter : Component {
+        public Parameter() { Visible = true; Type = typeof(string); }
+        public string Name { get; set; }
+        public string Description { get; set; }
+        public Type Type { get; set; }
+        public object Value { get; set; }
+        public bool Visible { get; set; }
+    }
+    public class ParameterCollection : Collection<Parameter> { }
+    public class ParameterInfo {
+        public ParameterInfo(Parameter parameter) { Parameter = parameter; }
+        public Parameter Parameter { get; private set; }
+    }
+    public class ParametersRequestEventArgs : EventArgs {
+        public ParametersRequestEventArgs(ParameterInfo[] parametersInformation) { ParametersInformation = parametersInformation; }
+        public ParameterInfo[] ParametersInformation { get; private set; }
+    }
+}
+
+namespace DevExpress.XtraPrinting {
+    public class ExceptionEventArgs : EventArgs {
+        public ExceptionEventArgs(Exception exception) { Exception = exception; }
+        public Exception Exception { get; private set; }
+        public bool Handled { get; set; }
+    }
+    public delegate void ExceptionEventHandler(object sender, ExceptionEventArgs args);
+    public class PrintingSystemBase {
+        public List<object> Pages { get; } = new List<object>();
+        public event ExceptionEventHandler CreateDocumentException;
+        internal void OnCreateDocumentException(ExceptionEventArgs e) { CreateDocumentException?.Invoke(this, e); }
+    }
+}
