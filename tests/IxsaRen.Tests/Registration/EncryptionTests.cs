@@ -6,7 +6,7 @@ using Xunit;
 using PC = IxsaRen.ProjectCost.WebSuite.Reporting.Shared;
 using RS = IxsaRen.Reporting.WebSuite.Shared;
 
-namespace IxsaRen.Tests.Registration
+namespace IxsaRen.Tests.CommonRegistration
 {
     public class EncryptionTests
     {

@@ -7,7 +7,7 @@ using V1 = IxsaRen.Common.Registration.Version1;
 using V2 = IxsaRen.Common.Registration.Version2;
 using V3 = IxsaRen.Common.Registration.Version3;
 
-namespace IxsaRen.Tests.Registration
+namespace IxsaRen.Tests.CommonRegistration
 {
     public class LicenceFileTests
     {

@@ -4,7 +4,7 @@ using System.Xml.Serialization;
 using IxsaRen.RegistrationService.DataContracts;
 using Xunit;
 
-namespace IxsaRen.Tests.Registration
+namespace IxsaRen.Tests.CommonRegistration
 {
     public class RegistrationServiceContractTests
     {
