@@ -10,6 +10,11 @@ namespace IxsaRen.ProjectCost.WebSuite.Reporting.Shared
         ErrorCategory,
         ErrorValue,
         ProductName,
-        ErrorMessage
+        ErrorMessage,
+        // The names the ProjectCost reporting API (009) uses for the same parameters.
+        UserID = UserId,
+        WindowsID = WindowsId,
+        Default = UserDefaultValue,
+        DefaultType = UserDefaultType
     }
 }

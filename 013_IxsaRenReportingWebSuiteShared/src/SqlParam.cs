@@ -9,6 +9,11 @@ namespace IxsaRen.Reporting.WebSuite.Shared {
         ErrorCategory,
         ErrorValue,
         ProductName,
-        ErrorMessage
+        ErrorMessage,
+        // The names the Reporting Web Suite (012) uses for the same parameters.
+        Username = UserId,
+        WindowsID = WindowsId,
+        DefaultValue = UserDefaultValue,
+        DefaultType = UserDefaultType
     }
 }

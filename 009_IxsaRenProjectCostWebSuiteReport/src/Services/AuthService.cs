@@ -219,9 +219,9 @@ namespace IxsaRen.ProjectCost.WebSuite.Reporting.Services {
       var validationParameters = Startup.JwtConfiguration.TokenValidationParameters.Clone();
       validationParameters.ValidateLifetime = false;
       var claimsPrincipal = tokenHandler.ValidateToken(token,validationParameters, out var securityToken);
-      // Rejects any token whose header algorithm is not HS256, so a token signed another way
-      // cannot be accepted even when the key validates it.
-      if (!(securityToken is JwtSecurityToken jwtSecurityToken) || !jwtSecurityToken.Header.Alg.Equals(SecurityAlgorithms.HmacSha256, StringComparison.InvariantCultureIgnoreCase))
+      // Rejects any token whose header algorithm is not the HMAC-SHA256 that BuildToken signs with,
+      // so a token signed another way cannot be accepted even when the key validates it.
+      if (!(securityToken is JwtSecurityToken jwtSecurityToken) || !jwtSecurityToken.Header.Alg.Equals(SecurityAlgorithms.HmacSha256Signature, StringComparison.InvariantCultureIgnoreCase))
       {
           throw new SecurityTokenException("Invalid token");
       }

@@ -1,0 +1,10 @@
+namespace IxsaRen.ProjectCost.WebSuite.Reporting.Models
+{
+    /// <summary>
+    /// The "ConnectionStrings" section: the encrypted secret of the web suite's SQL login.
+    /// </summary>
+    public class ConnectionConfig
+    {
+        public string ProjectCostWebSuite { get; set; }
+    }
+}

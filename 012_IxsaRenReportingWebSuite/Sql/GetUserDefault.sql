@@ -1,0 +1,1 @@
+select rtrim(zUserDefaultValue) from [dbo].[de00490] where zUserID = @UserID and zUserDefaultType = @DefaultType;
