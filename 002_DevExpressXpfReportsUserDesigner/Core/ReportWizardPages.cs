@@ -14,3 +14,49 @@ namespace DevExpress.Xpf.Reports.UserDesigner.ReportWizard.Pages {
         public string DisplayName { get { return StyleId.ToString(); } }
     }
 }
+
+namespace DevExpress.Xpf.Reports.UserDesigner.ReportWizard.Pages {
+    using System;
+    using System.Collections.Generic;
+    using System.Linq;
+
+    // The rest of the report type page: every report type the wizard can build.
+    public partial class ChooseReportTypePage {
+        IEnumerable<ReportType> GetAvailableReportTypes() {
+            return types ?? (types = Enum.GetValues(typeof(ReportType)).Cast<ReportType>().ToArray());
+        }
+    }
+
+    // The rest of the layout page: a grouped report offers the grouped layouts, another the flat ones;
+    // the chosen layout stays when the new list still has it.
+    public partial class ChooseReportLayoutPage {
+        static readonly ReportLayout[] flatLayouts = { ReportLayout.Columnar, ReportLayout.Tabular, ReportLayout.Justified };
+        static readonly ReportLayout[] groupedLayouts = { ReportLayout.Stepped, ReportLayout.Block, ReportLayout.Outline1, ReportLayout.Outline2, ReportLayout.AlignLeft1, ReportLayout.AlignLeft2 };
+        void UpdateAvailableReportLayouts() {
+            var layouts = isGroupedReport ? groupedLayouts : flatLayouts;
+            ReportLayouts = layouts;
+            if(!layouts.Contains(ReportLayout))
+                ReportLayout = layouts[0];
+        }
+    }
+}
+
+namespace DevExpress.Xpf.Reports.UserDesigner.ReportWizard.Native {
+    using System.Collections.Generic;
+    using DevExpress.DataAccess.Wizard.Model;
+    using DevExpress.DataAccess.Wizard.Services;
+    using DevExpress.Xpf.DataAccess.DataSourceWizard;
+    using DevExpress.XtraReports.Parameters;
+
+    // The report wizard's parameters are the parameters of the report it builds, so query parameters
+    // can be bound to them; a parameter made in the wizard is added to that report.
+    class ReportWizardParameterService : IParameterService {
+        readonly IWizardReportProvider reportProvider;
+        public ReportWizardParameterService(IWizardReportProvider reportProvider) { this.reportProvider = reportProvider; }
+        public IEnumerable<Parameter> Parameters { get { return reportProvider.NewReport.Parameters; } }
+        public void AddParameter(Parameter parameter) { reportProvider.NewReport.Parameters.Add(parameter); }
+    }
+
+    // The report wizard's page factory: the data source wizard's, over the report wizard's model.
+    class ProxyWizardUIPageFactory<TModel> : WizardUIPageFactory<IDataSourceModel> where TModel : IDataSourceModel { }
+}

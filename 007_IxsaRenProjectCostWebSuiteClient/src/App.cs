@@ -284,7 +284,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Client {
 
                                                                           if (loginResponse != null) {
                                                                               switch (loginResponse.Status) {
-                                                                                  case LoginStatus.Successful:
+                                                                                  case LoginStatus.Ok:
                                                                                       App.Current.ChangeViewToMain();
                                                                                       break;
                                                                                   default:
@@ -330,7 +330,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Client {
 
             // Time/expense is the starting module; this assignment also runs the WebSuiteModule
             // setter, which updates the company list and notifies the data layer.
-            this.WebSuiteModule = this.WebSuiteModuleItems.SingleOrDefault(w => w.Value == WebSuiteModule.TimeExpense);
+            this.WebSuiteModule = this.WebSuiteModuleItems.SingleOrDefault(w => w.Value == DataContracts.WebSuiteModule.TimeExpense);
 
             // InitializeCompanyList reads WebSuiteModule, so the module must already be set above
             // or it would fail on a null item.
@@ -345,7 +345,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Client {
             get {
                 // Emulation is offered only for the time/expense module and only when the current
                 // login company allows it.
-                return App.Data.CurrentLoginUserCompany.HasEmulateUsers && this.WebSuiteModule.Value == WebSuiteModule.TimeExpense;
+                return App.Data.CurrentLoginUserCompany.HasEmulateUsers && this.WebSuiteModule.Value == DataContracts.WebSuiteModule.TimeExpense;
             }
         }
 
@@ -620,7 +620,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Client {
 
                 // In the approval module only companies that allow approval can be picked; every
                 // company can be picked in time/expense.
-                if (this.WebSuiteModule.Value == WebSuiteModule.Approval) {
+                if (this.WebSuiteModule.Value == DataContracts.WebSuiteModule.Approval) {
                     companyListItem.IsEnabled = companyListItem.ApprovalAllowed;
                 }
                 else {
@@ -681,7 +681,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Client {
         /// </summary>
         private void UpdateCompanyList() {
             foreach (var companyListItem in this.CompanyList) {
-                if (this.WebSuiteModule.Value == WebSuiteModule.Approval) {
+                if (this.WebSuiteModule.Value == DataContracts.WebSuiteModule.Approval) {
                     companyListItem.IsEnabled = companyListItem.ApprovalAllowed;
                 }
                 else {
@@ -695,7 +695,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Client {
 
         private void UpdateWebSuiteModuleItems() {
             foreach (var item in this.WebSuiteModuleItems) {
-                if (item.Value == WebSuiteModule.Approval) {
+                if (item.Value == DataContracts.WebSuiteModule.Approval) {
                     // The Approval module is enabled only when the current company allows
                     // approval; a company change re-runs this through Data_CompanyChanged.
                     item.IsEnabled = App.Data.CurrentLoginUserCompany.ApprovalAllowed;

@@ -346,13 +346,13 @@ namespace IxsaRen.ProjectCost.WebSuite.Client
 					{
 						switch (loginResponse.Status)
 						{
-							case LoginStatus.ChangePassword:
+							case LoginStatus.MustChangePassword:
 								Current.ChangeViewToChangePassword(loginUserId, null, loginResponse.SystemSettings.PasswordRequirements);
 								break;
-							case LoginStatus.Success:
+							case LoginStatus.Ok:
 								Current.ChangeViewToMain();
 								break;
-							case LoginStatus.Failed:
+							case LoginStatus.InvalidCredentials:
 								MessageWindow.Show("Single Sign-On failed: Credentials are invalid");
 								Current.ChangeViewToLogin();
 								break;
@@ -391,7 +391,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Client
 				ChangeViewToLogin();
 			}
 
-			RootVisual.KeyUp += delegate (object s, KeyEventArgs keyArgs)
+			this.RootVisual.KeyUp += delegate (object s, KeyEventArgs keyArgs)
 			{
 				char keyChar = keyArgs.GetAsciiKey(true);
 				List<string> modifierList = new List<string>();

@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Browser;
 using System.Windows.Controls;
 using System.Windows.Input;
-using IxsaRen.ProjectCost.WebSuite.Client.ViewControl;
 using System.Diagnostics;
 
 namespace IxsaRen.ProjectCost.WebSuite.Client

@@ -112,15 +112,15 @@ namespace IxsaRen.ProjectCost.WebSuite.Client
                     {
                         switch (loginResponse.Status)
                         {
-                            case LoginStatus.Success:
+                            case LoginStatus.Ok:
                                 App.Current.ChangeViewToMain();
                                 break;
                             // The entered credentials are carried to the change-password view so
                             // the user does not have to retype the current password.
-                            case LoginStatus.PasswordExpired:
+                            case LoginStatus.MustChangePassword:
                                 App.Current.ChangeViewToChangePassword(this.UserId, this.UserPassword, loginResponse.SystemSettings.PasswordRequirements);
                                 break;
-                            case LoginStatus.Failed:
+                            case LoginStatus.InvalidCredentials:
                                 this.ResponseMessage = "Log In Failed";
                                 break;
                             default:

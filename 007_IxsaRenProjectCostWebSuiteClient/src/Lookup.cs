@@ -1,7 +1,6 @@
 namespace IxsaRen.ProjectCost.WebSuite.Client
 {
     using IxsaRen.ProjectCost.WebSuite.Client.Approval;
-    using IxsaRen.ProjectCost.WebSuite.Client.ChildWindows.Prompt;
     using IxsaRen.ProjectCost.WebSuite.DataContracts;
     using IxsaRen.ProjectCost.WebSuite.DataContracts.TimeExpense;
     using System;

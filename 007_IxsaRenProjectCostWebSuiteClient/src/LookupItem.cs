@@ -1,3 +1,4 @@
+using TransactionType = IxsaRen.ProjectCost.WebSuite.DataContracts.TransactionType;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using System.Windows.Ink;
 using System.Windows.Media.Animation;
 using IxsaRen.ProjectCost.WebSuite.Client.Approval;
-using IxsaRen.ProjectCost.WebSuite.Client.Resource;
 using IxsaRen.ProjectCost.WebSuite.DataContracts;
 
 namespace IxsaRen.ProjectCost.WebSuite.Client

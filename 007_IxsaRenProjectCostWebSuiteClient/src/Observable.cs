@@ -135,7 +135,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Client
         /// will be done by calling Dispatcher.BeginInvoke.
         /// </summary>
         /// <param name="propertyName">Name of the property.</param>
-        protected void OnPropertyChanged(string propertyName)
+        protected void OnPropertyChanged([System.Runtime.CompilerServices.CallerMemberName] string propertyName = null)
         {
             // A null name becomes the empty string, which bound screens read as "all properties
             // changed".

@@ -454,7 +454,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Client
         /// A method delegate which does not return a value and has a single parameter of type System.Action of type
         /// PayCodeRates.
         /// </param>
-        public void GetPayCodeRates(TransactionType transactionType, Task task, PayCode payCode,
+        public void GetPayCodeRates(TransactionType transactionType, Task task, TimeExpense.PayCode payCode,
             DateTime transactionDate, Action<PayCodeRates> getPayCodeRatesCallback)
         {
             if (task == null)
@@ -1100,10 +1100,10 @@ namespace IxsaRen.ProjectCost.WebSuite.Client
                     {
                         if (e.Result.Success)
                         {
-                            // Session state is set only when the status is None. Any other status
+                            // Session state is set only when the status is Ok. Any other status
                             // still reaches the callback with the full response, so the caller
                             // must act on it without any session data.
-                            if (e.Result.Status == LoginStatus.None)
+                            if (e.Result.Status == LoginStatus.Ok)
                             {
                                 // Set current cached session context
                                 if (loginUserId == "{WindowsIdentity}")

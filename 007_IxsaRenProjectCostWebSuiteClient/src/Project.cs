@@ -1,3 +1,4 @@
+using TransactionType = IxsaRen.ProjectCost.WebSuite.DataContracts.TransactionType;
 using System;
 using IxsaRen.ProjectCost.WebSuite.Shared.Extensions;
 using DataContracts = IxsaRen.ProjectCost.WebSuite.DataContracts;

@@ -1,3 +1,4 @@
+using System.Windows;
 namespace IxsaRen.ProjectCost.WebSuite.Client
 {
     /// <summary>

@@ -93,7 +93,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Client
         {
             get
             {
-                return (displayBy == DisplayBy.ID) ? this.Task.TaskId : this.Task.TaskDescription;
+                return (displayBy == DisplayBy.Id) ? this.Task.TaskId : this.Task.TaskDescription;
             }
         }
 
@@ -127,7 +127,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Client
         {
             get
             {
-                return (displayBy == DisplayBy.ID) ? this.Task.TaskDescription : this.Task.TaskId;
+                return (displayBy == DisplayBy.Id) ? this.Task.TaskDescription : this.Task.TaskId;
             }
         }
 

@@ -16,6 +16,19 @@ namespace IxsaRen.ProjectCost.WebSuite.DataContracts
             RateTypeId = String.Empty;
         }
 
+        /// <summary>
+        /// A copy of the given rate, for the client's cache.
+        /// </summary>
+        public ExchangeRate(ExchangeRate exchangeRate)
+        {
+            CurrencyId = exchangeRate.CurrencyId;
+            ExchangeDateTime = exchangeRate.ExchangeDateTime;
+            ExchangeTableId = exchangeRate.ExchangeTableId;
+            Rate = exchangeRate.Rate;
+            RateTypeId = exchangeRate.RateTypeId;
+            TransactionDate = exchangeRate.TransactionDate;
+        }
+
         [DataMember]
         public string CurrencyId { get; set; }
         [DataMember]

@@ -38,5 +38,31 @@ namespace IxsaRen.ProjectCost.WebSuite.DataContracts
         /// </summary>
         [DataMember]
         public bool HasEmulateUsers { get; set; }
+        [DataMember]
+        public bool HasProjectSecurityFunction { get; set; }
+        [DataMember]
+        public bool HasUserSecurityFunction { get; set; }
+        [DataMember]
+        public bool IsDefaultCompany { get; set; }
+        [DataMember]
+        public bool ProjectSecurityEnabled { get; set; }
+        [DataMember]
+        public bool ReasonCodeRequired { get; set; }
+        [DataMember]
+        public Uri SrsReportManagerUrl { get; set; }
+        [DataMember]
+        public bool SubmissionsEnabled { get; set; }
+        [DataMember]
+        public string UserDefinedCurrency1Label { get; set; }
+        [DataMember]
+        public string UserDefinedCurrency2Label { get; set; }
+        [DataMember]
+        public string UserDefinedDate1Label { get; set; }
+        [DataMember]
+        public string UserDefinedDate2Label { get; set; }
+        [DataMember]
+        public string UserDefinedString1Label { get; set; }
+        [DataMember]
+        public string UserDefinedString2Label { get; set; }
     }
 }

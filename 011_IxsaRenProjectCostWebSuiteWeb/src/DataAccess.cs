@@ -7,6 +7,7 @@ using System.Linq;
 using System.Reflection;
 using System.Security;
 using System.Security.Cryptography;
+using System.Security.Principal;
 using System.Text;
 using System.Web;
 using System.Xml;
@@ -16,7 +17,7 @@ using IxsaRen.ProjectCost.WebSuite.Shared.Extensions;
 
 namespace IxsaRen.ProjectCost.WebSuite.Web
 {
-    internal class DataAccess : IDisposable
+    internal partial class DataAccess : IDisposable
     {
         internal class SystemSettings
         {
@@ -46,6 +47,25 @@ namespace IxsaRen.ProjectCost.WebSuite.Web
             }
         }
 
+        /// <summary>
+        /// Connects for a signed-in user: to the given database, else the context's company, else
+        /// the system database; the user must exist and give the right password, if the context
+        /// holds one (a Windows identity holds none).
+        /// </summary>
+        internal DataAccess(DataAccessContext context, string databaseOverride = null)
+            : this(!string.IsNullOrWhiteSpace(databaseOverride) ? databaseOverride
+                : !string.IsNullOrWhiteSpace(context?.Database) ? context.Database : AppSettings.SystemDatabase)
+        {
+            LoginUser = GetLoginUser(context.LoginUserId);
+            // A Web API context keeps no password: its user was signed in by token or Windows identity.
+            if (LoginUser == null || (context.LoginPassword != null && !ValidatePassword(context.LoginPassword)))
+            {
+                throw new LoginFailedException(LoginFailedReason.InvalidCredentials, $"Login failed for {context.LoginUserId}");
+            }
+
+            SetContextInfo(LoginUser.UserId);
+        }
+
         internal bool Connected => sqlConnection?.State == ConnectionState.Open;
 
         internal SqlConnection Connection => sqlConnection;
@@ -64,7 +84,9 @@ namespace IxsaRen.ProjectCost.WebSuite.Web
 
         internal static byte[] GetSessionKey(bool includePrivateParameters)
         {
-            string fileName = HttpContext.Current.Server.MapPath("~/bin/SessionKey.xml");
+            // The application folder, as HttpRuntime knows it, maps ~/bin without a current request,
+            // which a WCF call under Mono's host does not have.
+            string fileName = Path.Combine(HttpRuntime.AppDomainAppPath, "bin", "SessionKey.xml");
             var sessionKey = new XmlDocument();
             try
             {
@@ -101,6 +123,12 @@ namespace IxsaRen.ProjectCost.WebSuite.Web
             }
 
             return null;
+        }
+
+        /// <summary>The project cost user that the Windows account is mapped to, or null.</summary>
+        internal static System.Threading.Tasks.Task<string> GetLoginUserIdAsync(WindowsIdentity windowsIdentity)
+        {
+            return System.Threading.Tasks.Task.FromResult(ProjectCostService.GetProjectCostUserFromWindowsIdentity(windowsIdentity));
         }
 
         internal static string HashPassword(string password, byte[] salt = null)
@@ -541,6 +569,17 @@ namespace IxsaRen.ProjectCost.WebSuite.Web
                 ? 30 : System.Web.Configuration.WebConfigurationManager.AppSettings[RecentTransactionLimitDaysSettingKey].ToInt(30);
             public static int RecentTransactionLimitNumber => System.Web.Configuration.WebConfigurationManager.AppSettings[RecentTransactionLimitNumberSettingKey].ToInt(50) < 0
                 ? 50 : System.Web.Configuration.WebConfigurationManager.AppSettings[RecentTransactionLimitNumberSettingKey].ToInt(50);
+            public static AttachmentTypes AttachmentTypes => (AttachmentTypes)AllowAttachmentTypes;
+            public static DataContracts.Approval.InitializeApprovalBy InitializeApprovalBy => System.Web.Configuration.WebConfigurationManager.AppSettings["InitializeApprovalBy"].ToEnum(DataContracts.Approval.InitializeApprovalBy.UserAndProjectSecurity);
+            public static bool DebugControllerEnabled => System.Web.Configuration.WebConfigurationManager.AppSettings["DebugControllerEnabled"].ToBoolean(false);
+            public static bool DisableSubmissionVoucherInfo => System.Web.Configuration.WebConfigurationManager.AppSettings["DisableSubmissionVoucherInfo"].ToBoolean(false);
+            public static string SecurityKey => System.Web.Configuration.WebConfigurationManager.AppSettings["SecurityKey"]?.Trim();
+            public static bool ServiceLogEnabled => System.Web.Configuration.WebConfigurationManager.AppSettings["ServiceLogEnabled"].ToBoolean(false);
+            public static int ServiceLogRetentionDays => System.Web.Configuration.WebConfigurationManager.AppSettings["ServiceLogRetentionDays"].ToInt(30);
+            public static bool SqlOverrideEnabled => System.Web.Configuration.WebConfigurationManager.AppSettings["SqlOverrideEnabled"].ToBoolean(false);
+            public static string SrsReportManagerUrlOverride => System.Web.Configuration.WebConfigurationManager.AppSettings["SrsReportManagerUrlOverride"]?.Trim();
+            public static bool TraceEnabled => System.Web.Configuration.WebConfigurationManager.AppSettings["TraceEnabled"].ToBoolean(false);
+            public static bool TraceRemoteEnabled => System.Web.Configuration.WebConfigurationManager.AppSettings["TraceRemoteEnabled"].ToBoolean(false);
             public static bool ShowSqlPasswordInTrace => System.Web.Configuration.WebConfigurationManager.AppSettings[ShowSqlPasswordInTraceSettingKey].ToBoolean(false);
             public static int SqlCommandTimeout => System.Web.Configuration.WebConfigurationManager.AppSettings[SqlCommandTimeoutKey].ToInt(30) <= 0
                 ? 30 : System.Web.Configuration.WebConfigurationManager.AppSettings[SqlCommandTimeoutKey].ToInt(30);
@@ -621,13 +660,13 @@ namespace IxsaRen.ProjectCost.WebSuite.Web
                         switch (attachmentTypes[0].ToLowerInvariant())
                         {
                             case "allow":
-                                allowAttachmentTypes = AllowAttachmentTypes.Allow;
+                                allowAttachmentTypes = AllowAttachmentTypes.AllowListed;
                                 AppSettings.attachmentTypeList = attachmentTypeList.ToArray();
                                 parseError = false;
                                 break;
 
                             case "deny":
-                                allowAttachmentTypes = AllowAttachmentTypes.Deny;
+                                allowAttachmentTypes = AllowAttachmentTypes.DenyListed;
                                 AppSettings.attachmentTypeList = attachmentTypeList.ToArray();
                                 parseError = false;
                                 break;
@@ -640,7 +679,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Web
 
                 if (parseError)
                 {
-                    allowAttachmentTypes = AllowAttachmentTypes.NoFileTypes;
+                    allowAttachmentTypes = AllowAttachmentTypes.All;
                     AppSettings.attachmentTypeList = new string[] { };
                 }
             }

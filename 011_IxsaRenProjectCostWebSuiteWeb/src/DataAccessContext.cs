@@ -9,7 +9,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Web
     /// Validated login details for one request, built either from a login attempt or from an
     /// existing session; the constructors throw rather than leave a partly filled instance.
     /// </summary>
-    internal class DataAccessContext
+    public class DataAccessContext
     {
         public DataAccessContext(LoginRequest loginRequest, string loginUserIdFromWindowsIdentity)
         {
@@ -115,6 +115,29 @@ namespace IxsaRen.ProjectCost.WebSuite.Web
             // No NewLoginPassword here: a password change is only carried by a login request.
             UserId = sessionContext.UserId;
         }
+
+        /// <summary>
+        /// A Web API request's context: the user was signed in by token or Windows identity, so no
+        /// password is kept; the company, if any, selects the database.
+        /// </summary>
+        public DataAccessContext(string loginUserId, string companyId, string userId)
+        {
+            if (String.IsNullOrWhiteSpace(loginUserId))
+            {
+                throw new ArgumentException("Missing LoginUserId");
+            }
+
+            Database = companyId ?? String.Empty;
+            LoginUserId = loginUserId;
+            UserId = String.IsNullOrWhiteSpace(userId) ? loginUserId : userId;
+        }
+
+        public DataAccessContext(string loginUserId)
+            : this(loginUserId, null, loginUserId)
+        {
+        }
+
+        public string CompanyId => Database;
 
         public string Database { get; private set; }
         public string LoginPassword { get; private set; }

@@ -2,6 +2,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Web
 {
     using System;
     using System.Reflection;
+    using System.Runtime.CompilerServices;
     using System.Web;
     using IxsaRen.ProjectCost.WebSuite.DataContracts;
     using IxsaRen.ProjectCost.WebSuite.Shared.Extensions;
@@ -12,6 +13,16 @@ namespace IxsaRen.ProjectCost.WebSuite.Web
     /// </summary>
     internal static class Log
     {
+        internal static void Warn(MethodBase callingMethod, string message)
+        {
+            Write(true, callingMethod, message, null, null, true);
+        }
+
+        internal static void Warn(MethodBase callingMethod, string message, Exception exception)
+        {
+            Write(true, callingMethod, message, exception, null, true);
+        }
+
         internal static void Warn(MethodBase callingMethod, string message, string loginUserId, bool writeToErrorsTable = true)
         {
             Write(true, callingMethod, message, null, loginUserId, writeToErrorsTable);
@@ -20,6 +31,27 @@ namespace IxsaRen.ProjectCost.WebSuite.Web
         internal static void Warn(MethodBase callingMethod, string message, Exception exception, string loginUserId, bool writeToErrorsTable = true)
         {
             Write(true, callingMethod, message, exception, loginUserId, writeToErrorsTable);
+        }
+
+        /// <summary>
+        /// The Web API form of Warn: the category is the calling member's name, and the error log
+        /// table is written off the request thread.
+        /// </summary>
+        internal static System.Threading.Tasks.Task WarnAsync(string message, string loginUserId = null, Exception exception = null, [CallerMemberName] string callerName = null)
+        {
+            var category = string.Format("{0}()", callerName);
+            WriteTrace(true, category, message, exception);
+            return System.Threading.Tasks.Task.Run(() => SaveErrorLog(category, message, exception, loginUserId));
+        }
+
+        internal static void WarnTrace(string message, [CallerMemberName] string callerName = null)
+        {
+            WriteTrace(true, string.Format("{0}()", callerName), message, null);
+        }
+
+        internal static void WriteTrace(string message = null, [CallerMemberName] string callerName = null)
+        {
+            WriteTrace(false, string.Format("{0}()", callerName), message, null);
         }
 
         internal static void Write(MethodBase callingMethod, string message)
@@ -76,6 +108,34 @@ namespace IxsaRen.ProjectCost.WebSuite.Web
             // Plain Write calls always pass false here, so only warnings ever reach the error
             // table.
             if (warn && writeToErrorsTable)
+            {
+                SaveErrorLog(category, message, exception, loginUserId);
+            }
+        }
+
+        private static void WriteTrace(bool warn, string category, string message, Exception exception)
+        {
+            var currentHttpContext = HttpContext.Current;
+            if (currentHttpContext?.Trace.IsEnabled ?? false)
+            {
+                if (warn)
+                {
+                    currentHttpContext.Trace.Warn(category, message, exception);
+                }
+                else
+                {
+                    currentHttpContext.Trace.Write(category, message);
+                }
+            }
+
+            if (warn || DataAccess.AppSettings.TraceEnabled)
+            {
+                System.Diagnostics.Trace.WriteLine(exception == null ? message : string.Format("{0}\r\n\r\n{1}", message, exception), category);
+            }
+        }
+
+        private static void SaveErrorLog(string category, string message, Exception exception, string loginUserId)
+        {
             {
                 try
                 {

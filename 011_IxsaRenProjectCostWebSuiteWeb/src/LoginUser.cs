@@ -1,9 +1,12 @@
 namespace IxsaRen.ProjectCost.WebSuite.Web
 {
+    using System.Collections.ObjectModel;
+    using IxsaRen.ProjectCost.WebSuite.DataContracts;
+
     /// <summary>
     /// Read-only snapshot of a user record; values are stored as given, with no checks.
     /// </summary>
-    internal class LoginUser
+    public class LoginUser
     {
         public LoginUser(string userId, string userName, string emailAddress, bool mustChangePassword, string windowsId, string encryptedPassword)
         {
@@ -14,6 +17,9 @@ namespace IxsaRen.ProjectCost.WebSuite.Web
             this.UserName = userName;
             this.WindowsId = windowsId;
         }
+
+        /// <summary>The companies the user may sign in to (filled when the user signs in).</summary>
+        public Collection<LoginUserCompany> Companies { get; } = new Collection<LoginUserCompany>();
 
         public string EmailAddress { get; private set; }
         /// <summary>

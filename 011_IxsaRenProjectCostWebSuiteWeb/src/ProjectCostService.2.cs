@@ -332,11 +332,11 @@ namespace IxsaRen.ProjectCost.WebSuite.Web
                         }
                     }
 
-                    // Runs the sub-category procedure once for each cost category from ActCost
-                    // through ProdRevenue. This relies on those enum members being contiguous in
+                    // Runs the sub-category procedure once for each cost category from Labor
+                    // through Adjustment. This relies on those enum members being contiguous in
                     // value. Adding a category outside that range leaves it out of the company.
-                    for (short index = (short) CostCategory.ActCost;
-                        index <= (short) CostCategory.ProdRevenue;
+                    for (short index = (short) CostCategory.Labor;
+                        index <= (short) CostCategory.Adjustment;
                         index++)
                     {
                         using (var sqlCommand = dataAccess.CreateSqlCommand(
@@ -561,7 +561,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Web
 
             // Undefined is rejected before any database work, because it is passed to the
             // procedure as its numeric value.
-            if (getPayCodeRatesRequest.TransactionType == TransactionType.Undefined)
+            if (getPayCodeRatesRequest.TransactionType == TransactionType.None)
             {
                 Log.Warn(MethodBase.GetCurrentMethod(), string.Format("TransactionType is " +
                     "out of range; {0}", getPayCodeRatesRequest.TransactionType), context.LoginUserId,

@@ -112,7 +112,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Web {
                                 task.TaskNumber = reader.GetInt("Task_TaskNumber");
                                 task.TimeAllowed = reader.GetBoolean("Task_TimeAllowed");
 
-                                if (transaction.TransactionType == TransactionType.ExpenseTransaction && !string.IsNullOrWhiteSpace(transaction.ExchangeTableId)) {
+                                if (transaction.TransactionType == TransactionType.Expense && !string.IsNullOrWhiteSpace(transaction.ExchangeTableId)) {
                                     exchangeRate = new ExchangeRate();
                                     exchangeRate.CurrencyId = transaction.CurrencyId;
                                     exchangeRate.ExchangeDateTime = transaction.ExchangeDateTime;

@@ -446,8 +446,8 @@ namespace IxsaRen.ProjectCost.WebSuite.Web
         {
             switch (source.ToUpperInvariant())
             {
-                case "PC": return PayCodeSource.ProjectCost;
-                case "UPR": return PayCodeSource.UnifiedPayroll;
+                case "PC": return PayCodeSource.PC;
+                case "UPR": return PayCodeSource.UPR;
                 default: return PayCodeSource.None;
             }
         }

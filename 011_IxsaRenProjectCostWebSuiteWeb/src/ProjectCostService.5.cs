@@ -47,7 +47,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Web
                         $"Context error: {ex.Message}\r\n{OperationContext.Current.RequestContext.RequestMessage}",
                         null,
                         true);
-                return new LoginResponse(LoginStatus.BadCredentials);
+                return new LoginResponse(LoginStatus.InvalidCredentials);
             }
 
             try
@@ -66,7 +66,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Web
                             "User Locked Out",
                             context.LoginUserId,
                             true);
-                    return new LoginResponse(LoginStatus.Lockout, "Locked out. Try again later");
+                    return new LoginResponse(LoginStatus.LockedOut, "Locked out. Try again later");
                 }
 
                 // Credential failures raised inside this block reach the LoginFailedException
@@ -88,7 +88,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Web
                             // The password requirements are returned so the client can show the
                             // rules before the user sends a new password together with the old
                             // one.
-                            return new LoginResponse(LoginStatus.PasswordChange, "Must Change Password", passwordRequirements);
+                            return new LoginResponse(LoginStatus.MustChangePassword, "Must Change Password", passwordRequirements);
                         }
                         else
                         {
@@ -111,7 +111,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Web
                             {
                                 // A rejected new password stops the login here. Nothing is written
                                 // to the last-login date or to the user defaults.
-                                return new LoginResponse(LoginStatus.PasswordRequirementsFailure);
+                                return new LoginResponse(LoginStatus.ChangePasswordError);
                             }
                         }
                     }
@@ -198,7 +198,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Web
                                 System.Reflection.MethodBase.GetCurrentMethod(),
                                 "No valid companies for this user", context.LoginUserId,
                                 true);
-                        return new LoginResponse(LoginStatus.NoCompanies, "No valid companies for this user");
+                        return new LoginResponse(LoginStatus.NoValidCompanies, "No valid companies for this user");
                     }
 
                     // With no flagged default, the first accepted company in the order the query
@@ -316,13 +316,13 @@ namespace IxsaRen.ProjectCost.WebSuite.Web
                     userDefaults.DefaultDisplayBy = StringExtensions.ToEnumOrDefault<DefaultDisplayBy>(userDefaultsDictionary[$"WebSuite.{UserDefaultType.DefaultDisplayBy}"]);
                     userDefaults.DefaultWebSuiteModule = StringExtensions.ToEnumOrDefault<WebSuiteModule>(userDefaultsDictionary[$"WebSuite.{UserDefaultType.DefaultWebSuiteModule}"]);
 
-                    userDefaults.ApprovalDefaults.DefaultApproveBy = StringExtensions.ToEnumOrDefault<Approval.DefaultApproveBy>(userDefaultsDictionary[$"WebSuite.Approval.{UserDefaultTypeApproval.DefaultApproveBy}"]);
-                    userDefaults.ApprovalDefaults.DefaultIncludeApprovalType = StringExtensions.ToEnumOrDefault<Approval.DefaultIncludeApprovalType>(userDefaultsDictionary[$"WebSuite.Approval.{UserDefaultTypeApproval.DefaultIncludeApprovalType}"]);
-                    userDefaults.ApprovalDefaults.DefaultIncludeRejectionType = StringExtensions.ToEnumOrDefault<Approval.DefaultIncludeRejectionType>(userDefaultsDictionary[$"WebSuite.Approval.{UserDefaultTypeApproval.DefaultIncludeRejectionType}"]);
-                    userDefaults.ApprovalDefaults.DefaultIncludeTransactionType = StringExtensions.ToEnumOrDefault<Approval.DefaultIncludeTransactionType>(userDefaultsDictionary[$"WebSuite.Approval.{UserDefaultTypeApproval.DefaultIncludeTransactionType}"]);
-                    userDefaults.ApprovalDefaults.DefaultView = StringExtensions.ToEnumOrDefault<Approval.DefaultView>(userDefaultsDictionary[$"WebSuite.Approval.{UserDefaultTypeApproval.DefaultView}"]);
-                    userDefaults.ApprovalDefaults.DefaultViewHierarchyBy = StringExtensions.ToEnumOrDefault<Approval.HierarchyType>(userDefaultsDictionary[$"WebSuite.Approval.{UserDefaultTypeApproval.DefaultViewHierarchyBy}"]);
-                    userDefaults.ApprovalDefaults.DefaultViewRejectionBy = StringExtensions.ToEnumOrDefault<Approval.DefaultViewRejectionBy>(userDefaultsDictionary[$"WebSuite.Approval.{UserDefaultTypeApproval.DefaultViewRejectionBy}"]);
+                    userDefaults.ApprovalDefaults.DefaultApproveBy = StringExtensions.ToEnumOrDefault<DataContracts.Approval.DefaultApproveBy>(userDefaultsDictionary[$"WebSuite.Approval.{UserDefaultTypeApproval.DefaultApproveBy}"]);
+                    userDefaults.ApprovalDefaults.DefaultIncludeApprovalType = StringExtensions.ToEnumOrDefault<DataContracts.Approval.DefaultIncludeApprovalType>(userDefaultsDictionary[$"WebSuite.Approval.{UserDefaultTypeApproval.DefaultIncludeApprovalType}"]);
+                    userDefaults.ApprovalDefaults.DefaultIncludeRejectionType = StringExtensions.ToEnumOrDefault<DataContracts.Approval.DefaultIncludeRejectionType>(userDefaultsDictionary[$"WebSuite.Approval.{UserDefaultTypeApproval.DefaultIncludeRejectionType}"]);
+                    userDefaults.ApprovalDefaults.DefaultIncludeTransactionType = StringExtensions.ToEnumOrDefault<DataContracts.Approval.DefaultIncludeTransactionType>(userDefaultsDictionary[$"WebSuite.Approval.{UserDefaultTypeApproval.DefaultIncludeTransactionType}"]);
+                    userDefaults.ApprovalDefaults.DefaultView = StringExtensions.ToEnumOrDefault<DataContracts.Approval.DefaultView>(userDefaultsDictionary[$"WebSuite.Approval.{UserDefaultTypeApproval.DefaultView}"]);
+                    userDefaults.ApprovalDefaults.DefaultViewHierarchyBy = StringExtensions.ToEnumOrDefault<DataContracts.Approval.HierarchyType>(userDefaultsDictionary[$"WebSuite.Approval.{UserDefaultTypeApproval.DefaultViewHierarchyBy}"]);
+                    userDefaults.ApprovalDefaults.DefaultViewRejectionBy = StringExtensions.ToEnumOrDefault<DataContracts.Approval.DefaultViewRejectionBy>(userDefaultsDictionary[$"WebSuite.Approval.{UserDefaultTypeApproval.DefaultViewRejectionBy}"]);
                     userDefaults.ApprovalDefaults.DisplayOriginating = StringExtensions.ToBooleanOrDefault(userDefaultsDictionary[$"WebSuite.Approval.{UserDefaultTypeApproval.DisplayOriginating}"]);
                     userDefaults.ApprovalDefaults.DisplayVendorInvoiceNumber = StringExtensions.ToBooleanOrDefault(userDefaultsDictionary[$"WebSuite.Approval.{UserDefaultTypeApproval.DisplayVendorInvoiceNumber}"]);
 
@@ -379,12 +379,12 @@ namespace IxsaRen.ProjectCost.WebSuite.Web
                         true);
                 // The message carries the full exception text back to the client, not just a
                 // status.
-                return new LoginResponse(LoginStatus.BadCredentials,$"Login failed: {ex}");
+                return new LoginResponse(LoginStatus.InvalidCredentials,$"Login failed: {ex}");
             }
             catch (MustChangePasswordException)
             {
                 Log.Write(System.Reflection.MethodBase.GetCurrentMethod(), "Must change password");
-                return new LoginResponse(LoginStatus.PasswordChange, "Must change password");
+                return new LoginResponse(LoginStatus.MustChangePassword, "Must change password");
             }
             catch (SqlException ex)
             {

@@ -1,7 +1,5 @@
-using IxsaRen.Common.Extensions;
 using IxsaRen.ProjectCost.WebSuite.DataContracts;
 using IxsaRen.ProjectCost.WebSuite.DataContracts.Approval;
-using IxsaRen.ProjectCost.WebSuite.DataContracts.Extensions;
 using IxsaRen.ProjectCost.WebSuite.DataContracts.TimeExpense;
 using IxsaRen.ProjectCost.WebSuite.Shared.Extensions;
 using System;

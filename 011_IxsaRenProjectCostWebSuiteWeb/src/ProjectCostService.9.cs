@@ -207,7 +207,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Web
                 {
                     switch (saveStatementTransactionsRequest.Action)
                     {
-                        case SaveStatementTransactionsAction.Add:
+                        case SaveStatementTransactionsAction.Import:
                             using (SqlCommand sqlCommand = dataAccess.CreateSqlCommand(Web.TimeExpense.Sql.ImportStatementTransaction))
                             {
                                 foreach (StatementTransaction importedStatementTransaction in saveStatementTransactionsRequest.StatementTransactions)

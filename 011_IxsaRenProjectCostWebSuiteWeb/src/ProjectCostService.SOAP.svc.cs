@@ -87,7 +87,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Web {
 				foreach (var statementProject in statementTransactions.Where(st => st.ProjectId != null).GroupBy(st => st.ProjectId)) {
 					// SingleOrDefault throws if two projects share a ProjectNumber. The general
 					// catch then turns that into an "Unexpected Exception" response.
-					var project = projectsRespose.Projects.SingleOrDefault(p => p.ProjectNumber == statementProject.Key);
+					var project = projectsRespose.Projects.SingleOrDefault(p => p.ProjectId == statementProject.Key);
 					// A project missing from the user's project list, or one with ExpenseAllowed
 					// false or null, marks every transaction on that project invalid for both
 					// project and task. Its tasks are then not looked up at all.
@@ -110,7 +110,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Web {
 							// SingleOrDefault throws if two tasks in the project share a
 							// TaskNumber. That is reported the same way as a duplicate project
 							// number.
-							var task = tasksRespose.Tasks.SingleOrDefault(t => t.TaskNumber == statementTask.Key);
+							var task = tasksRespose.Tasks.SingleOrDefault(t => t.TaskId == statementTask.Key);
 							// Same rule one level down: an unknown task, or one whose
 							// ExpenseAllowed is not true, flags only the task. ProjectInvalid
 							// stays false because the project itself accepted expenses.

@@ -74,9 +74,9 @@ namespace IxsaRen.ProjectCost.WebSuite.Web
           // recognised GetTransactionBy reaches the success response.
           switch (getTransactionsRequest.GetTransactionBy)
           {
-            // Task and BillingTask share one statement and differ only in @WorkflowStatus (1 here,
-            // 4 for billing). User and BillingUser work the same way.
-            case GetTransactionBy.Task:
+            // ApprovalTaskNumber and ReviewApprovedTaskNumber share one statement and differ only in @WorkflowStatus (1 here,
+            // 4 for billing). ApprovalUserNumber and ReviewApprovedUserNumber work the same way.
+            case GetTransactionBy.ApprovalTaskNumber:
               using (var sqlCommand = dal.CreateSqlCommand(Approval.Sql.GetDetailTransactionsByTaskNumber))
               {
                 sqlCommand.AddString("@ProcessUserID", 15, context.LoginUserId);
@@ -85,7 +85,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Web
                 addSqlParameters(sqlCommand);
               }
               break;
-            case GetTransactionBy.User:
+            case GetTransactionBy.ApprovalUserNumber:
               using (var sqlCommand = dal.CreateSqlCommand(Approval.Sql.GetDetailTransactionsByUserNumber))
               {
                 sqlCommand.AddString("@ProcessUserID", 15, context.LoginUserId);
@@ -95,7 +95,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Web
               }
               break;
             // The customer and rejection statements take no @WorkflowStatus parameter.
-            case GetTransactionBy.Customer:
+            case GetTransactionBy.CustomerNumber:
               using (var sqlCommand = dal.CreateSqlCommand(Approval.Sql.GetDetailTransactionsByCustomerNumber))
               {
                 sqlCommand.AddString("@ProcessUserID", 15, context.LoginUserId);
@@ -110,7 +110,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Web
                 addSqlParameters(sqlCommand);
               }
               break;
-            case GetTransactionBy.BillingTask:
+            case GetTransactionBy.ReviewApprovedTaskNumber:
               using (var sqlCommand = dal.CreateSqlCommand(Approval.Sql.GetDetailTransactionsByTaskNumber))
               {
                 sqlCommand.AddString("@ProcessUserID", 15, context.LoginUserId);
@@ -119,7 +119,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Web
                 addSqlParameters(sqlCommand);
               }
               break;
-            case GetTransactionBy.BillingUser:
+            case GetTransactionBy.ReviewApprovedUserNumber:
               using (var sqlCommand = dal.CreateSqlCommand(Approval.Sql.GetDetailTransactionsByUserNumber))
               {
                 sqlCommand.AddString("@ProcessUserID", 15, context.LoginUserId);

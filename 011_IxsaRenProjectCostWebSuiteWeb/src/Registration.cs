@@ -41,6 +41,19 @@ namespace IxsaRen.ProjectCost.WebSuite.Web
             GetCommonRegistrationInfo(context, database);
         }
 
+        /// <summary>
+        /// The Web API's form: the company's registration for the signed-in user (read on a
+        /// worker thread, so the user is taken from the request first).
+        /// </summary>
+        internal static System.Threading.Tasks.Task<Registration> CreateAsync(string companyId)
+        {
+            var loginUserId = Authentication.LoginUserId;
+            return System.Threading.Tasks.Task.Run(() => new Registration(new DataAccessContext(loginUserId), companyId));
+        }
+
+        /// <summary>The installed product's major.minor version.</summary>
+        internal Version Version => new Version(productVersionMajor, productVersionMinor);
+
         internal bool EnterpriseSuiteModuleRegistered
         {
             get

@@ -129,6 +129,60 @@ namespace IxsaRen.ProjectCost.WebSuite.Web
             }
         }
 
+        internal static string GetCurrencies {
+            get {
+                return GetString("GetCurrencies");
+            }
+        }
+
+        internal static string GetExchangeRate {
+            get {
+                return GetString("GetExchangeRate");
+            }
+        }
+
+        internal static string GetExtendedInfo {
+            get {
+                return GetString("GetExtendedInfo");
+            }
+        }
+
+        internal static string GetPayGroup {
+            get {
+                return GetString("GetPayGroup");
+            }
+        }
+
+        internal static string GetProjects_SecurityFunction {
+            get {
+                return GetString("GetProjects_SecurityFunction");
+            }
+        }
+
+        internal static string GetProjects_SecurityView {
+            get {
+                return GetString("GetProjects_SecurityView");
+            }
+        }
+
+        internal static string GetSubCostCategories {
+            get {
+                return GetString("GetSubCostCategories");
+            }
+        }
+
+        internal static string GetTasks_SecurityFunction {
+            get {
+                return GetString("GetTasks_SecurityFunction");
+            }
+        }
+
+        internal static string GetTasks_SecurityView {
+            get {
+                return GetString("GetTasks_SecurityView");
+            }
+        }
+
         internal static string GetSystemSettings {
             get {
                 return GetString("GetSystemSettings");
@@ -322,6 +376,15 @@ namespace IxsaRen.ProjectCost.WebSuite.Web
                         { "GetReasonCodes", "IxsaRen.ProjectCost.WebSuite.Web.Sql.GetReasonCodes.sql|string" },
                         { "GetReasonMessages", "IxsaRen.ProjectCost.WebSuite.Web.Sql.GetReasonMessages.sql|string" },
                         { "GetRecordNote", "IxsaRen.ProjectCost.WebSuite.Web.Sql.GetRecordNote.sql|string" },
+                        { "GetCurrencies", "IxsaRen.ProjectCost.WebSuite.Web.Sql.GetCurrencies.sql|string" },
+                        { "GetExchangeRate", "IxsaRen.ProjectCost.WebSuite.Web.Sql.GetExchangeRate.sql|string" },
+                        { "GetExtendedInfo", "IxsaRen.ProjectCost.WebSuite.Web.Sql.GetExtendedInfo.sql|string" },
+                        { "GetPayGroup", "IxsaRen.ProjectCost.WebSuite.Web.Sql.GetPayGroup.sql|string" },
+                        { "GetProjects_SecurityFunction", "IxsaRen.ProjectCost.WebSuite.Web.Sql.GetProjects_SecurityFunction.sql|string" },
+                        { "GetProjects_SecurityView", "IxsaRen.ProjectCost.WebSuite.Web.Sql.GetProjects_SecurityView.sql|string" },
+                        { "GetSubCostCategories", "IxsaRen.ProjectCost.WebSuite.Web.Sql.GetSubCostCategories.sql|string" },
+                        { "GetTasks_SecurityFunction", "IxsaRen.ProjectCost.WebSuite.Web.Sql.GetTasks_SecurityFunction.sql|string" },
+                        { "GetTasks_SecurityView", "IxsaRen.ProjectCost.WebSuite.Web.Sql.GetTasks_SecurityView.sql|string" },
                         { "GetSystemSettings", "IxsaRen.ProjectCost.WebSuite.Web.Sql.GetSystemSettings.sql|string" },
                         { "GetTasks", "IxsaRen.ProjectCost.WebSuite.Web.Sql.GetTasks.sql|string" },
                         { "GetTasksByHierarchy", "IxsaRen.ProjectCost.WebSuite.Web.Sql.GetTasksByHierarchy.sql|string" },

@@ -18,6 +18,10 @@ namespace DevExpress.DataAccess {
         public bool Valid { get; set; }
         public string ExceptionMessage { get; set; }
     }
+    public interface IDataComponent : System.ComponentModel.IComponent {
+        string Name { get; set; }
+        string DataMember { get; }
+    }
     public delegate void ValidateCustomSqlQueryEventHandler(object sender, ValidateCustomSqlQueryEventArgs e);
 }
 
@@ -101,7 +105,10 @@ namespace DevExpress.DataAccess.Sql {
         }
     }
 
-    public class SqlDataSource : System.ComponentModel.Component {
+    public interface IDBSchemaProviderEx { }
+    public class SqlDataSource : System.ComponentModel.Component, DevExpress.DataAccess.IDataComponent {
+        // The member a report binds to: the first query.
+        public string DataMember { get { return queries.Count > 0 ? queries[0].Name : null; } }
         public static bool AllowCustomSqlQueries { get; set; }
         readonly SqlQueryCollection queries = new SqlQueryCollection();
         readonly SqlDataConnection connection = new SqlDataConnection();
@@ -137,7 +144,7 @@ namespace DevExpress.DataAccess.Sql {
 
 namespace DevExpress.DataAccess.Wizard {
     [Flags]
-    public enum SqlWizardOptions { None = 0, EnableCustomSql = 1, QueryBuilderLight = 2, DisableNewConnections = 4, AlwaysSaveCredentials = 8, QueryBuilderDiagramView = 16, DisableSqlEditorInQueryBuilder = 32 }
+    public enum SqlWizardOptions { None = 0, EnableCustomSql = 1, QueryBuilderLight = 2, DisableNewConnections = 4, AlwaysSaveCredentials = 8, QueryBuilderDiagramView = 16, DisableSqlEditorInQueryBuilder = 32, HideCustomQueryInputTable = 128, EditLayout = 256 }
 }
 
 namespace DevExpress.DataAccess.Wizard.Model {
@@ -148,6 +155,10 @@ namespace DevExpress.DataAccess.Wizard.Model {
     public interface IDataSourceModel {
         IDataConnection DataConnection { get; set; }
         object RealDataSource { get; set; }
+    }
+    public interface IDataComponentModelWithConnection : IDataSourceModel {
+        bool ShouldSaveConnection { get; set; }
+        bool SaveCredentials { get; set; }
     }
     public interface IEFDataSourceModel : IDataSourceModel {
         string DataMember { get; set; }
@@ -165,7 +176,9 @@ namespace DevExpress.DataAccess.Wizard.Model {
         public string Name { get; private set; }
         public override string ToString() { return Name; }
     }
-    public class DataSourceModel : IEFDataSourceModel {
+    public class DataSourceModel : IEFDataSourceModel, IDataComponentModelWithConnection {
+        public bool ShouldSaveConnection { get; set; }
+        public bool SaveCredentials { get; set; }
         public IDataConnection DataConnection { get; set; }
         public object RealDataSource { get; set; }
         public string DataMember { get; set; }
@@ -173,9 +186,17 @@ namespace DevExpress.DataAccess.Wizard.Model {
     }
 }
 
-namespace DevExpress.DataAccess.Wizard.Presenters {
+namespace DevExpress.DataAccess.Wizard {
+    using DevExpress.DataAccess;
+    using DevExpress.DataAccess.Wizard.Services;
     public class DataComponentCreator {
-        public object CreateDataComponent(IDataSourceModel model) {
+        // A new connection the user chose to keep is saved under its name, with credentials when allowed.
+        public static void SaveConnectionIfShould(IDataComponentModelWithConnection model, IConnectionStorageService storage) {
+            if(model == null || storage == null || !model.ShouldSaveConnection || !storage.CanSaveConnection || model.DataConnection == null)
+                return;
+            storage.SaveConnection(model.DataConnection.Name, model.DataConnection, model.SaveCredentials);
+        }
+        public virtual IDataComponent CreateDataComponent(IDataSourceModel model) {
             var dataSource = model.RealDataSource as SqlDataSource;
             var connection = model.DataConnection as SqlDataConnection;
             if(dataSource == null && connection != null)

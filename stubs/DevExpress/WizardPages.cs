@@ -101,3 +101,7 @@ namespace DevExpress.DataAccess.Wizard.Presenters {
         public override bool MoveNextEnabled { get { return View.GetConnectionParameters() != null; } }
     }
 }
+
+namespace DevExpress.DataAccess.UI.Wizard.Views {
+    static class NamespaceHolder { }
+}

@@ -42,12 +42,24 @@ namespace DevExpress.DataAccess.Wizard.Views {
         public int Id { get; set; }
         public int ParentId { get; set; }
         public string Name { get; set; }
-        public bool Checked { get; set; }
+        public bool? Selected { get; set; }
     }
     public delegate void ItemUpdatedEventHandler(object sender, ItemUpdatedEventArgs e);
     public class ItemUpdatedEventArgs : EventArgs {
-        public ItemUpdatedEventArgs(int id) { Id = id; }
-        public int Id { get; private set; }
+        public ItemUpdatedEventArgs(MultiQueryItem item) { Item = item; }
+        public MultiQueryItem Item { get; private set; }
+    }
+    // Keeps a page's copy of the query list in the order of the view's list.
+    public static class MultiQueryItemListExtensions {
+        public static void AddNew(this IList<MultiQueryItem> items, MultiQueryItem item, IList<MultiQueryItem> source) {
+            items.Insert(Math.Min(source.IndexOf(item), items.Count), item);
+        }
+        public static void RemoveExisting(this IList<MultiQueryItem> items, MultiQueryItem item) { items.Remove(item); }
+        public static void Update(this IList<MultiQueryItem> items, MultiQueryItem item, IList<MultiQueryItem> source) {
+            var index = source.IndexOf(item);
+            if(index >= 0 && index < items.Count)
+                items[index] = item;
+        }
     }
     public interface IMultiQueryConfigurePageView {
         BindingList<MultiQueryItem> Items { get; set; }
@@ -74,6 +86,10 @@ namespace DevExpress.DataAccess.Wizard.Services {
 }
 
 namespace DevExpress.XtraReports.Wizards {
+    public class XRDataComponentCreator : DevExpress.DataAccess.Wizard.DataComponentCreator { }
+    public static class XRDataSourceType {
+        public static readonly DevExpress.DataAccess.Wizard.Model.DataSourceType NoData = new DevExpress.DataAccess.Wizard.Model.DataSourceType("NoData");
+    }
     public enum TemplateValueType { Percentage, Fixed }
     public enum TemplateValueRange { Item, Total }
     public enum ReportStyleId { Bold, Casual, Compact, Corporate, Formal }
@@ -111,6 +127,7 @@ namespace DevExpress.XtraReports.Wizards {
 }
 
 namespace DevExpress.XtraReports.Wizards.Presenters {
+    public class ChooseReportTypePage<TModel> where TModel : ReportModel { }
     public class MasterDetailFieldModel {
         public string Name { get; set; }
         public string DisplayName { get; set; }
@@ -118,9 +135,71 @@ namespace DevExpress.XtraReports.Wizards.Presenters {
         public MasterDetailFieldModel Parent { get; set; }
         public ObservableCollection<MasterDetailFieldModel> Children { get; } = new ObservableCollection<MasterDetailFieldModel>();
     }
+    public class FieldEventArgs : EventArgs {
+        public FieldEventArgs(object field) { Field = field; }
+        public object Field { get; private set; }
+    }
     public class MasterDetailQueryModel {
+        public bool CheckState { get; set; }
         public string Name { get; set; }
         public string DisplayName { get; set; }
+    }
+}
+
+namespace DevExpress.XtraReports.Wizards.Builder {
+    using DevExpress.XtraReports.UI;
+    public interface IComponentFactory {
+        IComponent Create(Type type);
+    }
+    // Builds a report from the wizard's model. The layout engine is not rebuilt: the report gets the hooks
+    // for its type, a title in the report header when the model names one, and the bands every report needs.
+    public class WizardReportBuilder {
+        readonly Func<IComponentFactory> createComponentFactory;
+        public WizardReportBuilder(Func<IComponentFactory> createComponentFactory, bool designMode) { this.createComponentFactory = createComponentFactory; }
+        protected IComponentFactory CreateComponentFactory() { return createComponentFactory(); }
+        public virtual void Build(XtraReport report, ReportModel model) {
+            switch(model.ReportType) {
+                case ReportType.Empty: return;
+                case ReportType.Label: BeforeBuildLabelReport(report, model); AfterBuildLabelReport(report); return;
+                case ReportType.Vertical: BeforeBuildVerticalReport(report, model); break;
+                case ReportType.Template: BeforeBuildTemplateReport(report, model); break;
+                default: BeforeBuildStandardReport(report, model); break;
+            }
+            if(!string.IsNullOrEmpty(model.ReportTitle)) {
+                var header = new ReportHeaderBand();
+                header.Controls.Add(new XRLabel { Name = "label1", Text = model.ReportTitle, HeightF = 25 });
+                header.UpdateBounds();
+                report.Bands.Add(header);
+            }
+        }
+        protected virtual void BeforeBuildLabelReport(XtraReport report, ReportModel model) { }
+        protected virtual void AfterBuildLabelReport(XtraReport report) { }
+        protected virtual void BeforeBuildStandardReport(XtraReport report, ReportModel model) { }
+        protected virtual void BeforeBuildVerticalReport(XtraReport report, ReportModel model) { }
+        protected virtual void BeforeBuildTemplateReport(XtraReport report, ReportModel model) { }
+    }
+}
+
+namespace DevExpress.XtraReports.Wizards.Native {
+    using System.Linq;
+    using DevExpress.XtraReports.UI;
+    using DevExpress.XtraReports.Wizards.Builder;
+    public class ReportComponentFactory {
+        public ReportComponentFactory(XtraReport report, IComponentFactory factory) { Report = report; Factory = factory; }
+        public XtraReport Report { get; private set; }
+        public IComponentFactory Factory { get; private set; }
+        public T Create<T>() where T : IComponent { return (T)Factory.Create(typeof(T)); }
+    }
+    public static class ReportLayoutBuilderBase {
+        // Adds the margin bands and the detail band (vertical detail for a vertical report) a report lacks.
+        public static void AddMissingBands(XtraReport report, ReportComponentFactory factory, bool isVerticalReport) {
+            if(!report.Bands.Any(b => b is TopMarginBand))
+                report.Bands.Add(factory.Create<TopMarginBand>());
+            if(isVerticalReport ? !report.Bands.Any(b => b is VerticalDetailBand) : !report.Bands.Any(b => b is DetailBand))
+                report.Bands.Add(isVerticalReport ? (Band)factory.Create<VerticalDetailBand>() : factory.Create<DetailBand>());
+            if(!report.Bands.Any(b => b is BottomMarginBand))
+                report.Bands.Add(factory.Create<BottomMarginBand>());
+        }
     }
 }
 
@@ -189,6 +268,12 @@ namespace DevExpress.XtraReports.Wizards.Views {
         void ShowWaitIndicator(bool show);
     }
     public interface IConfigureReportPageSettingsPageView {
+        float PaperWidth { get; set; }
+        float PaperHeight { get; set; }
+        float LeftMargin { get; set; }
+        float RightMargin { get; set; }
+        float TopMargin { get; set; }
+        float BottomMargin { get; set; }
         void Initialize(IEnumerable<PaperSize> paperSizes, IEnumerable<GraphicsUnitInfo> units);
         void RefreshViewer();
         void SetDisplayFormat(string mask, string formatString);

@@ -19,30 +19,50 @@ namespace DevExpress.XtraReports.Wizards {
         public ReportType ReportType { get; set; }
         public string ReportTitle { get; set; }
     }
-    public class XtraReportModel : ReportModel { }
+    public class XtraReportModel : ReportModel {
+        public string RealDataMember { get { return DataMember; } }
+        public object DataSchema { get; set; }
+    }
 }
 
 namespace DevExpress.Xpf.DataAccess.DataSourceWizard {
     public interface IDataSourceWizardCustomizationService {
         bool TryCreateDataSource(IDataSourceModel model, out object dataSource, out string dataMember);
     }
+    // A service registration: the service type and how its instance is had.
     public abstract class EntryBase {
         public Type ServiceType { get; set; }
+        protected abstract object GetInstanceCore();
+        public T GetInstance<T>() { return (T)GetInstanceCore(); }
     }
     public class InstanceEntry : EntryBase {
         public object Instance { get; set; }
+        protected override object GetInstanceCore() { return Instance; }
+    }
+    public class TypeEntry : EntryBase {
+        public Type ImplementationType { get; set; }
+        object instance;
+        protected override object GetInstanceCore() { return instance ?? (instance = Activator.CreateInstance(ImplementationType ?? ServiceType)); }
     }
     public static class ServicesRegistryExtensions {
-        // The instance registered last for T wins.
-        public static T GetInstance<T>(this IEnumerable<EntryBase> registry) where T : class {
-            return registry == null ? null : registry.OfType<InstanceEntry>().Where(e => e.ServiceType == typeof(T)).Select(e => e.Instance as T).LastOrDefault(x => x != null);
+        // The entry registered last for T wins; none gives the default.
+        public static T GetInstance<T>(this IEnumerable<EntryBase> registry) {
+            var entry = registry == null ? null : registry.LastOrDefault(e => e.ServiceType == typeof(T));
+            return entry == null ? default(T) : entry.GetInstance<T>();
         }
-        public static T GetCustomizationService<T>(this IEnumerable<EntryBase> registry) where T : class { return registry.GetInstance<T>(); }
     }
     // A wizard page's view model: the text the wizard shows above the page.
     public abstract class WizardPageBase : DevExpress.Mvvm.BindableBase {
         public abstract string Description { get; }
+        public event EventHandler CommandsChanged;
+        // Tells the page's commands to query their state again.
+        protected void RaiseCanExecuteChanged(System.Linq.Expressions.Expression<Action> commandMethod) { CommandsChanged?.Invoke(this, EventArgs.Empty); }
     }
+    public static class EventHandlerExtensions {
+        public static void Raise(this EventHandler handler, object sender) { handler?.Invoke(sender, EventArgs.Empty); }
+        public static void Raise<T>(this EventHandler<T> handler, object sender, T args) where T : EventArgs { handler?.Invoke(sender, args); }
+    }
+
     public class ChooseDataSourceTypePage : WizardPageBase {
         public ChooseDataSourceTypePage(DevExpress.DataAccess.Wizard.Services.DataSourceTypes dataSourceTypes) { DataSourceTypes = dataSourceTypes; }
         public DevExpress.DataAccess.Wizard.Services.DataSourceTypes DataSourceTypes { get; private set; }
@@ -177,5 +197,20 @@ namespace DevExpress.Mvvm.UI {
             var visible = value is Visibility && (Visibility)value == Visibility.Visible;
             return Inverse ? !visible : visible;
         }
+    }
+}
+
+namespace DevExpress.Xpf.Utils.Themes {
+    // A resource key made of a theme key value of T; keys are equal when their values are.
+    public abstract class ThemeKeyExtensionBase<T> : ResourceKey {
+        public T ResourceKey { get; set; }
+        public override System.Reflection.Assembly Assembly { get { return GetType().Assembly; } }
+        public override object ProvideValue(IServiceProvider serviceProvider) { return this; }
+        public override bool Equals(object obj) {
+            var other = obj as ThemeKeyExtensionBase<T>;
+            return other != null && other.GetType() == GetType() && EqualityComparer<T>.Default.Equals(other.ResourceKey, ResourceKey);
+        }
+        public override int GetHashCode() { return ResourceKey == null ? 0 : ResourceKey.GetHashCode(); }
+        public override string ToString() { return GetType().Name + ":" + ResourceKey; }
     }
 }

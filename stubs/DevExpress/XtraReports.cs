@@ -26,6 +26,11 @@ namespace DevExpress.XtraReports.UI {
     }
     public enum BandKind { None, TopMargin, ReportHeader, PageHeader, GroupHeader, Detail, DetailReport, GroupFooter, ReportFooter, PageFooter, BottomMargin, SubBand, VerticalHeader, VerticalDetail, VerticalTotal }
     public enum ReportUnit { HundredthsOfAnInch, TenthsOfAMillimeter, Pixels }
+    public static class ReportUnitExtensions {
+        public static float ToDpi(this ReportUnit unit) {
+            return unit == ReportUnit.TenthsOfAMillimeter ? 254f : unit == ReportUnit.Pixels ? 96f : 100f;
+        }
+    }
     public enum DataBindingMode { Bindings, Expressions, ExpressionsAdvanced }
     public static class DataBindingModeExtensions {
         public static bool HasBindings(this DataBindingMode mode) { return mode == DataBindingMode.Bindings; }
@@ -46,8 +51,26 @@ namespace DevExpress.XtraReports.UI {
         public System.Drawing.PointF LocationF { get { return new System.Drawing.PointF(LeftF, TopF); } set { LeftF = value.X; TopF = value.Y; } }
         public System.Drawing.RectangleF BoundsF { get { return new System.Drawing.RectangleF(LocationF, SizeF); } set { LocationF = value.Location; SizeF = value.Size; } }
         public float Dpi { get; set; } = 100f;
+        public System.Drawing.Font Font { get; set; }
+        // Grows the control to hold its children.
+        public void UpdateBounds() {
+            foreach(var c in Controls) {
+                c.UpdateBounds();
+                if(!(this is XtraReportBase))
+                    HeightF = Math.Max(HeightF, c.TopF + c.HeightF);
+            }
+        }
         public XRControl Parent { get; internal set; }
+        // The smallest size a control may take: one screen pixel in the control's units.
+        public System.Drawing.Size GetMinSize() {
+            var side = Math.Max(1, (int)Math.Ceiling(Dpi / 96f));
+            return new System.Drawing.Size(side, side);
+        }
         public XRControlCollection Controls { get { return controls ?? (controls = new XRControlCollection(this)); } }
+        ExpressionBindingCollection expressionBindings;
+        public ExpressionBindingCollection ExpressionBindings { get { return expressionBindings ?? (expressionBindings = new ExpressionBindingCollection()); } }
+        XRBindingCollection dataBindings;
+        public XRBindingCollection DataBindings { get { return dataBindings ?? (dataBindings = new XRBindingCollection(this)); } }
         public XtraReport Report {
             get {
                 for(var c = this; c != null; c = c.Parent)
@@ -100,19 +123,62 @@ namespace DevExpress.XtraReports.UI {
     public class XRTableCell : XRLabel {
         public XRTableRow Row { get { return Parent as XRTableRow; } }
     }
-    public class XRPictureBox : XRControl { }
-    public class XRLine : XRControl { }
-    public class XRShape : XRControl { }
-    public class XRRichText : XRControl { }
+    public class XRPictureBox : XRControl {
+        public DevExpress.XtraPrinting.ImageAlignment ImageAlignment { get; set; }
+        public DevExpress.XtraPrinting.Drawing.ImageSource ImageSource { get; set; }
+        public string ImageUrl { get; set; }
+        public DevExpress.XtraPrinting.ImageSizeMode Sizing { get; set; }
+    }
+    public class XRLine : XRControl {
+        public int LineWidth { get; set; }
+    }
+    public class XRShape : XRControl {
+        public int LineWidth { get; set; }
+        public DevExpress.XtraPrinting.Shape.ShapeBase Shape { get; set; }
+    }
+    public class XRRichText : XRControl {
+        public string[] Lines { get; set; }
+    }
     public class XRCheckBox : XRControl { }
     public class XRBarCode : XRControl { }
     public class XRZipCode : XRControl { }
     public class XRPageInfo : XRControl { }
     public class XRPageBreak : XRControl { }
     public class XRCharacterComb : XRControl { }
-    public class XRSparkline : XRControl { }
+    public class XRSparkline : XRControl {
+        public object DataAdapter { get; set; }
+        public string DataMember { get; set; }
+        public object DataSource { get; set; }
+        public object View { get; set; }
+    }
     public class XRGauge : XRControl { }
-    public class XRChart : XRControl { }
+    public class XRChart : XRControl {
+        public object AnnotationRepository { get; set; }
+        public object Annotations { get; set; }
+        public object BackImage { get; set; }
+        public object DataAdapter { get; set; }
+        public string DataMember { get; set; }
+        public object DataSource { get; set; }
+        public object Diagram { get; set; }
+        public object EmptyChartText { get; set; }
+        public object FillStyle { get; set; }
+        public object ImageType { get; set; }
+        public string IndicatorsPaletteName { get; set; }
+        public object Legend { get; set; }
+        public object Legends { get; set; }
+        public object Padding { get; set; }
+        public object PaletteBaseColorNumber { get; set; }
+        public string PaletteName { get; set; }
+        public object PivotGridDataSourceOptions { get; set; }
+        public object Scripts { get; set; }
+        public object Series { get; set; }
+        public string SeriesDataMember { get; set; }
+        public object SeriesNameTemplate { get; set; }
+        public object SeriesSorting { get; set; }
+        public object SeriesTemplate { get; set; }
+        public object SmallChartText { get; set; }
+        public object Titles { get; set; }
+    }
     public class XRTableOfContents : XRControl { }
     public abstract class XRCrossBandControl : XRControl {
         public Band StartBand { get; set; }
@@ -147,15 +213,20 @@ namespace DevExpress.XtraReports.UI {
     public class PageHeaderBand : Band { public override BandKind BandKind { get { return BandKind.PageHeader; } } }
     public class PageFooterBand : Band { public override BandKind BandKind { get { return BandKind.PageFooter; } } }
     public abstract class GroupBand : Band { }
-    public class GroupHeaderBand : GroupBand { public override BandKind BandKind { get { return BandKind.GroupHeader; } } }
+    public class GroupHeaderBand : GroupBand {
+        public object DrillDownControl { get; set; } public override BandKind BandKind { get { return BandKind.GroupHeader; } } }
     public class GroupFooterBand : GroupBand { public override BandKind BandKind { get { return BandKind.GroupFooter; } } }
-    public class DetailBand : Band { public override BandKind BandKind { get { return BandKind.Detail; } } }
+    public class DetailBand : Band {
+        public object DrillDownControl { get; set; } public override BandKind BandKind { get { return BandKind.Detail; } } }
     public class SubBand : Band { public override BandKind BandKind { get { return BandKind.SubBand; } } }
     public abstract class VerticalBand : Band { }
     public class VerticalHeaderBand : VerticalBand { public override BandKind BandKind { get { return BandKind.VerticalHeader; } } }
     public class VerticalDetailBand : VerticalBand { public override BandKind BandKind { get { return BandKind.VerticalDetail; } } }
     public class VerticalTotalBand : VerticalBand { public override BandKind BandKind { get { return BandKind.VerticalTotal; } } }
     public abstract class XtraReportBase : Band {
+        public object DataAdapter { get; set; }
+        public string FilterString { get; set; }
+        public string XmlDataPath { get; set; }
         public object DataSource { get; set; }
         public string DataMember { get; set; }
         public BandCollection Bands { get { return new BandCollection(this); } }
@@ -178,10 +249,17 @@ namespace DevExpress.XtraReports.UI {
         public string Name { get; set; }
     }
     public class FormattingRule : Component {
+        public object Formatting { get; set; }
         public string Name { get; set; }
         public string Condition { get; set; }
     }
     public class XtraReport : XtraReportBase {
+        public object DataSourceSchema { get; set; }
+        public string PrinterName { get; set; }
+        public object ScriptLanguage { get; set; }
+        public object ScriptReferences { get; set; }
+        public object Scripts { get; set; }
+        public string StyleSheetPath { get; set; }
         public override BandKind BandKind { get { return BandKind.None; } }
         public ReportUnit ReportUnit { get; set; }
         public DataBindingMode DataBindingMode { get; set; }
@@ -219,6 +297,21 @@ namespace DevExpress.XtraReports.UI {
         public bool IsBuildingPages { get; private set; }
         public void StopPageBuilding() { IsBuildingPages = false; }
         public void SaveLayout(Stream stream) { SaveLayoutToXml(stream); }
+        // Empties the report: bands, controls, parameters, styles and rules.
+        public void ClearContent() {
+            Controls.Clear();
+            Parameters.Clear();
+            StyleSheet.Clear();
+            FormattingRuleSheet.Clear();
+        }
+        // Drops the report's components: its data source and every control.
+        public void DestroyComponents() {
+            var ds = DataSource as IDisposable;
+            DataSource = null;
+            Controls.Clear();
+            if(ds != null)
+                ds.Dispose();
+        }
         public void SaveLayoutToXml(string fileName) {
             using(var stream = File.Create(fileName))
                 SaveLayoutToXml(stream);
@@ -319,6 +412,74 @@ namespace DevExpress.XtraReports.UI {
 }
 
 namespace DevExpress.XtraReports.Native {
+    using DevExpress.XtraReports.UI;
+    public static class ReportHelper {
+        // The data source the report's bound controls read: the report's own.
+        public static object GetEffectiveDataSource(XtraReport report) { return report.DataSource; }
+    }
+}
+
+namespace DevExpress.XtraReports.Native.Data {
+    public class XRDataContext : IDisposable {
+        public XRDataContext(object owner, bool suppressListFilling) { }
+        public void Dispose() { }
+    }
+    public class DataContextUtils {
+        readonly XRDataContext context;
+        public DataContextUtils(XRDataContext context) { this.context = context; }
+        // The public properties of the rows the data source gives under dataMember.
+        public PropertyDescriptor[] GetDisplayedProperties(object dataSource, string dataMember, object filter) {
+            var list = dataSource as IList;
+            var source = dataSource as IListSource;
+            if(list == null && source != null)
+                list = source.GetList();
+            var item = list != null && list.Count > 0 ? list[0] : list == null ? dataSource : null;
+            return item == null ? new PropertyDescriptor[0] : TypeDescriptor.GetProperties(item).Cast<PropertyDescriptor>().ToArray();
+        }
+    }
+}
+
+namespace DevExpress.XtraReports.Serialization {
+    public static class XRNameCreationService {
+        // "SqlDataSource" gives "sqlDataSource": the type name with a lower-case first letter.
+        public static string GetDefaultBaseName(Type type) {
+            var name = type.Name;
+            return name.Length == 0 ? name : char.ToLowerInvariant(name[0]) + name.Substring(1);
+        }
+    }
+}
+
+namespace DevExpress.Xpo.DB {
+    public class SelectStatementResultRow {
+        public SelectStatementResultRow(object[] values) { Values = values; }
+        public object[] Values { get; private set; }
+    }
+}
+
+namespace DevExpress.DataAccess.Native.Data {
+    public class DataView : IList {
+        readonly List<DevExpress.Xpo.DB.SelectStatementResultRow> rows;
+        public DataView(DevExpress.Xpo.DB.SelectStatementResultRow[] rows) { this.rows = rows.ToList(); }
+        public List<PropertyDescriptor> ColumnDescriptors { get; } = new List<PropertyDescriptor>();
+        public int Count { get { return rows.Count; } }
+        public object this[int index] { get { return rows[index]; } set { rows[index] = (DevExpress.Xpo.DB.SelectStatementResultRow)value; } }
+        public bool IsReadOnly { get { return true; } }
+        public bool IsFixedSize { get { return true; } }
+        public object SyncRoot { get { return this; } }
+        public bool IsSynchronized { get { return false; } }
+        public int Add(object value) { throw new NotSupportedException(); }
+        public void Clear() { throw new NotSupportedException(); }
+        public bool Contains(object value) { return rows.Contains(value as DevExpress.Xpo.DB.SelectStatementResultRow); }
+        public int IndexOf(object value) { return rows.IndexOf(value as DevExpress.Xpo.DB.SelectStatementResultRow); }
+        public void Insert(int index, object value) { throw new NotSupportedException(); }
+        public void Remove(object value) { throw new NotSupportedException(); }
+        public void RemoveAt(int index) { throw new NotSupportedException(); }
+        public void CopyTo(Array array, int index) { ((ICollection)rows).CopyTo(array, index); }
+        public IEnumerator GetEnumerator() { return rows.GetEnumerator(); }
+    }
+}
+
+namespace DevExpress.Data.Browsing {
     static class NamespaceHolder { }
 }
 
@@ -354,6 +515,20 @@ namespace DevExpress.XtraReports.Parameters {
 }
 
 namespace DevExpress.XtraPrinting {
+    public static class GraphicsUnitConverter {
+        public static float Convert(float value, float fromDpi, float toDpi) { return value * toDpi / fromDpi; }
+    }
+    public static class GraphicsUnitExtensions {
+        public static float ToDpi(this System.Drawing.GraphicsUnit unit) {
+            switch(unit) {
+                case System.Drawing.GraphicsUnit.Point: return 72f;
+                case System.Drawing.GraphicsUnit.Inch: return 1f;
+                case System.Drawing.GraphicsUnit.Document: return 300f;
+                case System.Drawing.GraphicsUnit.Millimeter: return 25.4f;
+                default: return 96f;
+            }
+        }
+    }
     public class ExceptionEventArgs : EventArgs {
         public ExceptionEventArgs(Exception exception) { Exception = exception; }
         public Exception Exception { get; private set; }

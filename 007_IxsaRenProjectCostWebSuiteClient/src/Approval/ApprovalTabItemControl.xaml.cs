@@ -1,4 +1,3 @@
-using IxsaRen.ProjectCost.WebSuite.Client.Resources;
 using IxsaRen.ProjectCost.WebSuite.Shared;
 using IxsaRen.ProjectCost.WebSuite.Shared.Extensions;
 using System.Windows;

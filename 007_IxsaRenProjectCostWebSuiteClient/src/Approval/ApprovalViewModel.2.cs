@@ -3,20 +3,6 @@ using IxsaRen.ProjectCost.WebSuite.DataContracts.Approval;
 
 namespace IxsaRen.ProjectCost.WebSuite.Client.Approval
 {
-    public enum WorkflowStatus
-    {
-        /// <summary>
-        /// The first member is the default, so a status never assigned reads as NotSet.
-        /// </summary>
-        NotSet,
-        Submitted,
-        Rejected,
-        Resubmitted,
-        Approved,
-        NotRequired,
-        Completed
-    }
-   
     public enum IncludeApprovalType
     {
         /// <summary>

@@ -1,3 +1,4 @@
+using TransactionType = IxsaRen.ProjectCost.WebSuite.DataContracts.TransactionType;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -350,11 +351,11 @@ namespace IxsaRen.ProjectCost.WebSuite.Client.Approval
                             switch (ViewHierarchyBy)
                             {
                                 case ViewHierarchyBy.Task:
-                                    getTransactionBy = GetTransactionBy.TaskNumber;
+                                    getTransactionBy = GetTransactionBy.ApprovalTaskNumber;
                                     break;
 
                                 case ViewHierarchyBy.User:
-                                    getTransactionBy = GetTransactionBy.OriginatorId;
+                                    getTransactionBy = GetTransactionBy.ApprovalUserNumber;
                                     break;
 
                                 default:
@@ -676,11 +677,11 @@ namespace IxsaRen.ProjectCost.WebSuite.Client.Approval
                     switch (ViewHierarchyBy)
                     {
                         case ViewHierarchyBy.Task:
-                            getTransactionBy = GetTransactionBy.TaskNumber;
+                            getTransactionBy = GetTransactionBy.ApprovalTaskNumber;
                             break;
 
                         case ViewHierarchyBy.User:
-                            getTransactionBy = GetTransactionBy.OriginatorId;
+                            getTransactionBy = GetTransactionBy.ApprovalUserNumber;
                             break;
 
                         default:

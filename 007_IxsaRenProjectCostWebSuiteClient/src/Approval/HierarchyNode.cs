@@ -1,3 +1,4 @@
+using TransactionType = IxsaRen.ProjectCost.WebSuite.DataContracts.TransactionType;
 namespace IxsaRen.ProjectCost.WebSuite.Client.Approval
 {
     using System;
@@ -355,7 +356,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Client.Approval
             {
                 // The same NodeType numbers mean different icons depending on the hierarchy type.
                 // Unmatched combinations get None.
-                if (hierarchyNodeField.HierarchyType == DataContracts.Approval.HierarchyType.Summary)
+                if (hierarchyNodeField.HierarchyType == DataContracts.Approval.HierarchyType.Task)
                 {
                     switch (NodeType)
                     {
@@ -365,7 +366,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Client.Approval
                             return NodeIconType.Task;
                     }
                 }
-                else if (hierarchyNodeField.HierarchyType == DataContracts.Approval.HierarchyType.Supervisor)
+                else if (hierarchyNodeField.HierarchyType == DataContracts.Approval.HierarchyType.User)
                 {
                     switch (NodeType)
                     {

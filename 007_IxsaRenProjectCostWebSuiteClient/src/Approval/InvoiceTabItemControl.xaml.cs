@@ -172,7 +172,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Client.Approval
 
 			this._contentLoaded = true;
 
-			Application.LoadComponent(this, new Uri("/IxsaRen.ProjectCost.WebSuite.Client;component/Approval/InvoiceTabItemControl.xaml", UriKind.Relative));
+			Application.LoadComponent(this, new Uri("/IxsaRen.ProjectCost.WebSuite.Client;component/src/Approval/InvoiceTabItemControl.xaml", UriKind.Relative));
 
 			this.invoiceBusyIndicator = (BusyIndicator)this.FindName("invoiceBusyIndicator");
 			this.layoutRoot = (Grid)this.FindName("layoutRoot");

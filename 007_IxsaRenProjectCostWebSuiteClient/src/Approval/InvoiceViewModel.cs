@@ -1,3 +1,4 @@
+using WorkflowStatus = IxsaRen.ProjectCost.WebSuite.DataContracts.WorkflowStatus;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

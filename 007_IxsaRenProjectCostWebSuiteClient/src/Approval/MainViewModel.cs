@@ -396,7 +396,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Client.Approval
         {
             GetHierarchyRequest request = new GetHierarchyRequest();
             request.Context = App.Data.GetEncryptedSessionContext();
-            request.WorkflowStatus = IxsaRen.ProjectCost.WebSuite.DataContracts.WorkflowStatus.Pending;
+            request.WorkflowStatus = IxsaRen.ProjectCost.WebSuite.DataContracts.WorkflowStatus.Submitted;
 
             AsyncUserState userState = new AsyncUserState();
             ProjectCostServiceClient client = new ProjectCostServiceClient();

@@ -116,10 +116,10 @@ namespace IxsaRen.ProjectCost.WebSuite.Client.Approval
             {
                 switch (reasonMessageField.AuthorUserType)
                 {
-                    case DataContracts.UserType.GreatPlains:
+                    case DataContracts.UserType.GP:
                         return "(GP User)";
 
-                    case DataContracts.UserType.ProjectCost:
+                    case DataContracts.UserType.PC:
                         return "(Project Cost User)";
 
                     // Any other user type shows no label.

@@ -7,27 +7,9 @@ using System.Windows.Data;
 using IxsaRen.ProjectCost.WebSuite.Client.ProjectCostService;
 using IxsaRen.ProjectCost.WebSuite.DataContracts;
 using IxsaRen.ProjectCost.WebSuite.DataContracts.Approval;
-using IxsaRen.ProjectCost.WebSuite.Shared.Utility;
 
 namespace IxsaRen.ProjectCost.WebSuite.Client.Approval
 {
-	/// <summary>
-	/// None is never set by the constructor or the boolean setters, but if it holds,
-	/// IncludeTransaction shows nothing.
-	/// </summary>
-	public enum ViewRejectionSelection
-	{
-		None,
-		Mine,
-		All,
-	}
-	public enum IncludeRejectionSelection
-	{
-		None,
-		Resubmitted,
-		Rejected,
-		All,
-	}
 	public class RejectionsViewModel : Observable
 	{
 		#region Private Members
@@ -409,7 +391,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Client.Approval
 		    if(this.ActiveTransactions.Any(t => t.DetailsRetrieved == false))
 		    {
                 // go retrieve them
-		        this.mainViewModel.GetTransactionDetails(GetTransactionBy.Filter, 0, null);
+		        this.mainViewModel.GetTransactionDetails(GetTransactionBy.Rejection, 0, null);
 		    }
 		}
 

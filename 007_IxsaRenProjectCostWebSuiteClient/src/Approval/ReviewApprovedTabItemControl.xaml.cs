@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using IxsaRen.ProjectCost.WebSuite.Client.ProjectCostService;
 using IxsaRen.ProjectCost.WebSuite.Shared.Extensions;
-using IxsaRen.ProjectCost.WebSuite.Shared.Utility;
 using IxsaRen.RSA;
 
 namespace IxsaRen.ProjectCost.WebSuite.Client.Approval

@@ -250,10 +250,10 @@ namespace IxsaRen.ProjectCost.WebSuite.Client.Approval
                             switch (this.ViewHierarchyBy)
                             {
                                 case ViewHierarchyBy.Task:
-                                    getBy = GetTransactionBy.Task;
+                                    getBy = GetTransactionBy.ReviewApprovedTaskNumber;
                                     break;
                                 case ViewHierarchyBy.User:
-                                    getBy = GetTransactionBy.User;
+                                    getBy = GetTransactionBy.ReviewApprovedUserNumber;
                                     break;
                                 default:
                                     // An unknown hierarchy type skips the fetch; the grid still
@@ -489,10 +489,10 @@ namespace IxsaRen.ProjectCost.WebSuite.Client.Approval
                     switch (this.ViewHierarchyBy)
                     {
                         case ViewHierarchyBy.Task:
-                            getBy = GetTransactionBy.Task;
+                            getBy = GetTransactionBy.ReviewApprovedTaskNumber;
                             break;
                         case ViewHierarchyBy.User:
-                            getBy = GetTransactionBy.User;
+                            getBy = GetTransactionBy.ReviewApprovedUserNumber;
                             break;
                         default:
                             return;

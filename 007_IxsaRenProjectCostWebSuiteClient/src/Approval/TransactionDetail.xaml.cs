@@ -5,10 +5,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
-using System.Windows.Controls.Data;
-using IxsaRen.ProjectCost.WebSuite.Client.Shared;
-using IxsaRen.ProjectCost.WebSuite.Client.Shared.Forecasting;
-using SecurityServiceReference = IxsaRen.ProjectCost.WebSuite.Client.SecurityServiceReference;
 using IxsaRen.ProjectCost.WebSuite.Shared.Extensions;
 using IxsaRen.ProjectCost.WebSuite.Client.Approval;
 

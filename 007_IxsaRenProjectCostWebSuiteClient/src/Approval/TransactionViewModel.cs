@@ -4,9 +4,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Media.Imaging;
-using IxsaRen.ProjectCost.WebSuite.Client.Caching;
 using IxsaRen.ProjectCost.WebSuite.DataContracts.Approval;
-using IxsaRen.ProjectCost.WebSuite.DataContracts.Common;
 using IxsaRen.ProjectCost.WebSuite.Shared.Extensions;
 
 namespace IxsaRen.ProjectCost.WebSuite.Client.Approval
@@ -224,11 +222,11 @@ namespace IxsaRen.ProjectCost.WebSuite.Client.Approval
         {
             get
             {
-                return ((((this.BillingWorkflowStatus == IxsaRen.ProjectCost.WebSuite.DataContracts.Common.WorkflowStatus.Submitted)
-                                 || (this.BillingWorkflowStatus == IxsaRen.ProjectCost.WebSuite.DataContracts.Common.WorkflowStatus.Rejected))
-                                 || (this.BillingWorkflowStatus == IxsaRen.ProjectCost.WebSuite.DataContracts.Common.WorkflowStatus.Resubmitted))
+                return ((((this.BillingWorkflowStatus == IxsaRen.ProjectCost.WebSuite.DataContracts.WorkflowStatus.Submitted)
+                                 || (this.BillingWorkflowStatus == IxsaRen.ProjectCost.WebSuite.DataContracts.WorkflowStatus.Rejected))
+                                 || (this.BillingWorkflowStatus == IxsaRen.ProjectCost.WebSuite.DataContracts.WorkflowStatus.Resubmitted))
                                  || (((this.ViewType == IxsaRen.ProjectCost.WebSuite.Client.Approval.ViewType.ReviewApprovedView)
-                                     && (this.BillingWorkflowStatus == IxsaRen.ProjectCost.WebSuite.DataContracts.Common.WorkflowStatus.Approved))));
+                                     && (this.BillingWorkflowStatus == IxsaRen.ProjectCost.WebSuite.DataContracts.WorkflowStatus.Approved))));
             }
         }
 
@@ -361,7 +359,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Client.Approval
             }
         }
 
-        public IxsaRen.ProjectCost.WebSuite.DataContracts.Common.WorkflowStatus BillingWorkflowStatus
+        public IxsaRen.ProjectCost.WebSuite.DataContracts.WorkflowStatus BillingWorkflowStatus
         {
             get
             {
@@ -380,18 +378,18 @@ namespace IxsaRen.ProjectCost.WebSuite.Client.Approval
                 switch (this.ViewType)
                 {
                     case IxsaRen.ProjectCost.WebSuite.Client.Approval.ViewType.ApprovalView:
-                        return this.Transaction.BillingWorkflowStatus == IxsaRen.ProjectCost.WebSuite.DataContracts.Common.WorkflowStatus.Submitted;
+                        return this.Transaction.BillingWorkflowStatus == IxsaRen.ProjectCost.WebSuite.DataContracts.WorkflowStatus.Submitted;
 
                     case IxsaRen.ProjectCost.WebSuite.Client.Approval.ViewType.InvoiceView:
-                        return ((this.Transaction.BillingWorkflowStatus == IxsaRen.ProjectCost.WebSuite.DataContracts.Common.WorkflowStatus.Submitted)
-                                        || (this.Transaction.BillingWorkflowStatus == IxsaRen.ProjectCost.WebSuite.DataContracts.Common.WorkflowStatus.Approved));
+                        return ((this.Transaction.BillingWorkflowStatus == IxsaRen.ProjectCost.WebSuite.DataContracts.WorkflowStatus.Submitted)
+                                        || (this.Transaction.BillingWorkflowStatus == IxsaRen.ProjectCost.WebSuite.DataContracts.WorkflowStatus.Approved));
 
                     case IxsaRen.ProjectCost.WebSuite.Client.Approval.ViewType.RejectionsView:
-                        return ((this.Transaction.BillingWorkflowStatus == IxsaRen.ProjectCost.WebSuite.DataContracts.Common.WorkflowStatus.Rejected)
-                                        || (this.Transaction.BillingWorkflowStatus == IxsaRen.ProjectCost.WebSuite.DataContracts.Common.WorkflowStatus.Resubmitted));
+                        return ((this.Transaction.BillingWorkflowStatus == IxsaRen.ProjectCost.WebSuite.DataContracts.WorkflowStatus.Rejected)
+                                        || (this.Transaction.BillingWorkflowStatus == IxsaRen.ProjectCost.WebSuite.DataContracts.WorkflowStatus.Resubmitted));
 
                     case IxsaRen.ProjectCost.WebSuite.Client.Approval.ViewType.ReviewApprovedView:
-                        return this.Transaction.BillingWorkflowStatus == IxsaRen.ProjectCost.WebSuite.DataContracts.Common.WorkflowStatus.Approved;
+                        return this.Transaction.BillingWorkflowStatus == IxsaRen.ProjectCost.WebSuite.DataContracts.WorkflowStatus.Approved;
                 }
 
                 return false;
@@ -409,18 +407,18 @@ namespace IxsaRen.ProjectCost.WebSuite.Client.Approval
                 switch (this.ViewType)
                 {
                     case IxsaRen.ProjectCost.WebSuite.Client.Approval.ViewType.ApprovalView:
-                        return this.Transaction.CostWorkflowStatus == IxsaRen.ProjectCost.WebSuite.DataContracts.Common.WorkflowStatus.Submitted;
+                        return this.Transaction.CostWorkflowStatus == IxsaRen.ProjectCost.WebSuite.DataContracts.WorkflowStatus.Submitted;
 
                     case IxsaRen.ProjectCost.WebSuite.Client.Approval.ViewType.InvoiceView:
-                        return ((this.Transaction.CostWorkflowStatus == IxsaRen.ProjectCost.WebSuite.DataContracts.Common.WorkflowStatus.Submitted)
-                                        || (this.Transaction.CostWorkflowStatus == IxsaRen.ProjectCost.WebSuite.DataContracts.Common.WorkflowStatus.Approved));
+                        return ((this.Transaction.CostWorkflowStatus == IxsaRen.ProjectCost.WebSuite.DataContracts.WorkflowStatus.Submitted)
+                                        || (this.Transaction.CostWorkflowStatus == IxsaRen.ProjectCost.WebSuite.DataContracts.WorkflowStatus.Approved));
 
                     case IxsaRen.ProjectCost.WebSuite.Client.Approval.ViewType.RejectionsView:
-                        return ((this.Transaction.CostWorkflowStatus == IxsaRen.ProjectCost.WebSuite.DataContracts.Common.WorkflowStatus.Rejected)
-                                        || (this.Transaction.CostWorkflowStatus == IxsaRen.ProjectCost.WebSuite.DataContracts.Common.WorkflowStatus.Resubmitted));
+                        return ((this.Transaction.CostWorkflowStatus == IxsaRen.ProjectCost.WebSuite.DataContracts.WorkflowStatus.Rejected)
+                                        || (this.Transaction.CostWorkflowStatus == IxsaRen.ProjectCost.WebSuite.DataContracts.WorkflowStatus.Resubmitted));
 
                     case IxsaRen.ProjectCost.WebSuite.Client.Approval.ViewType.ReviewApprovedView:
-                        return this.Transaction.CostWorkflowStatus == IxsaRen.ProjectCost.WebSuite.DataContracts.Common.WorkflowStatus.Approved;
+                        return this.Transaction.CostWorkflowStatus == IxsaRen.ProjectCost.WebSuite.DataContracts.WorkflowStatus.Approved;
                 }
 
                 return false;
@@ -456,11 +454,11 @@ namespace IxsaRen.ProjectCost.WebSuite.Client.Approval
         {
             get
             {
-                return ((((this.CostWorkflowStatus == IxsaRen.ProjectCost.WebSuite.DataContracts.Common.WorkflowStatus.Submitted)
-                                 || (this.CostWorkflowStatus == IxsaRen.ProjectCost.WebSuite.DataContracts.Common.WorkflowStatus.Rejected))
-                                 || (this.CostWorkflowStatus == IxsaRen.ProjectCost.WebSuite.DataContracts.Common.WorkflowStatus.Resubmitted))
+                return ((((this.CostWorkflowStatus == IxsaRen.ProjectCost.WebSuite.DataContracts.WorkflowStatus.Submitted)
+                                 || (this.CostWorkflowStatus == IxsaRen.ProjectCost.WebSuite.DataContracts.WorkflowStatus.Rejected))
+                                 || (this.CostWorkflowStatus == IxsaRen.ProjectCost.WebSuite.DataContracts.WorkflowStatus.Resubmitted))
                                  || (((this.ViewType == IxsaRen.ProjectCost.WebSuite.Client.Approval.ViewType.ReviewApprovedView)
-                                     && (this.CostWorkflowStatus == IxsaRen.ProjectCost.WebSuite.DataContracts.Common.WorkflowStatus.Approved))));
+                                     && (this.CostWorkflowStatus == IxsaRen.ProjectCost.WebSuite.DataContracts.WorkflowStatus.Approved))));
             }
         }
 
@@ -540,7 +538,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Client.Approval
             }
         }
 
-        public IxsaRen.ProjectCost.WebSuite.DataContracts.Common.WorkflowStatus CostWorkflowStatus
+        public IxsaRen.ProjectCost.WebSuite.DataContracts.WorkflowStatus CostWorkflowStatus
         {
             get
             {
@@ -600,7 +598,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Client.Approval
             }
         }
 
-        public IxsaRen.ProjectCost.WebSuite.DataContracts.Common.DisplayBy DisplayBy
+        public IxsaRen.ProjectCost.WebSuite.Client.DisplayBy DisplayBy
         {
             get
             {
@@ -683,8 +681,8 @@ namespace IxsaRen.ProjectCost.WebSuite.Client.Approval
         {
             get
             {
-                return ((this.BillingWorkflowStatus == IxsaRen.ProjectCost.WebSuite.DataContracts.Common.WorkflowStatus.Submitted)
-                                || (this.CostWorkflowStatus == IxsaRen.ProjectCost.WebSuite.DataContracts.Common.WorkflowStatus.Submitted));
+                return ((this.BillingWorkflowStatus == IxsaRen.ProjectCost.WebSuite.DataContracts.WorkflowStatus.Submitted)
+                                || (this.CostWorkflowStatus == IxsaRen.ProjectCost.WebSuite.DataContracts.WorkflowStatus.Submitted));
             }
         }
 
@@ -942,7 +940,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Client.Approval
             }
         }
 
-        public IxsaRen.ProjectCost.WebSuite.DataContracts.Common.TransactionType TransactionType
+        public IxsaRen.ProjectCost.WebSuite.DataContracts.TransactionType TransactionType
         {
             get
             {

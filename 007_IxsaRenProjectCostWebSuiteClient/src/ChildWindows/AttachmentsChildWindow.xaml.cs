@@ -11,6 +11,8 @@ namespace IxsaRen.ProjectCost.WebSuite.Client.ChildWindows
 	using IxsaRen.ProjectCost.WebSuite.Client.ProjectCostService;
 	using IxsaRen.ProjectCost.WebSuite.DataContracts;
 	using IxsaRen.ProjectCost.WebSuite.Shared.Extensions;
+	using Attachment = IxsaRen.ProjectCost.WebSuite.Client.Attachment;
+	using ProjectCostServiceClient = IxsaRen.ProjectCost.WebSuite.Client.ProjectCostServiceClient;
 
 	public partial class AttachmentsChildWindow : ChildWindow
 	{
@@ -367,18 +369,18 @@ namespace IxsaRen.ProjectCost.WebSuite.Client.ChildWindows
 				this.attachmentTypeList = App.Data.SystemSettings.AttachmentTypeList;
 			}
 
-			// With Only, a null or empty list refuses every type. With Exclude, an empty list
+			// With AllowListed, a null or empty list refuses every type. With DenyListed, an empty list
 			// allows every type.
 			switch (this.allowAttachmentTypes.Value)
 			{
 				// Only listed file types are allowed.
-				case AllowAttachmentTypes.Only:
+				case AllowAttachmentTypes.AllowListed:
 					return this.attachmentTypeList.Any(t => t.Equals(fileType, StringComparison.OrdinalIgnoreCase));
 				// Anything but listed file types are allowed.
-				case AllowAttachmentTypes.Exclude:
+				case AllowAttachmentTypes.DenyListed:
 					return !this.attachmentTypeList.Any(t => t.Equals(fileType, StringComparison.OrdinalIgnoreCase));
 				// All file types except otherwise restricted are allowed.
-				case AllowAttachmentTypes.Anything:
+				case AllowAttachmentTypes.All:
 				default:
 					return true;
 			}

@@ -113,17 +113,17 @@ namespace IxsaRen.ProjectCost.WebSuite.Client.ChildWindows
 
             // The To Do List approval view is only offered when invoice approval is allowed for
             // the current company.
-            DefaultApprovalViewItems.Enable(DefaultView.ToDoList, ApprovalInvoiceAllowed);
+            DefaultApprovalViewItems.Enable(DefaultView.Invoice, ApprovalInvoiceAllowed);
             
             // The expense views need expense entry to be turned on in the system settings and
             // allowed for the current user. Time views need time entry turned on. Timesheets need
             // submissions, and contractual timesheets need project security.
-            DefaultTimeExpenseViewItems.Enable(TimeExpense.DefaultView.ExpenseDataList,
+            DefaultTimeExpenseViewItems.Enable(TimeExpense.DefaultView.Expense,
                 !App.Data.SystemSettings.DisableExpense && App.Data.CurrentUser.ExpenseAllowed);
-            DefaultTimeExpenseViewItems.Enable(TimeExpense.DefaultView.TimeDataList, !App.Data.SystemSettings.DisableTime);
-            DefaultTimeExpenseViewItems.Enable(TimeExpense.DefaultView.TimeSheets, App.Data.CurrentCompany.SubmissionsEnabled);
-            DefaultTimeExpenseViewItems.Enable(TimeExpense.DefaultView.ContractualTimeSheets, App.Data.CurrentCompany.ProjectSecurityEnabled);
-            DefaultTimeExpenseViewItems.Enable(TimeExpense.DefaultView.ExpenseReports,
+            DefaultTimeExpenseViewItems.Enable(TimeExpense.DefaultView.Time, !App.Data.SystemSettings.DisableTime);
+            DefaultTimeExpenseViewItems.Enable(TimeExpense.DefaultView.Submit, App.Data.CurrentCompany.SubmissionsEnabled);
+            DefaultTimeExpenseViewItems.Enable(TimeExpense.DefaultView.Rejections, App.Data.CurrentCompany.ProjectSecurityEnabled);
+            DefaultTimeExpenseViewItems.Enable(TimeExpense.DefaultView.Statements,
                 !App.Data.SystemSettings.DisableExpense && App.Data.CurrentUser.ExpenseAllowed);
 
             //---------------------------------------------------------------------

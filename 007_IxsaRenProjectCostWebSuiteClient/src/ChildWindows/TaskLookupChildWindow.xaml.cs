@@ -1,4 +1,4 @@
-using IxsaRen.ProjectCost.WebSuite.Client.Resources;
+using TransactionType = IxsaRen.ProjectCost.WebSuite.DataContracts.TransactionType;
 using IxsaRen.ProjectCost.WebSuite.Shared.Extensions;
 using System;
 using System.Collections.Generic;
@@ -40,7 +40,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Client.ChildWindows
 
       // Setting IsChecked here raises Checked, which runs DisplayByRadioButton_Checked against the
       // still empty TaskNodes.
-      if (App.Data.DisplayBy == DisplayBy.ID)
+      if (App.Data.DisplayBy == DisplayBy.Id)
       {
         this.displayByIdRadioButton.IsChecked = true;
       }
@@ -100,7 +100,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Client.ChildWindows
 
     private void DisplayByRadioButton_Checked(object sender, RoutedEventArgs e)
     {
-      DisplayBy displayBy = this.displayByIdRadioButton.IsChecked == true ? DisplayBy.ID : DisplayBy.Description;
+      DisplayBy displayBy = this.displayByIdRadioButton.IsChecked == true ? DisplayBy.Id : DisplayBy.Description;
 
       if (TaskNodes != null)
       {

@@ -1,6 +1,4 @@
 namespace IxsaRen.ProjectCost.WebSuite.Client.ProjectCostService {
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     public partial class ProjectCostServiceClient : System.ServiceModel.ClientBase<IProjectCostService>, IProjectCostService {
         public void LogClientErrorAsync(IxsaRen.ProjectCost.WebSuite.DataContracts.LogClientErrorRequest LogClientErrorRequest, object userState) {
             if ((this.onBeginLogClientErrorDelegate == null)) {

@@ -1,6 +1,5 @@
 using System;
 using IxsaRen.ProjectCost.WebSuite.Shared.Extensions;
-using IxsaRen.ProjectCost.WebSuite.Shared.DataContracts.Time;
 
 namespace IxsaRen.ProjectCost.WebSuite.Client.TimeExpense
 {

@@ -2,9 +2,7 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using IxsaRen.ProjectCost.WebSuite.Client.Resources;
 using IxsaRen.ProjectCost.WebSuite.Shared.Extensions;
-using IxsaRen.ProjectCost.WebSuite.Shared.DataContracts.Expense;
 
 namespace IxsaRen.ProjectCost.WebSuite.Client.TimeExpense
 {

@@ -21,9 +21,9 @@ namespace IxsaRen.ProjectCost.WebSuite.Client.TimeExpense
 				throw new ArgumentOutOfRangeException("transactionNumber");
 			}
 
-			// A rejected entry opens as OpenExistingRejected only when the current company has
+			// A rejected entry opens as OpenRejected only when the current company has
 			// project security enabled; otherwise it opens as a plain existing entry.
-			OpenType = (isRejected && App.Data.CurrentCompany.ProjectSecurityEnabled) ? OpenType.OpenExistingRejected : OpenType.OpenExisting;
+			OpenType = (isRejected && App.Data.CurrentCompany.ProjectSecurityEnabled) ? OpenType.OpenRejected : OpenType.OpenExisting;
 			ReasonMessage = null;
 			ReturnTo = returnTo;
 			TransactionNumber = transactionNumber;

@@ -191,7 +191,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Client.TimeExpense
                         userTypeTip = "(GP User)";
                         break;
 
-                    case UserType.ProjectCost:
+                    case UserType.PC:
                         userTypeTip = "(Project Cost User)";
                         break;
 

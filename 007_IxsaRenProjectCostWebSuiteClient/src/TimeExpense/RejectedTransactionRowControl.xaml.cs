@@ -1,3 +1,5 @@
+using IxsaRen.ProjectCost.WebSuite.DataContracts;
+
 namespace IxsaRen.ProjectCost.WebSuite.Client.TimeExpense
 {
     #region Using Directives

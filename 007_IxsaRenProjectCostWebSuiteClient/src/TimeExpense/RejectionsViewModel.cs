@@ -265,7 +265,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Client.TimeExpense
                 // App > if the user is still logged in
                 // CurrentRequest > if the current request is still the last request
                 // CheckErrors > if there are no errors with the call
-                if ((App.LoggedIn) && (input.IsCurrentContext(this.currentGetReasonMessages)) && (ProjectCostServiceClient.CheckErrors(e)))
+                if ((App.LoggedIn) && (input.IsCurrentContext(this.currentGetReasonMessages)) && (IxsaRen.ProjectCost.WebSuite.Client.ProjectCostServiceClient.CheckErrors(e)))
                 {
                     if (e.Result.Success)
                     {
@@ -331,7 +331,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Client.TimeExpense
                         // App > if the user is still logged in
                         // CurrentRequest > if the current request is still the last request
                         // CheckErrors > if there are no errors with the call
-                        if ((App.LoggedIn) && (input.IsCurrentContext()) && (ProjectCostServiceClient.CheckErrors(e)))
+                        if ((App.LoggedIn) && (input.IsCurrentContext()) && (IxsaRen.ProjectCost.WebSuite.Client.ProjectCostServiceClient.CheckErrors(e)))
                         {
                             if (e.Result.Success)
                             {

@@ -161,7 +161,7 @@ public class StatementImportViewModel : Observable
 			// Do save
 			var request = new ContractsTimeExpense.SaveStatementTransactionsRequest();
 			request.Context = App.Data.GetEncryptedSessionContext();
-			request.Action = ContractsTimeExpense.SaveStatementTransactionsAction.Save;
+			request.Action = ContractsTimeExpense.SaveStatementTransactionsAction.Import;
 			foreach (var item in Transactions.Where(t => t.IsSelected))
 			{
 				request.StatementTransactions.Add(item);

@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
-using IxsaRen.ProjectCost.WebSuite.Client.Shared.Extensions;
 using IxsaRen.ProjectCost.WebSuite.Shared.Extensions;
 
 namespace IxsaRen.ProjectCost.WebSuite.Client.TimeExpense

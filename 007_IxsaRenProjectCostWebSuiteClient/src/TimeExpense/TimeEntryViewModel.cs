@@ -8,6 +8,8 @@ namespace IxsaRen.ProjectCost.WebSuite.Client.TimeExpense
 
     using Shared;
     using Shared.Extensions;
+    using TransactionType = IxsaRen.ProjectCost.WebSuite.DataContracts.TransactionType;
+    using ProjectCostServiceClient = IxsaRen.ProjectCost.WebSuite.Client.ProjectCostServiceClient;
 
     public sealed class TimeEntryViewModel : TimeExpenseViewModelBase
     {

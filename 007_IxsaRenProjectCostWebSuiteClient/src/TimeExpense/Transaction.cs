@@ -62,7 +62,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Client.TimeExpense
             transactionField.PurchaseTaxId = String.Empty;
             transactionField.ReasonCodeId = String.Empty;
             transactionField.ReasonNote = String.Empty;
-            transactionField.RecordNote = new RecordNote() { NoteOperation = NoteOperation.Unchanged, NoteText = String.Empty };
+            transactionField.RecordNote = new DataContracts.RecordNote() { NoteOperation = NoteOperation.None, NoteText = String.Empty };
             transactionField.TaskId = String.Empty;
             transactionField.TransactionDescription = String.Empty;
             transactionField.UserDefinedString1 = String.Empty;
@@ -221,7 +221,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Client.TimeExpense
             set { transactionField.ReasonNote = value; }
         }
 
-        public RecordNote RecordNote { 
+        public DataContracts.RecordNote RecordNote { 
             get { return transactionField.RecordNote; }
             set { transactionField.RecordNote = value; }
         }

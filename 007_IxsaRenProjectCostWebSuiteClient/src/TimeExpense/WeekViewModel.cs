@@ -1092,7 +1092,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Client.TimeExpense
             {
                 // With project security on, an edit opens the rejections view instead of the time
                 // or expense editor.
-                if (openTransaction.OpenType == OpenType.Edit && App.Data.CurrentCompany.ProjectSecurityEnabled)
+                if (openTransaction.OpenType == OpenType.OpenRejected && App.Data.CurrentCompany.ProjectSecurityEnabled)
                 {
                     App.Current.TimeExpenseWebSuiteModule.OnRejectionsSelected(this, openTransaction);
                     return;
@@ -1139,7 +1139,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Client.TimeExpense
                         SaveTransactionRequest request = new SaveTransactionRequest
                         {
                             Context = App.Data.GetEncryptedSessionContext(),
-                            Transaction = new Transaction
+                            Transaction = new DataContracts.TimeExpense.Transaction
                             {
                                 CostQuantity = saveTransaction.CostQuantity,
                                 ReasonCodeId = saveTransaction.ReasonCode?.ReasonCodeId ?? string.Empty,

@@ -1,8 +1,6 @@
 using IxsaRen.ProjectCost.WebSuite.DataContracts.V2;
-using IxsaRen.ProjectCost.WebSuite.Shared.ApplicationInsights;
+using LoginUserCompany = IxsaRen.ProjectCost.WebSuite.DataContracts.LoginUserCompany;
 using IxsaRen.ProjectCost.WebSuite.Shared.Extensions;
-using IxsaRen.ProjectCost.WebSuite.Shared.Logging;
-using IxsaRen.ProjectCost.WebSuite.Shared.SystemStrings;
 using IxsaRen.ProjectCost.WebSuite.Web.Models;
 using Newtonsoft.Json;
 using System;

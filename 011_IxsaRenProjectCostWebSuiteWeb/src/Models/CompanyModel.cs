@@ -4,10 +4,18 @@ using System.Linq;
 using System.Security.Cryptography;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
-using IxsaRen.ProjectCost.WebSuite.DataContracts;
 using IxsaRen.ProjectCost.WebSuite.Shared.Extensions;
 using IxsaRen.ProjectCost.WebSuite.DataContracts.V2;
 using PT = IxsaRen.ProjectCost.WebSuite.DataContracts.V2.Task;
+using AttachmentChangeType = IxsaRen.ProjectCost.WebSuite.DataContracts.AttachmentChangeType;
+using CostCategory = IxsaRen.ProjectCost.WebSuite.DataContracts.CostCategory;
+using DecimalSymbol = IxsaRen.ProjectCost.WebSuite.DataContracts.DecimalSymbol;
+using LoginUserCompany = IxsaRen.ProjectCost.WebSuite.DataContracts.LoginUserCompany;
+using NoteOperation = IxsaRen.ProjectCost.WebSuite.DataContracts.NoteOperation;
+using ReasonAction = IxsaRen.ProjectCost.WebSuite.DataContracts.ReasonAction;
+using ThousandsSymbol = IxsaRen.ProjectCost.WebSuite.DataContracts.ThousandsSymbol;
+using TransactionType = IxsaRen.ProjectCost.WebSuite.DataContracts.TransactionType;
+using UserType = IxsaRen.ProjectCost.WebSuite.DataContracts.UserType;
 
 namespace IxsaRen.ProjectCost.WebSuite.Web.Models {
     public class CompanyModel {
@@ -213,10 +221,10 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Models {
                 await sqlCommand.ExecuteNonQueryAsync().ConfigureAwait(false);
                 return new GetExchangeRateResponse {
                     ExchangeRate = new ExchangeRate {
-                        ExchangeDateTime = sqlCommand.GetDateTime( "@ExchangeDateTime"),
+                        ExchangeDateTime = sqlCommand.GetDateTime( "@ExchangeDateTime").GetValueOrDefault(),
                         ExchangeTableId = sqlCommand.GetString( "@ExchangeTableID"),
                         CurrencyId = getExchangeRateRequest.CurrencyId,
-                        Rate = sqlCommand.GetDecimal( "@ExchangeRate"),
+                        Rate = sqlCommand.GetDecimal( "@ExchangeRate").GetValueOrDefault(),
                         RateTypeId = getExchangeRateRequest.RateTypeId,
                         TransactionDate = getExchangeRateRequest.TransactionDate
                     }
@@ -568,13 +576,13 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Models {
                 await sqlCommand.ExecuteNonQueryAsync().ConfigureAwait(false);
                 // The command reports failure through the Error output flag instead of raising a
                 // SQL error. The message is logged and then thrown as a general exception.
-                if (sqlCommand.GetBoolean("@Error")) {
+                if (sqlCommand.GetBoolean("@Error") == true) {
                     var errorMessage = sqlCommand.GetString("@ErrorMessage");
                     await Log.WarnAsync("Save attachment error: " + errorMessage, context.LoginUserId).ConfigureAwait(false);
                     throw new Exception("Error saving attachment: " + errorMessage);
                 }
                 return new SaveAttachmentResponse {
-                    AttachmentNumber = sqlCommand.GetShort("@AttachmentNumber")
+                    AttachmentNumber = sqlCommand.GetShort("@AttachmentNumber").GetValueOrDefault()
                 };
             }
         }
@@ -607,7 +615,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Models {
                 sqlCommand.AddBoolean("@Error");
                 sqlCommand.AddString("@ErrorMessage", 255);
                 await sqlCommand.ExecuteNonQueryAsync().ConfigureAwait(false);
-                if (sqlCommand.GetBoolean("@Error")) {
+                if (sqlCommand.GetBoolean("@Error") == true) {
                     var errorMessage = sqlCommand.GetString("@ErrorMessage");
                     await Log.WarnAsync("Save attachment part error: " + errorMessage, context.LoginUserId).ConfigureAwait(false);
                     throw new Exception("Error saving attachment: " + errorMessage);

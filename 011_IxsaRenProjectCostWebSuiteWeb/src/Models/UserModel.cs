@@ -1,5 +1,4 @@
 using IxsaRen.Common;
-using IxsaRen.ProjectCost.WebSuite.DataContracts;
 using IxsaRen.ProjectCost.WebSuite.DataContracts.V2;
 using System;
 using System.Collections.Specialized;
@@ -9,6 +8,11 @@ using System.Threading.Tasks;
 using System.Text;
 using IxsaRen.ProjectCost.WebSuite.Shared;
 using V2 = IxsaRen.ProjectCost.WebSuite.DataContracts.V2;
+using PayCodeSource = IxsaRen.ProjectCost.WebSuite.DataContracts.PayCodeSource;
+using Task = System.Threading.Tasks.Task;
+using CostCategory = IxsaRen.ProjectCost.WebSuite.DataContracts.CostCategory;
+using StrCollection = IxsaRen.ProjectCost.WebSuite.DataContracts.StrCollection;
+using WebSuiteModule = IxsaRen.ProjectCost.WebSuite.DataContracts.WebSuiteModule;
 
 using static IxsaRen.ProjectCost.WebSuite.Shared.Extensions.SqlCommandExtensions;
 using static IxsaRen.ProjectCost.WebSuite.Shared.Extensions.SqlDataReaderExtensions;
@@ -574,18 +578,18 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Models
 
 		/// <summary>
 		/// Source codes are compared without regard to case. Any value other than PC or UPR,
-		/// including an empty one, is treated as a cost category. A null source throws.
+		/// including an empty one, is treated as no pay code (a cost category). A null source throws.
 		/// </summary>
 		private static PayCodeSource GetPayCodeSource(string source)
 		{
 			switch (source.ToUpperInvariant())
 			{
 				case "PC":
-					return PayCodeSource.PayCode;
+					return PayCodeSource.PC;
 				case "UPR":
-					return PayCodeSource.UserDefined;
+					return PayCodeSource.UPR;
 				default:
-					return PayCodeSource.CostCategory;
+					return PayCodeSource.None;
 			}
 		}
 	}

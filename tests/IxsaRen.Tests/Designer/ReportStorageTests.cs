@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using DevExpress.Xpf.Native;
 using DevExpress.Xpf.Reports.UserDesigner;
+using DevExpress.Xpf.Reports.UserDesigner.Extensions;
 using DevExpress.XtraReports.Parameters;
 using DevExpress.XtraReports.UI;
 using Xunit;
@@ -101,6 +103,19 @@ namespace IxsaRen.Tests.Designer
             var storage = new MemoryStorage();
             Assert.Throws<InvalidOperationException>(() =>
                 storage.ResolveSubreports(ReportWithSubreport("Main", "missing"), new DefaultReportSerializer(), e => e.Rethrow = true));
+        }
+
+        [Fact]
+        public void ReportInfoKeepsKeyAndNameAndReadsNothingFromEmptyOrDamagedState()
+        {
+            var serializer = new PersistentReportInfoSerializer();
+            var info = serializer.Load(serializer.Save(new ReportInfo("r1", true) { Name = "Hours" }));
+            Assert.Equal("r1", info.Key);
+            Assert.Equal("Hours", info.Name);
+            Assert.False(info.IsReadOnly);   // restored entries are never read-only
+
+            Assert.Null(serializer.Load(serializer.Save(null)));
+            Assert.Null(serializer.Load(new byte[] { 1, 2, 3 }));
         }
     }
 }

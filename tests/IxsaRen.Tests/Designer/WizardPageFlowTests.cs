@@ -6,7 +6,12 @@ using DevExpress.DataAccess.Wizard;
 using DevExpress.DataAccess.Wizard.Model;
 using DevExpress.DataAccess.Wizard.Services;
 using DevExpress.DataAccess.Wizard.Views;
+using System.ComponentModel;
+using System.Linq;
 using DevExpress.Xpf.Reports.UserDesigner.Pages;
+using DevExpress.Xpf.Reports.UserDesigner.ReportWizard.Pages;
+using DevExpress.XtraReports.Wizards;
+using DevExpress.XtraReports.Wizards.Views;
 using Xunit;
 
 namespace IxsaRen.Tests.Designer
@@ -66,6 +71,51 @@ namespace IxsaRen.Tests.Designer
             var saves = new ConnectionPropertiesPageNoQuery(new PropertiesView(), null, new Storage { CanSave = true }, SqlWizardOptions.None, SensitiveInfoSavingBehavior.Never, providers);
             Assert.False(saves.FinishEnabled);
             Assert.True(saves.MoveNextEnabled);
+        }
+    
+        [Fact]
+        public void LayoutChoiceFollowsWhetherTheReportIsGrouped()
+        {
+            var page = new ChooseReportLayoutPage();
+            IChooseReportLayoutPageView view = page;
+            view.IsGroupedReport = true;
+            Assert.Contains(ReportLayout.Stepped, page.ReportLayouts);
+            Assert.DoesNotContain(ReportLayout.Columnar, page.ReportLayouts);
+            page.ReportLayout = ReportLayout.Block;
+
+            view.IsGroupedReport = false;
+            Assert.Equal(ReportLayout.Columnar, page.ReportLayout);   // Block is no flat layout
+            page.ReportLayout = ReportLayout.Justified;
+            view.IsGroupedReport = false;
+            Assert.Equal(ReportLayout.Justified, page.ReportLayout);  // a layout still offered stays
+        }
+
+        [Fact]
+        public void QueryPageMirrorsTheQueryListAndCascadesChecks()
+        {
+            var page = new ConfigureReportTemplateQueryPage(SqlWizardOptions.None, null, null, null, null, null);
+            IMultiQueryConfigurePageView view = page;
+            var root = new MultiQueryItem { Id = 1, ParentId = -1, Name = "Queries" };
+            var query = new MultiQueryItem { Id = 2, ParentId = 1, Name = "Orders" };
+            var field = new MultiQueryItem { Id = 3, ParentId = 2, Name = "OrderID" };
+            var list = new BindingList<MultiQueryItem> { root, query };
+            view.Items = list;
+            Assert.Equal(new[] { root, query }, page.Items);
+
+            list.Add(field);
+            Assert.Equal(new[] { root, query, field }, page.Items);
+            Assert.Same(field, page.SelectedItem);
+
+            query.Selected = true;
+            page.OnNodeCheckedChanged(query);
+            Assert.True(field.Selected);
+
+            MultiQueryItem focused = null;
+            view.DeleteQuery += (s, e) => focused = view.GetFocusedItem();
+            page.DeleteQuery(field);
+            Assert.Same(field, focused);
+            Assert.Equal(new[] { root, query }, page.Items);
+            Assert.Equal(new[] { root, query }, list);
         }
     }
 }

@@ -6,6 +6,7 @@ using System.Windows.Media.Imaging;
 using Microsoft.Win32;
 using System.Windows.Threading;
 using System.Windows.Controls;
+using OpenFileDialog = Microsoft.Win32.OpenFileDialog;
 
 namespace IxsaRen.ProjectCost.WebSuite.Setup
 {

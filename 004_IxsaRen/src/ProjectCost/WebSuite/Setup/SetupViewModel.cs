@@ -11,6 +11,7 @@ using System.Runtime.CompilerServices;
 using System.Security.Cryptography;
 using System.ServiceModel;
 using System.Threading.Tasks;
+using Task = System.Threading.Tasks.Task;
 using System.Windows;
 using System.Windows.Media.Imaging;
 
@@ -149,12 +150,12 @@ namespace IxsaRen.ProjectCost.WebSuite.Setup
 
         public bool AttachmentTypesAllowListed
         {
-            get => allowAttachmentTypes == AllowAttachmentTypes.Allow;
+            get => allowAttachmentTypes == AllowAttachmentTypes.AllowListed;
             set
             {
-                if (value && allowAttachmentTypes != AllowAttachmentTypes.Allow)
+                if (value && allowAttachmentTypes != AllowAttachmentTypes.AllowListed)
                 {
-                    allowAttachmentTypes = AllowAttachmentTypes.Allow;
+                    allowAttachmentTypes = AllowAttachmentTypes.AllowListed;
                     AttachmentTypeListEnabled = true;
                     OnPropertyChanged(nameof(AttachmentTypesAll));
                     OnPropertyChanged();
@@ -166,12 +167,12 @@ namespace IxsaRen.ProjectCost.WebSuite.Setup
 
         public bool AttachmentTypesDenyListed
         {
-            get => allowAttachmentTypes == AllowAttachmentTypes.Deny;
+            get => allowAttachmentTypes == AllowAttachmentTypes.DenyListed;
             set
             {
-                if (value && allowAttachmentTypes != AllowAttachmentTypes.Deny)
+                if (value && allowAttachmentTypes != AllowAttachmentTypes.DenyListed)
                 {
-                    allowAttachmentTypes = AllowAttachmentTypes.Deny;
+                    allowAttachmentTypes = AllowAttachmentTypes.DenyListed;
                     AttachmentTypeListEnabled = true;
                     OnPropertyChanged(nameof(AttachmentTypesAll));
                     OnPropertyChanged(nameof(AttachmentTypesAllowListed));
@@ -1018,10 +1019,10 @@ namespace IxsaRen.ProjectCost.WebSuite.Setup
                     webConfigFile.AttachmentTypes = "All";
                     break;
 
-                case AllowAttachmentTypes.Allow:
+                case AllowAttachmentTypes.AllowListed:
                     webConfigFile.AttachmentTypes = $"Allow:{string.Join(",", types)}";
                     break;
-                case AllowAttachmentTypes.Deny:
+                case AllowAttachmentTypes.DenyListed:
                     webConfigFile.AttachmentTypes = $"Deny:{string.Join(",", types)}";
                     break;
             }

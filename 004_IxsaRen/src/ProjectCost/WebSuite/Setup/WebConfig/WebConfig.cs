@@ -173,10 +173,10 @@ namespace IxsaRen.ProjectCost.WebSuite.Setup.WebConfig
                 switch (attachmentTypeParts[0].ToLowerInvariant())
                 {
                     case "allow":
-                        AttachmentTypesOption = DataContracts.AttachmentTypes.Allow;
+                        AttachmentTypesOption = DataContracts.AttachmentTypes.AllowListed;
                         break;
                     case "deny":
-                        AttachmentTypesOption = DataContracts.AttachmentTypes.Deny;
+                        AttachmentTypesOption = DataContracts.AttachmentTypes.DenyListed;
                         break;
                 }
 
@@ -226,12 +226,12 @@ namespace IxsaRen.ProjectCost.WebSuite.Setup.WebConfig
             String attachmentTypes = "All";
             switch (AttachmentTypesOption)
             {
-                case DataContracts.AttachmentTypes.Allow:
+                case DataContracts.AttachmentTypes.AllowListed:
                     // An empty list still writes "Allow:", which reads back as Allow with no
                     // types.
                     attachmentTypes = "Allow:" + String.Join(",", AttachmentTypes);
                     break;
-                case DataContracts.AttachmentTypes.Deny:
+                case DataContracts.AttachmentTypes.DenyListed:
                     attachmentTypes = "Deny:" + String.Join(",", AttachmentTypes);
                     break;
             }

@@ -748,7 +748,6 @@ namespace IxsaRen.Reporting.WebSuite.Setup.ViewModels
                 {
                     if ( httpBindings.Any() )
                     {
-                        // we are only keeping the 1st one found, we'll assume the WebSuite is using the 1st
                         this.AllowedOrigins.Clear();
 
                         foreach ( Binding b in httpBindings )
@@ -756,17 +755,17 @@ namespace IxsaRen.Reporting.WebSuite.Setup.ViewModels
                             StringBuilder origin = new StringBuilder();
                             origin.Append( "http://" );
 
-                            if ( string.IsNullOrEmpty( httpBindings.FirstOrDefault().Host ) )
+                            if ( string.IsNullOrEmpty( b.Host ) )
                             {
                                 origin.Append( "localhost" );
-                                origin.Append( "/" );
+                                origin.Append( ":" );
                             }
                             else
                             {
-                                origin.Append( httpBindings.FirstOrDefault().Host );
-                                origin.Append( "/" );
+                                origin.Append( b.Host );
+                                origin.Append( ":" );
                             }
-                            origin.Append( httpBindings.FirstOrDefault().EndPoint.Port );
+                            origin.Append( b.EndPoint.Port );
                             allowedOrigins.Add( origin.ToString() );
                         }
                     }
@@ -778,17 +777,17 @@ namespace IxsaRen.Reporting.WebSuite.Setup.ViewModels
                             StringBuilder origin = new StringBuilder();
                             origin.Append( "https://" );
 
-                            if ( string.IsNullOrEmpty( httpsBindings.FirstOrDefault().Host ) )
+                            if ( string.IsNullOrEmpty( b.Host ) )
                             {
                                 origin.Append( "localhost" );
-                                origin.Append( "/" );
+                                origin.Append( ":" );
                             }
                             else
                             {
-                                origin.Append( httpsBindings.FirstOrDefault().Host );
-                                origin.Append( "/" );
+                                origin.Append( b.Host );
+                                origin.Append( ":" );
                             }
-                            origin.Append( httpsBindings.FirstOrDefault().EndPoint.Port );
+                            origin.Append( b.EndPoint.Port );
                             allowedOrigins.Add( origin.ToString() );
                         }
                     }

@@ -4,7 +4,7 @@ using System.Runtime.Serialization;
 using System.Security.Cryptography;
 using System.Xml;
 using System.Collections.Generic;
-using IxsaRen.ProjectCost.WebSuite.Client.App;
+using static IxsaRen.ProjectCost.WebSuite.Client.App;
 using IxsaRen.RSA;
 
 namespace IxsaRen.ProjectCost.WebSuite.Shared

@@ -176,7 +176,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Shared.Extensions
                 // Punctuation keys arrive as Key.Unknown, so the raw platform key code decides the
                 // character. The same physical key has a different code on each platform, so every
                 // table below must list the same set of characters.
-                case Key.Unknown:
+                case Key.None: // Silverlight Key.Unknown
                     switch (Environment.OSVersion.Platform)
                     {
                         // Windows key codes for the punctuation keys. Shift selects the upper
@@ -269,11 +269,14 @@ namespace IxsaRen.ProjectCost.WebSuite.Shared.Extensions
                             break;
                     }
                     break;
-                case Key.Shift:
+                case Key.LeftShift:
+                case Key.RightShift:
                     break;
-                case Key.Ctrl:
+                case Key.LeftCtrl:
+                case Key.RightCtrl:
                     break;
-                case Key.Alt:
+                case Key.LeftAlt:
+                case Key.RightAlt:
                     break;
                 case Key.CapsLock:
                     break;

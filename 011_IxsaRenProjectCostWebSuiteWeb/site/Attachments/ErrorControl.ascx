@@ -1,0 +1,1 @@
+<%@ Control Language="C#" ClassName="ErrorControlView" Inherits="ASP.attachments_errorcontrol_ascx" %>

@@ -1,0 +1,1 @@
+<%@ Control Language="C#" ClassName="ExcelControlView" Inherits="ASP.attachments_excelcontrol_ascx" %>

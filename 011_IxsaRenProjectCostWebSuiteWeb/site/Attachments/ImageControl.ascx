@@ -1,0 +1,1 @@
+<%@ Control Language="C#" ClassName="ImageControlView" Inherits="ASP.attachments_imagecontrol_ascx" %>

@@ -1,0 +1,1 @@
+<%@ Control Language="C#" ClassName="ObjectControlView" Inherits="ASP.attachments_objectcontrol_ascx" %>

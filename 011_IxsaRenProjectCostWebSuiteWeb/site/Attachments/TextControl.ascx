@@ -1,0 +1,1 @@
+<%@ Control Language="C#" ClassName="TextControlView" Inherits="ASP.attachments_textcontrol_ascx" %>

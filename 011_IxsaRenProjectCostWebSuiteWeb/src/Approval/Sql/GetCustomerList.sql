@@ -1,0 +1,6 @@
+EXEC [dbo].[sp_GetCustomerList]
+		@OlympicRegistrationIdentifier	= @OlympicRegistrationIdentifier
+		,@UserNumbers					= @UserNumbers
+		,@StartDate						= @StartDate
+		,@EndDate						= @EndDate
+	;

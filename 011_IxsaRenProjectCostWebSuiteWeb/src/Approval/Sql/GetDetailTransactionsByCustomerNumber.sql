@@ -1,0 +1,7 @@
+EXEC [dbo].[sp_GetDetailTransactionsByCustomerNumber]
+		 @OlympicRegistrationIdentifier	= @OlympicRegistrationIdentifier
+		,@UserNumbers					= @UserNumbers
+		,@CustomerNumber				= @CustomerNumber
+		,@StartDate						= @StartDate
+		,@EndDate						= @EndDate
+	;

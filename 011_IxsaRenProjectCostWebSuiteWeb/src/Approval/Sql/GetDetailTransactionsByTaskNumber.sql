@@ -1,0 +1,7 @@
+EXEC [dbo].[sp_GetDetailTransactionsByTaskNumber]
+		 @OlympicRegistrationIdentifier	= @OlympicRegistrationIdentifier
+		,@UserNumbers					= @UserNumbers
+		,@TaskNumber					= @TaskNumber
+		,@StartDate						= @StartDate
+		,@EndDate						= @EndDate
+	;

@@ -1,0 +1,6 @@
+EXEC [dbo].[sp_GetSummaryTransactions]
+		@OlympicRegistrationIdentifier  = @OlympicRegistrationIdentifier
+		,@Approvers                     = @Approvers
+		,@StartDate                     = @StartDate
+		,@EndDate                       = @EndDate
+	;

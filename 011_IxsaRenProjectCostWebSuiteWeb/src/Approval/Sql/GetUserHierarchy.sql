@@ -1,0 +1,3 @@
+EXEC [dbo].[sp_GetUserHierarchy]
+		@OlympicRegistrationIdentifier	= @OlympicRegistrationIdentifier
+		,@Approvers						= @Approvers;

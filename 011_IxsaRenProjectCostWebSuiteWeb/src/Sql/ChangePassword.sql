@@ -1,0 +1,1 @@
+EXEC [dbo].[sp_ChangePassword] @UserID = @UserID, @UserPassword = @UserPassword;

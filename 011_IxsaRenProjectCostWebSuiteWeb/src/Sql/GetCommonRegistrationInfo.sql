@@ -1,0 +1,3 @@
+EXEC [dbo].[sp_GetCommonRegistrationInfo]
+		@UserId							= @UserId
+		,@OrganizationNumber			= @OrganizationNumber;

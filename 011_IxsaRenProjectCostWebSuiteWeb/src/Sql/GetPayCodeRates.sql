@@ -1,0 +1,4 @@
+EXEC [dbo].[sp_GetPayCodeRates]
+		@SystemSettingId				= @SystemSettingId
+		,@UserId						= @UserId
+		,@Date							= @Date;

@@ -1,0 +1,1 @@
+EXEC [dbo].[sp_GetPayGroup] @PayGroupID = @PayGroupID, @PayPeriodReturnDays = @PayPeriodReturnDays;

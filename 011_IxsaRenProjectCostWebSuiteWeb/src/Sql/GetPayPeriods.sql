@@ -1,0 +1,4 @@
+EXEC [dbo].[sp_GetPayPeriods]
+		@SystemSettingId				= @SystemSettingId
+		,@FirstPayDate					= @FirstPayDate
+		,@PayPeriodType					= @PayPeriodType;

@@ -1,0 +1,5 @@
+EXEC [dbo].[sp_GetProjects]
+		 @OlympicRegistrationIdentifier	= @OlympicRegistrationIdentifier
+		,@UserNumber					= @UserNumber
+		,@WildcardProjectId				= @WildcardProjectId
+;

@@ -1,0 +1,1 @@
+EXEC [dbo].[sp_GetProjects_SecurityFunction] @UserID = @UserID;

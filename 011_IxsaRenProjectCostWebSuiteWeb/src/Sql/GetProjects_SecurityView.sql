@@ -1,0 +1,1 @@
+EXEC [dbo].[sp_GetProjects_SecurityView] @UserID = @UserID;

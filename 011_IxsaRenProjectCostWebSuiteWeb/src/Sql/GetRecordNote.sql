@@ -1,0 +1,4 @@
+EXEC [dbo].[sp_GetRecordNote]
+	   @OlympicRegistrationIdentifier   = @OlympicRegistrationIdentifier
+	   ,@NoteType                       = @NoteType
+	   ,@RecordIdentifier               = @RecordIdentifier;

@@ -1,0 +1,6 @@
+EXEC [dbo].[sp_GetTasks]
+		 @OlympicRegistrationIdentifier	= @OlympicRegistrationIdentifier
+		,@UserNumber					= @UserNumber
+		,@ProjectNumber					= @ProjectNumber
+		,@WildcardTaskId				= @WildcardTaskId
+;

@@ -1,0 +1,5 @@
+EXEC [dbo].[sp_GetTasksByHierarchy]
+		 @OlympicRegistrationIdentifier	= @OlympicRegistrationIdentifier
+		,@UserNumber					= @UserNumber
+		,@WildcardTaskId				= @WildcardTaskId
+;

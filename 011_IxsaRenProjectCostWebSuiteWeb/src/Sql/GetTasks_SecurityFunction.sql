@@ -1,0 +1,1 @@
+EXEC [dbo].[sp_GetTasks_SecurityFunction] @UserID = @UserID, @ProjectNumber = @ProjectNumber;

@@ -1,0 +1,1 @@
+EXEC [dbo].[sp_GetTasks_SecurityView] @UserID = @UserID, @ProjectNumber = @ProjectNumber;

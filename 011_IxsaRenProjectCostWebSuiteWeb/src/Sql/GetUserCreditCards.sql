@@ -1,0 +1,2 @@
+EXEC [dbo].[sp_GetUserCreditCards]
+		 @OlympicRegistrationIdentifier = @OlympicRegistrationIdentifier;

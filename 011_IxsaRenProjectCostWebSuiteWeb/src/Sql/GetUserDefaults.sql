@@ -1,0 +1,3 @@
+EXEC [dbo].[sp_GetUserDefaults]
+	   @OlympicRegistrationIdentifier = @OlympicRegistrationIdentifier
+	   ,@SystemSettingId = @SystemSettingId;

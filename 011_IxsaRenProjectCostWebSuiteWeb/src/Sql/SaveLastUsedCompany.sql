@@ -1,0 +1,3 @@
+EXEC [dbo].[sp_SaveLastUsedCompany]
+		@UserId							= @UserId
+		,@OrganizationNumber			= @OrganizationNumber;

@@ -1,0 +1,13 @@
+EXEC [dbo].[sp_UpdateAttachment]
+	   @Identifier						= @Identifier
+	   ,@Version						= @Version
+	   ,@Description					= @Description
+	   ,@Name							= @Name
+	   ,@Notes							= @Notes
+	   ,@ApplicationName				= @ApplicationName
+	   ,@TransactionIdentifier			= @TransactionIdentifier
+	   ,@FileName						= @FileName
+	   ,@RequestedTime					= @RequestedTime
+	   ,@RequestingUser					= @RequestingUser
+	   ,@OlympicRegistrationIdentifier	= @OlympicRegistrationIdentifier
+;

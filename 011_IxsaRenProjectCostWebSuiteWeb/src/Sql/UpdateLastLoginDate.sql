@@ -1,0 +1,1 @@
+EXEC [dbo].[sp_UpdateLastLoginDate] @UserID = @UserID;

@@ -1,0 +1,4 @@
+EXECUTE [dbo].[sp_ConvertXmlToStatementTransactions]
+		@ImportedStatementTransactions  = @ImportedStatementTransactions
+		,@OlympicRegistrationIdentifier = @OlympicRegistrationIdentifier
+;

@@ -1,0 +1,5 @@
+EXEC [dbo].[sp_DeleteTransaction]
+		@RequestingUser					= @RequestingUser
+		,@RequestedTime					= @RequestedTime
+		,@OlympicRegistrationIdentifier = @OlympicRegistrationIdentifier
+		,@Identifier					= @Identifier;

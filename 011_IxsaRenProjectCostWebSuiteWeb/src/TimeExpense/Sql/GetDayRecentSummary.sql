@@ -1,0 +1,4 @@
+EXEC [dbo].[sp_GetDayRecentSummary]
+		@OlympicRegistrationIdentifier	= @OlympicRegistrationIdentifier
+		,@RequestedTime					= @RequestedTime
+		,@RequestingUser				= @RequestingUser;

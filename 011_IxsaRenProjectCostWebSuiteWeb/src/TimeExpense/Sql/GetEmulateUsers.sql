@@ -1,0 +1,5 @@
+EXEC [dbo].[sp_GetEmulateUsers]
+	   @RequestedTime			= @RequestedTime
+	   ,@RequestingUser			= @RequestingUser
+	   ,@OlympicRegistrationIdentifier	= @OlympicRegistrationIdentifier
+		;

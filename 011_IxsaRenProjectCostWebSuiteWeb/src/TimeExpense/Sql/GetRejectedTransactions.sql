@@ -1,0 +1,3 @@
+EXEC [dbo].[sp_GetRejectedTransactions]
+		@OlympicRegistrationIdentifier	= @OlympicRegistrationIdentifier
+		,@StatementTransactions			= @StatementTransactions;

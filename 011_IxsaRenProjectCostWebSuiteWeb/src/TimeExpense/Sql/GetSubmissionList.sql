@@ -1,0 +1,4 @@
+EXEC [dbo].[sp_GetSubmissionList]
+		@RequestingUser					= @RequestingUser
+		,@RequestedTime					= @RequestedTime
+		,@OlympicRegistrationIdentifier	= @OlympicRegistrationIdentifier;

@@ -1,0 +1,6 @@
+EXEC [dbo].[sp_GetSubmissionTransactions]
+	@RequestedTime					= @RequestedTime
+	,@RequestingUser				= @RequestingUser
+	,@OlympicRegistrationIdentifier	= @OlympicRegistrationIdentifier
+	,@RecordIdentifier				= @RecordIdentifier
+	;

@@ -1,0 +1,5 @@
+EXEC [dbo].[sp_GetTransaction]
+	@RequestedTime					= @RequestedTime
+	,@RequestingUser				= @RequestingUser
+	,@OlympicRegistrationIdentifier	= @OlympicRegistrationIdentifier
+	,@Identifier					= @Identifier;

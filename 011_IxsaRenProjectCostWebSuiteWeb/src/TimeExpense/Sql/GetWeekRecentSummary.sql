@@ -1,0 +1,4 @@
+EXEC [dbo].[sp_GetWeekRecentSummary]
+		@RequestedTime					= @RequestedTime
+		,@RequestingUser				= @RequestingUser
+		,@OlympicRegistrationIdentifier	= @OlympicRegistrationIdentifier;

@@ -1,0 +1,11 @@
+EXEC [dbo].[sp_SaveTimeTransactionUsingDefaults]
+	@RequestedTime					= @RequestedTime
+	,@OlympicRegistrationIdentifier	= @OlympicRegistrationIdentifier
+	,@RequestingUser				= @RequestingUser
+	,@Identifier					= @Identifier
+	,@TransactionDate				= @TransactionDate
+	,@PayCode						= @PayCode
+	,@Quantity						= @Quantity
+	,@ApproverNote					= @ApproverNote
+	,@Description					= @Description
+	,@BaseCreditsAmount				= @BaseCreditsAmount;
