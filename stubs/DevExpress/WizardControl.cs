@@ -65,6 +65,26 @@ namespace DevExpress.DataAccess.Wizard.Services {
         IEnumerable<DevExpress.XtraReports.Parameters.Parameter> Parameters { get; }
         void AddParameter(DevExpress.XtraReports.Parameters.Parameter parameter);
     }
+    // The default connection storage: the connections saved during this run of the program.
+    public class ConnectionStorageService : IConnectionStorageService {
+        static readonly List<DevExpress.DataAccess.Sql.SqlDataConnection> saved = new List<DevExpress.DataAccess.Sql.SqlDataConnection>();
+        public bool CanSaveConnection { get { return true; } }
+        public bool Contains(string connectionName) { lock(saved) return saved.Exists(c => c.Name == connectionName); }
+        public IEnumerable<DevExpress.DataAccess.Sql.SqlDataConnection> GetConnections() { lock(saved) return saved.ToArray(); }
+        public void SaveConnection(string connectionName, IDataConnection connection, bool saveCredentials) {
+            var sql = connection as DevExpress.DataAccess.Sql.SqlDataConnection;
+            if(sql == null)
+                return;
+            var parameters = sql.ConnectionParameters;
+            var ms = parameters as DevExpress.DataAccess.ConnectionParameters.MsSqlConnectionParameters;
+            if(!saveCredentials && ms != null)
+                parameters = new DevExpress.DataAccess.ConnectionParameters.MsSqlConnectionParameters { ServerName = ms.ServerName, DatabaseName = ms.DatabaseName, AuthorizationType = ms.AuthorizationType, UserName = ms.UserName };
+            lock(saved) {
+                saved.RemoveAll(c => c.Name == connectionName);
+                saved.Add(new DevExpress.DataAccess.Sql.SqlDataConnection(connectionName, parameters));
+            }
+        }
+    }
     public class CustomQueryValidator : ICustomQueryValidator {
         // A custom query is valid when custom SQL is allowed and the text is a SELECT.
         public bool Validate(DevExpress.DataAccess.ConnectionParameters.DataConnectionParametersBase connectionParameters, string sql, ref string message) {
