@@ -105,7 +105,20 @@ namespace DevExpress.DataAccess.Sql {
         }
     }
 
-    public interface IDBSchemaProviderEx { }
+    public class Table {
+        public Table(string name) { Name = name; }
+        public string Name { get; private set; }
+    }
+    public class SelectQuery : SqlQuery {
+        public List<Table> Tables { get; } = new List<Table>();
+    }
+    public class TableQuery : SqlQuery {
+        public List<Table> Tables { get; } = new List<Table>();
+    }
+    // Reads the database's tables and their columns over a connection.
+    public interface IDBSchemaProviderEx {
+        DevExpress.Xpo.DB.DBTable[] GetTables(SqlDataConnection connection, params string[] tableList);
+    }
     public class SqlDataSource : System.ComponentModel.Component, DevExpress.DataAccess.IDataComponent {
         // The member a report binds to: the first query.
         public string DataMember { get { return queries.Count > 0 ? queries[0].Name : null; } }
@@ -222,5 +235,53 @@ namespace DevExpress.DataAccess.Wizard.Services {
         bool Contains(string connectionName);
         IEnumerable<SqlDataConnection> GetConnections();
         void SaveConnection(string connectionName, IDataConnection connection, bool saveCredentials);
+    }
+}
+
+namespace DevExpress.DataAccess.Native.Sql {
+    using DevExpress.Xpo.DB;
+    public class DBSchema {
+        public DBSchema(DBTable[] tables) { Tables = tables; }
+        public DBTable[] Tables { get; private set; }
+    }
+}
+
+namespace DevExpress.DataAccess.Wizard.Views {
+    public interface IWaitFormActivator {
+        void ShowWaitForm(bool fadeIn, bool fadeOut, bool useDelay);
+        void CloseWaitForm();
+    }
+    public interface IExceptionHandler {
+        void HandleException(Exception exception);
+    }
+}
+
+namespace DevExpress.DataAccess.Wizard {
+    using DevExpress.DataAccess.Native.Sql;
+    using DevExpress.DataAccess.Sql;
+    using DevExpress.DataAccess.Wizard.Views;
+    // Loads data for the wizard's pages behind a wait form; a failure goes to the exception handler.
+    public class UIDataLoader {
+        readonly IWaitFormActivator waitFormActivator;
+        readonly IExceptionHandler exceptionHandler;
+        public UIDataLoader(IWaitFormActivator waitFormActivator, IExceptionHandler exceptionHandler) {
+            this.waitFormActivator = waitFormActivator;
+            this.exceptionHandler = exceptionHandler;
+        }
+        public DBSchema LoadSchema(IDBSchemaProviderEx schemaProvider, SqlDataConnection connection, string[] tableNames) {
+            if(waitFormActivator != null)
+                waitFormActivator.ShowWaitForm(false, false, true);
+            try {
+                return new DBSchema(schemaProvider.GetTables(connection, tableNames));
+            } catch(Exception e) {
+                if(exceptionHandler == null)
+                    throw;
+                exceptionHandler.HandleException(e);
+                return null;
+            } finally {
+                if(waitFormActivator != null)
+                    waitFormActivator.CloseWaitForm();
+            }
+        }
     }
 }

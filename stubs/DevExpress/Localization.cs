@@ -80,7 +80,4 @@ namespace DevExpress.XtraCharts.Localization {
     public class ChartLocalizer : Utils.Localization.EnumLocalizer<ChartStringId> {
         public static string GetDefaultString(ChartStringId id) { return Utils.Localization.XtraLocalizer<ChartStringId>.WordsOf(id.ToString()); }
     }
-    public static class ChartStringIdExtensions {
-        public static string GetString(this ChartStringId id) { return ChartLocalizer.GetString(id); }
-    }
 }

@@ -137,6 +137,12 @@ namespace DevExpress.Mvvm.Native {
             return input != null && evaluator(input) ? input : null;
         }
     }
+    public static class DictionaryExtensions {
+        public static TValue GetValueOrDefault<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, TKey key, TValue defaultValue = default(TValue)) {
+            TValue value;
+            return dictionary.TryGetValue(key, out value) ? value : defaultValue;
+        }
+    }
     public static class LinqExtensions {
         public static void ForEach<T>(this IEnumerable<T> source, Action<T> action) {
             foreach(var item in source)

@@ -72,3 +72,14 @@ namespace DevExpress.Utils.IoC {
         public bool IsRegistered<T>() { return registrations.ContainsKey(typeof(T)); }
     }
 }
+
+namespace DevExpress.Utils.Internal {
+    public static class FontSizeManager {
+        // The font sizes the font size lists offer, in points.
+        public static int[] GetPredefinedFontSizes() { return new[] { 8, 9, 10, 11, 12, 14, 16, 18, 20, 22, 24, 26, 28, 36, 48, 72 }; }
+    }
+}
+
+namespace DevExpress.Images {
+    static class NamespaceHolder { }
+}

@@ -126,6 +126,20 @@ namespace DevExpress.DataAccess.UI.Wizard {
 }
 
 namespace DevExpress.Xpf.DataAccess.DataSourceWizard.Native {
+    // The data source wizard's client when it edits a report's data source: the report's extra source types.
+    public class ReportDataSourceWizardClient<TModel> : DataSourceWizardUIClient<TModel> where TModel : IDataSourceModel {
+        public ReportDataSourceWizardClient(IConnectionStorageService connectionStorageService, IParameterService parameterService, ISolutionTypesProvider solutionTypesProvider,
+            RuntimeConnectionStringsProvider connectionStringsProvider, object dbSchemaProviderEx, object dataSourceNameCreationService, object customQueryValidatorFactory,
+            OperationMode operationMode, DataSourceWizardSettings settings, object propertyGridServices, DevExpress.DataAccess.Excel.ExcelSchemaProvider excelSchemaProvider,
+            DataSourceTypes dataSourceTypes, ICustomQueryValidator customQueryValidator, object repositoryItemsProvider)
+            : base(connectionStorageService, parameterService, solutionTypesProvider, connectionStringsProvider, dbSchemaProviderEx, dataSourceNameCreationService,
+                customQueryValidatorFactory, operationMode, settings, propertyGridServices, excelSchemaProvider, dataSourceTypes, customQueryValidator) { }
+    }
+    // A parameter service with no parameters, for wizards run outside a report.
+    public class FakeParameterService : IParameterService {
+        public IEnumerable<DevExpress.XtraReports.Parameters.Parameter> Parameters { get { return new DevExpress.XtraReports.Parameters.Parameter[0]; } }
+        public void AddParameter(DevExpress.XtraReports.Parameters.Parameter parameter) { throw new NotSupportedException("Parameters can't be added here."); }
+    }
     public static class DataSourceWizardClientHelper {
         public static ISolutionTypesProvider GetSolutionTypesProvider() { return null; }
     }
@@ -133,6 +147,29 @@ namespace DevExpress.Xpf.DataAccess.DataSourceWizard.Native {
 
 namespace DevExpress.Xpf.DataAccess.DataSourceWizard {
     public class WizardUIPageFactory<TModel> { }
+    // The data source wizard's client: the services and options its pages work with.
+    public class DataSourceWizardUIClient<TModel> where TModel : IDataSourceModel {
+        public DataSourceWizardUIClient(IConnectionStorageService connectionStorageService, IParameterService parameterService, ISolutionTypesProvider solutionTypesProvider,
+            RuntimeConnectionStringsProvider connectionStringsProvider, object dbSchemaProviderEx, object dataSourceNameCreationService, object customQueryValidatorFactory,
+            OperationMode operationMode, DataSourceWizardSettings settings, object propertyGridServices, DevExpress.DataAccess.Excel.ExcelSchemaProvider excelSchemaProvider,
+            DataSourceTypes dataSourceTypes, ICustomQueryValidator customQueryValidator) {
+            ConnectionStorageService = connectionStorageService;
+            ParameterService = parameterService;
+            DataSourceTypes = dataSourceTypes;
+            CustomQueryValidator = customQueryValidator;
+        }
+        public IConnectionStorageService ConnectionStorageService { get; private set; }
+        public IParameterService ParameterService { get; private set; }
+        public DataSourceTypes DataSourceTypes { get; private set; }
+        public ICustomQueryValidator CustomQueryValidator { get; private set; }
+        public SqlWizardOptions Options { get; set; }
+        public EFWizardOptions EFOptions { get; set; }
+    }
+    // The data source wizard control: it makes its client from its settings and services.
+    public abstract class DataSourceWizardControl : DataSourceWizardControlBase {
+        protected abstract DataSourceWizardUIClient<IDataSourceModel> CreateDefaultClient();
+        protected override void OnWizardCompleted(Wizard<IDataSourceModel> wizard) { }
+    }
     public class DataSourceWizardPageTemplateSelector : DataTemplateSelector { }
     // Hosts a data source wizard: its start page, settings and services, and the model it edits.
     public abstract class DataSourceWizardControlBase : Control {

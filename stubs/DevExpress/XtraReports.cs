@@ -26,7 +26,7 @@ namespace DevExpress.XtraReports.UI {
     }
     public enum BandKind { None, TopMargin, ReportHeader, PageHeader, GroupHeader, Detail, DetailReport, GroupFooter, ReportFooter, PageFooter, BottomMargin, SubBand, VerticalHeader, VerticalDetail, VerticalTotal }
     public enum ReportUnit { HundredthsOfAnInch, TenthsOfAMillimeter, Pixels }
-    public static class ReportUnitExtensions {
+    public static class ReportUnitDpiExtensions {
         public static float ToDpi(this ReportUnit unit) {
             return unit == ReportUnit.TenthsOfAMillimeter ? 254f : unit == ReportUnit.Pixels ? 96f : 100f;
         }
@@ -450,6 +450,15 @@ namespace DevExpress.XtraReports.Serialization {
 }
 
 namespace DevExpress.Xpo.DB {
+    public class DBTable {
+        public DBTable(string name) { Name = name; }
+        public string Name { get; private set; }
+        public List<DBColumn> Columns { get; } = new List<DBColumn>();
+    }
+    public class DBColumn {
+        public DBColumn(string name) { Name = name; }
+        public string Name { get; private set; }
+    }
     public class SelectStatementResultRow {
         public SelectStatementResultRow(object[] values) { Values = values; }
         public object[] Values { get; private set; }

@@ -117,5 +117,20 @@ namespace IxsaRen.Tests.Designer
             Assert.Null(serializer.Load(serializer.Save(null)));
             Assert.Null(serializer.Load(new byte[] { 1, 2, 3 }));
         }
+
+        public class ProjectHours : XtraReport { }
+
+        [Fact]
+        public void PredefinedReportsAreMadeFreshByNameAndListedReadOnly()
+        {
+            var store = new PredefinedReportsStore(new PredefinedReportCollection { new PredefinedReport { ReportName = "Hours", Type = typeof(ProjectHours) } });
+            var first = store.GetItem("Hours");
+            Assert.IsType<ProjectHours>(first);
+            Assert.NotSame(first, store.GetItem("Hours"));
+            Assert.Null(store.GetItem("Other"));
+            Assert.Equal(new[] { "Hours" }, store.GetKeys());
+            Assert.True(store.GetMetadata("Hours").IsReadOnly);
+            Assert.Null(store.GetMetadata("Other"));
+        }
     }
 }
