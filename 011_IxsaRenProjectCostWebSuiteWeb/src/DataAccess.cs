@@ -56,6 +56,12 @@ namespace IxsaRen.ProjectCost.WebSuite.Web
             : this(!string.IsNullOrWhiteSpace(databaseOverride) ? databaseOverride
                 : !string.IsNullOrWhiteSpace(context?.Database) ? context.Database : AppSettings.SystemDatabase)
         {
+            // Without a context the connection is the service's own, for no user.
+            if (context == null)
+            {
+                return;
+            }
+
             LoginUser = GetLoginUser(context.LoginUserId);
             // A Web API context keeps no password: its user was signed in by token or Windows identity.
             if (LoginUser == null || (context.LoginPassword != null && !ValidatePassword(context.LoginPassword)))

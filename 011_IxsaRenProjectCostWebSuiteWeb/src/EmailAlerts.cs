@@ -30,6 +30,17 @@ namespace IxsaRen.ProjectCost.WebSuite.Web
             }
         }
 
+        /// <summary>The Web API's form: the system setting is read off the request thread.</summary>
+        public static System.Threading.Tasks.Task<EmailAlerts> CreateAsync(DataAccessContext context)
+        {
+            return System.Threading.Tasks.Task.Run(() => new EmailAlerts(context));
+        }
+
+        public System.Threading.Tasks.Task<bool> SendAsync()
+        {
+            return System.Threading.Tasks.Task.Run(() => Send());
+        }
+
         public void Add(string userId)
         {
             if (enabled && !string.IsNullOrWhiteSpace(userId) && !userIds.Contains(userId))

@@ -42,13 +42,12 @@ namespace IxsaRen.ProjectCost.WebSuite.Web
         }
 
         /// <summary>
-        /// The Web API's form: the company's registration for the signed-in user (read on a
-        /// worker thread, so the user is taken from the request first).
+        /// The Web API's form: the company's registration, read over the service's own
+        /// connection (no user is needed to read it).
         /// </summary>
         internal static System.Threading.Tasks.Task<Registration> CreateAsync(string companyId)
         {
-            var loginUserId = Authentication.LoginUserId;
-            return System.Threading.Tasks.Task.Run(() => new Registration(new DataAccessContext(loginUserId), companyId));
+            return System.Threading.Tasks.Task.Run(() => new Registration(null, companyId));
         }
 
         /// <summary>The installed product's major.minor version.</summary>

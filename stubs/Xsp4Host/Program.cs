@@ -157,6 +157,8 @@ namespace Xsp4Host
             var worker = new WorkerRequest(data);
             HttpRuntime.ProcessRequest(worker);
             worker.Done.WaitOne();
+            // Nothing of the request's call context goes back across the domain boundary.
+            System.Runtime.Remoting.Messaging.CallContext.FreeNamedDataSlot("c");
             return worker.Response;
         }
     }

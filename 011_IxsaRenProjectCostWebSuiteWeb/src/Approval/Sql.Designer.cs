@@ -18,6 +18,12 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Approval {
             get {
                 if ((embeddedResourcesTable == null)) {
                     embeddedResourcesTable = new global::System.Collections.Hashtable();
+					embeddedResourcesTable.Add("InitializeDataByProjectFunction", "IxsaRen.ProjectCost.WebSuite.Web.Approval.Sql.InitializeDataByProjectFunction.sql|string");
+					embeddedResourcesTable.Add("InitializeDataByProjectView", "IxsaRen.ProjectCost.WebSuite.Web.Approval.Sql.InitializeDataByProjectView.sql|string");
+					embeddedResourcesTable.Add("InitializeDataByUserAndProjectFunction", "IxsaRen.ProjectCost.WebSuite.Web.Approval.Sql.InitializeDataByUserAndProjectFunction.sql|string");
+					embeddedResourcesTable.Add("InitializeDataByUserAndProjectView", "IxsaRen.ProjectCost.WebSuite.Web.Approval.Sql.InitializeDataByUserAndProjectView.sql|string");
+					embeddedResourcesTable.Add("InitializeDataByUserFunction", "IxsaRen.ProjectCost.WebSuite.Web.Approval.Sql.InitializeDataByUserFunction.sql|string");
+					embeddedResourcesTable.Add("InitializeDataByUserView", "IxsaRen.ProjectCost.WebSuite.Web.Approval.Sql.InitializeDataByUserView.sql|string");
 					embeddedResourcesTable.Add("GetCustomerList", "IxsaRen.ProjectCost.WebSuite.Web.Approval.Sql.GetCustomerList.sql|string");
 					embeddedResourcesTable.Add("GetDetailTransactionsByCustomerNumber", "IxsaRen.ProjectCost.WebSuite.Web.Approval.Sql.GetDetailTransac" +
 							"tionsByCustomerNumber.sql|string");
@@ -168,6 +174,42 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Approval {
         internal static string InitializeData {
             get {
                 return GetString("InitializeData");
+            }
+        }
+
+        internal static string InitializeDataByProjectFunction {
+            get {
+                return GetString("InitializeDataByProjectFunction");
+            }
+        }
+
+        internal static string InitializeDataByProjectView {
+            get {
+                return GetString("InitializeDataByProjectView");
+            }
+        }
+
+        internal static string InitializeDataByUserAndProjectFunction {
+            get {
+                return GetString("InitializeDataByUserAndProjectFunction");
+            }
+        }
+
+        internal static string InitializeDataByUserAndProjectView {
+            get {
+                return GetString("InitializeDataByUserAndProjectView");
+            }
+        }
+
+        internal static string InitializeDataByUserFunction {
+            get {
+                return GetString("InitializeDataByUserFunction");
+            }
+        }
+
+        internal static string InitializeDataByUserView {
+            get {
+                return GetString("InitializeDataByUserView");
             }
         }
 

@@ -8,7 +8,6 @@ using System.Web.Http;
 using IxsaRen.Common;
 using IxsaRen.ProjectCost.WebSuite.DataContracts.V2;
 using IxsaRen.ProjectCost.WebSuite.DataContracts.V2.Approval;
-using IxsaRen.ProjectCost.WebSuite.DataContracts.V2.Inquiry;
 using IxsaRen.ProjectCost.WebSuite.Shared;
 using IxsaRen.ProjectCost.WebSuite.Shared.Extensions;
 using IxsaRen.ProjectCost.WebSuite.Web.Models;
@@ -86,7 +85,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Controllers
                         await ApprovalModel
                             .GetApprovalDataAsync(
                                 workflowStatus:
-                                    DataContracts.WorkflowStatus.Review,
+                                    DataContracts.WorkflowStatus.Submitted,
                                     context:
                                         context);
 
@@ -521,7 +520,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Controllers
                         await ApprovalModel
                             .GetApprovalDataAsync(
                                 workflowStatus:
-                                    DataContracts.WorkflowStatus.ReviewApproved,
+                                    DataContracts.WorkflowStatus.Approved,
                                     context:
                                         context);
 
@@ -663,7 +662,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Controllers
                     var response =
                         await ApprovalModel
                             .GetTransactionsAsync(
-                                getTransactionsBy:
+                                getTransactionBy:
                                     request
                                         .GetTransactionsBy,
                                 parentNumber:

@@ -262,10 +262,10 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Models {
                     await sqlCommand.ExecuteNonQueryAsync().ConfigureAwait(false);
                     // When no company name is passed, GPCompany stays null. When a name is passed
                     // but no company is found, GPCompany becomes "Invalid Company".
-                    info.Extended.GPCompany = sqlCommand.GetStringOrNull("@Company") ?? (company == null ? null: "Invalid Company");
-                    info.Extended.GPSystem = sqlCommand.GetStringOrNull("@System");
-                    info.Extended.GPVersion = sqlCommand.GetStringOrNull("@GPVersion");
-                    info.Extended.PCVersion = sqlCommand.GetStringOrNull("@PCVersion");
+                    info.Extended.GPCompany = sqlCommand.GetString("@Company") ?? (company == null ? null: "Invalid Company");
+                    info.Extended.GPSystem = sqlCommand.GetString("@System");
+                    info.Extended.GPVersion = sqlCommand.GetString("@GPVersion");
+                    info.Extended.PCVersion = sqlCommand.GetString("@PCVersion");
                     // "OK" is set only after every output value has been read without error.
                     info.Extended.State = "OK";
                 }
@@ -606,12 +606,12 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Models {
             using (var dataAccess = await DataAccess.CreateAsync(context).ConfigureAwait(false))
             using (var sqlCommand = dataAccess.CreateSqlCommand(Sql.SaveAttachmentPart)) {
                 sqlCommand.AddShort("@AttachmentNumber", (short)saveAttachmentPartRequest.AttachmentNumber);
-                sqlCommand.AddBytes("@AttachmentPart", saveAttachmentPartRequest.AttachmentPart);
+                sqlCommand.AddImage("@AttachmentPart", saveAttachmentPartRequest.AttachmentPart);
                 // Part numbers are cast to short without a check, the same as attachment numbers.
                 sqlCommand.AddShort("@AttachmentPartNumber", (short)saveAttachmentPartRequest.AttachmentPartNumber);
                 sqlCommand.AddInt("@TransactionNumber", saveAttachmentPartRequest.TransactionNumber);
                 // TotalSize is an output parameter returned by the save command.
-                sqlCommand.AddLong("@TotalSize");
+                sqlCommand.AddBigInt("@TotalSize");
                 sqlCommand.AddBoolean("@Error");
                 sqlCommand.AddString("@ErrorMessage", 255);
                 await sqlCommand.ExecuteNonQueryAsync().ConfigureAwait(false);
@@ -622,7 +622,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Models {
                 }
                 // The total size comes back from the save itself, so the size limit is checked
                 // after this part has been written.
-                var totalSize = sqlCommand.GetLongOrNull("@TotalSize");
+                var totalSize = sqlCommand.GetBigInt("@TotalSize");
                 // A missing total is treated as a server error, which is distinct from the
                 // bad-request error raised when the limit is exceeded.
                 if (totalSize == null) {

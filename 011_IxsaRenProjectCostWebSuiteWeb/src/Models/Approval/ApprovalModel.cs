@@ -1,10 +1,15 @@
 namespace IxsaRen.ProjectCost.WebSuite.Web.Models.Approval
 {
-    using DataContracts;
-    using DataContracts.Approval;
     using DataContracts.V2;
     using DataContracts.V2.Approval;
     using Shared.Extensions;
+    using GetTransactionsBy = DataContracts.Approval.GetTransactionsBy;
+    using InitializeApprovalBy = DataContracts.Approval.InitializeApprovalBy;
+    using Sql = IxsaRen.ProjectCost.WebSuite.Web.Approval.Sql;
+    using Task = System.Threading.Tasks.Task;
+    using TransactionType = DataContracts.TransactionType;
+    using WorkflowStatus = DataContracts.WorkflowStatus;
+    using HierarchyType = DataContracts.Approval.HierarchyType;
 
     using System;
     using System.Data;
@@ -173,10 +178,10 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Models.Approval
                     cmd.AddString("@ProcessUserID", 15, context.LoginUserId);
                     // The invoice view takes billing entries either submitted or already approved,
                     // paired with cost entries whose workflow has not started.
-                    cmd.AddInt("@BillingWorkflowStatus1", (int)WorkflowStatus.SubmittedForApproval); 
-                    cmd.AddInt("@BillingWorkflowStatus2", (int)WorkflowStatus.ApprovalApproved);
-                    cmd.AddInt("@CostWorkflowStatus1", (int)WorkflowStatus.NotStarted);
-                    cmd.AddInt("@CostWorkflowStatus2", (int)WorkflowStatus.NotStarted);
+                    cmd.AddInt("@BillingWorkflowStatus1", (int)WorkflowStatus.Submitted); 
+                    cmd.AddInt("@BillingWorkflowStatus2", (int)WorkflowStatus.Approved);
+                    cmd.AddInt("@CostWorkflowStatus1", (int)WorkflowStatus.NotSet);
+                    cmd.AddInt("@CostWorkflowStatus2", (int)WorkflowStatus.NotSet);
                     
                     using (var rdr = await cmd.ExecuteReaderAsync().ConfigureAwait(false))
                     {
@@ -238,10 +243,10 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Models.Approval
                     cmd.AddString("@ProcessUserID", 15, context.LoginUserId);
                     // The rejection view passes both rejection statuses on each side, so entries
                     // rejected at approval or at transaction level are both returned.
-                    cmd.AddInt("@BillingWorkflowStatus1", (int)WorkflowStatus.ApprovalRejected);
-                    cmd.AddInt("@BillingWorkflowStatus2", (int)WorkflowStatus.TransactionRejected);
-                    cmd.AddInt("@CostWorkflowStatus1", (int)WorkflowStatus.ApprovalRejected);
-                    cmd.AddInt("@CostWorkflowStatus2", (int)WorkflowStatus.TransactionRejected);
+                    cmd.AddInt("@BillingWorkflowStatus1", (int)WorkflowStatus.Rejected);
+                    cmd.AddInt("@BillingWorkflowStatus2", (int)WorkflowStatus.Rejected);
+                    cmd.AddInt("@CostWorkflowStatus1", (int)WorkflowStatus.Rejected);
+                    cmd.AddInt("@CostWorkflowStatus2", (int)WorkflowStatus.Rejected);
 
                     using (var rdr = await cmd.ExecuteReaderAsync().ConfigureAwait(false))
                     {
@@ -301,29 +306,29 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Models.Approval
                 {
                     // The approval cases match entries submitted for approval, while the inquiry
                     // cases below use the same queries but match approved entries.
-                    case GetTransactionsBy.TaskNumberForApproval:
+                    case GetTransactionsBy.ApprovalTaskNumber:
                         using (var cmd = dataAccess.CreateSqlCommand(Sql.GetDetailTransactionsByTaskNumber))
                         {
                             cmd.AddString("@ProcessUserID", 15, context.LoginUserId);
-                            cmd.AddInt("@WorkflowStatus", (int)WorkflowStatus.SubmittedForApproval);
+                            cmd.AddInt("@WorkflowStatus", (int)WorkflowStatus.Submitted);
                             cmd.AddInt("@TaskNumber", parentNumber);
                             await ReadTransactionsAsync(cmd, transactions).ConfigureAwait(false);
                         }
 
                         break;
 
-                    case GetTransactionsBy.UserNumberForApproval:
+                    case GetTransactionsBy.ApprovalUserNumber:
                         using (var cmd = dataAccess.CreateSqlCommand(Sql.GetDetailTransactionsByUserNumber))
                         {
                             cmd.AddString("@ProcessUserID", 15, context.LoginUserId);
-                            cmd.AddInt("@WorkflowStatus", (int)WorkflowStatus.SubmittedForApproval);
+                            cmd.AddInt("@WorkflowStatus", (int)WorkflowStatus.Submitted);
                             cmd.AddInt("@UserNumber", parentNumber);
                             await ReadTransactionsAsync(cmd, transactions).ConfigureAwait(false);
                         }
 
                         break;
 
-                    case GetTransactionsBy.CustomerNumberForInvoice:
+                    case GetTransactionsBy.CustomerNumber:
                         using (var cmd = dataAccess.CreateSqlCommand(Sql.GetDetailTransactionsByCustomerNumber))
                         {
                             cmd.AddString("@ProcessUserID", 15, context.LoginUserId);
@@ -342,22 +347,22 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Models.Approval
 
                         break;
 
-                    case GetTransactionsBy.TaskNumberForInquire:
+                    case GetTransactionsBy.ReviewApprovedTaskNumber:
                         using (var cmd = dataAccess.CreateSqlCommand(Sql.GetDetailTransactionsByTaskNumber))
                         {
                             cmd.AddString("@ProcessUserID", 15, context.LoginUserId);
-                            cmd.AddInt("@WorkflowStatus", (int)WorkflowStatus.ApprovalApproved);
+                            cmd.AddInt("@WorkflowStatus", (int)WorkflowStatus.Approved);
                             cmd.AddInt("@TaskNumber", parentNumber);
                             await ReadTransactionsAsync(cmd, transactions).ConfigureAwait(false);
                         }
 
                         break;
 
-                    case GetTransactionsBy.UserNumberForInquire:
+                    case GetTransactionsBy.ReviewApprovedUserNumber:
                         using (var cmd = dataAccess.CreateSqlCommand(Sql.GetDetailTransactionsByUserNumber))
                         {
                             cmd.AddString("@ProcessUserID", 15, context.LoginUserId);
-                            cmd.AddInt("@WorkflowStatus", (int)WorkflowStatus.ApprovalApproved);
+                            cmd.AddInt("@WorkflowStatus", (int)WorkflowStatus.Approved);
                             cmd.AddInt("@UserNumber", parentNumber);
                             await ReadTransactionsAsync(cmd, transactions).ConfigureAwait(false);
                         }
@@ -462,12 +467,12 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Models.Approval
                         }
 
                         // keep track of errors
-                        if (!string.IsNullOrWhiteSpace(cmd.GetStringOrNull("@Status")))
+                        if (!string.IsNullOrWhiteSpace(cmd.GetString("@Status")))
                         {
                             errors.Add(new SaveTransactionError
                             {
                                 TransactionNumber = transaction.TransactionNumber,
-                                ErrorMessage = cmd.GetStringOrNull("@Status")
+                                ErrorMessage = cmd.GetString("@Status")
                             });
                         }
                         else if (transaction.BillingApprovalState == DataContracts.Approval.ApprovalState.Rejected || transaction.CostApprovalState == DataContracts.Approval.ApprovalState.Rejected)
@@ -475,7 +480,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Models.Approval
                             // Alerts are only collected here and sent once after the loop, so one
                             // submitter with several rejected rows is handled by a single send
                             // call.
-                            emailAlerts.Add(cmd.GetStringOrNull("@UserID"));
+                            emailAlerts.Add(cmd.GetString("@UserID"));
                         }
                     }
                 }
@@ -511,19 +516,19 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Models.Approval
         {
             switch (DataAccess.AppSettings.InitializeApprovalBy)
             {
-                case InitializeApprovalBy.Project:
+                case InitializeApprovalBy.ProjectSecurity:
                     return dataAccess.CurrentCompany.HasProjectSecurityFunction
                         ? Sql.InitializeDataByProjectFunction
                         : Sql.InitializeDataByProjectView;
 
-                case InitializeApprovalBy.User:
+                case InitializeApprovalBy.UserSecurity:
                 // Any setting other than Project or UserAndProject is treated as User.
                 default:
                     return dataAccess.CurrentCompany.HasUserSecurityFunction
                         ? Sql.InitializeDataByUserFunction
                         : Sql.InitializeDataByUserView;
 
-                case InitializeApprovalBy.UserAndProject:
+                case InitializeApprovalBy.UserAndProjectSecurity:
                     if (dataAccess.CurrentCompany.HasUserSecurityFunction && dataAccess.CurrentCompany.HasProjectSecurityFunction)
                     {
                         return Sql.InitializeDataByUserAndProjectFunction;

@@ -1,0 +1,1 @@
+EXEC [dbo].[sp_InitializeDataByUserFunction] @ProcessUserID = @ProcessUserID;
