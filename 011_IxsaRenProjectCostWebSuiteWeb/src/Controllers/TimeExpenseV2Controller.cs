@@ -334,7 +334,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Controllers
         /// </summary>
         [HttpPost]
         [Route("get-emulate-users")]
-        public async Task<IHttpActionResult> GetEmulateUsersAsync([FromBody] GetEmulateUsersRequest request)
+        public async Task<IHttpActionResult> GetEmulateUsersAsync([FromBody] DataContracts.V2.TimeExpense.GetEmulateUsersRequest request)
         {
             Log.WriteTrace("Start");
             try

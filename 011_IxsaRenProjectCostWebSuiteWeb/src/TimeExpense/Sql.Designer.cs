@@ -18,6 +18,16 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.TimeExpense {
             get {
                 if ((embeddedResourcesTable == null)) {
                     embeddedResourcesTable = new global::System.Collections.Hashtable();
+					embeddedResourcesTable.Add("GetDaySummary_SecurityFunction", "IxsaRen.ProjectCost.WebSuite.Web.TimeExpense.Sql.GetDaySummary_SecurityFunction.sql|string");
+					embeddedResourcesTable.Add("GetDaySummary_SecurityView", "IxsaRen.ProjectCost.WebSuite.Web.TimeExpense.Sql.GetDaySummary_SecurityView.sql|string");
+					embeddedResourcesTable.Add("GetDayRecentSummary_SecurityFunction", "IxsaRen.ProjectCost.WebSuite.Web.TimeExpense.Sql.GetDayRecentSummary_SecurityFunction.sql|string");
+					embeddedResourcesTable.Add("GetDayRecentSummary_SecurityView", "IxsaRen.ProjectCost.WebSuite.Web.TimeExpense.Sql.GetDayRecentSummary_SecurityView.sql|string");
+					embeddedResourcesTable.Add("GetWeekSummary_SecurityFunction", "IxsaRen.ProjectCost.WebSuite.Web.TimeExpense.Sql.GetWeekSummary_SecurityFunction.sql|string");
+					embeddedResourcesTable.Add("GetWeekSummary_SecurityView", "IxsaRen.ProjectCost.WebSuite.Web.TimeExpense.Sql.GetWeekSummary_SecurityView.sql|string");
+					embeddedResourcesTable.Add("GetWeekRecentSummary_SecurityFunction", "IxsaRen.ProjectCost.WebSuite.Web.TimeExpense.Sql.GetWeekRecentSummary_SecurityFunction.sql|string");
+					embeddedResourcesTable.Add("GetWeekRecentSummary_SecurityView", "IxsaRen.ProjectCost.WebSuite.Web.TimeExpense.Sql.GetWeekRecentSummary_SecurityView.sql|string");
+					embeddedResourcesTable.Add("GetSubmissionTransactionsNoVoucherInfo", "IxsaRen.ProjectCost.WebSuite.Web.TimeExpense.Sql.GetSubmissionTransactionsNoVoucherInfo.sql|string");
+					embeddedResourcesTable.Add("GetReportList", "IxsaRen.ProjectCost.WebSuite.Web.TimeExpense.Sql.GetReportList.sql|string");
 					embeddedResourcesTable.Add("ConvertXmlToStatementTransactions", "IxsaRen.ProjectCost.WebSuite.Web.TimeExpense.Sql.ConvertXmlToStatementTransa" +
 							"ctions.sql|string");
 					embeddedResourcesTable.Add("DeleteTransaction", "IxsaRen.ProjectCost.WebSuite.Web.TimeExpense.Sql.DeleteTransaction.sql|str" +
@@ -113,6 +123,66 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.TimeExpense {
             }
             else {
                 return null;
+            }
+        }
+
+        internal static string GetDaySummary_SecurityFunction {
+            get {
+                return GetString("GetDaySummary_SecurityFunction");
+            }
+        }
+
+        internal static string GetDaySummary_SecurityView {
+            get {
+                return GetString("GetDaySummary_SecurityView");
+            }
+        }
+
+        internal static string GetDayRecentSummary_SecurityFunction {
+            get {
+                return GetString("GetDayRecentSummary_SecurityFunction");
+            }
+        }
+
+        internal static string GetDayRecentSummary_SecurityView {
+            get {
+                return GetString("GetDayRecentSummary_SecurityView");
+            }
+        }
+
+        internal static string GetWeekSummary_SecurityFunction {
+            get {
+                return GetString("GetWeekSummary_SecurityFunction");
+            }
+        }
+
+        internal static string GetWeekSummary_SecurityView {
+            get {
+                return GetString("GetWeekSummary_SecurityView");
+            }
+        }
+
+        internal static string GetWeekRecentSummary_SecurityFunction {
+            get {
+                return GetString("GetWeekRecentSummary_SecurityFunction");
+            }
+        }
+
+        internal static string GetWeekRecentSummary_SecurityView {
+            get {
+                return GetString("GetWeekRecentSummary_SecurityView");
+            }
+        }
+
+        internal static string GetSubmissionTransactionsNoVoucherInfo {
+            get {
+                return GetString("GetSubmissionTransactionsNoVoucherInfo");
+            }
+        }
+
+        internal static string GetReportList {
+            get {
+                return GetString("GetReportList");
             }
         }
 

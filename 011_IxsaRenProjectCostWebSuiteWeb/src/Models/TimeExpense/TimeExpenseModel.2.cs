@@ -10,9 +10,12 @@ using System.Data.SqlClient;
 using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
+using CountResponse = IxsaRen.ProjectCost.WebSuite.DataContracts.V2.CountResponse;
 
 namespace IxsaRen.ProjectCost.WebSuite.Web.Models.TimeExpense
 {
+    using Sql = IxsaRen.ProjectCost.WebSuite.Web.TimeExpense.Sql;
+
     public partial class TimeExpenseModel
     {
         public static async Task<GetWeekSummaryAllCompaniesResponse> GetWeekSummaryAllCompaniesAsync(DateTime startDate,
@@ -27,7 +30,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Models.TimeExpense
             using (var dataAccess = await DataAccess.CreateAsync(context, true)
                 .ConfigureAwait(false))
             using (var sqlCommand =
-                dataAccess.CreateSqlCommand(Sql.GetUserCompanies))
+                dataAccess.CreateSqlCommand(Web.Sql.GetUserCompanies))
             {
                 sqlCommand.AddString("@UserID", 15, context.UserId);
 
@@ -74,7 +77,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Models.TimeExpense
                     false).ConfigureAwait(false))
                 using (var sqlCommand =
                     dataAccess.CreateSqlCommand(
-                        GetTimeExpenseSummaryWithOpenTransactions(dataAccess)))
+                        GetWeekSummarySql(dataAccess)))
                 {
                     sqlCommand.AddString("@UserID", 15, context.UserId);
                     sqlCommand.AddDateTime("@StartDate", startDate);
@@ -171,7 +174,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Models.TimeExpense
             using (var dataAccess = await DataAccess.CreateAsync(context, false)
                 .ConfigureAwait(false))
             using (var sqlCommand =
-                dataAccess.CreateSqlCommand(Sql.SaveStatementTransaction))
+                dataAccess.CreateSqlCommand(Sql.ImportStatementTransaction))
             {
                 var count = 0;
 
@@ -224,7 +227,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Models.TimeExpense
                 sqlCommand.AddDateTime("@SubmissionDateTime", submissionDateTime);
                 // One parameter is added once and only its value changes for each number, unlike
                 // the statement methods that rebuild every parameter on each pass.
-                var transactionNumberParameter = sqlCommand.AddInt("@TransactionNumber", 0);
+                var transactionNumberParameter = sqlCommand.AddInt("@TransactionNumber", 0).Parameters["@TransactionNumber"];
 
                 // An empty collection runs no statement and returns a count of zero. Numbers that
                 // appear twice each run the statement again.
@@ -262,9 +265,9 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Models.TimeExpense
 
                 await sqlCommand.ExecuteNonQueryAsync().ConfigureAwait(false);
 
-                bool error = sqlCommand.GetBoolean("@Error");
+                bool error = sqlCommand.GetBoolean("@Error") == true;
                 string errorMessage = sqlCommand.GetString("@ErrorMessage");
-                int transactionNumber = sqlCommand.GetInt("@TransactionNumber");
+                int transactionNumber = sqlCommand.GetInt("@TransactionNumber") ?? 0;
 
                 // The error flag is checked before the transaction number, so a reported error
                 // comes out with its own message rather than the invalid-number message.

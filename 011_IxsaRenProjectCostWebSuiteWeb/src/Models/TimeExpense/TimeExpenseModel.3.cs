@@ -17,6 +17,8 @@ using SqlDataReaderExtensions = IxsaRen.ProjectCost.WebSuite.Shared.Extensions.S
 
 namespace IxsaRen.ProjectCost.WebSuite.Web.Models.TimeExpense
 {
+    using Sql = IxsaRen.ProjectCost.WebSuite.Web.TimeExpense.Sql;
+
 	/// <summary>
 	/// Provides a class to manage data access for Time/Expense module of Web Suite
 	/// </summary>
@@ -30,7 +32,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Models.TimeExpense
         /// <param name="context"></param>
         /// <param name="date"></param>
         /// <returns></returns>
-        public async Task<GetDaySummaryResponse> GetDaySummaryAsync(DataAccessContext context, DateTime date)
+        public static async Task<GetDaySummaryResponse> GetDaySummaryAsync(DateTime date, DataAccessContext context)
         {
             // Runs two queries on one DataAccess, one after the other. The first reader is
             // disposed before the second command executes, and both collections are returned even
@@ -46,9 +48,9 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Models.TimeExpense
                 {
                     // User IDs are sent as 15-character strings throughout this class. A longer ID
                     // cannot match, as it does not fit that size.
-                    sqlCommand.AddString(parameterName: "@UserID", size: 15, value: context.UserId);
-                    sqlCommand.AddDateTime(parameterName: "@TransactionDate", value: date);
-                    sqlCommand.AddBoolean(parameterName: "@ProjectSecurityEnabled", value: dataAccess.CurrentCompany.ProjectSecurityEnabled);
+                    sqlCommand.AddString(name: "@UserID", size: 15, value: context.UserId);
+                    sqlCommand.AddDateTime(name: "@TransactionDate", value: date);
+                    sqlCommand.AddBoolean(name: "@ProjectSecurityEnabled", value: dataAccess.CurrentCompany.ProjectSecurityEnabled);
 
                     using (SqlDataReader sqlDataReader = await sqlCommand.ExecuteReaderAsync().ConfigureAwait(false))
                     {
@@ -87,11 +89,11 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Models.TimeExpense
                 // transactions.
                 using (SqlCommand sqlCommand = dataAccess.CreateSqlCommand(GetDayRecentSummarySql(dataAccess)))
                 {
-                    sqlCommand.AddString(parameterName: "@UserID", size: 15, value: context.UserId);
-                    sqlCommand.AddDateTime(parameterName: "@TransactionDate", value: date);
-                    sqlCommand.AddInt(parameterName: "@LimitDays", value: DataAccess.AppSettings.RecentTransactionLimitDays);
-                    sqlCommand.AddInt(parameterName: "@LimitNumber", value: DataAccess.AppSettings.RecentTransactionLimitNumber);
-                    sqlCommand.AddBoolean(parameterName: "@ProjectSecurityEnabled", value: dataAccess.CurrentCompany.ProjectSecurityEnabled);
+                    sqlCommand.AddString(name: "@UserID", size: 15, value: context.UserId);
+                    sqlCommand.AddDateTime(name: "@TransactionDate", value: date);
+                    sqlCommand.AddInt(name: "@LimitDays", value: DataAccess.AppSettings.RecentTransactionLimitDays);
+                    sqlCommand.AddInt(name: "@LimitNumber", value: DataAccess.AppSettings.RecentTransactionLimitNumber);
+                    sqlCommand.AddBoolean(name: "@ProjectSecurityEnabled", value: dataAccess.CurrentCompany.ProjectSecurityEnabled);
 
                     using (SqlDataReader sqlDataReader = await sqlCommand.ExecuteReaderAsync().ConfigureAwait(false))
                     {
@@ -127,96 +129,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Models.TimeExpense
 
         #endregion
 
-        #region RejectedTransactions Members
-
-        /// <summary>
-        /// Get Rejected Transactions from data access layer
-        /// </summary>
-        /// <param name="context"></param>
-        /// <returns></returns>
-        public async Task<GetRejectedTransactionsResponse> GetRejectedTransactionsAsync(DataAccessContext context)
-        {
-            RejectedTransactionCollection rejectedTransactionCollection = new RejectedTransactionCollection();
-
-            using (DataAccess dataAccess = await DataAccess.CreateAsync(context, authorization: false).ConfigureAwait(false))
-            {
-                // Uses the same three-way choice as GetDaySummarySql. The function-based query
-                // needs both security enabled and the function present; security enabled alone
-                // selects the view-based query.
-                using (SqlCommand sqlCommand = dataAccess.CreateSqlCommand(
-                                                                           dataAccess.CurrentCompany.ProjectSecurityEnabled
-                                                                               && dataAccess.CurrentCompany.HasProjectSecurityFunction
-                                                                               ? Sql.GetRejectedTransactionsSecurityFunction
-                                                                               : dataAccess.CurrentCompany.ProjectSecurityEnabled
-                                                                                   ? Sql.GetRejectedTransactionsSecurityView
-                                                                                   : Sql.GetRejectedTransactions))
-                {
-                    int companyId = dataAccess.CurrentCompany.CompanyId;
-
-                    string userId = context.UserId;
-
-                    bool projectSecurityEnabled = dataAccess.CurrentCompany.ProjectSecurityEnabled;
-
-                    sqlCommand.AddInt(parameterName: "@CompanyID", value: companyId);
-
-                    sqlCommand.AddString(parameterName: "@UserID", size: 15, value: userId);
-
-                    sqlCommand.AddBoolean(parameterName: "@ProjectSecurityEnabled", value: projectSecurityEnabled);
-
-                    using (SqlDataReader sqlDataReader = await sqlCommand.ExecuteReaderAsync().ConfigureAwait(false))
-                    {
-                        while (await sqlDataReader.ReadAsync().ConfigureAwait(false))
-                        {
-                            // Rejected rows expose the type as TransactionTypeCode and the date as
-                            // TransactionDate. Here they map to TransactionType and DateOccurred.
-                            RejectedTransaction rejectedTransaction = new RejectedTransaction
-                            {
-                                AllowLaborCostCategory = sqlDataReader.GetBoolean("AllowLaborCostCategory"),
-                                AllowPurchaseCostCategory = sqlDataReader.GetBoolean("AllowPurchaseCostCategory"),
-                                AllowSubcontractCostCategory = sqlDataReader.GetBoolean("AllowSubcontractCostCategory"),
-                                DateOccurred = sqlDataReader.GetDateTime("TransactionDate"),
-                                Description = sqlDataReader.GetString("TransactionDescription"),
-                                ExpenseAmount = sqlDataReader.GetDecimal("ExpenseAmount"),
-                                ProcessStateDescription = sqlDataReader.GetString("ProcessStateDescription"),
-                                ProjectDescription = sqlDataReader.GetString("ProjectDescription"),
-                                ProjectId = sqlDataReader.GetString("ProjectID"),
-                                ReasonDescription = sqlDataReader.GetString("ReasonDescription"),
-                                ReasonId = sqlDataReader.GetString("ReasonID"),
-                                Rejected = sqlDataReader.GetDateTime("Rejected"),
-                                RejectedBy = sqlDataReader.GetString("RejectedBy"),
-                                RejectedByDescription = sqlDataReader.GetString("RejectedByDescription"),
-                                RejectedByEmail = sqlDataReader.GetString("RejectedByEmail"),
-                                RejectedByPhoneWork = sqlDataReader.GetString("RejectedByPhoneWork"),
-                                RejectedCount = sqlDataReader.GetInt("RejectCount"),
-                                RejectedNoteGeneral = sqlDataReader.GetString("RejectedNoteGeneral"),
-                                RejectedNoteRework = sqlDataReader.GetString("RejectedNoteRework"),
-                                RejectedNoteTeamLeader = sqlDataReader.GetString("RejectedNoteTeamLeader"),
-                                SubCostCategoryString = sqlDataReader.GetString("SubCostCategoryString"),
-                                TaskDescription = sqlDataReader.GetString("TaskDescription"),
-                                TaskId = sqlDataReader.GetString("TaskID"),
-                                TaskNumber = sqlDataReader.GetInt("TaskNumber"),
-                                TransactionIsClosed = sqlDataReader.GetBoolean("TransactionIsClosed"),
-                                TransactionNumber = sqlDataReader.GetInt("TransactionNumber"),
-                                TransactionType = (TransactionType)sqlDataReader.GetShort("TransactionTypeCode"),
-                                UnitDescription = sqlDataReader.GetString("UnitDescription"),
-                                UnitId = sqlDataReader.GetString("UnitID"),
-                                UnitQuantity = sqlDataReader.GetDecimal("UnitQuantity")
-                            };
-
-                            rejectedTransactionCollection.Add(rejectedTransaction);
-                        }
-                    }
-                }
-            }
-
-            return new GetRejectedTransactionsResponse
-            {
-                Transactions = rejectedTransactionCollection
-            };
-        }
-
-        #endregion
-
+#if WEEK_SUMMARY_TRANSACTIONS // another version: WeekSummaryTransaction and its responses stand in no contract; the V2 week summary stands in TimeExpenseModel.V2.cs, nothing calls the other two
         #region WeekSummary Members
 
         /// <summary>
@@ -503,6 +416,8 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Models.TimeExpense
 
         #endregion
 
+#endif
+
         #region Update Time Transaction Members
 
         /// <summary>
@@ -525,25 +440,25 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Models.TimeExpense
                     {
                         // The statement takes these inputs together with two output parameters,
                         // @Error and @ErrorMessage, whose values are read after it runs.
-                        sqlCommand.AddDecimal(parameterName: "@CostQuantity", value: updateTimeTransactionUsingDefaultsRequest.CostQuantity);
-                        sqlCommand.AddString(parameterName: "@ReasonCodeID", size: 20, value: updateTimeTransactionUsingDefaultsRequest.ReasonCodeId);
+                        sqlCommand.AddDecimal(name: "@CostQuantity", value: updateTimeTransactionUsingDefaultsRequest.CostQuantity);
+                        sqlCommand.AddString(name: "@ReasonCodeID", size: 20, value: updateTimeTransactionUsingDefaultsRequest.ReasonCodeId);
                         // Line endings are replaced with CR first and the text is truncated
                         // afterwards. Replacing CRLF with CR shortens the text, so this order
                         // keeps as much of the note as fits within the 264 limit that matches the
                         // parameter size.
-                        sqlCommand.AddString(parameterName: "@ReasonNote", size: 264, value: updateTimeTransactionUsingDefaultsRequest.ReasonNote.ReplaceLineEndings(LineEnding.Cr).Truncate(length: 264));
-                        sqlCommand.AddInt(parameterName: "@TransactionNumber", value: transactionNumber);
-                        sqlCommand.AddString(parameterName: "@UserID", size: 15, value: context.UserId);
+                        sqlCommand.AddString(name: "@ReasonNote", size: 264, value: updateTimeTransactionUsingDefaultsRequest.ReasonNote.ReplaceLineEndings(LineEnding.Cr).Truncate(264));
+                        sqlCommand.AddInt(name: "@TransactionNumber", value: transactionNumber);
+                        sqlCommand.AddString(name: "@UserID", size: 15, value: context.UserId);
 
                         // These output parameters are how the statement reports failure. The call
                         // itself succeeding does not mean the update succeeded.
-                        sqlCommand.AddBoolean(parameterName: "@Error");
-                        sqlCommand.AddString(parameterName: "@ErrorMessage", size: 255);
+                        sqlCommand.AddBoolean(name: "@Error");
+                        sqlCommand.AddString(name: "@ErrorMessage", size: 255);
 
                         await sqlCommand.ExecuteNonQueryAsync().ConfigureAwait(false);
 
                         // Output values can only be read after ExecuteNonQueryAsync has completed.
-                        bool error = sqlCommand.GetBoolean("@Error");
+                        bool error = sqlCommand.GetBoolean("@Error") == true;
 
                         string errorMessage = sqlCommand.GetString("@ErrorMessage");
 
@@ -559,7 +474,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Models.TimeExpense
 
                         // A null error message falls back to a fixed text, so both the log entry
                         // and the exception always carry a message.
-                        await Log.WarnAsync(message: errorMessage ?? "Unexpected error updating existing time transaction using defaults", userId: context.LoginUserId).ConfigureAwait(false);
+                        await Log.WarnAsync(message: errorMessage ?? "Unexpected error updating existing time transaction using defaults", loginUserId: context.LoginUserId).ConfigureAwait(false);
 
                         throw new Exception(errorMessage ?? "Unexpected error updating existing time transaction using defaults");
                     }
@@ -568,7 +483,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Models.TimeExpense
 
             // Only reached when the transaction number is zero or negative, since every path
             // inside the if returns or throws.
-            await Log.WarnAsync(message: $"Error updating existing time transaction using defaults, returned invalid TransactionNumber: {transactionNumber}", userId: context.LoginUserId).ConfigureAwait(false);
+            await Log.WarnAsync(message: $"Error updating existing time transaction using defaults, returned invalid TransactionNumber: {transactionNumber}", loginUserId: context.LoginUserId).ConfigureAwait(false);
 
             throw new Exception($"Error updating existing time transaction using defaults, returned invalid TransactionNumber: {transactionNumber}");
         }
@@ -593,7 +508,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Models.TimeExpense
                 // conversion depends on no external document.
                 sgmlReader.DocType = "OFX";
 
-                using (StringReader stringReader = new StringReader(EmbeddedResources.OFX160))
+                using (StringReader stringReader = new StringReader(Resources.OFX160))
                 { 
                     sgmlReader.Dtd = SgmlDtd.Parse(null, "OFX", stringReader, null, null, null);
                 }

@@ -12,9 +12,11 @@ using DataContracts = IxsaRen.ProjectCost.WebSuite.DataContracts;
 
 namespace IxsaRen.ProjectCost.WebSuite.Web.Models.TimeExpense
 {
+    using Sql = IxsaRen.ProjectCost.WebSuite.Web.TimeExpense.Sql;
+
     public partial class TimeExpenseModel
     {
-        public async Task<GetRejectedTransactionsResponse> GetRejectedTransactionsAsync(DataAccessContext context)
+        public static async Task<GetRejectedTransactionsResponse> GetRejectedTransactionsAsync(DataAccessContext context)
         {
             var rejectedTransactions = new RejectedTransactionCollection();
             using (DataAccess data = await DataAccess.CreateAsync(context))
@@ -52,7 +54,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Models.TimeExpense
             };
         }
 
-        public async Task<GetSubmissionTransactionsResponse> GetSubmissionTransactionsAsync(DataAccessContext context, DateTime? submissionDateTime)
+        public static async Task<GetSubmissionTransactionsResponse> GetSubmissionTransactionsAsync(DateTime? submissionDateTime, DataAccessContext context)
         {
             var submissionTransactions = new SubmissionTransactionCollection();
 
@@ -122,6 +124,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Models.TimeExpense
             };
         }
 
+#if STATEMENT_TRANSACTION_LOOKUPS // another version: its StatementTransaction (CreditCardName, ExpenseRouteTag, ...), Errors and ServiceError stand in no contract; nothing calls it
         /// <summary>
         /// Runs the given statement query with no parameters and checks each line's project and
         /// task against the supplied lookups. Both arrays must be non-null, and their ids must be
@@ -277,5 +280,6 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Models.TimeExpense
                 Errors = errors,
             };
         }
+#endif
     }
 }

@@ -4,10 +4,12 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using System.Threading.Tasks;
-using LogMessage = IxsaRen.ProjectCost.WebSuite.Shared.Log;
+using LogMessage = IxsaRen.ProjectCost.WebSuite.Web.Log;
 
 namespace IxsaRen.ProjectCost.WebSuite.Web.Models.TimeExpense
 {
+    using Sql = IxsaRen.ProjectCost.WebSuite.Web.TimeExpense.Sql;
+
     public partial class TimeExpenseModel
     {
         /// <summary>
@@ -16,7 +18,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Models.TimeExpense
         /// entry number of zero or less, is logged as a warning and raised as an exception, so a
         /// response is only returned for a saved entry.
         /// </summary>
-        public static async Task<SaveExpenseTransactionResponse> SaveExpenseTransactionAsync (DataAccessContext context, SaveExpenseTransactionRequest saveExpenseTransactionRequest)
+        public static async Task<SaveExpenseTransactionResponse> SaveExpenseTransactionAsync (SaveExpenseTransactionRequest saveExpenseTransactionRequest, DataAccessContext context)
         {
             using (var da = await DataAccess.CreateAsync(context).ConfigureAwait(false))
             using (var cmd = da.CreateSqlCommand(Sql.SaveExpenseTransaction))
@@ -80,10 +82,10 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Models.TimeExpense
                 cmd.AddString("@ErrorMessage", 255);
                 // Output parameters can only be read after the command has run.
                 await cmd.ExecuteNonQueryAsync().ConfigureAwait(false);
-                var error = cmd.GetBoolean("@Error");
+                var error = cmd.GetBoolean("@Error") == true;
                 var errorMessage = cmd.GetString("@ErrorMessage");
-                var transactionNumber = cmd.GetInt("@TransactionNumber");
-                var linkedTransactionNumber = cmd.GetInt("@LinkedTransactionNumber");
+                var transactionNumber = cmd.GetInt("@TransactionNumber") ?? 0;
+                var linkedTransactionNumber = cmd.GetInt("@LinkedTransactionNumber") ?? 0;
 
                 // Results are only trusted when the database did not set the error flag.
                 if (!error)

@@ -8,6 +8,8 @@ using IxsaRen.ProjectCost.WebSuite.Shared.Extensions;
 
 namespace IxsaRen.ProjectCost.WebSuite.Web.Models.TimeExpense
 {
+    using Sql = IxsaRen.ProjectCost.WebSuite.Web.TimeExpense.Sql;
+
     public partial class TimeExpenseModel
     {
 		//Async
@@ -21,7 +23,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Models.TimeExpense
 			// exception at the end of the method.
 			if (transactionNumber > 0)
 			{
-				using (var data = await DataAccess.CreateAsync(context, registerTestScript: false).ConfigureAwait(false))
+				using (var data = await DataAccess.CreateAsync(context, authorization: false).ConfigureAwait(false))
 				using (var command = data.CreateSqlCommand(Sql.UpdateTimeTransaction))
 				{
 					// Line endings are normalized before truncating, so the 500-character limit
@@ -61,7 +63,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Models.TimeExpense
 					// exception, so the flag must be checked after execution.
 					await command.ExecuteNonQueryAsync().ConfigureAwait(false);
 
-					var hasError = command.GetBoolean("@Error");
+					var hasError = command.GetBoolean("@Error") == true;
 					var errorMessage = command.GetString("@ErrorMessage");
 
 					if (hasError)

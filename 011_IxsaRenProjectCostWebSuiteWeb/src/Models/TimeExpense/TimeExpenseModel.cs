@@ -1,7 +1,7 @@
 namespace IxsaRen.ProjectCost.WebSuite.Web.Models.TimeExpense
 {
     using IxsaRen.Common;
-    using IxsaRen.ProjectCost.WebSuite.DataContracts;
+    using TransactionType = IxsaRen.ProjectCost.WebSuite.DataContracts.TransactionType;
     using IxsaRen.ProjectCost.WebSuite.DataContracts.V2;
     using IxsaRen.ProjectCost.WebSuite.DataContracts.V2.TimeExpense;
     using IxsaRen.ProjectCost.WebSuite.Shared.Extensions;
@@ -10,6 +10,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Models.TimeExpense
     using System.Linq;
     using System.Threading.Tasks;
     using System.Xml;
+    using Sql = IxsaRen.ProjectCost.WebSuite.Web.TimeExpense.Sql;
 
     public partial class TimeExpenseModel
     {
@@ -80,10 +81,10 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Models.TimeExpense
 
                     // A size of -1 is passed so the whole XML document is sent without a length
                     // limit.
-                    command.AddString("@Xml", -1, doc.OuterXml, false);
+                    command.AddString("@Xml", -1, doc.OuterXml);
                     // The SQL, not this method, decides how credit rows are handled from this
                     // flag.
-                    command.AddBoolean("@CreditsAllowed", getUserResponse.User.NegativeExpenseAllowed, false);
+                    command.AddBoolean("@CreditsAllowed", getUserResponse.User.NegativeExpenseAllowed);
 
                     using (var reader = await command.ExecuteReaderAsync().ConfigureAwait(false))
                     {
@@ -144,15 +145,15 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Models.TimeExpense
         {
             using (var dataAccess = await DataAccess.CreateAsync(context).ConfigureAwait(false))
             {
-                using (var command = dataAccess.CreateSqlCommand(Sql.DeleteExpenseTransaction))
+                using (var command = dataAccess.CreateSqlCommand(Sql.DeleteTransaction))
                 {
-                    command.AddInt("@TransactionNumber", deleteTransactionRequest.TransactionNumber, false);
-                    command.AddString("ReasonCodeID", 20, deleteTransactionRequest.ReasonCodeId, false);
+                    command.AddInt("@TransactionNumber", deleteTransactionRequest.TransactionNumber);
+                    command.AddString("ReasonCodeID", 20, deleteTransactionRequest.ReasonCodeId);
                     // Line endings are replaced before truncating, so the 264-character limit
                     // applies to the text actually stored.
-                    command.AddString("@ReasonNote", 264, deleteTransactionRequest.ReasonNote.ReplaceLineEndings(LineEnding.Cr).Truncate(264), false);
-                    command.AddInt("@RespondToMessageNumber", deleteTransactionRequest.RespondToMessageNumber, false);
-                    command.AddString("@UserID", 15, context.UserId, false);
+                    command.AddString("@ReasonNote", 264, deleteTransactionRequest.ReasonNote.ReplaceLineEndings(LineEnding.Cr).Truncate(264));
+                    command.AddInt("@RespondToMessageNumber", deleteTransactionRequest.RespondToMessageNumber);
+                    command.AddString("@UserID", 15, context.UserId);
                     // @Error and @ErrorMessage are added without a value. They are read back after
                     // execution to decide between the attachment cleanup and the exception.
                     command.AddBoolean("@Error");
@@ -164,7 +165,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Models.TimeExpense
                     // Nothing here wraps both steps in one transaction, so if
                     // ChangeAttachmentsAsync throws, the entry is already deleted and its
                     // attachments remain.
-                    if (!command.GetBoolean("@Error"))
+                    if (command.GetBoolean("@Error") != true)
                     {
                         await CompanyModel.ChangeAttachmentsAsync(new ChangeAttachmentsRequest
                         {
@@ -184,25 +185,26 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Models.TimeExpense
         }
 
         /// <summary>
-        /// Same steps as DeleteExpenseTransactionAsync, but against the time transaction procedure.
+        /// Same steps as DeleteExpenseTransactionAsync; one statement deletes either kind, as in the
+        /// SOAP service.
         /// </summary>
         public static async System.Threading.Tasks.Task DeleteTimeTransactionAsync(DeleteTransactionRequest deleteTransactionRequest, DataAccessContext context)
         {
             using (var dataAccess = await DataAccess.CreateAsync(context).ConfigureAwait(false))
             {
-                using (var command = dataAccess.CreateSqlCommand(Sql.DeleteTimeTransaction))
+                using (var command = dataAccess.CreateSqlCommand(Sql.DeleteTransaction))
                 {
-                    command.AddInt("@TransactionNumber", deleteTransactionRequest.TransactionNumber, false);
-                    command.AddString("ReasonCodeID", 20, deleteTransactionRequest.ReasonCodeId, false);
-                    command.AddString("@ReasonNote", 264, deleteTransactionRequest.ReasonNote.ReplaceLineEndings(LineEnding.Cr).Truncate(264), false);
-                    command.AddInt("@RespondToMessageNumber", deleteTransactionRequest.RespondToMessageNumber, false);
-                    command.AddString("@UserID", 15, context.UserId, false);
+                    command.AddInt("@TransactionNumber", deleteTransactionRequest.TransactionNumber);
+                    command.AddString("ReasonCodeID", 20, deleteTransactionRequest.ReasonCodeId);
+                    command.AddString("@ReasonNote", 264, deleteTransactionRequest.ReasonNote.ReplaceLineEndings(LineEnding.Cr).Truncate(264));
+                    command.AddInt("@RespondToMessageNumber", deleteTransactionRequest.RespondToMessageNumber);
+                    command.AddString("@UserID", 15, context.UserId);
                     command.AddBoolean("@Error");
                     command.AddString("@ErrorMessage", 255);
 
                     await command.ExecuteNonQueryAsync().ConfigureAwait(false);
 
-                    if (!command.GetBoolean("@Error"))
+                    if (command.GetBoolean("@Error") != true)
                     {
                         await CompanyModel.ChangeAttachmentsAsync(new ChangeAttachmentsRequest
                         {
@@ -231,7 +233,27 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Models.TimeExpense
             {
                 // If the login user has no entry for the context company, EmulateUsers is null.
                 // The response is still returned rather than raising an error.
-                var emulateUsers = dataAccess.LoginUser.Companies.FirstOrDefault(c => c.CompanyId == context.CompanyId)?.EmulateUsers;
+                // The list is read as the SOAP operation reads it (GetEmulateUsers for the login user).
+                EmulateUserCollection emulateUsers = null;
+
+                if (dataAccess.LoginUser.Companies.Any(c => c.CompanyId == context.CompanyId))
+                {
+                    emulateUsers = new EmulateUserCollection();
+
+                    using (var command = dataAccess.CreateSqlCommand(Sql.GetEmulateUsers))
+                    {
+                        command.AddString("@LoginUserID", 15, context.LoginUserId);
+                        command.AddBoolean("@EnterpriseSuiteModuleRegistered", new Registration(context, context.CompanyId).EnterpriseSuiteModuleRegistered);
+
+                        using (var reader = await command.ExecuteReaderAsync().ConfigureAwait(false))
+                        {
+                            while (await reader.ReadAsync().ConfigureAwait(false))
+                            {
+                                emulateUsers.Add(new EmulateUser { UserId = reader.GetString("UserID"), UserName = reader.GetString("UserName") });
+                            }
+                        }
+                    }
+                }
 
                 return new GetEmulateUsersResponse
                 {
@@ -259,7 +281,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Models.TimeExpense
             {
                 using (var command = dataAccess.CreateSqlCommand(Sql.GetTransaction))
                 {
-                    command.AddInt("@TransactionNumber", transactionNumber, false);
+                    command.AddInt("@TransactionNumber", transactionNumber);
 
                     using (var reader = await command.ExecuteReaderAsync().ConfigureAwait(false))
                     {

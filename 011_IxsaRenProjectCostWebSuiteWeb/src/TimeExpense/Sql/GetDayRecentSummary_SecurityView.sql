@@ -1,0 +1,1 @@
+EXEC [dbo].[sp_GetDayRecentSummary_SecurityView] @UserID = @UserID, @TransactionDate = @TransactionDate, @LimitDays = @LimitDays, @LimitNumber = @LimitNumber, @ProjectSecurityEnabled = @ProjectSecurityEnabled;

@@ -1,0 +1,1 @@
+EXEC [dbo].[sp_GetSubmissionTransactionsNoVoucherInfo] @UserID = @UserID, @SubmissionDateTime = @SubmissionDateTime;

@@ -1,0 +1,1 @@
+EXEC [dbo].[sp_GetWeekRecentSummary_SecurityFunction] @UserID = @UserID, @TransactionDate = @TransactionDate, @LimitDays = @LimitDays, @LimitNumber = @LimitNumber, @ProjectSecurityEnabled = @ProjectSecurityEnabled;

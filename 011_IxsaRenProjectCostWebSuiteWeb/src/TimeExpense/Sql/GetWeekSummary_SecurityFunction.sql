@@ -1,0 +1,1 @@
+EXEC [dbo].[sp_GetWeekSummary_SecurityFunction] @UserID = @UserID, @StartDate = @StartDate, @ProjectSecurityEnabled = @ProjectSecurityEnabled;
