@@ -119,7 +119,7 @@ namespace DevExpress.DataAccess.Sql {
     public interface IDBSchemaProviderEx {
         DevExpress.Xpo.DB.DBTable[] GetTables(SqlDataConnection connection, params string[] tableList);
     }
-    public class SqlDataSource : System.ComponentModel.Component, DevExpress.DataAccess.IDataComponent {
+    public class SqlDataSource : DevExpress.DataAccess.DataComponentBase, DevExpress.DataAccess.IDataComponent {
         // The member a report binds to: the first query.
         public string DataMember { get { return queries.Count > 0 ? queries[0].Name : null; } }
         public static bool AllowCustomSqlQueries { get; set; }

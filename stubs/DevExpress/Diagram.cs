@@ -48,19 +48,11 @@ namespace DevExpress.Diagram.Core.Native.Localization {
     static class NamespaceHolder { }
 }
 
-namespace DevExpress.Diagram.Core.Native.ProxyPropertyDescriptor {
-    static class NamespaceHolder { }
-}
-
 namespace DevExpress.Diagram.Core.Native.Serialization {
     static class NamespaceHolder { }
 }
 
 namespace DevExpress.Diagram.Core.Serialization {
-    static class NamespaceHolder { }
-}
-
-namespace DevExpress.DiagramControl {
     static class NamespaceHolder { }
 }
 

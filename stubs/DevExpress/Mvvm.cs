@@ -121,7 +121,7 @@ namespace DevExpress.Mvvm {
 }
 
 namespace DevExpress.Mvvm.Native {
-    public static class MayBe {
+    public static partial class MayBe {
         public static TR With<TI, TR>(this TI input, Func<TI, TR> evaluator) where TI : class where TR : class {
             return input == null ? null : evaluator(input);
         }

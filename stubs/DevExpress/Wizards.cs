@@ -120,7 +120,7 @@ namespace DevExpress.XtraReports.Wizards {
         public int Id { get; set; }
         public string DisplayName { get; set; }
     }
-    public class MasterDetailQueryInfo {
+    public partial class MasterDetailQueryInfo {
         public string Name { get; set; }
         public string DisplayName { get; set; }
     }
@@ -128,7 +128,7 @@ namespace DevExpress.XtraReports.Wizards {
 
 namespace DevExpress.XtraReports.Wizards.Presenters {
     public class ChooseReportTypePage<TModel> where TModel : ReportModel { }
-    public class MasterDetailFieldModel {
+    public partial class MasterDetailFieldModel {
         public string Name { get; set; }
         public string DisplayName { get; set; }
         public bool Checked { get; set; }
@@ -235,7 +235,7 @@ namespace DevExpress.XtraReports.Wizards.Templates {
         public string Name { get; set; }
         public Type ReportType { get; set; }
     }
-    public class TemplateField {
+    public partial class TemplateField {
         public string Name { get; set; }
         public string DisplayName { get; set; }
     }

@@ -94,7 +94,7 @@ namespace DevExpress.Mvvm {
 }
 
 namespace DevExpress.Mvvm.UI {
-    public static class LayoutTreeHelper {
+    public static partial class LayoutTreeHelper {
         public static IEnumerable<DependencyObject> GetVisualChildren(DependencyObject parent) {
             var count = parent is Visual ? VisualTreeHelper.GetChildrenCount(parent) : 0;
             for(int i = 0; i < count; i++) {

@@ -36,7 +36,7 @@ namespace DevExpress.XtraReports.UI {
         public static bool HasBindings(this DataBindingMode mode) { return mode == DataBindingMode.Bindings; }
         public static bool HasExpressions(this DataBindingMode mode) { return mode != DataBindingMode.Bindings; }
     }
-    public class XRControl : Component {
+    public partial class XRControl : Component {
         XRControlCollection controls;
         public string Name { get; set; }
         public string Text { get; set; }
@@ -111,8 +111,8 @@ namespace DevExpress.XtraReports.UI {
     }
     public class XRLabel : XRControl { }
     public class XRPanel : XRControl { }
-    public class XRTable : XRControl { }
-    public class XRTableRow : XRControl {
+    public partial class XRTable : XRControl { }
+    public partial class XRTableRow : XRControl {
         public XRTable Table { get { return Parent as XRTable; } }
         public XRTableCell CreateCell() {
             var cell = new XRTableCell();
@@ -120,7 +120,7 @@ namespace DevExpress.XtraReports.UI {
             return cell;
         }
     }
-    public class XRTableCell : XRLabel {
+    public partial class XRTableCell : XRLabel {
         public XRTableRow Row { get { return Parent as XRTableRow; } }
     }
     public class XRPictureBox : XRControl {
@@ -145,39 +145,30 @@ namespace DevExpress.XtraReports.UI {
     public class XRPageInfo : XRControl { }
     public class XRPageBreak : XRControl { }
     public class XRCharacterComb : XRControl { }
-    public class XRSparkline : XRControl {
+    public partial class XRSparkline : XRControl {
         public object DataAdapter { get; set; }
         public string DataMember { get; set; }
         public object DataSource { get; set; }
-        public object View { get; set; }
     }
-    public class XRGauge : XRControl { }
-    public class XRChart : XRControl {
-        public object AnnotationRepository { get; set; }
-        public object Annotations { get; set; }
+    public partial class XRGauge : XRControl { }
+    public partial class XRChart : XRControl {
         public object BackImage { get; set; }
         public object DataAdapter { get; set; }
         public string DataMember { get; set; }
         public object DataSource { get; set; }
-        public object Diagram { get; set; }
         public object EmptyChartText { get; set; }
         public object FillStyle { get; set; }
         public object ImageType { get; set; }
         public string IndicatorsPaletteName { get; set; }
-        public object Legend { get; set; }
-        public object Legends { get; set; }
         public object Padding { get; set; }
         public object PaletteBaseColorNumber { get; set; }
         public string PaletteName { get; set; }
         public object PivotGridDataSourceOptions { get; set; }
         public object Scripts { get; set; }
-        public object Series { get; set; }
         public string SeriesDataMember { get; set; }
         public object SeriesNameTemplate { get; set; }
         public object SeriesSorting { get; set; }
-        public object SeriesTemplate { get; set; }
         public object SmallChartText { get; set; }
-        public object Titles { get; set; }
     }
     public class XRTableOfContents : XRControl { }
     public abstract class XRCrossBandControl : XRControl {
@@ -253,10 +244,10 @@ namespace DevExpress.XtraReports.UI {
         public string Name { get; set; }
         public string Condition { get; set; }
     }
-    public class XtraReport : XtraReportBase {
+    public partial class XtraReport : XtraReportBase {
         public object DataSourceSchema { get; set; }
         public string PrinterName { get; set; }
-        public object ScriptLanguage { get; set; }
+        public DevExpress.XtraReports.ScriptLanguage ScriptLanguage { get; set; }
         public object ScriptReferences { get; set; }
         public object Scripts { get; set; }
         public string StyleSheetPath { get; set; }

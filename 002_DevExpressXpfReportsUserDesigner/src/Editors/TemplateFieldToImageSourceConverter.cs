@@ -6,6 +6,7 @@ using System.Windows.Markup;
 using System.Windows.Resources;
 using System.Windows.Media;
 using DevExpress.Xpf.Reports.UserDesigner.FieldList;
+using DevExpress.Xpf.Reports.UserDesigner.Native;
 using DevExpress.XtraReports.Wizards.Templates;
 using DevExpress.Data.Browsing.Design;
 namespace DevExpress.Xpf.Reports.UserDesigner.Editors {

@@ -6,6 +6,7 @@ using System.Windows.Media;
 using DevExpress.Data.Browsing.Design;
 using DevExpress.Xpf.Core.Native;
 using DevExpress.Xpf.Reports.UserDesigner.FieldList;
+using DevExpress.Xpf.Reports.UserDesigner.Native;
 namespace DevExpress.Xpf.Reports.UserDesigner.Editors {
 	/// <summary>
 	/// Picks the field-list icon for a node from its TypeSpecifics.

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Reports.UserDesigner.Native;
+using ReportExtensions = DevExpress.Xpf.Reports.UserDesigner.Native.ReportExtensions;
 
 namespace DevExpress.Xpf.Reports.UserDesigner.FieldList {
     public class FieldListChildNodesSelector : IChildNodesSelector {

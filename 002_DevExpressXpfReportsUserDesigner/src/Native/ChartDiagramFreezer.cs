@@ -4,6 +4,7 @@ using DevExpress.XtraCharts;
 using DevExpress.XtraCharts.Native;
 using DevExpress.XtraReports.UI;
 namespace DevExpress.Xpf.Reports.UserDesigner.Native {
+	using Diagram = DevExpress.XtraCharts.Diagram;
 	class ChartDiagramFreezer {
 		readonly XRChart chart;
 		bool isFreezed;

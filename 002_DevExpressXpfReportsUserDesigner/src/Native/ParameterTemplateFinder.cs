@@ -36,7 +36,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native {
 			else if(type.IsEnum)
 				key = ParameterEditorKind.Enum;
 			else if(PSNativeMethods.IsNumericalType(type))
-				key = PSNativeMethods.IsFloatType(type) ? ParameterEditorKind.Float : ParameterEditorKind.Integer;
+				key = PSNativeMethods.IsFloatType(type) ? ParameterEditorKind.NumericFloat : ParameterEditorKind.NumericIntegral;
 			DataTemplate result = FindTemplate(key);
 			// The template's shared resource is mutated, so the last call sets the type info seen
 			// by every user of that template.

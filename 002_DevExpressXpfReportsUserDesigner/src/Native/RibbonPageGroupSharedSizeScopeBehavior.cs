@@ -10,7 +10,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native {
 	public class RibbonPageGroupSharedSizeScopeBehavior : Behavior<RibbonPageGroup> {
 		protected override void OnAttached() {
 			base.OnAttached();
-			AssociatedObject.SetValue(Grid.IsSharedSizeScopeProperty, true);
+			AssociatedObject.SetValue(System.Windows.Controls.Grid.IsSharedSizeScopeProperty, true);
 		}
 	}
 }

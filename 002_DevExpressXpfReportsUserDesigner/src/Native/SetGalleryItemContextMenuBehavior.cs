@@ -7,7 +7,7 @@ using DevExpress.Mvvm.UI.Interactivity;
 using DevExpress.Xpf.Core;
 
 namespace DevExpress.Xpf.Reports.UserDesigner.Native {
-	public class SetGalleryItemContextMenuBehavior : Behavior<Grid> {
+	public class SetGalleryItemContextMenuBehavior : Behavior<System.Windows.Controls.Grid> {
 		protected override void OnAttached() {
 			base.OnAttached();
 			// Single throws unless exactly one gallery item control is among the visual parents,

@@ -4,6 +4,7 @@ using System.Windows;
 using System.Windows.Data;
 using System.Windows.Markup;
 using DevExpress.XtraPrinting;
+using TextAlignment = System.Windows.TextAlignment;
 
 namespace DevExpress.Xpf.Reports.UserDesigner.Native
 {

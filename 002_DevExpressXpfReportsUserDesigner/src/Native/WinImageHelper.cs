@@ -7,7 +7,7 @@ using DevExpress.Xpf.Core.Native;
 using DevExpress.Mvvm.UI.Native;
 namespace DevExpress.Xpf.Reports.UserDesigner.Native {
 	public static class WinImageHelper {
-		public static ImageSource GetImageSource(Image image) {
+		public static ImageSource GetImageSource(this Image image) {
 			var stream = new MemoryStream();
 			// An in-memory bitmap has no encoder of its own, so it is saved as BMP instead.
 			var rawFormat = image.RawFormat.Equals(ImageFormat.MemoryBmp) ? ImageFormat.Bmp : image.RawFormat;
@@ -16,7 +16,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native {
 			stream.Position = 0;
 			return ImageSourceHelper.GetImageSource(stream);
 		}
-		public static Image GetImage(ImageSource imageSource) {
+		public static Image GetImage(this ImageSource imageSource) {
 			byte[] bytes = ImageLoader2.ImageToByteArray(imageSource, null, null);
 			var stream = new MemoryStream(bytes, 0, bytes.Length);
 			stream.Write(bytes, 0, bytes.Length);

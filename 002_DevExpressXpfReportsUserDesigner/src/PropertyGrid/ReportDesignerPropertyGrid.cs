@@ -84,7 +84,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.PropertyGrid {
         /// a Grid.
         /// </summary>
         void InjectPropertiesSourceSelector(ContentControl panel) {
-            var grid = panel.Content as Grid;
+            var grid = panel.Content as System.Windows.Controls.Grid;
             if(grid == null || TopPanelTemplate == null) return;
             // The swap runs on each template apply against the fresh template tree, so index 0 is
             // the template's own first child and the custom panel goes back into the same slot.

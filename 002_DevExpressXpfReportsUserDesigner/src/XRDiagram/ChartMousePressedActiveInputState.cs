@@ -1,7 +1,6 @@
 using System;
 using DevExpress.Diagram.Core;
 using DevExpress.Diagram.Core.Native;
-using DevExpress.DiagramControl;
 using DevExpress.Mvvm.Native;
 using DevExpress.Xpf.Diagram;
 using DevExpress.Xpf.Reports.UserDesigner.Native;

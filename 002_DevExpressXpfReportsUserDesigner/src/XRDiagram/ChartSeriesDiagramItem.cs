@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using DevExpress.DiagramControl;
 using DevExpress.Mvvm;
 using DevExpress.Mvvm.Native;
 using DevExpress.Mvvm.UI;

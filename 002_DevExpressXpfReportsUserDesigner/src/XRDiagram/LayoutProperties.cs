@@ -5,6 +5,7 @@ using DevExpress.Utils;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Diagram;
 using DevExpress.Xpf.Printing.Diagram.Native;
+using DevExpress.Xpf.Reports.UserDesigner.XRDiagram.Layout;
 using DevExpress.XtraPrinting.Native;
 
 namespace DevExpress.Xpf.Reports.UserDesigner.XRDiagram {

@@ -6,6 +6,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.XRDiagram {
 	[Flags]
 	public enum PropertyGridKey {
 		Common = 0,
+		None = Common,
 		HideInChartDesignerPropertiesTab = 1 << 0,
 		HideInChartDesignerOptionsTab = 1 << 1,
 		/// <summary>

@@ -1,5 +1,4 @@
 using DevExpress.Diagram.Core;
-using DevExpress.DiagramControl;
 using DevExpress.Mvvm.UI;
 using DevExpress.Xpf.Diagram;
 using DevExpress.XtraReports.UI;

@@ -3,7 +3,6 @@ using System.ComponentModel.DataAnnotations;
 using System.Linq;
 using System.Windows;
 using System.Collections.ObjectModel;
-using DevExpress.Xpf.ReportDesigner;
 using DevExpress.XtraReports.UI;
 using System.Collections.Generic;
 using DevExpress.Charts.Native;

@@ -12,7 +12,6 @@ using DevExpress.Mvvm.UI.Native;
 using DevExpress.Xpf.Diagram;
 using DevExpress.Xpf.Reports.UserDesigner.ReportExplorer;
 using DevExpress.Xpf.Reports.UserDesigner.Native;
-using DevExpress.Xpf.Reports.UserDesigner.Native.ReportDesigner.DiagramDataContext;
 using DevExpress.Xpf.Reports.UserDesigner.Native.ReportExtension;
 using DevExpress.Xpf.Reports.UserDesigner.Native.ReportExtensions;
 using DevExpress.Xpf.Reports.UserDesigner.XRDiagram.Services;

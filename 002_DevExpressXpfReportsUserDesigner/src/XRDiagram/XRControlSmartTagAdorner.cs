@@ -33,7 +33,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.XRDiagram {
 			Diagram = ReportModel.Diagram;
 			IsInVerticalBand = item.IsInVerticalBand();
 		}
-		protected override SmartTags.ISmartTagOwner GetSmartTagOwner() {
+		protected override ISmartTagOwner GetSmartTagOwner() {
 			return DiagramItem;
 		}
 		/// <summary>

@@ -6,6 +6,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using DevExpress.Diagram.Core.Native;
+using DevExpress.Diagram.Core.Native.ProxyPropertyDescriptor;
 using DevExpress.Mvvm.Native;
 using DevExpress.Xpf.Diagram;
 using DevExpress.Xpf.Reports.UserDesigner.Native;

@@ -7,7 +7,6 @@ using DevExpress.Xpf.Diagram;
 using DevExpress.Xpf.Reports.Platform.Native.Serialization.Fonts;
 using DevExpress.Xpf.Reports.UserDesigner.Native;
 using DevExpress.Xpf.Reports.UserDesigner.ExpressionEditor;
-using DevExpress.Xpf.Reports.UserDesigner.Native.ReportDesigner.XRDiagram.Bindings;
 using DevExpress.Xpf.Reports.UserDesigner.Native.ReportExtension;
 using DevExpress.Xpf.Reports.UserDesigner.XRDiagram.TypeConventer;
 using DevExpress.XtraPivotGrid;

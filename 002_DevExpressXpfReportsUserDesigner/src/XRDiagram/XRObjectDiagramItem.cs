@@ -153,8 +153,8 @@ namespace DevExpress.Xpf.Reports.UserDesigner.XRDiagram {
 				GetEditablePropertiesRealComponentContext(), GetTypeConverter()).Select(x => {
 					var keyAttribute = (PropertyGridKeyAttribute)x.Attributes[typeof(PropertyGridKeyAttribute)];
 					if(keyAttribute == null || propertyGridKey == PropertyGridKey.None || (keyAttribute.PropertyGridKey & propertyGridKey) != propertyGridKey)
-						return propertyGridKey == PropertyGridKey.HideInChartDesignerOptionsTab ? x.AssignCategoryGroup() : x;
-					return x.HideInPropertyGrid();
+						return propertyGridKey == PropertyGridKey.HideInChartDesignerOptionsTab ? ReportDesignerPropertyDescriptorHelper.AssignCategoryGroup(x) : x;
+					return ReportDesignerPropertyDescriptorHelper.HideInPropertyGrid(x);
 				});
 			return baseProperties.WrapProperties(x => x.PropertyType == typeof(XtraReports.UI.XRControlStyle), 
 				x => { return new EditableStylePropertyDescriptor(x);});

@@ -4,6 +4,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.XRDiagram {
     using DevExpress.Diagram.Core;
     using DevExpress.Mvvm.UI.Native;
     using DevExpress.Xpf.Diagram;
+    using ResizeMode = DevExpress.Diagram.Core.ResizeMode;
     /// <summary>
     /// Selection frame that records whether the first selected item sits in a vertical band and
     /// whether any selected item is a table cell.

@@ -7,6 +7,7 @@ using DevExpress.Xpf.Reports.UserDesigner.Localization;
 using DevExpress.Xpf.Reports.UserDesigner.Native;
 using DevExpress.XtraCharts;
 namespace DevExpress.Xpf.Reports.UserDesigner.ChartDesigner.Native {
+	using Diagram = DevExpress.XtraCharts.Diagram;
 	[POCOViewModel]
 	public class ChartDiagramNode : ChartElementNodeBase {
 		readonly string header;

@@ -15,6 +15,7 @@ using DevExpress.XtraCharts.Native;
 using DevExpress.XtraReports.UI;
 using EnumerableExtension = System.Linq.Enumerable;
 namespace DevExpress.Xpf.Reports.UserDesigner.ChartDesigner.Native {
+	using Diagram = DevExpress.XtraCharts.Diagram;
 	/// <summary>
 	/// Root of the chart structure tree; it mirrors the chart diagram item's nested items and
 	/// rebuilds matching nodes as they are added or removed.

@@ -15,6 +15,7 @@ using System.Linq.Expressions;
 using DevExpress.Mvvm.DataAnnotations;
 using DevExpress.Mvvm.POCO;
 namespace DevExpress.Xpf.Reports.UserDesigner.ChartDesigner.Native {
+	using Diagram = DevExpress.XtraCharts.Diagram;
 	/// <summary>
 	/// Node for one user series; its header flags a series whose view does not fit the chart's
 	/// current diagram type.

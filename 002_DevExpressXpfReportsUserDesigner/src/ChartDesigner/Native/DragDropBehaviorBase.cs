@@ -5,6 +5,7 @@ using System;
 using DevExpress.Utils;
 using DevExpress.Xpf.Reports.UserDesigner.Native;
 using DevExpress.Mvvm.Native;
+using ReportExtensions = DevExpress.Xpf.Reports.UserDesigner.Native.ReportExtensions;
 
 namespace DevExpress.Xpf.Reports.UserDesigner.ChartDesigner.Native {
 	public abstract class DragDropBehaviorBase : Behavior<FrameworkElement> { 

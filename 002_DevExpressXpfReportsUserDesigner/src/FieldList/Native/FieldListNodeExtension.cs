@@ -15,6 +15,7 @@ using DevExpress.Data.Browsing;
 using DevExpress.Data.Extensions;
 using DevExpress.Mvvm.Native;
 using DevExpress.XtraReports.Data;
+using ReportExtensions = DevExpress.Xpf.Reports.UserDesigner.Native.ReportExtensions;
 
 namespace DevExpress.Xpf.Reports.UserDesigner.FieldList.Native {
 	/// <summary>

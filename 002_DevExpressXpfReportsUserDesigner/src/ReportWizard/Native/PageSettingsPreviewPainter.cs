@@ -13,7 +13,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.ReportWizard.Native {
 	/// children must be Borders, in this order: the page, the horizontal margin guide and the
 	/// vertical margin guide.
 	/// </summary>
-	class PageSettingsPreviewPainter : Behavior<Grid> {
+	class PageSettingsPreviewPainter : Behavior<System.Windows.Controls.Grid> {
 		public static readonly DependencyProperty ViewModelProperty;
 
 		public IConfigureReportPageSettingsPageView ViewModel {

@@ -1,0 +1,38 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.IO;
+using System.Windows;
+using System.Windows.Data;
+using DevExpress.Xpf.Diagram;
+using DevExpress.Xpf.Reports.UserDesigner.XRDiagram;
+
+namespace DevExpress.Xpf.Reports.UserDesigner {
+    /// <summary>The report design surface: a diagram control whose root item is the report.</summary>
+    public partial class XRDiagramControl : DiagramControlWithRenderLayer {
+        public static readonly DependencyProperty BandHeaderLevelWidthProperty = DependencyProperty.Register("BandHeaderLevelWidth", typeof(double), typeof(XRDiagramControl), new PropertyMetadata(12d));
+        public static readonly DependencyProperty RulerWidthProperty = DependencyProperty.Register("RulerWidth", typeof(double), typeof(XRDiagramControl), new PropertyMetadata(20d));
+        public static readonly DependencyProperty MaxBandNestingLevelProperty = DependencyProperty.Register("MaxBandNestingLevel", typeof(int), typeof(XRDiagramControl), new PropertyMetadata(0));
+        public static readonly DependencyProperty PropertyGridKeyProperty = DependencyProperty.Register("PropertyGridKey", typeof(PropertyGridKey), typeof(XRDiagramControl), new PropertyMetadata(PropertyGridKey.Common));
+        public double BandHeaderLevelWidth { get { return (double)GetValue(BandHeaderLevelWidthProperty); } set { SetValue(BandHeaderLevelWidthProperty, value); } }
+        public double RulerWidth { get { return (double)GetValue(RulerWidthProperty); } set { SetValue(RulerWidthProperty, value); } }
+        public int MaxBandNestingLevel { get { return (int)GetValue(MaxBandNestingLevelProperty); } set { SetValue(MaxBandNestingLevelProperty, value); } }
+        public PropertyGridKey PropertyGridKey { get { return (PropertyGridKey)GetValue(PropertyGridKeyProperty); } set { SetValue(PropertyGridKeyProperty, value); } }
+        /// <summary>Makes (or finds) the diagram item of a report component; set by the report item when it attaches.</summary>
+        public Func<IComponent, DiagramItem> ItemFactory { get; set; }
+        public Action<IEnumerable<DiagramItem>, Stream> SerializeCallback { get; set; }
+        public Func<object, IEnumerable<DiagramItem>> DeserializeCallback { get; set; }
+        public static readonly DependencyProperty PageSizeProperty = DependencyProperty.Register("PageSize", typeof(Size), typeof(XRDiagramControl), new PropertyMetadata(Size.Empty));
+        /// <summary>The page size on the surface, in surface units.</summary>
+        public Size PageSize { get { return (Size)GetValue(PageSizeProperty); } set { SetValue(PageSizeProperty, value); } }
+        /// <summary>Lets an adorner element read the surface (zoom, paddings, page size) through its data context.</summary>
+        public void BindRenderLayerRootAdornerElement(FrameworkElement element) {
+            element.SetBinding(FrameworkElement.DataContextProperty, new Binding { Source = this });
+        }
+        /// <summary>Binds a band resize adorner to the surface; the band kind is kept on the adorner's Tag.</summary>
+        public void BindBandResizeAdorner(FrameworkElement adorner, object bandKind) {
+            BindRenderLayerRootAdornerElement(adorner);
+            adorner.Tag = bandKind;
+        }
+    }
+}

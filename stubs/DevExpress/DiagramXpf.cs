@@ -1,0 +1,364 @@
+// Stand-in for DevExpress (Xpf.Diagram: the WPF diagram control, items, tools and adorners), written from 002's calls.
+// A compile stand-in: the items keep their bounds and children; drawing, input and hit testing are not rebuilt.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using DevExpress.Diagram.Core;
+using DevExpress.Diagram.Core.Native;
+using DevExpress.Diagram.Core.InteractiveLayout;
+
+namespace DevExpress.Diagram.Core {
+    public interface IMouseArgs {
+        Point Position { get; }
+    }
+    public interface IMouseButtonArgs : IMouseArgs {
+        MouseButtonKind ChangedButton { get; }
+    }
+    public sealed class DiagramCursor { }
+    public sealed class InputResult { }
+    public abstract class InputState {
+        protected virtual InputResult MouseMove(IMouseArgs mouseArgs) { return null; }
+        protected virtual InputState MouseUp(IMouseButtonArgs mouseArgs) { return this; }
+    }
+    public delegate InputState MouseUpHandler(IMouseButtonArgs mouseArgs);
+    public delegate InputState StartNativeDragHandler(IMouseArgs mouseArgs);
+    public delegate InputState StartDragHandler(IMouseArgs mouseArgs);
+    public abstract class MouseActiveInputState : InputState {
+        protected MouseActiveInputState(IDiagramControl diagram, DiagramCursor cursor, MouseButtonKind changedButton) {
+            Diagram = diagram; Cursor = cursor; ChangedButton = changedButton;
+        }
+        protected IDiagramControl Diagram { get; private set; }
+        protected DiagramCursor Cursor { get; private set; }
+        protected MouseButtonKind ChangedButton { get; private set; }
+    }
+    public abstract class DiagramTool {
+        public virtual string ToolName { get { return GetType().Name; } }
+        public virtual void DefaultAction(IDiagramControl diagram) { }
+    }
+    public class PointerTool : DiagramTool { }
+    public abstract class ItemTool : DiagramTool {
+        protected abstract IDiagramItem CreateItemCore(IDiagramControl diagram, ItemUsage itemUsageKind);
+        protected virtual Size? DefaultItemSize { get { return null; } }
+        public DevExpress.Xpf.Diagram.DiagramItem CreateItem(IDiagramControl diagram, bool preview) {
+            return (DevExpress.Xpf.Diagram.DiagramItem)CreateItemCore(diagram, preview ? ItemUsage.Preview : ItemUsage.Default);
+        }
+    }
+}
+
+namespace DevExpress.Xpf.Diagram {
+    public class Control<T> : System.Windows.Controls.Control where T : System.Windows.Controls.Control {
+        static Control() { DefaultStyleKeyProperty.OverrideMetadata(typeof(T), new FrameworkPropertyMetadata(typeof(T))); }
+    }
+    public class ChangeEventArgs : EventArgs {
+        public ChangeEventArgs(object oldValue, object newValue) { OldValue = oldValue; NewValue = newValue; }
+        public object OldValue { get; private set; }
+        public object NewValue { get; private set; }
+    }
+    /// <summary>Items of T kept in step with a storage list: each change of the items is made to the storage too.</summary>
+    public class CollectionWithStorage<T, TStorage> : ObservableCollection<T>, DevExpress.Diagram.Core.Native.ICollectionWithStorage {
+        readonly IList<TStorage> storage;
+        readonly Func<T, TStorage> toStorage;
+        readonly bool filling;
+        public CollectionWithStorage(IList<TStorage> storage, Func<TStorage, T> toItem, Func<T, TStorage> toStorage) {
+            this.storage = storage;
+            this.toStorage = toStorage;
+            filling = true;
+            foreach(var value in storage.ToList()) Add(toItem(value));
+            filling = false;
+        }
+        protected IList<TStorage> Storage { get { return storage; } }
+        protected override void InsertItem(int index, T item) { base.InsertItem(index, item); if(!filling) storage.Insert(index, toStorage(item)); }
+        protected override void RemoveItem(int index) { base.RemoveItem(index); storage.RemoveAt(index); }
+        protected override void SetItem(int index, T item) { base.SetItem(index, item); storage[index] = toStorage(item); }
+        protected override void MoveItem(int oldIndex, int newIndex) {
+            base.MoveItem(oldIndex, newIndex);
+            TStorage value = storage[oldIndex];
+            storage.RemoveAt(oldIndex);
+            storage.Insert(newIndex, value);
+        }
+        protected override void ClearItems() { base.ClearItems(); storage.Clear(); }
+    }
+    /// <summary>The nested items of an item; an added item gets the item as its owner.</summary>
+    public class DiagramItemCollection : ObservableCollection<DiagramItem> {
+        readonly DiagramItem owner;
+        public DiagramItemCollection() { }
+        public DiagramItemCollection(DiagramItem owner) { this.owner = owner; }
+        protected override void InsertItem(int index, DiagramItem item) { base.InsertItem(index, item); if(owner != null) item.Owner = owner; }
+        protected override void SetItem(int index, DiagramItem item) { this[index].Owner = null; base.SetItem(index, item); if(owner != null) item.Owner = owner; }
+        protected override void RemoveItem(int index) { var item = this[index]; base.RemoveItem(index); if(item.Owner == owner) item.Owner = null; }
+        protected override void ClearItems() { foreach(var item in this.Where(x => x.Owner == owner)) item.Owner = null; base.ClearItems(); }
+    }
+    /// <summary>A diagram element: a WPF control with a position, a size, an angle and nested items.</summary>
+    public class DiagramItem : System.Windows.Controls.Control, IDiagramItem {
+        DiagramItemController controller;
+        public DiagramItem() {
+            Items = new DiagramItemCollection(this);
+        }
+        public DiagramItemCollection Items { get; private set; }
+        public Point Position { get; set; }
+        public new double Width { get; set; }
+        public new double Height { get; set; }
+        public double Angle { get; set; }
+        public bool CanSelect { get; set; } = true;
+        public bool CanMove { get; set; } = true;
+        public bool CanResize { get; set; } = true;
+        public bool CanDelete { get; set; } = true;
+        public bool CanCopy { get; set; } = true;
+        public DiagramItem Owner { get; internal set; }
+        internal DiagramControl diagram;
+        IDiagramItem IDiagramItem.Owner { get { return Owner; } }
+        IEnumerable<IDiagramItem> IDiagramItem.NestedItems { get { return NestedItems; } }
+        protected internal virtual IList<DiagramItem> NestedItems { get { return Items; } }
+        public DiagramItemController Controller { get { return controller ?? (controller = CreateController()); } }
+        protected virtual DiagramItemController CreateController() { return new DiagramItemController(this); }
+        protected virtual void InitializeCore() { }
+        protected virtual void OnAttached(DiagramControl diagram) { }
+        protected virtual void OnDetached(DiagramControl diagram) { }
+        internal virtual bool ClipToBoundsInternal() { return false; }
+        protected virtual object EditablePropertiesCacheKey { get { return GetType(); } }
+        protected virtual IEnumerable<PropertyDescriptor> GetEditableProperties() {
+            return TypeDescriptor.GetProperties(this).Cast<PropertyDescriptor>();
+        }
+    }
+    /// <summary>The behaviour of one item on the surface: what it may do and which adorners it shows.</summary>
+    public class DiagramItemController {
+        public DiagramItemController(DiagramItem item) { Item = item; }
+        public DiagramItem Item { get; private set; }
+        protected DiagramControl Diagram { get { return null; } }
+        internal virtual bool CanDeleteCore() { return Item.CanDelete; }
+        internal virtual bool CanCopyCore() { return Item.CanCopy; }
+        internal virtual void BeforeDelete(DevExpress.Utils.ITransaction transaction) { }
+        internal virtual Func<IDiagramItem> CustomStore() { return null; }
+        protected virtual void UpdateLayout() { }
+        internal virtual Rect GetInplaceEditAdornerBounds() { return GetBounds(); }
+        internal virtual void OnDeleting(IDesiredDiagram desiredDiagram) { }
+        internal virtual bool ActualCanResize { get { return Item.CanResize; } }
+        internal virtual void SetParent(IDiagramItem owner, IDiagramControl diagram, int newIndex, Action after) { if(after != null) after(); }
+        internal virtual IAdorner CreateDragPreviewAdorner(IDiagramControl diagram) { return null; }
+        protected internal virtual FontTraits GetFontTraits() { return new FontTraits(Item); }
+        protected internal virtual PropertyDescriptor GetTextProperty() { return null; }
+        protected internal virtual IEnumerable<PropertyDescriptor> GetItemPropertiesCore() { return Enumerable.Empty<PropertyDescriptor>(); }
+        protected internal virtual object ItemPropertiesCacheKey { get { return Item.GetType(); } }
+        protected internal virtual object EditableItemPropertiesCacheKey { get { return Item.GetType(); } }
+        protected internal virtual object ToolItemPropertiesCacheKey { get { return Item.GetType(); } }
+        protected internal virtual IEnumerable<PropertyDescriptor> GetToolProperties() { return Enumerable.Empty<PropertyDescriptor>(); }
+        protected internal virtual IEnumerable<PropertyDescriptor> GetEditablePropertiesCore() { return Enumerable.Empty<PropertyDescriptor>(); }
+        internal virtual LayoutTraits GetLayoutTraits() { return null; }
+        internal virtual AdjustBoundaryBehavior GetAdjustBoundaryBehavior(Side side) { return AdjustBoundaryBehavior.None; }
+        internal virtual IAdjustment CreateLayoutAdjustment(Rect_Angle diagramBounds, IActualPaddingInfo actualPaddingInfo) { return null; }
+        internal virtual void OnBoundsChangedCore(Rect_Angle oldBounds, Rect_Angle newBounds) { }
+        internal virtual bool ClipToBoundsInternal() { return false; }
+        internal virtual bool CanAddItemsCore(IEnumerable<IDiagramItem> items) { return true; }
+        internal virtual Rect GetBounds() { return new Rect(Item.Position, new Size(Item.Width, Item.Height)); }
+        internal virtual IEnumerable<IDiagramItem> GetRelatedItems(IMeasuredDiagram measuredDiagram) { return Enumerable.Empty<IDiagramItem>(); }
+        protected internal virtual IEnumerable<IAdorner> CreateAdorners() { return Enumerable.Empty<IAdorner>(); }
+        protected internal virtual DevExpress.Diagram.Core.Native.IInputElement CreateInputElement(ItemInputElementKind kind) { return new DiagramItemInputElement(Item, kind); }
+        protected internal virtual bool CanAddItem(IDiagramItem item) { return true; }
+    }
+    public class DiagramRoot : DiagramItem, IDiagramRoot {
+        bool IDiagramContainerBase.IsSnapScope { get; set; }
+        AdjustBoundaryBehavior IDiagramContainerBase.AdjustBoundsBehavior { get; set; }
+        ContainerLayout IDiagramContainerBase.Layout { get; set; }
+        protected virtual DiagramRootController CreateRootController() { return new DiagramRootController(this); }
+        protected override DiagramItemController CreateController() { return CreateRootController(); }
+    }
+    public class DiagramRootController : DiagramItemController {
+        public DiagramRootController(IDiagramRoot item) : base((DiagramItem)item) { }
+    }
+    /// <summary>The design surface: holds the root item and the selection.</summary>
+    public class DiagramControl : System.Windows.Controls.Control, IDiagramControl {
+        readonly List<DiagramItem> selectedItems = new List<DiagramItem>();
+        DiagramItem rootItem;
+        public DiagramItem RootItem {
+            get { return rootItem; }
+            set { if(rootItem != null) rootItem.diagram = null; rootItem = value; if(value != null) value.diagram = this; }
+        }
+        IDiagramItem IDiagramControl.RootItem { get { return RootItem; } }
+        public IReadOnlyList<DiagramItem> SelectedItems { get { return selectedItems.AsReadOnly(); } }
+        IEnumerable<IDiagramItem> IDiagramControl.SelectedItems { get { return selectedItems; } }
+        public DiagramItem PrimarySelection { get { return selectedItems.FirstOrDefault(); } }
+        IDiagramItem IDiagramControl.PrimarySelection { get { return PrimarySelection; } }
+        /// <summary>The selection seen as one object whose properties are the selected items' common values.</summary>
+        public SelectionModel<IDiagramItem> SelectionModel { get { return new SelectionModel<IDiagramItem>(selectedItems.Cast<IDiagramItem>()); } }
+        public UndoManager UndoManager { get; } = new UndoManager();
+        public void SelectItem(IDiagramItem item) { selectedItems.Clear(); if(item is DiagramItem) selectedItems.Add((DiagramItem)item); }
+        public void SelectItems(IEnumerable<IDiagramItem> items) { selectedItems.Clear(); selectedItems.AddRange(items.OfType<DiagramItem>()); }
+        public void ClearSelection() { selectedItems.Clear(); }
+        public IAdorner CreateAdorner(FrameworkElement element) { return new Adorner(element); }
+        public IAdorner CreateBackgroundAdorner(FrameworkElement element) { return new Adorner(element); }
+        public IAdorner CreateVRulerAdorner(FrameworkElement element) { return new Adorner(element); }
+        public IAdorner CreateHRulerAdorner(FrameworkElement element) { return new Adorner(element); }
+        public static readonly DependencyProperty ZoomFactorProperty = DependencyProperty.Register("ZoomFactor", typeof(double), typeof(DiagramControl),
+            new PropertyMetadata(1d, (d, e) => { var diagram = (DiagramControl)d; var handler = diagram.ZoomFactorChanged; if(handler != null) handler(diagram, new DiagramZoomFactorChangedEventArgs((double)e.OldValue, (double)e.NewValue)); }));
+        public double ZoomFactor { get { return (double)GetValue(ZoomFactorProperty); } set { SetValue(ZoomFactorProperty, value); } }
+        public event EventHandler<DiagramZoomFactorChangedEventArgs> ZoomFactorChanged;
+        public double MinDragDistance { get; set; } = 4;
+        public ThicknessInfo ScrollMargin { get; set; }
+        internal LayersHost layersHost;
+        DiagramController controller;
+        public DiagramController Controller { get { return controller ?? (controller = CreateController()); } }
+        protected virtual DiagramController CreateController() { return new DiagramController(this); }
+        public class AdornerFactory {
+            public AdornerFactory(DiagramControl diagram) { Diagram = diagram; }
+            protected DiagramControl Diagram { get; private set; }
+        }
+    }
+    /// <summary>A diagram control that draws its items through a render layer and keeps page paddings.</summary>
+    /// <summary>The surface's state that its items and adorners read: drawing bounds, the clone serializer, item changes.</summary>
+    public class DiagramController {
+        public DiagramController(DiagramControl diagram) { Diagram = diagram; }
+        public DiagramControl Diagram { get; private set; }
+        public Rect ActualDrawingBounds { get; set; }
+        public event Action<IDiagramItem, ItemChangedKind> ItemChangedEvent;
+        public void ItemChanged(IDiagramItem item, ItemChangedKind kind) { var handler = ItemChangedEvent; if(handler != null) handler(item, kind); }
+    }
+    public class DiagramControlWithRenderLayer : DiagramControl {
+        public static readonly DependencyProperty LeftPaddingProperty = DependencyProperty.Register("LeftPadding", typeof(double), typeof(DiagramControlWithRenderLayer), new PropertyMetadata(0d));
+        public static readonly DependencyProperty RightPaddingProperty = DependencyProperty.Register("RightPadding", typeof(double), typeof(DiagramControlWithRenderLayer), new PropertyMetadata(0d));
+        public double LeftPadding { get { return (double)GetValue(LeftPaddingProperty); } set { SetValue(LeftPaddingProperty, value); } }
+        public double RightPadding { get { return (double)GetValue(RightPaddingProperty); } set { SetValue(RightPaddingProperty, value); } }
+    }
+    public class Adorner : IAdorner {
+        public Adorner(FrameworkElement element) { Element = element; }
+        public FrameworkElement Element { get; private set; }
+    }
+    public interface ISelectionPartAdorner { }
+    public class SelectionAdorner : System.Windows.Controls.Control {
+        public SelectionAdorner(DefaultSelectionLayerHandler selectionHandler, double? multipleSelectionMargin) {
+            SelectionHandler = selectionHandler;
+            MultipleSelectionMargin = multipleSelectionMargin;
+        }
+        public DefaultSelectionLayerHandler SelectionHandler { get; private set; }
+        public double? MultipleSelectionMargin { get; private set; }
+        public bool CanResize { get; private set; }
+        public bool CanRotate { get; private set; }
+        internal virtual void UpdateCore(bool canResize, bool canRotate, DevExpress.Diagram.Core.ResizeMode[] modes) { CanResize = canResize; CanRotate = canRotate; }
+    }
+    public class SelectionPartAdorner : System.Windows.Controls.Control {
+        public SelectionPartAdorner(IDiagramItem item, bool isPrimarySelection) { Item = item; IsPrimarySelection = isPrimarySelection; }
+        public IDiagramItem Item { get; private set; }
+        public bool IsPrimarySelection { get; private set; }
+    }
+    /// <summary>Selection handling that takes its selected items from the given function.</summary>
+    public class DefaultSelectionLayerHandler : ISelectionLayerHandler {
+        readonly Func<IDiagramControl, IEnumerable<IDiagramItem>> getSelectedItems;
+        public DefaultSelectionLayerHandler(IDiagramControl diagram, Func<IDiagramControl, IEnumerable<IDiagramItem>> getSelectedItems) {
+            Diagram = diagram;
+            this.getSelectedItems = getSelectedItems;
+        }
+        public IDiagramControl Diagram { get; private set; }
+        public IEnumerable<IDiagramItem> GetSelectedItems(IDiagramControl diagram) { return getSelectedItems(diagram); }
+    }
+    public class DiagramSelectionChangedEventArgs : EventArgs { }
+    public class DiagramZoomFactorChangedEventArgs : EventArgs {
+        public DiagramZoomFactorChangedEventArgs(double oldValue, double newValue) { OldValue = oldValue; NewValue = newValue; }
+        public double OldValue { get; private set; }
+        public double NewValue { get; private set; }
+    }
+    public abstract class SelectionPartsLayerBase<T> where T : FrameworkElement {
+        protected abstract T CreateAdornerElement(DiagramControl diagram, IDiagramItem item, bool isPrimarySelection);
+    }
+    public class AdornerLayer : System.Windows.Controls.Canvas {
+        public static readonly DependencyProperty ForceBoundsRoundingProperty = DependencyProperty.RegisterAttached("ForceBoundsRounding", typeof(bool), typeof(AdornerLayer), new PropertyMetadata(false));
+        public static void SetForceBoundsRounding(DependencyObject d, bool value) { d.SetValue(ForceBoundsRoundingProperty, value); }
+        public static bool GetForceBoundsRounding(DependencyObject d) { return (bool)d.GetValue(ForceBoundsRoundingProperty); }
+        internal readonly DiagramControl diagram;
+        internal readonly List<Adorner> adorners = new List<Adorner>();
+        internal double zoom = 1;
+        internal Point offset;
+        internal Rect viewport;
+        public static readonly DependencyProperty ZoomProperty = DependencyProperty.RegisterAttached("Zoom", typeof(double), typeof(AdornerLayer), new PropertyMetadata(1d));
+        public static readonly DependencyProperty OffsetProperty = DependencyProperty.RegisterAttached("Offset", typeof(Point), typeof(AdornerLayer), new PropertyMetadata(new Point()));
+        public static readonly DependencyProperty LocationProperty = DependencyProperty.RegisterAttached("Location", typeof(Point), typeof(AdornerLayer), new PropertyMetadata(new Point()));
+        public static readonly DependencyProperty ViewportProperty = DependencyProperty.RegisterAttached("Viewport", typeof(Rect), typeof(AdornerLayer), new PropertyMetadata(Rect.Empty));
+        public static readonly DependencyProperty ViewboxProperty = DependencyProperty.RegisterAttached("Viewbox", typeof(Size), typeof(AdornerLayer), new PropertyMetadata(Size.Empty));
+        public static readonly DependencyProperty AdornerMarginProperty = DependencyProperty.RegisterAttached("AdornerMargin", typeof(Thickness), typeof(AdornerLayer), new PropertyMetadata(new Thickness()));
+        public static void SetZoom(DependencyObject d, double value) { d.SetValue(ZoomProperty, value); }
+        public static void SetOffset(DependencyObject d, Point value) { d.SetValue(OffsetProperty, value); }
+        public static void SetLocation(DependencyObject d, Point value) { d.SetValue(LocationProperty, value); }
+        public static void SetViewport(DependencyObject d, Rect value) { d.SetValue(ViewportProperty, value); }
+        public static void SetViewbox(DependencyObject d, Size value) { d.SetValue(ViewboxProperty, value); }
+        public static Thickness GetAdornerMargin(DependencyObject d) { return (Thickness)d.GetValue(AdornerMarginProperty); }
+        public static void SetAdornerMargin(DependencyObject d, Thickness value) { d.SetValue(AdornerMarginProperty, value); }
+        /// <summary>The adorner's bounds on screen: its bounds scaled by the zoom and moved by the offset.</summary>
+        internal Rect GetBoundsDefault(Adorner adorner) {
+            Rect bounds = adorner.Bounds;
+            return new Rect(bounds.X * zoom - offset.X, bounds.Y * zoom - offset.Y, bounds.Width * zoom, bounds.Height * zoom);
+        }
+        public AdornerLayer(DiagramControl diagram) { this.diagram = diagram; }
+        protected DiagramControl Diagram { get { return diagram; } }
+        internal virtual void UpdateAdorner(Adorner adorner) { }
+        internal virtual Rect GetBounds(Adorner adorner) { return GetBoundsDefault(adorner); }
+        public class Adorner {
+            public Adorner(FrameworkElement adornerElement) { AdornerElement = adornerElement; }
+            public FrameworkElement AdornerElement { get; private set; }
+            public Rect Bounds { get; set; }
+        }
+    }
+    public class LayersHostController {
+        public LayersHostController(ILayersHost layersHost) { LayersHost = layersHost; }
+        protected ILayersHost LayersHost { get; private set; }
+        protected DiagramControl Diagram { get { return null; } }
+        protected virtual double ViewportScale { get { return 1; } }
+        protected virtual ThicknessInfo GetScrollMargin() { return new ThicknessInfo(); }
+    }
+    public class LayersHost : System.Windows.Controls.Grid, ILayersHost {
+        protected virtual LayersHostController CreateController() { return new LayersHostController(this); }
+    }
+    /// <summary>The shaded strip a ruler draws over the selected item's extent.</summary>
+    public class RulerShadow : System.Windows.Controls.Control { }
+    public class VerticalRuler : AdornerLayer { public VerticalRuler(DiagramControl diagram) : base(diagram) { } }
+    public class HorizontalRuler : AdornerLayer { public HorizontalRuler(DiagramControl diagram) : base(diagram) { } }
+    /// <summary>A ruler beside the surface.</summary>
+    public abstract class RulerScaleBase : FrameworkElement {
+        protected RulerScaleBase(Orientation orientation, DiagramControl diagram) { Orientation = orientation; Diagram = diagram; }
+        public Orientation Orientation { get; private set; }
+        protected DiagramControl Diagram { get; private set; }
+        internal virtual double GetNearPadding() { return 0; }
+        public double NearPadding { get; private set; }
+        protected void UpdatePadding() { NearPadding = GetNearPadding(); }
+    }
+    /// <summary>Keeps a target item list in step with a source list (optionally in reverse order).</summary>
+    public static class CollectionBindingHelper {
+        public static void Bind<TTarget, TSource>(IList<TTarget> target, Func<TSource, TTarget> toTarget, IList<TSource> source, Func<TTarget, TSource> toSource, bool reverse, bool useStrongReferences) {
+            Action fill = () => {
+                target.Clear();
+                var items = reverse ? source.Reverse() : source;
+                foreach(var item in items) target.Add(toTarget(item));
+            };
+            fill();
+            var notifying = source as System.Collections.Specialized.INotifyCollectionChanged;
+            if(notifying != null)
+                notifying.CollectionChanged += (s, e) => fill();
+        }
+    }
+    /// <summary>Gives a surface element the factory of its input element (what a click on it hits).</summary>
+    public static class DiagramInput {
+        public static readonly DependencyProperty InputElementFactoryProperty = DependencyProperty.RegisterAttached("InputElementFactory", typeof(Func<DevExpress.Diagram.Core.Native.IInputElement>), typeof(DiagramInput), new PropertyMetadata(null));
+        public static void SetInputElementFactory(DependencyObject d, Func<DevExpress.Diagram.Core.Native.IInputElement> factory) { d.SetValue(InputElementFactoryProperty, factory); }
+        public static Func<DevExpress.Diagram.Core.Native.IInputElement> GetInputElementFactory(DependencyObject d) { return (Func<DevExpress.Diagram.Core.Native.IInputElement>)d.GetValue(InputElementFactoryProperty); }
+    }
+    public static class FrameworkElementExtensions {
+        public static void SetBounds(this FrameworkElement element, Rect bounds) {
+            System.Windows.Controls.Canvas.SetLeft(element, bounds.X);
+            System.Windows.Controls.Canvas.SetTop(element, bounds.Y);
+            element.Width = bounds.Width;
+            element.Height = bounds.Height;
+        }
+    }
+    public static class DiagramItemExtensions {
+        public static void SetLogicalParent(this DiagramItem item, DiagramItem parent) { item.Owner = parent; }
+        public static void SetBounds(this DiagramItem item, Rect bounds) { DevExpress.Diagram.Core.Native.IDiagramItemExtensions.SetBounds(item, bounds); }
+        /// <summary>The surface whose root item is this item's topmost owner, or null while detached.</summary>
+        public static DiagramControl GetDiagram(this DiagramItem item) {
+            DiagramItem current = item;
+            while(current != null && current.Owner != null) current = current.Owner;
+            return current == null ? null : current.diagram;
+        }
+    }
+}

@@ -1,0 +1,43 @@
+using System.Collections.Generic;
+using DevExpress.Xpf.Reports.UserDesigner.Native;
+using DevExpress.XtraCharts;
+using DevExpress.XtraReports.UI;
+using Xunit;
+
+namespace IxsaRen.Tests.Designer
+{
+    // The chart's palette list that the palette editor edits: predefined palettes first, then the user's.
+    public class ChartsTests
+    {
+        [Fact]
+        public void PaletteListAddsAndRemovesUserPalettesAfterThePredefinedOnes()
+        {
+            var repository = new PaletteRepository(new[] { new Palette("Office", true), new Palette("Grayscale", true) });
+            IList<Palette> palettes = new PaletteCollection(repository);
+            var mine = new Palette("Mine");
+
+            palettes.Add(mine);
+            Assert.Equal(3, palettes.Count);
+            Assert.Same(mine, palettes[2]);
+            Assert.Equal(2, palettes.IndexOf(mine));
+
+            palettes.RemoveAt(2);
+            Assert.Equal(new[] { "Office", "Grayscale" }, repository.PaletteNames);
+        }
+
+        [Fact]
+        public void SeriesEditedOnTheSurfaceReachTheChartAndLeaveItsDiagramUnfrozen()
+        {
+            var chart = new XRChart();
+            var freezer = new ChartDiagramFreezer(chart);
+            IList<Series> series = new XRSeriesCollection(chart, freezer.Freeze, freezer.Unfreeze);
+
+            series.Add(new Series("Sales", ViewType.Line));
+            series.RemoveAt(0);
+            series.Add(new Series("Costs", ViewType.Bar));
+
+            Assert.Equal("Costs", Assert.Single(chart.Series).Name);
+            Assert.Same(chart.Diagram, freezer.Diagram);
+        }
+    }
+}
