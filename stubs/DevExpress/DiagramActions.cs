@@ -206,7 +206,7 @@ namespace DevExpress.Diagram.Core.Native {
 
 namespace DevExpress.Diagram.Core.Native.ProxyPropertyDescriptor {
     /// <summary>Shows a property of an object reached from the item (getSource) as a property of the item.</summary>
-    public sealed class ProxyPropertyDescriptor : PropertyDescriptorWrapper {
+    public sealed partial class ProxyPropertyDescriptor : PropertyDescriptorWrapper {
         public static PropertyDescriptor Create<T>(PropertyDescriptor property, Func<T, object> getSource) {
             return new ProxyPropertyDescriptor(property, x => getSource((T)x));
         }

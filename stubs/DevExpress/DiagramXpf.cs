@@ -50,10 +50,12 @@ namespace DevExpress.Diagram.Core {
     }
 }
 
-namespace DevExpress.Xpf.Diagram {
+namespace DevExpress.Mvvm.UI.Native {
     public class Control<T> : System.Windows.Controls.Control where T : System.Windows.Controls.Control {
-        static Control() { DefaultStyleKeyProperty.OverrideMetadata(typeof(T), new FrameworkPropertyMetadata(typeof(T))); }
+        static Control() { DefaultStyleKeyProperty.OverrideMetadata(typeof(T), new System.Windows.FrameworkPropertyMetadata(typeof(T))); }
     }
+}
+namespace DevExpress.Xpf.Diagram {
     public class ChangeEventArgs : EventArgs {
         public ChangeEventArgs(object oldValue, object newValue) { OldValue = oldValue; NewValue = newValue; }
         public object OldValue { get; private set; }
@@ -126,7 +128,7 @@ namespace DevExpress.Xpf.Diagram {
         }
     }
     /// <summary>The behaviour of one item on the surface: what it may do and which adorners it shows.</summary>
-    public class DiagramItemController {
+    public partial class DiagramItemController {
         public DiagramItemController(DiagramItem item) { Item = item; }
         public DiagramItem Item { get; private set; }
         protected DiagramControl Diagram { get { return null; } }

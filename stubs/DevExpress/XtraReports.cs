@@ -46,7 +46,7 @@ namespace DevExpress.XtraReports.UI {
         public float LeftF { get; set; }
         public float TopF { get; set; }
         public float WidthF { get; set; }
-        public float HeightF { get; set; }
+        public virtual float HeightF { get; set; }
         public System.Drawing.SizeF SizeF { get { return new System.Drawing.SizeF(WidthF, HeightF); } set { WidthF = value.Width; HeightF = value.Height; } }
         public System.Drawing.PointF LocationF { get { return new System.Drawing.PointF(LeftF, TopF); } set { LeftF = value.X; TopF = value.Y; } }
         public System.Drawing.RectangleF BoundsF { get { return new System.Drawing.RectangleF(LocationF, SizeF); } set { LocationF = value.Location; SizeF = value.Size; } }
@@ -71,7 +71,7 @@ namespace DevExpress.XtraReports.UI {
         public ExpressionBindingCollection ExpressionBindings { get { return expressionBindings ?? (expressionBindings = new ExpressionBindingCollection()); } }
         XRBindingCollection dataBindings;
         public XRBindingCollection DataBindings { get { return dataBindings ?? (dataBindings = new XRBindingCollection(this)); } }
-        public XtraReport Report {
+        public virtual XtraReportBase Report {
             get {
                 for(var c = this; c != null; c = c.Parent)
                     if(c is XtraReport)
@@ -178,7 +178,7 @@ namespace DevExpress.XtraReports.UI {
     public class XRCrossBandLine : XRCrossBandControl { }
     public class XRCrossBandBox : XRCrossBandControl { }
 
-    public abstract class Band : XRControl {
+    public abstract partial class Band : XRControl {
         public abstract BandKind BandKind { get; }
         public virtual int Level { get; set; }
         internal int LevelInternal { get { return Level; } set { Level = value; } }
@@ -207,7 +207,7 @@ namespace DevExpress.XtraReports.UI {
     public class GroupHeaderBand : GroupBand {
         public object DrillDownControl { get; set; } public override BandKind BandKind { get { return BandKind.GroupHeader; } } }
     public class GroupFooterBand : GroupBand { public override BandKind BandKind { get { return BandKind.GroupFooter; } } }
-    public class DetailBand : Band {
+    public partial class DetailBand : Band {
         public object DrillDownControl { get; set; } public override BandKind BandKind { get { return BandKind.Detail; } } }
     public class SubBand : Band { public override BandKind BandKind { get { return BandKind.SubBand; } } }
     public abstract class VerticalBand : Band { }
@@ -515,7 +515,7 @@ namespace DevExpress.XtraReports.Parameters {
 }
 
 namespace DevExpress.XtraPrinting {
-    public static class GraphicsUnitConverter {
+    public static partial class GraphicsUnitConverter {
         public static float Convert(float value, float fromDpi, float toDpi) { return value * toDpi / fromDpi; }
     }
     public static class GraphicsUnitExtensions {

@@ -13,7 +13,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native {
     /// </summary>
     class ComponentChangeService : IReportDesignerComponentChangeService, IComponentChangeService {
         readonly ImmediateSingleActionManager singleActionManager;
-        XRDiagram.XRDiagramControl Diagram { get; set; }
+        XRDiagramControl Diagram { get; set; }
         readonly Locker locker = new Locker();
         readonly List<string> aggregatedMembers = new List<string>();
 
@@ -104,7 +104,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native {
         void IReportDesignerComponentChangeService.Unlock() {
             locker.Unlock();
         }
-        void IReportDesignerComponentChangeService.Attach(XRDiagram.XRDiagramControl diagram) {
+        void IReportDesignerComponentChangeService.Attach(XRDiagramControl diagram) {
             Diagram = diagram;
         }
         #endregion

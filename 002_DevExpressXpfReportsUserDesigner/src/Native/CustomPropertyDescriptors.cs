@@ -4,6 +4,7 @@ using System.Linq.Expressions;
 using System.ComponentModel.DataAnnotations;
 using System.Collections.Generic;
 using DevExpress.Diagram.Core.Native;
+using DevExpress.Diagram.Core.Native.ProxyPropertyDescriptor;
 using DevExpress.Mvvm.DataAnnotations;
 using DevExpress.Mvvm.Native;
 using DevExpress.Xpf.Core;
