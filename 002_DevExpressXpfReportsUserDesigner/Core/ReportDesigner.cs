@@ -12,7 +12,7 @@ using DevExpress.XtraReports.UI;
 [assembly: XmlnsPrefix("http://schemas.devexpress.com/winfx/2008/xaml/reports/userdesigner", "dxrud")]
 
 namespace DevExpress.Xpf.Reports.UserDesigner {
-    public class ReportDesigner : Control, IReportDesignerUI {
+    public partial class ReportDesigner : Control, Native.INativeReportDesignerUI {
         public static readonly DependencyProperty ReportStorageProperty = DependencyProperty.Register("ReportStorage", typeof(IReportStorage), typeof(ReportDesigner));
         public static readonly DependencyProperty ReportSerializerProperty = DependencyProperty.Register("ReportSerializer", typeof(IReportSerializer), typeof(ReportDesigner), new PropertyMetadata(new DefaultReportSerializer()));
         public static readonly DependencyProperty ActiveDocumentProperty = DependencyProperty.Register("ActiveDocument", typeof(ReportDesignerDocument), typeof(ReportDesigner),
@@ -20,6 +20,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
         readonly ObservableCollection<ReportDesignerDocument> documents = new ObservableCollection<ReportDesignerDocument>();
 
         public ReportDesigner() {
+            SetDesigner(this, this);
             DocumentStore = new ReportDesignerDocumentStore(this, () => ReportStorage, () => ReportSerializer) { Closed = Remove, ConfirmSave = AskToSave };
         }
         public IReportStorage ReportStorage {

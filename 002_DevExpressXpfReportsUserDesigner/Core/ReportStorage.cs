@@ -12,7 +12,12 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
     public interface IReportProvider {
         XtraReport GetReport();
     }
-    public interface IReportDesignerUI { }
+    // The designer's UI services that storages, commands and editors show their dialogs through.
+    public interface IReportDesignerUI {
+        void DoWithMessageBoxService(Action<DevExpress.Mvvm.IMessageBoxService> action);
+        void DoWithOpenFileDialogService(Action<DevExpress.Mvvm.IOpenFileDialogService> action);
+        void DoWithSaveFileDialogService(Action<DevExpress.Mvvm.ISaveFileDialogService> action);
+    }
     public interface IReportStorage {
         bool CanCreateNew();
         XtraReport CreateNew();
@@ -26,6 +31,10 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
 }
 
 namespace DevExpress.Xpf.Reports.UserDesigner.Native {
+    // The designer UI as the commands see it: the public services plus the report wizard's dialog.
+    public interface INativeReportDesignerUI : IReportDesignerUI {
+        void DoWithWizardDialogService(Action<DevExpress.Mvvm.IDialogService> action);
+    }
     public interface IReportDesignerDocumentEventArgs {
         ReportDesignerDocument Document { get; }
     }

@@ -34,7 +34,7 @@ namespace DevExpress.XtraReports.UI {
 }
 namespace DevExpress.XtraReports.UI {
     /// <summary>A level (or the title) of a table of contents.</summary>
-    public abstract class XRTableOfContentsLevelBase { }
+    public abstract partial class XRTableOfContentsLevelBase { }
     public partial class XRTableOfContentsLevel : XRTableOfContentsLevelBase { }
     public partial class XRTableOfContentsTitle : XRTableOfContentsLevelBase { }
     /// <summary>The band that a group's sorting applies to.</summary>
@@ -47,7 +47,7 @@ namespace DevExpress.XtraReports.UI {
             return rotate ? new System.Drawing.RectangleF(band.LeftF, band.TopF, band.HeightF, band.WidthF) : new System.Drawing.RectangleF(band.LeftF, band.TopF, band.WidthF, band.HeightF);
         }
         /// <summary>The weight that orders bands in the report: by band kind.</summary>
-        protected internal virtual int GetWeightingFactor() { return (int)BandKind * 100; }
+        protected internal override int GetWeightingFactor() { return (int)BandKind * 100; }
     }
 }
 namespace DevExpress.XtraReports.Design {

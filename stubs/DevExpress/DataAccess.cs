@@ -119,7 +119,7 @@ namespace DevExpress.DataAccess.Sql {
     public interface IDBSchemaProviderEx {
         DevExpress.Xpo.DB.DBTable[] GetTables(SqlDataConnection connection, params string[] tableList);
     }
-    public class SqlDataSource : DevExpress.DataAccess.DataComponentBase, DevExpress.DataAccess.IDataComponent {
+    public partial class SqlDataSource : DevExpress.DataAccess.DataComponentBase, DevExpress.DataAccess.IDataComponent {
         // The member a report binds to: the first query.
         public string DataMember { get { return queries.Count > 0 ? queries[0].Name : null; } }
         public static bool AllowCustomSqlQueries { get; set; }
@@ -165,7 +165,7 @@ namespace DevExpress.DataAccess.Wizard.Model {
         string Name { get; set; }
         string CreateConnectionString(bool blackoutCredentials);
     }
-    public interface IDataSourceModel {
+    public partial interface IDataSourceModel {
         IDataConnection DataConnection { get; set; }
         object RealDataSource { get; set; }
     }
@@ -189,7 +189,7 @@ namespace DevExpress.DataAccess.Wizard.Model {
         public string Name { get; private set; }
         public override string ToString() { return Name; }
     }
-    public class DataSourceModel : IEFDataSourceModel, IDataComponentModelWithConnection {
+    public partial class DataSourceModel : IEFDataSourceModel, IDataComponentModelWithConnection {
         public bool ShouldSaveConnection { get; set; }
         public bool SaveCredentials { get; set; }
         public IDataConnection DataConnection { get; set; }

@@ -68,7 +68,7 @@ namespace DevExpress.Xpf.Diagram.Native {
     using DevExpress.Mvvm.DataAnnotations;
     public static class UseCollectionEditorAttributeFluentAPIExtension {
         public static ClassMetadataBuilder<T> UseCollectionEditor<T>(this ClassMetadataBuilder<T> builder) {
-            builder.Add(string.Empty, new UseCollectionEditorAttribute());
+            builder.Add(string.Empty, new DevExpress.Diagram.Core.Native.UseCollectionEditorAttribute());
             return builder;
         }
     }

@@ -52,6 +52,12 @@ namespace DevExpress.Diagram.Core.Native {
     using DevExpress.Diagram.Core;
     public static class DiagramControlExtensions {
         public static void Execute(this IDiagramControl diagram, Action<ITransaction> action) { diagram.UndoManager.Execute(action); }
+        /// <summary>Runs the action as one undoable step, then selects the items the selection info names.</summary>
+        public static void Execute(this IDiagramControl diagram, Action<ITransaction> action, TransactionContext context, RestoreSelectionInfo restoreSelection = null) {
+            diagram.UndoManager.Execute(action);
+            if(restoreSelection != null)
+                restoreSelection.Restore(diagram);
+        }
         public static IDiagramItem RootItem(this IDiagramControl diagram) { return diagram.RootItem; }
     }
     public static class IDiagramItemExtensions {
@@ -180,8 +186,11 @@ namespace DevExpress.Diagram.Core.Native {
     }
     public static class SelectionActions {
         /// <summary>Runs the action as one undoable step: inside the given root transaction, or on the diagram's undo manager.</summary>
-        public static void Execute(IDiagramControl diagram, Action<ITransaction> action, TransactionContext context = TransactionContext.Default, TransactionWithContext rootTransaction = null, bool allowMerge = false) {
+        public static void Execute(IDiagramControl diagram, Action<ITransaction> action, TransactionContext context = TransactionContext.Default, TransactionWithContext rootTransaction = null, bool allowMerge = false,
+            RestoreSelectionInfo restoreSelectionInfo = null) {
             ExecuteCore(diagram, action, rootTransaction);
+            if(restoreSelectionInfo != null)
+                restoreSelectionInfo.Restore(diagram);
         }
         static void ExecuteCore(IDiagramControl diagram, Action<ITransaction> action, TransactionWithContext rootTransaction) {
             if(rootTransaction != null)

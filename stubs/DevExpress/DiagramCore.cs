@@ -47,23 +47,23 @@ namespace DevExpress.Diagram.Core {
         DevExpress.Xpf.Diagram.DiagramItemController Controller { get; }
     }
     public interface IDiagramContainerBase : IDiagramItem {
+        System.Windows.Thickness ActualPadding { get; }
         bool IsSnapScope { get; set; }
         AdjustBoundaryBehavior AdjustBoundsBehavior { get; set; }
         ContainerLayout Layout { get; set; }
     }
     public interface IDiagramControl {
         IDiagramItem RootItem { get; }
+        double MinDragDistance { get; }
         IEnumerable<IDiagramItem> SelectedItems { get; }
         IDiagramItem PrimarySelection { get; }
         UndoManager UndoManager { get; }
     }
-    public interface IAdorner { }
+    public interface IAdorner {
+        Rect Bounds { get; set; }
+    }
     public interface IDiagramRoot : IDiagramContainerBase { }
     /// <summary>The font state of the item the root edits (bold, italic, size...).</summary>
-    public class FontTraits {
-        public FontTraits(IDiagramItem item) { Item = item; }
-        public IDiagramItem Item { get; private set; }
-    }
     public struct ThicknessInfo {
         public ThicknessInfo(double left, double top, double right, double bottom) { Left = left; Top = top; Right = right; Bottom = bottom; }
         public double Left { get; private set; }
@@ -127,6 +127,8 @@ namespace DevExpress.Diagram.Core {
     public class SelectionModel<T> : DevExpress.Diagram.Core.Native.IMultiModel {
         public DevExpress.Diagram.Core.Native.IPropertiesProvider PropertiesProvider { get; set; }
         public SelectionModel(IEnumerable<T> items) { Items = items == null ? new T[0] : items.ToArray(); }
+        public event PropertyChangedEventHandler PropertyChanged;
+        public void RaisePropertyChanged(string propertyName) { var handler = PropertyChanged; if(handler != null) handler(this, new PropertyChangedEventArgs(propertyName)); }
         public IEnumerable<T> Items { get; private set; }
         static string PathOf(System.Linq.Expressions.LambdaExpression expression) {
             var names = new List<string>();
@@ -136,11 +138,11 @@ namespace DevExpress.Diagram.Core {
         }
         /// <summary>The items' shared value of the property at the path, or null when they differ or none has it.</summary>
         public object GetPropertyValue(string path) {
-            var values = Items.Select(x => DevExpress.Diagram.Core.Native.PropertyData.GetPropertyData(x, path)).Where(x => x != null).Select(x => x.PropertyValue).Distinct().ToArray();
+            var values = Items.Select(x => DevExpress.Diagram.Core.Native.PathPropertyData.GetPropertyData(x, path)).Where(x => x != null).Select(x => x.PropertyValue).Distinct().ToArray();
             return values.Length == 1 ? values[0] : null;
         }
         public void SetPropertyValue(string path, object value) {
-            foreach(var data in Items.Select(x => DevExpress.Diagram.Core.Native.PropertyData.GetPropertyData(x, path)).Where(x => x != null))
+            foreach(var data in Items.Select(x => DevExpress.Diagram.Core.Native.PathPropertyData.GetPropertyData(x, path)).Where(x => x != null))
                 data.PropertyValue = value;
         }
         public object GetPropertyValueCore<TComponent, TProperty>(System.Linq.Expressions.Expression<Func<TComponent, TProperty>> property) { return GetPropertyValue(PathOf(property)); }
@@ -211,9 +213,9 @@ namespace DevExpress.Diagram.Core.Native {
         public static bool IsPrimaryButton(MouseButtonKind button) { return button == MouseButtonKind.Left; }
     }
     /// <summary>A property reached by a dotted path ("OptionsPrint.PrintHorzLines") on one component or on every selected one.</summary>
-    public sealed class PropertyData {
+    sealed class PathPropertyData {
         readonly Tuple<object, PropertyDescriptor>[] targets;
-        PropertyData(IEnumerable<Tuple<object, PropertyDescriptor>> targets) { this.targets = targets.ToArray(); }
+        PathPropertyData(IEnumerable<Tuple<object, PropertyDescriptor>> targets) { this.targets = targets.ToArray(); }
         /// <summary>The targets' shared value; null when they differ.</summary>
         public object PropertyValue {
             get {
@@ -233,13 +235,9 @@ namespace DevExpress.Diagram.Core.Native {
             }
             return Tuple.Create(owner, property);
         }
-        public static PropertyData GetPropertyData(object component, string path) {
+        public static PathPropertyData GetPropertyData(object component, string path) {
             var target = Resolve(component, path);
-            return target == null ? null : new PropertyData(new[] { target });
-        }
-        public static PropertyData GetPropertyData<T>(SelectionModel<T> model, string path) {
-            var found = model.Items.Select(x => Resolve(x, path)).Where(x => x != null).ToArray();
-            return found.Length == 0 ? null : new PropertyData(found);
+            return target == null ? null : new PathPropertyData(new[] { target });
         }
     }
     public class DiagramItemInputElement : IInputElement {
@@ -265,7 +263,10 @@ namespace DevExpress.Diagram.Core.Native {
         public override bool ShouldSerializeValue(object component) { return BaseDescriptor.ShouldSerializeValue(component); }
     }
     public class CommandViewModel { }
-    public interface ICollectionWithStorage { }
+    public interface ICollectionWithStorage {
+        bool AllowNotifications { get; set; }
+        void Reset();
+    }
     public interface ISelectionLayerHandler {
         IEnumerable<IDiagramItem> GetSelectedItems(IDiagramControl diagram);
     }
@@ -286,11 +287,13 @@ namespace DevExpress.Diagram.Core.Native {
         void RaisePropertyChanged(string propertyName);
     }
     public sealed class Option<T> {
+        Option() { }
         public Option(T value) { Value = value; HasValue = true; }
+        /// <summary>No value.</summary>
+        public static Option<T> Empty { get { return new Option<T>(); } }
         public T Value { get; private set; }
         public bool HasValue { get; private set; }
     }
-    public class ComponentGroup<T> { }
     [AttributeUsage(AttributeTargets.Property | AttributeTargets.Class)]
     public sealed class StoreAsCloneableAttribute : Attribute { }
     /// <summary>Names one nested item of an item, for storing and restoring its position.</summary>
@@ -306,16 +309,28 @@ namespace DevExpress.Diagram.Core.InteractiveLayout {
     public interface IMeasuredDiagram { }
     public interface IDesiredDiagram { }
     public interface IMeasureInfo { }
-    public interface IActualPaddingInfo { }
+    public interface IActualPaddingInfo {
+        bool HasChanges { get; }
+        void Apply(DevExpress.Utils.ITransaction transaction);
+    }
     public interface IAdjustment {
         AdjustmentData Apply(DevExpress.Utils.ITransaction transaction, Func<IDiagramItem, bool> isInvalidated, bool forceRouting);
     }
-    public class AdjustmentData { }
-    public struct RectArea { }
+    public class AdjustmentData {
+        public AdjustmentData() : this(false, new IDiagramItem[0]) { }
+        public AdjustmentData(bool isInvalid, IDiagramItem[] invalidatedItems) { IsInvalid = isInvalid; InvalidatedItems = invalidatedItems; }
+        public bool IsInvalid { get; private set; }
+        public IDiagramItem[] InvalidatedItems { get; private set; }
+    }
+    public struct RectArea {
+        /// <summary>No bound at all (the stand-in's areas set no limits).</summary>
+        public static RectArea Infinite { get { return new RectArea(); } }
+    }
     public class ItemBoundsInfo {
         public ItemBoundsInfo(IDiagramItem item, Rect_Angle bounds) { Item = item; Bounds = bounds; }
         public IDiagramItem Item { get; private set; }
         public Rect_Angle Bounds { get; private set; }
+        public Rect_Angle DiagramBounds { get { return Bounds; } }
     }
     public class ItemMoveData { }
     public interface ILayoutBehavior<in T> {
@@ -326,7 +341,21 @@ namespace DevExpress.Diagram.Core.InteractiveLayout {
         RectArea GetMaxChildBounds(T item, IDiagramItem child, Side side, IMeasuredDiagram measuredDiagram);
         Size? GetMinResizingSize(T item, Sides sides, IMeasuredDiagram measuredDiagram);
     }
-    public sealed class LayoutTraits { }
+    /// <summary>An item with the layout behavior that arranges it.</summary>
+    public sealed class LayoutTraits {
+        readonly Func<Sides, IMeasuredDiagram, Size?> getMinResizingSize;
+        LayoutTraits(object item, object behavior, Func<Sides, IMeasuredDiagram, Size?> getMinResizingSize) {
+            Item = item; Behavior = behavior; this.getMinResizingSize = getMinResizingSize;
+        }
+        public object Item { get; private set; }
+        public object Behavior { get; private set; }
+        public static LayoutTraits Create<T>(T item, ILayoutBehavior<T> behavior) {
+            return new LayoutTraits(item, behavior, (sides, diagram) => behavior.GetMinResizingSize(item, sides, diagram));
+        }
+        /// <summary>The layout of an item no behavior arranges: it may shrink to nothing.</summary>
+        public static LayoutTraits Empty(object item) { return new LayoutTraits(item, null, (sides, diagram) => new Size()); }
+        public Size? GetMinResizingSize(Sides sides, IMeasuredDiagram diagram) { return getMinResizingSize(sides, diagram); }
+    }
 }
 
 namespace DevExpress.Xpf.Core {

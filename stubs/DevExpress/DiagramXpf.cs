@@ -15,12 +15,22 @@ using DevExpress.Diagram.Core.InteractiveLayout;
 namespace DevExpress.Diagram.Core {
     public interface IMouseArgs {
         Point Position { get; }
+        System.Windows.Input.ModifierKeys Modifiers { get; }
     }
     public interface IMouseButtonArgs : IMouseArgs {
         MouseButtonKind ChangedButton { get; }
     }
     public sealed class DiagramCursor { }
-    public sealed class InputResult { }
+    public sealed class InputResult {
+        public InputResult(InputState state) { State = state; }
+        /// <summary>The state the input goes on in.</summary>
+        public InputState State { get; private set; }
+    }
+    /// <summary>The state of a diagram no mouse gesture is under way in.</summary>
+    public sealed class IdleInputState : InputState { }
+    public static class InputStateExtensions {
+        public static InputResult AsHandled(this InputState state) { return new InputResult(state); }
+    }
     public abstract class InputState {
         protected virtual InputResult MouseMove(IMouseArgs mouseArgs) { return null; }
         protected virtual InputState MouseUp(IMouseButtonArgs mouseArgs) { return this; }
@@ -29,9 +39,14 @@ namespace DevExpress.Diagram.Core {
     public delegate InputState StartNativeDragHandler(IMouseArgs mouseArgs);
     public delegate InputState StartDragHandler(IMouseArgs mouseArgs);
     public abstract class MouseActiveInputState : InputState {
+        protected readonly IDiagramControl diagram;
+        protected readonly MouseButtonKind button;
         protected MouseActiveInputState(IDiagramControl diagram, DiagramCursor cursor, MouseButtonKind changedButton) {
             Diagram = diagram; Cursor = cursor; ChangedButton = changedButton;
+            this.diagram = diagram; button = changedButton;
         }
+        /// <summary>Leaves this state: the diagram goes back to its idle state.</summary>
+        protected InputState Escape(IMouseArgs mouseArgs) { return new IdleInputState(); }
         protected IDiagramControl Diagram { get; private set; }
         protected DiagramCursor Cursor { get; private set; }
         protected MouseButtonKind ChangedButton { get; private set; }
@@ -61,32 +76,11 @@ namespace DevExpress.Xpf.Diagram {
         public object OldValue { get; private set; }
         public object NewValue { get; private set; }
     }
-    /// <summary>Items of T kept in step with a storage list: each change of the items is made to the storage too.</summary>
-    public class CollectionWithStorage<T, TStorage> : ObservableCollection<T>, DevExpress.Diagram.Core.Native.ICollectionWithStorage {
-        readonly IList<TStorage> storage;
-        readonly Func<T, TStorage> toStorage;
-        readonly bool filling;
-        public CollectionWithStorage(IList<TStorage> storage, Func<TStorage, T> toItem, Func<T, TStorage> toStorage) {
-            this.storage = storage;
-            this.toStorage = toStorage;
-            filling = true;
-            foreach(var value in storage.ToList()) Add(toItem(value));
-            filling = false;
-        }
-        protected IList<TStorage> Storage { get { return storage; } }
-        protected override void InsertItem(int index, T item) { base.InsertItem(index, item); if(!filling) storage.Insert(index, toStorage(item)); }
-        protected override void RemoveItem(int index) { base.RemoveItem(index); storage.RemoveAt(index); }
-        protected override void SetItem(int index, T item) { base.SetItem(index, item); storage[index] = toStorage(item); }
-        protected override void MoveItem(int oldIndex, int newIndex) {
-            base.MoveItem(oldIndex, newIndex);
-            TStorage value = storage[oldIndex];
-            storage.RemoveAt(oldIndex);
-            storage.Insert(newIndex, value);
-        }
-        protected override void ClearItems() { base.ClearItems(); storage.Clear(); }
-    }
     /// <summary>The nested items of an item; an added item gets the item as its owner.</summary>
     public class DiagramItemCollection : ObservableCollection<DiagramItem> {
+        /// <summary>The panel the items are shown in.</summary>
+        public Panel Host { get; private set; }
+        public void SetHost(Panel host) { Host = host; }
         readonly DiagramItem owner;
         public DiagramItemCollection() { }
         public DiagramItemCollection(DiagramItem owner) { this.owner = owner; }
@@ -98,6 +92,21 @@ namespace DevExpress.Xpf.Diagram {
     /// <summary>A diagram element: a WPF control with a position, a size, an angle and nested items.</summary>
     public class DiagramItem : System.Windows.Controls.Control, IDiagramItem {
         DiagramItemController controller;
+        public static readonly DependencyProperty TextDecorationsProperty = DependencyProperty.Register("TextDecorations", typeof(TextDecorationCollection), typeof(DiagramItem));
+        public TextDecorationCollection TextDecorations {
+            get { return (TextDecorationCollection)GetValue(TextDecorationsProperty); }
+            set { SetValue(TextDecorationsProperty, value); }
+        }
+        public DiagramControl GetDiagram() { return DiagramItemExtensions.GetDiagram(this); }
+        public Sides Anchors { get; set; }
+        public Thickness ActualPadding { get { return Padding; } }
+        public static readonly DependencyProperty TextAlignmentProperty = DependencyProperty.Register("TextAlignment", typeof(TextAlignment), typeof(DiagramItem), new PropertyMetadata(TextAlignment.Left));
+        public TextAlignment TextAlignment { get { return (TextAlignment)GetValue(TextAlignmentProperty); } set { SetValue(TextAlignmentProperty, value); } }
+        public static readonly DependencyProperty SelectionLayerProperty = DependencyProperty.Register("SelectionLayer", typeof(ISelectionLayer), typeof(DiagramItem), new PropertyMetadata(null));
+        public ISelectionLayer SelectionLayer { get { return (ISelectionLayer)GetValue(SelectionLayerProperty); } set { SetValue(SelectionLayerProperty, value); } }
+        public static readonly DependencyProperty CanRotateProperty = DependencyProperty.Register("CanRotate", typeof(bool), typeof(DiagramItem), new PropertyMetadata(true));
+        public bool CanRotate { get { return (bool)GetValue(CanRotateProperty); } set { SetValue(CanRotateProperty, value); } }
+        protected DiagramItemCollection CreateDiagramItemCollection() { return new DiagramItemCollection(this); }
         public DiagramItem() {
             Items = new DiagramItemCollection(this);
         }
@@ -106,11 +115,21 @@ namespace DevExpress.Xpf.Diagram {
         public new double Width { get; set; }
         public new double Height { get; set; }
         public double Angle { get; set; }
-        public bool CanSelect { get; set; } = true;
-        public bool CanMove { get; set; } = true;
-        public bool CanResize { get; set; } = true;
-        public bool CanDelete { get; set; } = true;
-        public bool CanCopy { get; set; } = true;
+        public static readonly DependencyProperty CanSelectProperty = DependencyProperty.Register("CanSelect", typeof(bool), typeof(DiagramItem), new PropertyMetadata(true));
+        public bool CanSelect { get { return (bool)GetValue(CanSelectProperty); } set { SetValue(CanSelectProperty, value); } }
+        public static readonly DependencyProperty IsSelectedProperty = DependencyProperty.Register("IsSelected", typeof(bool), typeof(DiagramItem), new PropertyMetadata(false));
+        public bool IsSelected { get { return (bool)GetValue(IsSelectedProperty); } set { SetValue(IsSelectedProperty, value); } }
+        /// <summary>The item's share of its row or column when a list layout divides the space.</summary>
+        public static readonly DependencyProperty WeightProperty = DependencyProperty.Register("Weight", typeof(double), typeof(DiagramItem), new PropertyMetadata(1d));
+        public double Weight { get { return (double)GetValue(WeightProperty); } set { SetValue(WeightProperty, value); } }
+        public static readonly DependencyProperty CanMoveProperty = DependencyProperty.Register("CanMove", typeof(bool), typeof(DiagramItem), new PropertyMetadata(true));
+        public bool CanMove { get { return (bool)GetValue(CanMoveProperty); } set { SetValue(CanMoveProperty, value); } }
+        public static readonly DependencyProperty CanResizeProperty = DependencyProperty.Register("CanResize", typeof(bool), typeof(DiagramItem), new PropertyMetadata(true));
+        public bool CanResize { get { return (bool)GetValue(CanResizeProperty); } set { SetValue(CanResizeProperty, value); } }
+        public static readonly DependencyProperty CanDeleteProperty = DependencyProperty.Register("CanDelete", typeof(bool), typeof(DiagramItem), new PropertyMetadata(true));
+        public bool CanDelete { get { return (bool)GetValue(CanDeleteProperty); } set { SetValue(CanDeleteProperty, value); } }
+        public static readonly DependencyProperty CanCopyProperty = DependencyProperty.Register("CanCopy", typeof(bool), typeof(DiagramItem), new PropertyMetadata(true));
+        public bool CanCopy { get { return (bool)GetValue(CanCopyProperty); } set { SetValue(CanCopyProperty, value); } }
         public DiagramItem Owner { get; internal set; }
         internal DiagramControl diagram;
         IDiagramItem IDiagramItem.Owner { get { return Owner; } }
@@ -142,7 +161,7 @@ namespace DevExpress.Xpf.Diagram {
         internal virtual bool ActualCanResize { get { return Item.CanResize; } }
         internal virtual void SetParent(IDiagramItem owner, IDiagramControl diagram, int newIndex, Action after) { if(after != null) after(); }
         internal virtual IAdorner CreateDragPreviewAdorner(IDiagramControl diagram) { return null; }
-        protected internal virtual FontTraits GetFontTraits() { return new FontTraits(Item); }
+        protected internal virtual DevExpress.Diagram.Core.Native.FontTraits GetFontTraits() { return new DevExpress.Diagram.Core.Native.FontTraits(Item); }
         protected internal virtual PropertyDescriptor GetTextProperty() { return null; }
         protected internal virtual IEnumerable<PropertyDescriptor> GetItemPropertiesCore() { return Enumerable.Empty<PropertyDescriptor>(); }
         protected internal virtual object ItemPropertiesCacheKey { get { return Item.GetType(); } }
@@ -151,6 +170,9 @@ namespace DevExpress.Xpf.Diagram {
         protected internal virtual IEnumerable<PropertyDescriptor> GetToolProperties() { return Enumerable.Empty<PropertyDescriptor>(); }
         protected internal virtual IEnumerable<PropertyDescriptor> GetEditablePropertiesCore() { return Enumerable.Empty<PropertyDescriptor>(); }
         internal virtual LayoutTraits GetLayoutTraits() { return null; }
+        public IDiagramItem ParentItem { get { return Item.Owner; } }
+        public void UpdateLayoutIfNeeded() { UpdateLayout(); }
+        public LayoutTraits Layout { get { return GetLayoutTraits() ?? LayoutTraits.Empty(Item); } }
         internal virtual AdjustBoundaryBehavior GetAdjustBoundaryBehavior(Side side) { return AdjustBoundaryBehavior.None; }
         internal virtual IAdjustment CreateLayoutAdjustment(Rect_Angle diagramBounds, IActualPaddingInfo actualPaddingInfo) { return null; }
         internal virtual void OnBoundsChangedCore(Rect_Angle oldBounds, Rect_Angle newBounds) { }
@@ -189,6 +211,8 @@ namespace DevExpress.Xpf.Diagram {
         public SelectionModel<IDiagramItem> SelectionModel { get { return new SelectionModel<IDiagramItem>(selectedItems.Cast<IDiagramItem>()); } }
         public UndoManager UndoManager { get; } = new UndoManager();
         public void SelectItem(IDiagramItem item) { selectedItems.Clear(); if(item is DiagramItem) selectedItems.Add((DiagramItem)item); }
+        /// <summary>Makes the item the only selected one (a new selection replaces the old one).</summary>
+        public void SelectItem(IDiagramItem item, ModifySelectionMode mode) { SelectItem(item); }
         public void SelectItems(IEnumerable<IDiagramItem> items) { selectedItems.Clear(); selectedItems.AddRange(items.OfType<DiagramItem>()); }
         public void ClearSelection() { selectedItems.Clear(); }
         public IAdorner CreateAdorner(FrameworkElement element) { return new Adorner(element); }
@@ -213,7 +237,9 @@ namespace DevExpress.Xpf.Diagram {
     /// <summary>A diagram control that draws its items through a render layer and keeps page paddings.</summary>
     /// <summary>The surface's state that its items and adorners read: drawing bounds, the clone serializer, item changes.</summary>
     public class DiagramController {
-        public DiagramController(DiagramControl diagram) { Diagram = diagram; }
+        public DiagramController(DiagramControl diagram) { Diagram = diagram; ItemPropertiesCache = new ItemPropertiesCache(); }
+        /// <summary>The property lists already made for item types (the property grid's cache).</summary>
+        public ItemPropertiesCache ItemPropertiesCache { get; private set; }
         public DiagramControl Diagram { get; private set; }
         public Rect ActualDrawingBounds { get; set; }
         public event Action<IDiagramItem, ItemChangedKind> ItemChangedEvent;
@@ -224,10 +250,13 @@ namespace DevExpress.Xpf.Diagram {
         public static readonly DependencyProperty RightPaddingProperty = DependencyProperty.Register("RightPadding", typeof(double), typeof(DiagramControlWithRenderLayer), new PropertyMetadata(0d));
         public double LeftPadding { get { return (double)GetValue(LeftPaddingProperty); } set { SetValue(LeftPaddingProperty, value); } }
         public double RightPadding { get { return (double)GetValue(RightPaddingProperty); } set { SetValue(RightPaddingProperty, value); } }
+        /// <summary>Has the rendered layer drawn again.</summary>
+        public void InvalidateRenderLayer() { InvalidateVisual(); }
     }
     public class Adorner : IAdorner {
         public Adorner(FrameworkElement element) { Element = element; }
         public FrameworkElement Element { get; private set; }
+        public Rect Bounds { get; set; }
     }
     public interface ISelectionPartAdorner { }
     public class SelectionAdorner : System.Windows.Controls.Control {
@@ -302,14 +331,25 @@ namespace DevExpress.Xpf.Diagram {
             public Rect Bounds { get; set; }
         }
     }
+    /// <summary>The property grid's cache of item property lists; the stand-in's grid makes them anew each time, so clearing has nothing to drop.</summary>
+    public sealed class ItemPropertiesCache {
+        public void ClearItemProperties() { }
+        public void ClearItemEditableProperties() { }
+    }
     public class LayersHostController {
         public LayersHostController(ILayersHost layersHost) { LayersHost = layersHost; }
         protected ILayersHost LayersHost { get; private set; }
         protected DiagramControl Diagram { get { return null; } }
         protected virtual double ViewportScale { get { return 1; } }
         protected virtual ThicknessInfo GetScrollMargin() { return new ThicknessInfo(); }
+        /// <summary>Maps diagram (logical) coordinates to the displayed ones: scaled by the viewport scale.</summary>
+        public System.Windows.Media.Transform CreateLogicToDisplayTransform() { return new System.Windows.Media.ScaleTransform(ViewportScale, ViewportScale); }
+        /// <summary>Brings the layers up to date after the viewport changed; the stand-in's layers draw nothing, so there is nothing to update.</summary>
+        public virtual void UpdateOnChangeViewport() { }
     }
     public class LayersHost : System.Windows.Controls.Grid, ILayersHost {
+        LayersHostController controller;
+        public LayersHostController Controller { get { return controller ?? (controller = CreateController()); } }
         protected virtual LayersHostController CreateController() { return new LayersHostController(this); }
     }
     /// <summary>The shaded strip a ruler draws over the selected item's extent.</summary>

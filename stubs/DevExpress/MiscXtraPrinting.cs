@@ -145,7 +145,7 @@ namespace DevExpress.XtraPrinting.Native {
         public float Bottom { get; private set; }
     }
     // A line and column in a script.
-    public struct TextPosition {
+    public partial struct TextPosition {
         public TextPosition(int line, int column) : this() {
             Line = line;
             Column = column;

@@ -104,7 +104,9 @@ namespace DevExpress.Mvvm {
             : base(x => execute(), canExecute == null ? (Func<object, bool>)null : x => canExecute(), useCommandManager) { }
     }
 
-    public interface IDialogService { }
+    public interface IDialogService {
+        MessageResult ShowDialog(MessageButton dialogButtons, string title, object viewModel);
+    }
     public interface IOpenFileDialogService {
         string Filter { get; set; }
         string Title { get; set; }
@@ -200,9 +202,11 @@ namespace DevExpress.Mvvm.Native {
     public static class DelegateCommandFactory {
         public static DelegateCommand Create(Action execute) { return new DelegateCommand(execute); }
         public static DelegateCommand Create(Action execute, Func<bool> canExecute) { return new DelegateCommand(execute, canExecute); }
+        public static DelegateCommand Create(Action execute, bool useCommandManager) { return new DelegateCommand(execute, useCommandManager); }
         public static DelegateCommand Create(Action execute, Func<bool> canExecute, bool useCommandManager) { return new DelegateCommand(execute, canExecute, useCommandManager); }
         public static DelegateCommand<T> Create<T>(Action<T> execute) { return new DelegateCommand<T>(execute); }
         public static DelegateCommand<T> Create<T>(Action<T> execute, Func<T, bool> canExecute) { return new DelegateCommand<T>(execute, canExecute); }
+        public static DelegateCommand<T> Create<T>(Action<T> execute, bool useCommandManager) { return new DelegateCommand<T>(execute, useCommandManager); }
         public static DelegateCommand<T> Create<T>(Action<T> execute, Func<T, bool> canExecute, bool useCommandManager) { return new DelegateCommand<T>(execute, canExecute, useCommandManager); }
     }
     public static class EmptyArray<T> {
@@ -297,8 +301,6 @@ namespace DevExpress.Mvvm.DataAnnotations {
     }
     // The property grid edits a value of the type through a copy (the value is immutable).
     public class StoreAsCloneableAttribute : Attribute { }
-    // The property grid edits the type's items in a collection editor.
-    public class UseCollectionEditorAttribute : Attribute { }
     public static class PropertyGridMetadataExtensions {
         public static TBuilder PropertyGridEditor<T, TProperty, TBuilder>(this PropertyMetadataBuilderGeneric<T, TProperty, TBuilder> builder, object templateKey) where TBuilder : PropertyMetadataBuilderGeneric<T, TProperty, TBuilder> {
             return builder.Add(new PropertyGridEditorAttribute(templateKey));

@@ -109,7 +109,7 @@ namespace DevExpress.XtraReports.UI {
         public string ReportSourceUrl { get; set; }
         public XtraReport ReportSource { get; set; }
     }
-    public class XRLabel : XRControl { }
+    public partial class XRLabel : XRFieldEmbeddableControl { }
     public class XRPanel : XRControl { }
     public partial class XRTable : XRControl { }
     public partial class XRTableRow : XRControl {
@@ -123,7 +123,7 @@ namespace DevExpress.XtraReports.UI {
     public partial class XRTableCell : XRLabel {
         public XRTableRow Row { get { return Parent as XRTableRow; } }
     }
-    public class XRPictureBox : XRControl {
+    public partial class XRPictureBox : XRControl {
         public DevExpress.XtraPrinting.ImageAlignment ImageAlignment { get; set; }
         public DevExpress.XtraPrinting.Drawing.ImageSource ImageSource { get; set; }
         public string ImageUrl { get; set; }
@@ -132,19 +132,19 @@ namespace DevExpress.XtraReports.UI {
     public class XRLine : XRControl {
         public int LineWidth { get; set; }
     }
-    public class XRShape : XRControl {
+    public partial class XRShape : XRControl {
         public int LineWidth { get; set; }
         public DevExpress.XtraPrinting.Shape.ShapeBase Shape { get; set; }
     }
-    public class XRRichText : XRControl {
+    public partial class XRRichText : XRControl {
         public string[] Lines { get; set; }
     }
     public class XRCheckBox : XRControl { }
-    public class XRBarCode : XRControl { }
+    public partial class XRBarCode : XRControl { }
     public class XRZipCode : XRControl { }
     public class XRPageInfo : XRControl { }
     public class XRPageBreak : XRControl { }
-    public class XRCharacterComb : XRControl { }
+    public partial class XRCharacterComb : XRControl { }
     public partial class XRSparkline : XRControl {
         public object DataAdapter { get; set; }
         public string DataMember { get; set; }
@@ -170,8 +170,8 @@ namespace DevExpress.XtraReports.UI {
         public object SeriesSorting { get; set; }
         public object SmallChartText { get; set; }
     }
-    public class XRTableOfContents : XRControl { }
-    public abstract class XRCrossBandControl : XRControl {
+    public partial class XRTableOfContents : XRControl { }
+    public abstract partial class XRCrossBandControl : XRControl {
         public Band StartBand { get; set; }
         public Band EndBand { get; set; }
     }
@@ -179,7 +179,7 @@ namespace DevExpress.XtraReports.UI {
     public class XRCrossBandBox : XRCrossBandControl { }
 
     public abstract partial class Band : XRControl {
-        public abstract BandKind BandKind { get; }
+        public virtual BandKind BandKind { get { return BandKind.None; } }
         public virtual int Level { get; set; }
         internal int LevelInternal { get { return Level; } set { Level = value; } }
     }
@@ -214,7 +214,7 @@ namespace DevExpress.XtraReports.UI {
     public class VerticalHeaderBand : VerticalBand { public override BandKind BandKind { get { return BandKind.VerticalHeader; } } }
     public class VerticalDetailBand : VerticalBand { public override BandKind BandKind { get { return BandKind.VerticalDetail; } } }
     public class VerticalTotalBand : VerticalBand { public override BandKind BandKind { get { return BandKind.VerticalTotal; } } }
-    public abstract class XtraReportBase : Band {
+    public abstract partial class XtraReportBase : Band {
         public object DataAdapter { get; set; }
         public string FilterString { get; set; }
         public string XmlDataPath { get; set; }
@@ -236,7 +236,7 @@ namespace DevExpress.XtraReports.UI {
     public class DetailReportBand : XtraReportBase { public override BandKind BandKind { get { return BandKind.DetailReport; } } }
     public class XRControlStyleSheet : Collection<XRControlStyle> { }
     public class FormattingRuleSheet : Collection<FormattingRule> { }
-    public class XRControlStyle : Component {
+    public partial class XRControlStyle : Component {
         public string Name { get; set; }
     }
     public class FormattingRule : Component {
@@ -495,7 +495,7 @@ namespace DevExpress.XtraReports.UserDesigner {
 }
 
 namespace DevExpress.XtraReports.Parameters {
-    public class Parameter : Component {
+    public partial class Parameter : Component {
         public Parameter() { Visible = true; Type = typeof(string); }
         public string Name { get; set; }
         public string Description { get; set; }

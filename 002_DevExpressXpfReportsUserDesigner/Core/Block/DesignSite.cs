@@ -13,6 +13,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native {
         void Lock();
         void Unlock();
         void Attach(XRDiagramControl diagram);
+        void OnComponentRename(object component, string oldName, string newName);
     }
 }
 namespace DevExpress.Xpf.Reports.UserDesigner.Native.ReportExtensions {

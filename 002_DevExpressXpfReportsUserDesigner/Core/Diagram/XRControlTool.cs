@@ -1,6 +1,7 @@
 using System;
 using System.Windows;
 using DevExpress.Xpf.Diagram;
+using DevExpress.Xpf.Reports.UserDesigner.Toolbox;
 using DevExpress.XtraReports.UI;
 
 namespace DevExpress.Xpf.Reports.UserDesigner.XRDiagram {

@@ -25,6 +25,12 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
         public static readonly DependencyProperty PageSizeProperty = DependencyProperty.Register("PageSize", typeof(Size), typeof(XRDiagramControl), new PropertyMetadata(Size.Empty));
         /// <summary>The page size on the surface, in surface units.</summary>
         public Size PageSize { get { return (Size)GetValue(PageSizeProperty); } set { SetValue(PageSizeProperty, value); } }
+        /// <summary>The collection editors open on the surface, innermost on top; a property change made while one is open goes through it.</summary>
+        public Stack<DevExpress.Diagram.Core.Native.ICollectionEditorController> OpenedCollectionEditors { get; } = new Stack<DevExpress.Diagram.Core.Native.ICollectionEditorController>();
+        /// <summary>The property model of the surface's root item (the report), which the report item shows when nothing else is selected.</summary>
+        public DevExpress.Diagram.Core.SelectionToolsModel<DevExpress.Diagram.Core.IDiagramItem> RootToolsModel {
+            get { return new DevExpress.Diagram.Core.SelectionToolsModel<DevExpress.Diagram.Core.IDiagramItem>(RootItem == null ? new DevExpress.Diagram.Core.IDiagramItem[0] : new DevExpress.Diagram.Core.IDiagramItem[] { RootItem }); }
+        }
         /// <summary>Lets an adorner element read the surface (zoom, paddings, page size) through its data context.</summary>
         public void BindRenderLayerRootAdornerElement(FrameworkElement element) {
             element.SetBinding(FrameworkElement.DataContextProperty, new Binding { Source = this });

@@ -22,6 +22,10 @@ namespace DevExpress.Xpf.Reports.UserDesigner.XRDiagram {
 
         /// <summary>The report surface the item sits on, or null while it is detached.</summary>
         public static XRDiagramControl GetDiagram(DiagramItem item) { return item == null ? null : item.GetDiagram() as XRDiagramControl; }
+        /// <summary>The outline the surface shows under the mouse while items are dragged.</summary>
+        internal static IAdorner CreateDragPreviewAdorner(IDiagramControl diagram) {
+            return ((DiagramControl)diagram).CreateAdorner(new System.Windows.Controls.Border { BorderBrush = System.Windows.Media.Brushes.Gray, BorderThickness = new Thickness(1) });
+        }
         public static float GetDpi(DependencyObject d) { return (float)d.GetValue(DpiProperty); }
         public static void SetDpi(DependencyObject d, float value) { d.SetValue(DpiProperty, value); }
         public static ILayoutProperties GetLayoutProperties(DependencyObject d) { return (ILayoutProperties)d.GetValue(LayoutPropertiesProperty); }

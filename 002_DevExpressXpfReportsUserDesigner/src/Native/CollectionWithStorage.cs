@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.Linq;
+using DevExpress.Diagram.Core.Native;
 
 namespace DevExpress.Xpf.Reports.UserDesigner.Native {
     public class CollectionWithStorage<T, TStorageItem> : ObservableCollection<T>, ICollectionWithStorage {

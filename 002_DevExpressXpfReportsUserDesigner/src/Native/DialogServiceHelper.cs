@@ -9,6 +9,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native {
 	using DevExpress.Xpf.Core;
 	using DevExpress.Xpf.Core.Native;
 	using DevExpress.Xpf.Printing.Native;
+	using DevExpress.Xpf.Reports.UserDesigner.SmartTags;
 	using DevExpress.Xpf.Reports.UserDesigner.SmartTags.Native;
 	using DevExpress.Xpf.Reports.UserDesigner.XRDiagram;
 
@@ -54,7 +55,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native {
 		/// The reportModel argument is ignored; the owner is the active window, and null makes
 		/// callers fall back to reportModel.
 		/// </summary>
-		static Window GetServiceOwner(XtraReportDiagramItem reportModel) {
+		static FrameworkElement GetServiceOwner(XtraReportDiagramItem reportModel) {
 			return ActiveWindowFinderBase<ReportDesignerActiveWindowFinder>.Instance.GetActiveWindow(null);
 		}
 	}

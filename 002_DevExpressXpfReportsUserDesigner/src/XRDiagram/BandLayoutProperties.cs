@@ -10,6 +10,7 @@ using DevExpress.Xpf.Core;
 using DevExpress.Xpf.DiagramInternal;
 using DevExpress.Xpf.Reports.UserDesigner.Bars;
 using DevExpress.Xpf.Reports.UserDesigner.Native;
+using DevExpress.Xpf.Reports.UserDesigner.XRDiagram.Layout;
 using DevExpress.XtraReports.UI;
 
 namespace DevExpress.Xpf.Reports.UserDesigner.XRDiagram {

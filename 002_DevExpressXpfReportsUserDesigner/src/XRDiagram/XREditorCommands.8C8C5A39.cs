@@ -10,6 +10,7 @@ using DevExpress.Xpf.Printing.Native;
 using DevExpress.Xpf.Reports.UserDesigner.Native;
 using DevExpress.Xpf.Reports.UserDesigner.ReportWizard;
 using DevExpress.Xpf.Reports.UserDesigner.ReportWizard.Native;
+using DevExpress.Xpf.Reports.UserDesigner.SmartTags;
 using DevExpress.Xpf.Reports.UserDesigner.SmartTags.Native;
 using DevExpress.Xpf.Reports.UserDesigner.Themes;
 using System;
