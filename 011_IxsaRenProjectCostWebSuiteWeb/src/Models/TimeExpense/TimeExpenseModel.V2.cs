@@ -378,29 +378,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Models.TimeExpense
                         UserDefinedString2 = reader.GetString("UserDefinedString2"),
                         UserId = reader.GetString("UserID")
                     };
-                    project = new Project
-                    {
-                        ExpenseAllowed = reader.GetBoolean("Project_ExpenseAllowed"),
-                        ProjectDescription = reader.GetString("Project_ProjectDescription"),
-                        ProjectId = reader.GetString("Project_ProjectID"),
-                        ProjectNumber = reader.GetInt("Project_ProjectNumber"),
-                        TimeAllowed = reader.GetBoolean("Project_TimeAllowed")
-                    };
-                    task = new DataContracts.V2.Task
-                    {
-                        BillingAllowed = reader.GetBoolean("Task_BillingAllowed"),
-                        DefaultBillingDescription = reader.GetString("Task_DefaultBillingDescription"),
-                        DefaultTransactionDescription = reader.GetString("Task_DefaultTransactionDescription"),
-                        ExpenseAllowed = reader.GetBoolean("Task_ExpenseAllowed"),
-                        ParentNumber = reader.GetInt("Task_ParentNumber"),
-                        ProjectId = reader.GetString("Task_ProjectID"),
-                        Sequence = reader.GetInt("Task_Sequence"),
-                        TaskDescription = reader.GetString("Task_TaskDescription"),
-                        TaskId = reader.GetString("Task_TaskID"),
-                        TaskLevel = reader.GetInt("Task_TaskLevel"),
-                        TaskNumber = reader.GetInt("Task_TaskNumber"),
-                        TimeAllowed = reader.GetBoolean("Task_TimeAllowed")
-                    };
+                    ReadProjectAndTask(reader, out project, out task);
                 }
             }
 
@@ -489,6 +467,36 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Models.TimeExpense
 
                 return new SaveTimeTransactionResponse { TransactionNumber = transactionNumber };
             }
+        }
+
+        /// <summary>
+        /// The project and task of a transaction row, read from its Project_ and Task_ prefixed columns.
+        /// </summary>
+        private static void ReadProjectAndTask(SqlDataReader reader, out Project project, out DataContracts.V2.Task task)
+        {
+            project = new Project
+            {
+                ExpenseAllowed = reader.GetBoolean("Project_ExpenseAllowed"),
+                ProjectDescription = reader.GetString("Project_ProjectDescription"),
+                ProjectId = reader.GetString("Project_ProjectID"),
+                ProjectNumber = reader.GetInt("Project_ProjectNumber"),
+                TimeAllowed = reader.GetBoolean("Project_TimeAllowed")
+            };
+            task = new DataContracts.V2.Task
+            {
+                BillingAllowed = reader.GetBoolean("Task_BillingAllowed"),
+                DefaultBillingDescription = reader.GetString("Task_DefaultBillingDescription"),
+                DefaultTransactionDescription = reader.GetString("Task_DefaultTransactionDescription"),
+                ExpenseAllowed = reader.GetBoolean("Task_ExpenseAllowed"),
+                ParentNumber = reader.GetInt("Task_ParentNumber"),
+                ProjectId = reader.GetString("Task_ProjectID"),
+                Sequence = reader.GetInt("Task_Sequence"),
+                TaskDescription = reader.GetString("Task_TaskDescription"),
+                TaskId = reader.GetString("Task_TaskID"),
+                TaskLevel = reader.GetInt("Task_TaskLevel"),
+                TaskNumber = reader.GetInt("Task_TaskNumber"),
+                TimeAllowed = reader.GetBoolean("Task_TimeAllowed")
+            };
         }
     }
 }

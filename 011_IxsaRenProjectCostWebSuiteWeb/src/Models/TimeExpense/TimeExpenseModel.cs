@@ -349,29 +349,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Models.TimeExpense
                                 };
                                 // Project and task come from prefixed columns of the same row, so
                                 // no further query is made.
-                                project = new Project
-                                {
-                                    ExpenseAllowed = reader.GetBoolean("Project_ExpenseAllowed"),
-                                    ProjectDescription = reader.GetString("Project_ProjectDescription"),
-                                    ProjectId = reader.GetString("Project_ProjectID"),
-                                    ProjectNumber = reader.GetInt("Project_ProjectNumber"),
-                                    TimeAllowed = reader.GetBoolean("Project_TimeAllowed")
-                                };
-                                task = new WebSuite.DataContracts.V2.Task
-                                {
-                                    BillingAllowed = reader.GetBoolean("Task_BillingAllowed"),
-                                    DefaultBillingDescription = reader.GetString("Task_DefaultBillingDescription"),
-                                    DefaultTransactionDescription = reader.GetString("Task_DefaultTransactionDescription"),
-                                    ExpenseAllowed = reader.GetBoolean("Task_ExpenseAllowed"),
-                                    ParentNumber = reader.GetInt("Task_ParentNumber"),
-                                    ProjectId = reader.GetString("Task_ProjectID"),
-                                    Sequence = reader.GetInt("Task_Sequence"),
-                                    TaskDescription = reader.GetString("Task_TaskDescription"),
-                                    TaskId = reader.GetString("Task_TaskID"),
-                                    TaskLevel = reader.GetInt("Task_TaskLevel"),
-                                    TaskNumber = reader.GetInt("Task_TaskNumber"),
-                                    TimeAllowed = reader.GetBoolean("Task_TimeAllowed")
-                                };
+                                ReadProjectAndTask(reader, out project, out task);
 
                                 // An exchange rate is built only when the row names an exchange
                                 // table. Otherwise the response carries a null ExchangeRate.
