@@ -103,26 +103,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Models.TimeExpense
                             var taskId = sqlDataReader.GetString("TaskID");
 
                             //  create a day record
-                            var day = new WeekSummaryProjectTaskDay
-                            {
-                                Date = sqlDataReader.GetDateTime("TransactionDate"),
-                                Expense = new WeekSummaryProjectTaskDayExpense
-                                {
-                                    Count = sqlDataReader.GetInt("ExpenseCount"),
-                                    ExpenseAmount = sqlDataReader.GetDecimal("ExpenseAmount"),
-                                    RejectedTransaction = sqlDataReader.GetBoolean("ExpenseRejectedTransaction"),
-                                    TransactionNumber = sqlDataReader.GetInt("ExpenseTransactionNumber"),
-                                    TransactionOpen = sqlDataReader.GetBoolean("ExpenseTransactionOpen")
-                                },
-                                Time = new WeekSummaryProjectTaskDayTime
-                                {
-                                    Count = sqlDataReader.GetInt("TimeCount"),
-                                    Hours = sqlDataReader.GetDecimal("TimeAmount"),
-                                    RejectedTransaction = sqlDataReader.GetBoolean("TimeRejectedTransaction"),
-                                    TransactionNumber = sqlDataReader.GetInt("TimeTransactionNumber"),
-                                    TransactionOpen = sqlDataReader.GetBoolean("TimeTransactionOpen")
-                                }
-                            };
+                            var day = ReadWeekSummaryProjectTaskDay(sqlDataReader);
 
                             //  if this is a new project task, add it
                             if (!string.Equals(projectId, lastProjectId) ||

@@ -232,26 +232,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Models.TimeExpense
                             string rowProjectId = sqlDataReader.GetString("ProjectID");
                             string rowTaskId = sqlDataReader.GetString("TaskID");
 
-                            WeekSummaryProjectTaskDay day = new WeekSummaryProjectTaskDay
-                            {
-                                Date = sqlDataReader.GetDateTime("TransactionDate"),
-                                Expense = new WeekSummaryProjectTaskDayExpense
-                                {
-                                    Count = sqlDataReader.GetInt("ExpenseCount"),
-                                    ExpenseAmount = sqlDataReader.GetDecimal("ExpenseAmount"),
-                                    RejectedTransaction = sqlDataReader.GetBoolean("ExpenseRejectedTransaction"),
-                                    TransactionNumber = sqlDataReader.GetInt("ExpenseTransactionNumber"),
-                                    TransactionOpen = sqlDataReader.GetBoolean("ExpenseTransactionOpen")
-                                },
-                                Time = new WeekSummaryProjectTaskDayTime
-                                {
-                                    Count = sqlDataReader.GetInt("TimeCount"),
-                                    Hours = sqlDataReader.GetDecimal("TimeAmount"),
-                                    RejectedTransaction = sqlDataReader.GetBoolean("TimeRejectedTransaction"),
-                                    TransactionNumber = sqlDataReader.GetInt("TimeTransactionNumber"),
-                                    TransactionOpen = sqlDataReader.GetBoolean("TimeTransactionOpen")
-                                }
-                            };
+                            WeekSummaryProjectTaskDay day = ReadWeekSummaryProjectTaskDay(sqlDataReader);
 
                             if (rowProjectId != projectId || rowTaskId != taskId)
                             {
@@ -496,6 +477,33 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Models.TimeExpense
                 TaskLevel = reader.GetInt("Task_TaskLevel"),
                 TaskNumber = reader.GetInt("Task_TaskNumber"),
                 TimeAllowed = reader.GetBoolean("Task_TimeAllowed")
+            };
+        }
+
+        /// <summary>
+        /// One day of a week summary row: its time and its expense.
+        /// </summary>
+        private static WeekSummaryProjectTaskDay ReadWeekSummaryProjectTaskDay(SqlDataReader sqlDataReader)
+        {
+            return new WeekSummaryProjectTaskDay
+            {
+                Date = sqlDataReader.GetDateTime("TransactionDate"),
+                Expense = new WeekSummaryProjectTaskDayExpense
+                {
+                    Count = sqlDataReader.GetInt("ExpenseCount"),
+                    ExpenseAmount = sqlDataReader.GetDecimal("ExpenseAmount"),
+                    RejectedTransaction = sqlDataReader.GetBoolean("ExpenseRejectedTransaction"),
+                    TransactionNumber = sqlDataReader.GetInt("ExpenseTransactionNumber"),
+                    TransactionOpen = sqlDataReader.GetBoolean("ExpenseTransactionOpen")
+                },
+                Time = new WeekSummaryProjectTaskDayTime
+                {
+                    Count = sqlDataReader.GetInt("TimeCount"),
+                    Hours = sqlDataReader.GetDecimal("TimeAmount"),
+                    RejectedTransaction = sqlDataReader.GetBoolean("TimeRejectedTransaction"),
+                    TransactionNumber = sqlDataReader.GetInt("TimeTransactionNumber"),
+                    TransactionOpen = sqlDataReader.GetBoolean("TimeTransactionOpen")
+                }
             };
         }
     }
