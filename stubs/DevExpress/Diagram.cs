@@ -4,9 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 
-namespace DevExpress.Diagram.Core {
-    static class NamespaceHolder { }
-}
 
 namespace DevExpress.Diagram.Core.Commands {
     static class NamespaceHolder { }
@@ -16,13 +13,7 @@ namespace DevExpress.Diagram.Core.Drawing {
     static class NamespaceHolder { }
 }
 
-namespace DevExpress.Diagram.Core.InteractiveLayout {
-    static class NamespaceHolder { }
-}
 
-namespace DevExpress.Diagram.Core.InteractiveLayout.Native {
-    static class NamespaceHolder { }
-}
 
 namespace DevExpress.Diagram.Core.Internal {
     static class NamespaceHolder { }
@@ -40,9 +31,6 @@ namespace DevExpress.Diagram.Core.Localization {
     static class NamespaceHolder { }
 }
 
-namespace DevExpress.Diagram.Core.Native {
-    static class NamespaceHolder { }
-}
 
 namespace DevExpress.Diagram.Core.Native.Localization {
     static class NamespaceHolder { }
@@ -56,9 +44,6 @@ namespace DevExpress.Diagram.Core.Serialization {
     static class NamespaceHolder { }
 }
 
-namespace DevExpress.Xpf.Diagram {
-    static class NamespaceHolder { }
-}
 
 namespace DevExpress.Xpf.Diagram.ModelItemExtensions {
     static class NamespaceHolder { }

@@ -1,8 +1,5 @@
 // Stand-in for DevExpress (FieldList part): namespaces that 002 imports (using lines) but whose types it
 // does not call, or whose types are not written yet; declared so those imports resolve.
-namespace DevExpress.CodeParser {
-    static class FieldListNamespaceHolder { }
-}
 namespace DevExpress.Data.Browsing.Design.Native {
     static class FieldListNamespaceHolder { }
 }
@@ -16,9 +13,6 @@ namespace DevExpress.Data.ExpressionEditor {
     static class FieldListNamespaceHolder { }
 }
 namespace DevExpress.Data.Extensions {
-    static class FieldListNamespaceHolder { }
-}
-namespace DevExpress.Data.Helpers {
     static class FieldListNamespaceHolder { }
 }
 namespace DevExpress.Data.Native {
@@ -46,9 +40,6 @@ namespace DevExpress.DataAccess.Native.EntityFramework {
     static class FieldListNamespaceHolder { }
 }
 namespace DevExpress.DataAccess.Native.Excel {
-    static class FieldListNamespaceHolder { }
-}
-namespace DevExpress.DataAccess.Native.ExpressionEditor {
     static class FieldListNamespaceHolder { }
 }
 namespace DevExpress.DataAccess.Native.Filtering {
@@ -82,9 +73,6 @@ namespace DevExpress.Mvvm.UI.Interactivity.Internal {
     static class FieldListNamespaceHolder { }
 }
 namespace DevExpress.Office {
-    static class FieldListNamespaceHolder { }
-}
-namespace DevExpress.Office.Internal {
     static class FieldListNamespaceHolder { }
 }
 namespace DevExpress.Office.Model {
@@ -180,9 +168,6 @@ namespace DevExpress.XtraReports.Extensions {
 namespace DevExpress.XtraReports.FavoriteProperties {
     static class FieldListNamespaceHolder { }
 }
-namespace DevExpress.XtraReports.Native.ExpressionEditor {
-    static class FieldListNamespaceHolder { }
-}
 namespace DevExpress.XtraReports.Native.FieldList {
     static class FieldListNamespaceHolder { }
 }
@@ -198,12 +183,6 @@ namespace DevExpress.XtraReports.Wizard.Native {
 namespace DevExpress.XtraRichEdit {
     static class FieldListNamespaceHolder { }
 }
-namespace DevExpress.XtraRichEdit.API.Native {
-    static class FieldListNamespaceHolder { }
-}
 namespace DevExpress.XtraRichEdit.Commands {
-    static class FieldListNamespaceHolder { }
-}
-namespace DevExpress.XtraRichEdit.Localization {
     static class FieldListNamespaceHolder { }
 }

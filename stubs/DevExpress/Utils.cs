@@ -80,6 +80,3 @@ namespace DevExpress.Utils.Internal {
     }
 }
 
-namespace DevExpress.Images {
-    static class NamespaceHolder { }
-}

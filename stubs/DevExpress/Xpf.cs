@@ -75,9 +75,6 @@ namespace DevExpress.Xpf.DataAccess.DataSourceWizard {
     public class MultiQueryConfigurePage<TModel> where TModel : IDataSourceModel { }
 }
 
-namespace DevExpress.Xpf.DataAccess.DataSourceWizard.Native {
-    static class NamespaceHolder { }
-}
 
 namespace DevExpress.Mvvm {
     public enum MessageButton { OK, OKCancel, YesNoCancel, YesNo }

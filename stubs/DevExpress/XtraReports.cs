@@ -479,9 +479,6 @@ namespace DevExpress.DataAccess.Native.Data {
     }
 }
 
-namespace DevExpress.Data.Browsing {
-    static class NamespaceHolder { }
-}
 
 namespace DevExpress.XtraReports.UserDesigner {
     public class FilterComponentPropertiesEventArgs : EventArgs {
