@@ -76,6 +76,51 @@ namespace IxsaRen.Tests.Setup
         }
 
         [Fact]
+        public void WebConfigFileReadsAndSavesTheServiceBindings()
+        {
+            // Mono's web configuration host opens the parent "/" of the constructor's "/WebSuite" map ("Invalid virtual
+            // directory: /") unless "/WebSuite" is the application's virtual path, finds web.config by name only in a
+            // hosted application, and saves only with the application's folder known: the test declares all three, as an
+            // ASP.NET host does.
+            const string hostedKey = ".:!MonoAspNetHostedApp!:.";
+            object previousPath = AppDomain.CurrentDomain.GetData(".appVPath"), previousHosted = AppDomain.CurrentDomain.GetData(hostedKey);
+            object previousFolder = AppDomain.CurrentDomain.GetData(".appPath");
+            AppDomain.CurrentDomain.SetData(".appVPath", "/WebSuite");
+            AppDomain.CurrentDomain.SetData(hostedKey, "yes");
+            AppDomain.CurrentDomain.SetData(".appPath", folder);
+            try
+            {
+                string Binding(string name, string security) => "<configuration><system.serviceModel><bindings><basicHttpBinding><binding name=\"" + name +
+                    "\"><security " + security + "</security></binding></basicHttpBinding></bindings></system.serviceModel></configuration>";
+                var cases = new[]
+                {
+                    // The web suite's own web.config (011): the HTTP endpoint, anonymous.
+                    (File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Setup", "WebSuite.Web.config")), true, false, false),
+                    (Binding("customSecureBinding", "mode=\"Transport\">"), false, true, false),
+                    (Binding("customBinding", "mode=\"TransportCredentialOnly\"><transport clientCredentialType=\"Windows\" />"), true, false, true),
+                };
+                foreach (var (config, http, https, windows) in cases)
+                {
+                    File.WriteAllText(Path.Combine(folder, "web.config"), config);
+                    var webConfigFile = new PC.WebConfigFile();
+                    Assert.Equal(Path.Combine(folder, "web.config"), webConfigFile.FilePath);
+                    Assert.Equal((http, https, windows), (webConfigFile.HttpBinding, webConfigFile.HttpsBinding, webConfigFile.WindowsAuthentication));
+                    // Saved with the choices turned round, the file reads back with them.
+                    (webConfigFile.HttpBinding, webConfigFile.HttpsBinding, webConfigFile.WindowsAuthentication) = (!http, !https, !windows);
+                    Assert.True(webConfigFile.Save());
+                    var saved = new PC.WebConfigFile();
+                    Assert.Equal((!http, !https, !windows), (saved.HttpBinding, saved.HttpsBinding, saved.WindowsAuthentication));
+                }
+            }
+            finally
+            {
+                AppDomain.CurrentDomain.SetData(".appPath", previousFolder);
+                AppDomain.CurrentDomain.SetData(".appVPath", previousPath);
+                AppDomain.CurrentDomain.SetData(hostedKey, previousHosted);
+            }
+        }
+
+        [Fact]
         public void ConnectionSecretIsReadBackByTheWebSuite()
         {
             // WebConfigFile.ConnectionString stores E(secret); the web suite reads it with D.

@@ -514,7 +514,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Setup
 
         // The service is rebuilt from scratch on every save. If HttpBinding and HttpsBinding are
         // both false, it is written with no endpoints.
-        var serviceElement = new System.ServiceModel.Configuration.ServiceElement(this.serviceName);
+        var serviceElement = new System.ServiceModel.Configuration.ServiceElement { Name = this.serviceName };
         serviceElement.BehaviorConfiguration = this.serviceBehaviorName;
 
         // Every basicHttpBinding entry is removed, including ones not created here, and only the
