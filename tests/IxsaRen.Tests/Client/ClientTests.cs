@@ -6,6 +6,7 @@ using System.Security.Cryptography;
 using System.ServiceModel;
 using System.Text;
 using System.Threading;
+using System.Windows;
 using System.Linq;
 using IxsaRen.ProjectCost.WebSuite.DataContracts;
 using IxsaRen.ProjectCost.WebSuite.Web;
@@ -13,6 +14,7 @@ using Xunit;
 using ApprovalTransaction = client::IxsaRen.ProjectCost.WebSuite.Client.Approval.Transaction;
 using ApproveType = client::IxsaRen.ProjectCost.WebSuite.Client.Approval.ApproveType;
 using ApprovedState = client::IxsaRen.ProjectCost.WebSuite.Client.Approval.ApprovedState;
+using ClientApp = client::IxsaRen.ProjectCost.WebSuite.Client.App;
 using ClientEncryption = client::IxsaRen.ProjectCost.WebSuite.Shared.Encryption;
 using ServerEncryption = IxsaRen.ProjectCost.WebSuite.Shared.Encryption;
 using ViewType = client::IxsaRen.ProjectCost.WebSuite.Client.Approval.ViewType;
@@ -63,41 +65,60 @@ namespace IxsaRen.Tests.Client
         }
 
         [Fact]
-        public void SessionKey_ServedOverTheWire_PassesTheVersionGate_AndCarriesTheLoginThatTheServerReads()
+        public void SessionKey_PassesTheClientsVersionGate_AndCarriesTheLoginThatTheServerReads()
         {
-            var address = new Uri(string.Format("http://127.0.0.1:{0}/ProjectCostService.svc", FreePort()));
-            var host = new ServiceHost(typeof(ProjectCostService), address);
-            host.AddServiceEndpoint(typeof(IProjectCostService), new BasicHttpBinding(), string.Empty);
-            host.Open();
-            try
+            using (new Server())
             {
-                var proxy = new client::IxsaRen.ProjectCost.WebSuite.Client.ProjectCostService.ProjectCostServiceClient(new BasicHttpBinding(), new EndpointAddress(address));
-                client::IxsaRen.ProjectCost.WebSuite.Client.ProjectCostService.GetSessionKeyCompletedEventArgs completed = null;
+                var data = ClientApp.Data;
+                string error = "no answer";
                 var done = new ManualResetEvent(false);
-                proxy.GetSessionKeyCompleted += (s, e) =>
+                data.GetSessionKey(e =>
                 {
-                    completed = e;
+                    error = e;
                     done.Set();
-                };
-                proxy.GetSessionKeyAsync();
+                });
                 Assert.True(done.WaitOne(TimeSpan.FromSeconds(30)));
-                Assert.Null(completed.Error);
-                var served = completed.Result;
 
-                // The client's version gate (ProgramData.GetSessionKey) accepts only 18.1.2.
-                Assert.Equal(Version.Parse("18.1.2"), Version.Parse(served.ExpectedClientVersion));
-                var servedKey = (byte[])served.SessionKey;
-                Assert.Equal(client::IxsaRen.RSA.KeyType.Public, new client::IxsaRen.RSA.RSACrypto(servedKey).KeyType);
-
+                Assert.Null(error);
+                Assert.Equal(client::IxsaRen.RSA.KeyType.Public, new client::IxsaRen.RSA.RSACrypto(data.PublicKey).KeyType);
                 var sent = new LoginRequest { LoginUserId = "sa", Password = "p@ss", NewPassword = "n3w" };
-                var read = ServerEncryption.Decrypt<LoginRequest>(ClientEncryption.Encrypt(sent, servedKey));
+                var read = ServerEncryption.Decrypt<LoginRequest>(ClientEncryption.Encrypt(sent, data.PublicKey));
                 Assert.Equal(sent.LoginUserId, read.LoginUserId);
                 Assert.Equal(sent.Password, read.Password);
                 Assert.Equal(sent.NewPassword, read.NewPassword);
             }
-            finally
+        }
+
+        [Fact]
+        public void Attachment_GoesUpIn8040ByteParts_ThatTheServerAcceptsUpToItsDatabase()
+        {
+            var received = new System.Collections.Generic.List<System.Xml.Linq.XElement>();
+            using (var server = new Server("SaveAttachmentPart", received.Add))
             {
-                host.Abort();
+                server.SignIn();
+                var file = Path.GetTempFileName();
+                File.WriteAllBytes(file, Enumerable.Range(0, 20000).Select(i => (byte)i).ToArray());
+                var upload = new client::IxsaRen.ProjectCost.WebSuite.Client.SaveAttachments();
+                string message = "no answer";
+                var done = new ManualResetEvent(false);
+                upload.Completed += (s, e) =>
+                {
+                    message = e.ErrorMessage;
+                    done.Set();
+                };
+
+                upload.Add(7, new[] { new client::IxsaRen.ProjectCost.WebSuite.Client.Attachment(new FileInfo(file)) });
+                upload.Save();
+                Assert.True(done.WaitOne(TimeSpan.FromSeconds(60)));
+                File.Delete(file);
+
+                // 011 read the context and matched the part's checksum; only its database (absent here) refused it,
+                // which ends the upload after the first part.
+                Assert.Equal("Database connection failed", message);
+                var part = Assert.Single(received);
+                Assert.Equal(8040, Convert.FromBase64String(Value(part, "AttachmentPart")).Length);
+                Assert.Equal("1", Value(part, "AttachmentPartNumber"));
+                Assert.Equal("7", Value(part, "TransactionNumber"));
             }
         }
 
@@ -239,6 +260,114 @@ namespace IxsaRen.Tests.Client
             Assert.Same(served, request.StatementTransactions[0]);
         }
 
+        /// <summary>
+        /// 011's service hosted on this machine, and the client's App pointed at it as the page would (its XAP under
+        /// ClientBin). App's own constructor reads App.xaml's resources through WPF's XAML reader, which has no
+        /// stand-in, so the application object is made without it; each server starts the client's data afresh.
+        /// </summary>
+        private sealed class Server : IDisposable
+        {
+            private static readonly ClientApp app = NewApp();
+            private readonly ServiceHost host;
+
+            /// <param name="inspected">An operation whose requests are handed to <paramref name="seen"/> as 011 receives them.</param>
+            public Server(string inspected = null, Action<System.Xml.Linq.XElement> seen = null)
+            {
+                var address = new Uri(string.Format("http://127.0.0.1:{0}/ProjectCostService.svc", FreePort()));
+                host = new ServiceHost(typeof(ProjectCostService), address);
+                var endpoint = host.AddServiceEndpoint(typeof(IProjectCostService), new BasicHttpBinding(), string.Empty);
+                if (inspected != null)
+                {
+                    endpoint.Behaviors.Add(new Inspector(inspected, seen));
+                }
+
+                host.Open();
+                System.Windows.Application.Current.Host.Source = new Uri(address, "ClientBin/WebSuiteClient.xap");
+                app.ClearData();
+            }
+
+            /// <summary>
+            /// The session key from 011 and a signed-in user of one company, as a login leaves them (the login itself
+            /// needs 011's database, which this machine lacks).
+            /// </summary>
+            public void SignIn()
+            {
+                var data = ClientApp.Data;
+                var done = new ManualResetEvent(false);
+                data.GetSessionKey(e => done.Set());
+                Assert.True(done.WaitOne(TimeSpan.FromSeconds(30)));
+                data.SessionContext.CompanyId = "TWO";
+                data.SessionContext.UserId = "u1";
+                data.SessionContext.LoginUserId = "u1";
+                data.SessionContext.LoginPassword = "p";
+                var company = new client::IxsaRen.ProjectCost.WebSuite.Client.Company(new Company { CompanyId = "TWO" });
+                company.Users.Add(new client::IxsaRen.ProjectCost.WebSuite.Client.User(new User { CompanyId = "TWO", UserId = "u1" }));
+                data.Companies.Add(company);
+                typeof(client::IxsaRen.ProjectCost.WebSuite.Client.ProgramData).GetProperty("LoggedIn").SetValue(data, true);
+            }
+
+            public void Dispose()
+            {
+                host.Abort();
+            }
+
+            private static ClientApp NewApp()
+            {
+                var made = (ClientApp)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(ClientApp));
+                typeof(System.Windows.Application).GetConstructor(Type.EmptyTypes).Invoke(made, null);
+                return made;
+            }
+        }
+
+        /// <summary>Hands the body of each request whose action ends with the given operation name to a callback.</summary>
+        private sealed class Inspector : System.ServiceModel.Description.IEndpointBehavior, System.ServiceModel.Dispatcher.IDispatchMessageInspector
+        {
+            private readonly string operation;
+            private readonly Action<System.Xml.Linq.XElement> seen;
+
+            public Inspector(string operation, Action<System.Xml.Linq.XElement> seen)
+            {
+                this.operation = "/" + operation;
+                this.seen = seen;
+            }
+
+            public void AddBindingParameters(System.ServiceModel.Description.ServiceEndpoint endpoint, System.ServiceModel.Channels.BindingParameterCollection bindingParameters)
+            {
+            }
+
+            public void ApplyClientBehavior(System.ServiceModel.Description.ServiceEndpoint endpoint, System.ServiceModel.Dispatcher.ClientRuntime clientRuntime)
+            {
+            }
+
+            public void ApplyDispatchBehavior(System.ServiceModel.Description.ServiceEndpoint endpoint, System.ServiceModel.Dispatcher.EndpointDispatcher endpointDispatcher)
+            {
+                endpointDispatcher.DispatchRuntime.MessageInspectors.Add(this);
+            }
+
+            public void Validate(System.ServiceModel.Description.ServiceEndpoint endpoint)
+            {
+            }
+
+            public object AfterReceiveRequest(ref System.ServiceModel.Channels.Message request, IClientChannel channel, InstanceContext instanceContext)
+            {
+                if (request.Headers.Action.EndsWith(operation, StringComparison.Ordinal))
+                {
+                    var buffer = request.CreateBufferedCopy(int.MaxValue);
+                    request = buffer.CreateMessage();
+                    using (var body = buffer.CreateMessage().GetReaderAtBodyContents())
+                    {
+                        seen(System.Xml.Linq.XElement.Load(body));
+                    }
+                }
+
+                return null;
+            }
+
+            public void BeforeSendReply(ref System.ServiceModel.Channels.Message reply, object correlationState)
+            {
+            }
+        }
+
         private static ApprovalTransaction NewApprovalTransaction(WorkflowStatus cost, WorkflowStatus billing)
         {
             return new ApprovalTransaction(new IxsaRen.ProjectCost.WebSuite.DataContracts.Approval.Transaction
@@ -249,6 +378,11 @@ namespace IxsaRen.Tests.Client
                 TransactionDate = new DateTime(2018, 4, 2),
                 BillingQuantity = 2m
             });
+        }
+
+        private static string Value(System.Xml.Linq.XElement body, string name)
+        {
+            return body.Descendants().Single(e => e.Name.LocalName == name).Value;
         }
 
         private static int FreePort()
