@@ -27,9 +27,43 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
             new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.Inherits));
         public static object GetDocumentSelector(DependencyObject d) { return d.GetValue(DocumentSelectorProperty); }
         public static void SetDocumentSelector(DependencyObject d, object value) { d.SetValue(DocumentSelectorProperty, value); }
+        // Bar actions the host adds to the surface's context menus (each for the menu its container name gives, or for all).
+        public System.Collections.ObjectModel.ObservableCollection<DevExpress.Xpf.Bars.IBarManagerControllerAction> ContextMenuCustomizationActions { get; } = new System.Collections.ObjectModel.ObservableCollection<DevExpress.Xpf.Bars.IBarManagerControllerAction>();
+        // How the property grid looks (office-inspired or plain, favorites shown).
+        public PropertyGridOptions PropertyGridOptions { get; set; } = new PropertyGridOptions();
         // The wizard dialog the new-report command shows; none set, no wizard runs.
         public IDialogService WizardDialogService { get; set; }
 
+        // The document shown under an element: the designer's panes, the surface and its items.
+        public static readonly DependencyProperty DocumentProperty = DependencyProperty.RegisterAttached("Document", typeof(ReportDesignerDocument), typeof(ReportDesigner),
+            new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.Inherits));
+        public static ReportDesignerDocument GetDocument(DependencyObject d) { return (ReportDesignerDocument)d.GetValue(DocumentProperty); }
+        public static void SetDocument(DependencyObject d, ReportDesignerDocument value) { d.SetValue(DocumentProperty, value); }
+        // The UI that takes a new report before it opens (the report wizard); none set, the report opens as it is.
+        public INewReportUIService NewReportUIService { get; set; }
+        public Native.IReportDesignerResourceProvider ResourceProvider { get; set; } = new Native.ReportDesignerResourceProvider();
+        // Closes the window that holds the designer.
+        public void Exit() {
+            Window.GetWindow(this)?.Close();
+        }
+        public void DoWithSplashScreenService(Action<ISplashScreenService> action) {
+            action(new WaitCursorSplashScreenService());
+        }
+        // Long loads show the wait cursor over the application.
+        class WaitCursorSplashScreenService : ISplashScreenService {
+            public void ShowSplashScreen() { System.Windows.Input.Mouse.OverrideCursor = System.Windows.Input.Cursors.Wait; }
+            public void HideSplashScreen() { System.Windows.Input.Mouse.OverrideCursor = null; }
+            public void SetSplashScreenState(object state) { }
+        }
+        // The field list's options, set by ReportDesignerFieldListOptionsBehavior on the designer and read by the field lists under it.
+        public static readonly DependencyProperty ShowComplexPropertiesProperty = DependencyProperty.RegisterAttached("ShowComplexProperties", typeof(DevExpress.XtraReports.Native.FieldList.ShowComplexProperties), typeof(ReportDesigner),
+            new FrameworkPropertyMetadata(default(DevExpress.XtraReports.Native.FieldList.ShowComplexProperties), FrameworkPropertyMetadataOptions.Inherits));
+        public static void SetShowComplexProperties(DependencyObject d, DevExpress.XtraReports.Native.FieldList.ShowComplexProperties value) { d.SetValue(ShowComplexPropertiesProperty, value); }
+        public static DevExpress.XtraReports.Native.FieldList.ShowComplexProperties GetShowComplexProperties(DependencyObject d) { return (DevExpress.XtraReports.Native.FieldList.ShowComplexProperties)d.GetValue(ShowComplexPropertiesProperty); }
+        public static readonly DependencyProperty PropertiesSortOrderProperty = DependencyProperty.RegisterAttached("PropertiesSortOrder", typeof(DevExpress.Data.ColumnSortOrder), typeof(ReportDesigner),
+            new FrameworkPropertyMetadata(DevExpress.Data.ColumnSortOrder.Ascending, FrameworkPropertyMetadataOptions.Inherits));
+        public static void SetPropertiesSortOrder(DependencyObject d, DevExpress.Data.ColumnSortOrder value) { d.SetValue(PropertiesSortOrderProperty, value); }
+        public static DevExpress.Data.ColumnSortOrder GetPropertiesSortOrder(DependencyObject d) { return (DevExpress.Data.ColumnSortOrder)d.GetValue(PropertiesSortOrderProperty); }
         public void DoWithMessageBoxService(Action<IMessageBoxService> action) {
             action(new DevExpress.Xpf.Core.DXMessageBoxService());
         }
@@ -51,6 +85,8 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
             public string Title { get { return dialog.Title; } set { dialog.Title = value; } }
             public string DefaultFileName { get { return dialog.FileName; } set { dialog.FileName = value; } }
             public string FileName { get { return dialog.FileName; } }
+            public int FilterIndex { get { return dialog.FilterIndex; } set { dialog.FilterIndex = value; } }
+            public System.IO.FileInfo File { get { return string.IsNullOrEmpty(dialog.FileName) ? null : new System.IO.FileInfo(dialog.FileName); } }
             public bool ShowDialog() { return dialog.ShowDialog(Application.Current?.MainWindow) == true; }
         }
     }

@@ -16,7 +16,11 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
         public static readonly DependencyProperty ReportStorageProperty = DependencyProperty.Register("ReportStorage", typeof(IReportStorage), typeof(ReportDesigner));
         public static readonly DependencyProperty ReportSerializerProperty = DependencyProperty.Register("ReportSerializer", typeof(IReportSerializer), typeof(ReportDesigner), new PropertyMetadata(new DefaultReportSerializer()));
         public static readonly DependencyProperty ActiveDocumentProperty = DependencyProperty.Register("ActiveDocument", typeof(ReportDesignerDocument), typeof(ReportDesigner),
-            new PropertyMetadata(null, (d, e) => ((ReportDesigner)d).ActiveDocumentChanged?.Invoke(d, e)));
+            new PropertyMetadata(null, (d, e) => {
+                // The elements under the designer (ribbon galleries, panes) read the active document through the inherited Document value.
+                SetDocument(d, (ReportDesignerDocument)e.NewValue);
+                ((ReportDesigner)d).ActiveDocumentChanged?.Invoke(d, e);
+            }));
         readonly ObservableCollection<ReportDesignerDocument> documents = new ObservableCollection<ReportDesignerDocument>();
 
         public ReportDesigner() {
@@ -42,11 +46,17 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
         internal ReportDesignerDocumentStore DocumentStore { get; private set; }
 
         public ReportDesignerDocument NewDocument() { return Activate(DocumentStore.New()); }
+        // Asks the storage which report to open (its open dialog).
+        public ReportDesignerDocument OpenDocument() { return OpenDocument((string)null); }
         public ReportDesignerDocument OpenDocument(XtraReport report) { return Activate(DocumentStore.Open(report)); }
         public ReportDesignerDocument OpenDocument(string reportID) { return Activate(DocumentStore.Open(reportID)); }
         ReportDesignerDocument Activate(ReportDesignerDocument document) {
             if(document == null)
                 return null;
+            if(document.Diagram == null) {
+                document.Diagram = document.CreateDiagram();
+                SetDesigner(document.Diagram, this);
+            }
             documents.Add(document);
             ActiveDocument = document;
             return document;

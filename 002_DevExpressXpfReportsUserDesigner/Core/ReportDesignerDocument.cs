@@ -12,7 +12,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
         void OnClosing(CancelEventArgs e);
         void OnClosed();
     }
-    public class ReportDesignerDocument : IReportProvider, IReportDesignerDocument {
+    public partial class ReportDesignerDocument : IReportProvider, IReportDesignerDocument {
         readonly ReportDesignerDocumentStore store;
         internal ReportDesignerDocument(ReportDesignerDocumentStore store, XtraReport report, string reportID) {
             this.store = store;
@@ -21,7 +21,22 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
         }
         public XtraReport Report { get; private set; }
         public string ReportID { get; private set; }
-        public bool HasChanges { get; set; }
+        bool hasChanges;
+        public bool HasChanges {
+            get { return hasChanges; }
+            set {
+                if(hasChanges == value)
+                    return;
+                hasChanges = value;
+                CanSaveChanged?.Invoke(this, EventArgs.Empty);
+            }
+        }
+        // Raised when CanSave may have changed (the document was changed or saved).
+        public event EventHandler CanSaveChanged;
+        // The design surface the document is shown on (set by the view that shows it), and the report item at its root.
+        // Kept untyped so the document's rules load without the WPF assemblies (the Mono test run has none).
+        object diagram;
+        public XRDiagramControl Diagram { get { return (XRDiagramControl)diagram; } set { diagram = value; } }
         public bool IsClosed { get; private set; }
         public ReportDesigner Designer { get { return store.DesignerUI as ReportDesigner; } }
         public string Title { get { return string.IsNullOrEmpty(Report.Name) ? ReportID : Report.Name; } }

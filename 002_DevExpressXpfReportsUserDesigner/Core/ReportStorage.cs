@@ -17,6 +17,8 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
         void DoWithMessageBoxService(Action<DevExpress.Mvvm.IMessageBoxService> action);
         void DoWithOpenFileDialogService(Action<DevExpress.Mvvm.IOpenFileDialogService> action);
         void DoWithSaveFileDialogService(Action<DevExpress.Mvvm.ISaveFileDialogService> action);
+        // How reports are read and written (the report loading controller reads through it).
+        IReportSerializer ReportSerializer { get; }
     }
     public interface IReportStorage {
         bool CanCreateNew();
@@ -34,6 +36,8 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native {
     // The designer UI as the commands see it: the public services plus the report wizard's dialog.
     public interface INativeReportDesignerUI : IReportDesignerUI {
         void DoWithWizardDialogService(Action<DevExpress.Mvvm.IDialogService> action);
+        // The dialog templates (page setup, chart series, ...) the commands show.
+        IReportDesignerResourceProvider ResourceProvider { get; }
     }
     public interface IReportDesignerDocumentEventArgs {
         ReportDesignerDocument Document { get; }

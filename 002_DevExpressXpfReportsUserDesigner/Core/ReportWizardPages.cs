@@ -53,8 +53,12 @@ namespace DevExpress.Xpf.Reports.UserDesigner.ReportWizard.Native {
     class ReportWizardParameterService : IParameterService {
         readonly IWizardReportProvider reportProvider;
         public ReportWizardParameterService(IWizardReportProvider reportProvider) { this.reportProvider = reportProvider; }
-        public IEnumerable<Parameter> Parameters { get { return reportProvider.NewReport.Parameters; } }
-        public void AddParameter(Parameter parameter) { reportProvider.NewReport.Parameters.Add(parameter); }
+        public bool CanCreateParameters { get { return true; } }
+        public string AddParameterString { get { return null; } }
+        public string CreateParameterString { get { return null; } }
+        public DevExpress.Data.IParameter CreateParameter(System.Type type) { return new Parameter { Type = type }; }
+        public IEnumerable<DevExpress.Data.IParameter> Parameters { get { return reportProvider.NewReport.Parameters; } }
+        public void AddParameter(DevExpress.Data.IParameter parameter) { reportProvider.NewReport.Parameters.Add((Parameter)parameter); }
     }
 
     // The report wizard's page factory: the data source wizard's, over the report wizard's model.

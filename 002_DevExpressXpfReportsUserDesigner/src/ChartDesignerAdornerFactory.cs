@@ -1,6 +1,7 @@
 namespace DevExpress.Xpf.Reports.UserDesigner {
 	using DevExpress.Diagram.Core;
 	using DevExpress.Xpf.Diagram;
+	using DevExpress.Xpf.Reports.UserDesigner.ChartDesigner.Native;
 	using DevExpress.Xpf.Reports.UserDesigner.Native;
 	using DevExpress.Xpf.Reports.UserDesigner.Native.PropertyConverters;
 	using DevExpress.Xpf.Reports.UserDesigner.Native.ReportExtensions;

@@ -1,3 +1,4 @@
+using DevExpress.Xpf.Reports.UserDesigner.Native;
 using System;
 using System.Windows.Data;
 using System.Windows.Markup;

@@ -149,14 +149,14 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
             // removed, because the component tree must still hold that item to locate its
             // neighbour. This assumes the selection is not empty, since Last throws on an empty
             // list.
-            var nextSelectionComponent = XRSelectionHelper.GetNextSelectionComponent(report, designerHost, ((IXRDiagramItem)itemsToDelete.Last()).XRObject);
+            var nextSelectionComponent = XRSelectionHelper.GetNextSelectionComponent(report, designerHost, (IComponent)((IXRDiagramItem)itemsToDelete.Last()).XRObject);
             // Deleting-items handlers run first and can cancel; nothing is removed unless the
             // result is Passed.
             var canDelete = ((IDiagramControl)diagram).RaiseDeletingItems(itemsToDelete) == CancelEventResult.Passed;
             if (canDelete) {
                 // When the next selection falls back to the report itself, the root item is used
                 // directly rather than asking the factory for a model.
-                DiagramItem nextSelectionModel = nextSelectionComponent != rootItem.XRObject ? rootItem.Factory.GetModel(nextSelectionComponent) : rootItem;
+                DiagramItem nextSelectionModel = nextSelectionComponent != rootItem.XRObject ? rootItem.Factory.GetModel(nextSelectionComponent) : (DiagramItem)rootItem;
                 var selectionInfo = RestoreSelectionInfo.RestoreSpecificItems(nextSelectionModel.YieldToArray());
                 // Removal runs as one transaction with the chosen selection restored afterwards,
                 // so a single undo brings back every deleted item, including the added spanning

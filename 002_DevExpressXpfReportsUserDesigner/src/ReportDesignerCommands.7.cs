@@ -13,6 +13,7 @@ using DevExpress.Mvvm;
 using DevExpress.Mvvm.Native;
 using DevExpress.Diagram.Core;
 using DevExpress.Diagram.Core.Native;
+using DevExpress.Diagram.Core.Native.ProxyPropertyDescriptor;
 using DevExpress.Diagram.Core.InteractiveLayout;
 using DevExpress.Xpf.Diagram;
 using DevExpress.Xpf.Reports.UserDesigner.Native;
@@ -23,6 +24,7 @@ using DiagramCommandBase = DevExpress.Diagram.Core.DiagramCommandBase;
 using DevExpress.XtraPrinting;
 using DevExpress.XtraPivotGrid;
 using DevExpress.XtraReports.UI.PivotGrid;
+using TextAlignment = DevExpress.XtraPrinting.TextAlignment;
 
 namespace DevExpress.Xpf.Reports.UserDesigner
 {
@@ -170,13 +172,13 @@ namespace DevExpress.Xpf.Reports.UserDesigner
 			diagram.ExecuteDoMoveItems(moveInfos, true, null, false, diagram.UndoManagerTransaction(), null, false, null);
 		}
 
-		bool CanExecuteLayoutCommandWithSingleSelection(Type[] excludeTypes)
+		bool CanExecuteLayoutCommandWithSingleSelection(params Type[] excludeTypes)
 		{
 			Predicate<XRControl> additionalCondition = x => !IsAssignableFrom(excludeTypes, x);
 			return CanExecuteLayoutCommandCore(additionalCondition, 1);
 		}
 
-		bool CanExecuteLayoutCommandWithMultiSelection(Type[] excludeTypes)
+		bool CanExecuteLayoutCommandWithMultiSelection(params Type[] excludeTypes)
 		{
 			// Multi-selection layout needs at least two controls, all sharing the primary
 			// control's parent, because alignment is calculated in the parent's coordinates.

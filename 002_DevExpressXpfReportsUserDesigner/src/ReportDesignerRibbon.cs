@@ -1,5 +1,6 @@
 using System.Windows;
 using DevExpress.Mvvm.UI.Native;
+using DevExpress.Xpf.Reports.UserDesigner.Native;
 namespace DevExpress.Xpf.Reports.UserDesigner {
 	public abstract class ReportDesignerRibbon {
 		public static readonly DependencyProperty DocumentSelectorProperty;

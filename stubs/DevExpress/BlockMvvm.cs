@@ -8,7 +8,7 @@ namespace DevExpress.Mvvm.Native {
     using System.Collections.Generic;
     using System.Linq;
     /// <summary>Lists of T laid over other sources: a property, an untyped list, two lists one after the other, a list read in another order.</summary>
-    public static class ListAdapter<T> {
+    public static partial class ListAdapter<T> {
         /// <summary>A list of the one value a property holds (none while it is null, unless hasValue says otherwise).</summary>
         public static IList<T> FromObject(Func<T> getValue, Action<T> setValue, Func<bool> hasValue = null) {
             Func<bool> present = hasValue ?? (() => getValue() != null);

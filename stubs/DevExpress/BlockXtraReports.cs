@@ -83,7 +83,7 @@ namespace DevExpress.XtraPrinting {
 }
 namespace DevExpress.XtraPrinting.Shape.Native {
     /// <summary>A shape with its rotation, edited as one value.</summary>
-    public class RotatedShape {
+    public partial class RotatedShape {
         public RotatedShape(DevExpress.XtraPrinting.Shape.ShapeBase shape) { Shape = shape; }
         public DevExpress.XtraPrinting.Shape.ShapeBase Shape { get; private set; }
     }
@@ -101,7 +101,7 @@ namespace DevExpress.XtraReports.UI {
     }
 }
 namespace DevExpress.XtraPrinting.Native {
-    public static class RectHelper {
+    public static partial class RectHelper {
         /// <summary>The rectangle with its sides moved in by the given amounts.</summary>
         public static System.Drawing.RectangleF DeflateRect(System.Drawing.RectangleF rect, float left, float top, float right, float bottom) {
             return new System.Drawing.RectangleF(rect.X + left, rect.Y + top, rect.Width - left - right, rect.Height - top - bottom);

@@ -26,7 +26,7 @@ namespace DevExpress.XtraCharts {
     public enum ConjunctionTypes { And, Or }
 
     // Any part of a chart; it knows the element that owns it, up to the chart.
-    public abstract class ChartElement : ICloneable, IOwnedElement {
+    public abstract partial class ChartElement : ICloneable, IOwnedElement {
         public ChartElement Owner { get; internal set; }
         IOwnedElement IOwnedElement.Owner { get { return Owner; } }
         IChartContainer IOwnedElement.ChartContainer { get { var chart = FindOwnerChart(); return chart == null ? null : chart.Container; } }
@@ -103,7 +103,7 @@ namespace DevExpress.XtraCharts {
     }
 
     // Series views: each kind belongs to one kind of diagram.
-    public abstract class SeriesViewBase : ChartElement {
+    public abstract partial class SeriesViewBase : ChartElement {
         internal ViewType ViewType { get; set; }
         public abstract Type DiagramType { get; }
         // How many values a point of this view holds, and what each is called.
@@ -178,13 +178,13 @@ namespace DevExpress.XtraCharts {
         public string ColorDataMember { get; set; }
         public string ToolTipHintDataMember { get; set; }
         public string SummaryFunction { get; set; }
-        public object Colorizer { get; set; }
+        public IColorizer Colorizer { get; set; }
         public bool ShowInLegend { get; set; } = true;
         public DataFilterCollection DataFilters { get { return dataFilters ?? (dataFilters = new DataFilterCollection(this)); } }
         DataFilterCollection dataFilters;
     }
     // A condition a series' data rows must meet: a column compared with a value.
-    public class DataFilter : ChartElement {
+    public partial class DataFilter : ChartElement {
         public string ColumnName { get; set; }
         public object Value { get; set; }
     }
@@ -208,25 +208,28 @@ namespace DevExpress.XtraCharts {
         public bool IsAutoCreated { get; internal set; }
         public SeriesPointCollection Points { get; private set; }
     }
-    public class SeriesPoint : ChartElement {
+    public partial class SeriesPoint : ChartElement {
         public SeriesPoint() { Values = new double[0]; Annotations = new AnnotationCollection(this); }
         public SeriesPoint(object argument, params double[] values) : this() {
             Argument = argument == null ? null : Convert.ToString(argument, System.Globalization.CultureInfo.InvariantCulture);
             Values = values ?? new double[0];
         }
         public string Argument { get; set; }
-        public double[] Values { get; set; }
+        public double[] Values { get { return values; } set { values = value; isEmpty = false; } }
+        double[] values;
         public DateTime[] DateTimeValues {
             get { return Values.Select(DateTime.FromOADate).ToArray(); }
             set { Values = value.Select(x => x.ToOADate()).ToArray(); }
         }
-        public bool IsEmpty { get { return Values.Length == 0; } }
+        // Empty: the point shows no value (it keeps its value slots); setting values makes it non-empty again.
+        public bool IsEmpty { get { return isEmpty || Values.Length == 0; } set { isEmpty = value; } }
+        bool isEmpty;
         public Color Color { get; set; }
         public string ToolTipHint { get; set; }
         public object Tag { get; set; }
         public AnnotationCollection Annotations { get; private set; }
     }
-    public class SeriesPointCollection : ChartElementCollection<SeriesPoint> {
+    public partial class SeriesPointCollection : ChartElementCollection<SeriesPoint> {
         public SeriesPointCollection(Series owner) : base(owner) { }
     }
     public class SeriesCollection : ChartElementCollection<Series> {
@@ -266,7 +269,7 @@ namespace DevExpress.XtraCharts {
     }
     public abstract class AnnotationShapePosition : ChartElement { }
     public class RelativePosition : AnnotationShapePosition { }
-    public abstract class Annotation : ChartElementNamed {
+    public abstract partial class Annotation : ChartElementNamed {
         AnnotationAnchorPoint anchorPoint;
         protected Annotation() { AnchorPoint = new ChartAnchorPoint(); ShapePosition = new RelativePosition(); }
         protected Annotation(string name) : this() { Name = name; }
@@ -330,7 +333,7 @@ namespace DevExpress.XtraCharts {
         public ScaleBreakCollection(ChartElement owner) : base(owner) { }
     }
 
-    public abstract class Axis2D : ChartElementNamed {
+    public abstract partial class Axis2D : ChartElementNamed {
         protected Axis2D() { ConstantLines = new ConstantLineCollection(this); Strips = new StripCollection(this); }
         public DefaultBoolean Visibility { get; set; } = DefaultBoolean.Default;
         public ConstantLineCollection ConstantLines { get; private set; }
@@ -344,15 +347,24 @@ namespace DevExpress.XtraCharts {
     public class AxisY : Axis { }
     public class SecondaryAxisX : AxisX { }
     public class SecondaryAxisY : AxisY { }
-    public partial class SwiftPlotDiagramAxisX : Axis2D { }
-    public partial class SwiftPlotDiagramAxisY : Axis2D { }
-    public class SwiftPlotDiagramSecondaryAxisX : SwiftPlotDiagramAxisX { }
-    public class SwiftPlotDiagramSecondaryAxisY : SwiftPlotDiagramAxisY { }
+    public abstract class SwiftPlotDiagramAxis : Axis2D { }
+    public partial class SwiftPlotDiagramAxisX : SwiftPlotDiagramAxis { }
+    public partial class SwiftPlotDiagramAxisY : SwiftPlotDiagramAxis { }
+    public class SwiftPlotDiagramSecondaryAxisX : SwiftPlotDiagramAxisX {
+        public SwiftPlotDiagramSecondaryAxisX() { }
+        public SwiftPlotDiagramSecondaryAxisX(string name) { Name = name; }
+    }
+    public class SwiftPlotDiagramSecondaryAxisY : SwiftPlotDiagramAxisY {
+        public SwiftPlotDiagramSecondaryAxisY() { }
+        public SwiftPlotDiagramSecondaryAxisY(string name) { Name = name; }
+    }
     public class RadarAxisX : ChartElementNamed { }
     public class RadarAxisY : ChartElementNamed {
         public bool Visible { get; set; } = true;
     }
     public class Axis3D : ChartElementNamed { }
+    public class AxisX3D : Axis3D { }
+    public class AxisY3D : Axis3D { }
     public partial class SecondaryAxisXCollection : ChartElementCollection<SecondaryAxisX> {
         public SecondaryAxisXCollection(ChartElement owner) : base(owner) { }
     }
@@ -442,9 +454,9 @@ namespace DevExpress.XtraCharts {
     }
     public abstract class Diagram3D : Diagram { }
     public class XYDiagram3D : Diagram3D {
-        public XYDiagram3D() { AxisX = new Axis3D { Owner = this }; AxisY = new Axis3D { Owner = this }; }
-        public Axis3D AxisX { get; private set; }
-        public Axis3D AxisY { get; private set; }
+        public XYDiagram3D() { AxisX = new AxisX3D { Owner = this }; AxisY = new AxisY3D { Owner = this }; }
+        public AxisX3D AxisX { get; private set; }
+        public AxisY3D AxisY { get; private set; }
     }
     public class SimpleDiagram : Diagram { }
     public class SimpleDiagram3D : Diagram3D { }
@@ -457,29 +469,28 @@ namespace DevExpress.XtraCharts {
     public class PolarDiagram : RadarDiagram { }
 
     // The chart's palettes by name: the predefined ones first, then the user's.
-    public class PaletteRepository : IPaletteRepository, IEnumerable<Palette> {
+    // The palettes a chart can use: the predefined ones first, then the user's own, kept sorted by name (the sorted list
+    // holds the user's palettes only).
+    public class PaletteRepository : SortedList, IPaletteRepository, IEnumerable<Palette> {
         readonly List<Palette> predefined = new List<Palette>();
-        readonly List<Palette> palettes = new List<Palette>();
         public PaletteRepository() { }
         public PaletteRepository(IEnumerable<Palette> predefinedPalettes) { predefined.AddRange(predefinedPalettes); }
         public int PredefinedCount { get { return predefined.Count; } }
-        public bool IsReadOnly { get { return false; } }
-        public string[] PaletteNames { get { return predefined.Concat(palettes).Select(x => x.Name).ToArray(); } }
-        public Palette this[string name] { get { return predefined.Concat(palettes).FirstOrDefault(x => x.Name == name); } }
+        IEnumerable<Palette> All { get { return predefined.Concat(Values.Cast<Palette>()); } }
+        public string[] PaletteNames { get { return All.Select(x => x.Name).ToArray(); } }
+        public Palette this[string name] { get { return predefined.FirstOrDefault(x => x.Name == name) ?? (Palette)base[name]; } }
         public bool ContainsKey(string name) { return this[name] != null; }
-        public bool ContainsValue(Palette palette) { return palettes.Contains(palette) || predefined.Contains(palette); }
+        public bool ContainsValue(Palette palette) { return All.Contains(palette); }
         // Indices count the user's palettes only.
-        public int IndexOfKey(string name) { return palettes.FindIndex(x => x.Name == name); }
-        public int IndexOfValue(Palette palette) { return predefined.Concat(palettes).ToList().IndexOf(palette); }
+        public int IndexOfKey(string name) { return base.IndexOfKey(name); }
+        public int IndexOfValue(Palette palette) { return All.ToList().IndexOf(palette); }
         public void RegisterPalette(Palette palette) {
             if(ContainsKey(palette.Name)) throw new ArgumentException("A palette named " + palette.Name + " already exists.");
-            palettes.Add(palette);
+            Add(palette.Name, palette);
         }
-        public void RemoveAt(int index) { palettes.RemoveAt(index); }
-        public void Remove(Palette palette) { palettes.Remove(palette); }
-        public void Clear() { palettes.Clear(); }
-        public void CopyTo(Palette[] array, int arrayIndex) { predefined.Concat(palettes).ToList().CopyTo(array, arrayIndex); }
-        public IEnumerator<Palette> GetEnumerator() { return predefined.Concat(palettes).GetEnumerator(); }
+        public void Remove(Palette palette) { base.RemoveAt(base.IndexOfValue(palette)); }
+        public void CopyTo(Palette[] array, int arrayIndex) { All.ToList().CopyTo(array, arrayIndex); }
+        public new IEnumerator<Palette> GetEnumerator() { return All.GetEnumerator(); }
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
     }
     // A named list of colours; predefined palettes cannot be edited.
@@ -492,6 +503,8 @@ namespace DevExpress.XtraCharts {
     }
     public interface IPalette : IList {
         string Name { get; }
+        void SetName(string name);
+        void SetDisplayName(string displayName);
         void AddDefaultColorIfEmpty();
     }
     public class Palette : CollectionBase, IPalette, ICloneable {
@@ -499,6 +512,10 @@ namespace DevExpress.XtraCharts {
         public Palette(string name) : this(name, false) { }
         public Palette(string name, bool predefined) { Name = name; Predefined = predefined; }
         public string Name { get; internal set; }
+        public string DisplayName { get { return displayName ?? Name; } }
+        string displayName;
+        void IPalette.SetName(string name) { Name = name; }
+        void IPalette.SetDisplayName(string value) { displayName = value; }
         public bool Predefined { get; private set; }
         public bool IsEmpty { get { return Count == 0; } }
         public PaletteEntry this[int index] { get { return (PaletteEntry)List[index]; } }
@@ -541,7 +558,7 @@ namespace DevExpress.XtraCharts.Native {
     public interface INativeGraphics { }
 
     // The chart itself: series, diagram, legends, titles, annotations and palettes.
-    public class Chart : ChartElement {
+    public partial class Chart : ChartElement {
         Diagram diagram;
         public Chart(IChartContainer container) {
             Container = container;
@@ -582,9 +599,11 @@ namespace DevExpress.XtraCharts.Native {
         public ChartDataContainer DataContainer { get; } = new ChartDataContainer();
         public AnnotationNavigation AnnotationNavigation { get; } = new AnnotationNavigation();
         public bool AnimationInProgress { get { return false; } }
-        public object HotHitElement { get; private set; }
+        IHitTest hotHitElement;
+        // The element drawn as hot-tracked (null: none).
+        public void HotHitElement(IHitTest element) { hotHitElement = element; }
         // Nothing is drawn here, so no point of the surface holds a chart element, and the chart neither zooms nor scrolls.
-        public void HighlightObjectsAt(Point point) { HotHitElement = null; }
+        public void HighlightObjectsAt(Point point) { hotHitElement = null; }
         public void SelectObjectsAt(Point point) { }
         public void SelectHitTestable(ChartElement element) { }
         public bool CanZoom(Point point) { return false; }

@@ -8,7 +8,7 @@ using DevExpress.XtraPivotGrid;
 
 namespace DevExpress.XtraPivotGrid {
     // A field of a pivot grid: the data member it shows, its caption and the area it stands in.
-    public class PivotGridFieldBase : Component {
+    public partial class PivotGridFieldBase : Component {
         public PivotGridFieldBase() : this(string.Empty, PivotArea.FilterArea) { }
         public PivotGridFieldBase(string fieldName, PivotArea area) { FieldName = fieldName; Area = area; }
         public string Name { get; set; }
@@ -20,7 +20,7 @@ namespace DevExpress.XtraPivotGrid {
         public PivotGridFieldOptions Options { get; } = new PivotGridFieldOptions();
         public override string ToString() { return string.IsNullOrEmpty(Caption) ? FieldName ?? string.Empty : Caption; }
     }
-    public class PivotGridFieldOptions {
+    public partial class PivotGridFieldOptions {
         public bool ShowValues { get; set; } = true;
         public bool ShowTotals { get; set; } = true;
         public bool ShowGrandTotal { get; set; } = true;
@@ -38,7 +38,7 @@ namespace DevExpress.XtraReports.UI.PivotGrid {
     public partial class XRPrefilter {
         public bool Enabled { get; set; } = true;
     }
-    public class XRPivotGridOptionsView {
+    public partial class XRPivotGridOptionsView {
         public bool ShowHorzLines { get; set; } = true;
         public bool ShowVertLines { get; set; } = true;
         public bool ShowFilterHeaders { get; set; } = true;

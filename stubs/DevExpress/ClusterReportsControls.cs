@@ -8,7 +8,7 @@ using DevExpress.XtraPrinting;
 
 namespace DevExpress.XtraReports.UI {
     /// <summary>Which of a control's values come from its style rather than its own setting.</summary>
-    public class StylePriority {
+    public partial class StylePriority {
         public bool UseBackColor { get; set; } = true;
         public bool UseBorderColor { get; set; } = true;
         public bool UseBorderDashStyle { get; set; } = true;
@@ -32,7 +32,7 @@ namespace DevExpress.XtraReports.UI {
     }
     public partial class XRControl {
         /// <summary>The styles a control takes its appearance from.</summary>
-        public class XRControlStyles {
+        public partial class XRControlStyles {
             public XRControlStyle Style { get; set; }
             public XRControlStyle OddStyle { get; set; }
             public XRControlStyle EvenStyle { get; set; }
@@ -43,17 +43,17 @@ namespace DevExpress.XtraReports.UI {
         BorderSide? borders;
         PaddingInfo? padding;
         readonly StylePriority stylePriority = new StylePriority();
-        readonly XRControlStyles styles = new XRControlStyles();
+        XRControlStyles styles;
         int layoutSuspended;
 
         public StylePriority StylePriority { get { return stylePriority; } }
-        public XRControlStyles Styles { get { return styles; } }
+        public XRControlStyles Styles { get { return styles ?? (styles = new XRControlStyles { Owner = this }); } }
         public VerticalAnchorStyles AnchorVertical { get; set; }
         public HorizontalAnchorStyles AnchorHorizontal { get; set; }
         /// <summary>False for the designer's own helper controls that stand in the tree but print nothing.</summary>
         public virtual bool IsRealControl { get { return true; } }
-        public event EventHandler LocationChanged;
-        protected virtual void OnLocationChanged() { var h = LocationChanged; if(h != null) h(this, EventArgs.Empty); }
+        public event EventHandler<DevExpress.Xpf.Diagram.ChangeEventArgs> LocationChanged;
+        protected virtual void OnLocationChanged(PointF oldLocation) { var h = LocationChanged; if(h != null) h(this, new DevExpress.Xpf.Diagram.ChangeEventArgs(oldLocation, LocationF)); }
         /// <summary>Whether the report is being read from a layout.</summary>
         public bool ReportIsLoading { get; set; }
         public void SuspendLayout() { layoutSuspended++; }
@@ -71,7 +71,7 @@ namespace DevExpress.XtraReports.UI {
         // Own value, else the style's (when the style has priority), else the parent's, else the default.
         T Effective<T>(T? own, bool useStyle, Func<XRControlStyle, T> fromStyle, Func<XRControl, T> fromParent, T byDefault) where T : struct {
             if(own.HasValue) return own.Value;
-            if(useStyle && styles.Style != null) return fromStyle(styles.Style);
+            if(useStyle && Styles.Style != null) return fromStyle(Styles.Style);
             return Parent != null ? fromParent(Parent) : byDefault;
         }
         public Color GetEffectiveBackColor() { return Effective(backColor, stylePriority.UseBackColor, s => s.BackColor, p => p.GetEffectiveBackColor(), Color.Transparent); }
@@ -83,7 +83,7 @@ namespace DevExpress.XtraReports.UI {
         public PaddingInfo GetEffectivePadding() { return Effective(padding, stylePriority.UsePadding, s => s.Padding, p => p.GetEffectivePadding(), new PaddingInfo(0, 0, 0, 0, Dpi)); }
         public Font GetEffectiveFont() {
             if(Font != null) return Font;
-            if(stylePriority.UseFont && styles.Style != null && styles.Style.Font != null) return styles.Style.Font;
+            if(stylePriority.UseFont && Styles.Style != null && Styles.Style.Font != null) return Styles.Style.Font;
             return Parent != null ? Parent.GetEffectiveFont() : new Font(FontFamily.GenericSansSerif, 9.75f);
         }
         public void ResetBorders() { borders = null; innerStyle.IsSetBorders = false; }
@@ -184,9 +184,11 @@ namespace DevExpress.XtraReports.UI {
         public string DisplayName { get; set; }
         public bool RollPaper { get; set; }
         public float SnapGridSize { get; set; } = 12.5f;
-        public DevExpress.Diagram.Core.SnappingMode SnappingMode { get; set; } = DevExpress.Diagram.Core.SnappingMode.SnapLines;
-        public IEnumerable<XRCrossBandControl> CrossBandControls { get { return Controls.OfType<XRCrossBandControl>(); } }
+        public SnappingMode SnappingMode { get; set; } = SnappingMode.SnapLines;
+        public XRControlCollectionBase CrossBandControls { get { return new XRControlListView(Controls, Controls.OfType<XRCrossBandControl>()); } }
         public DataBindingMode GetBindingMode() { return DataBindingMode; }
+        // The report's own mode, limited to what the designer's mode allows: bindings stay bindings.
+        public DataBindingMode GetBindingMode(DataBindingMode designerMode) { return designerMode == DataBindingMode.Bindings ? DataBindingMode.Bindings : DataBindingMode; }
         public void BeginUpdate() { updateCount++; }
         public void EndUpdate() { if(updateCount > 0) updateCount--; }
         public void BeginInit() { initCount++; }
@@ -222,7 +224,7 @@ namespace DevExpress.XtraReports.Native {
         /// <summary>The padding a new text cell gets: two units left and right.</summary>
         public static readonly PaddingInfo Text = new PaddingInfo(2, 2, 0, 0, 100f);
     }
-    public static class TableHelper {
+    public static partial class TableHelper {
         /// <summary>Stacks the rows top to bottom across the table's width.</summary>
         public static void ArrangeRows(XRTable table) {
             float top = 0;
@@ -291,7 +293,7 @@ namespace DevExpress.XtraRichEdit.API.Native {
 namespace DevExpress.XtraReports.UI {
     using DevExpress.XtraRichEdit.API.Native;
     /// <summary>The rich text's document: its character formatting, changed as a whole.</summary>
-    public class XRRichTextDocument {
+    public partial class XRRichTextDocument {
         readonly CharacterProperties characterProperties = new CharacterProperties();
         public CharacterProperties CharacterProperties { get { return characterProperties; } }
         /// <summary>Applies the change to the whole document's character formatting.</summary>

@@ -24,7 +24,9 @@ namespace DevExpress.DataAccess.UI.Localization {
 
 namespace DevExpress.DataAccess.ObjectBinding {
     /// <summary>A named, typed value handed to an object source's constructor or member.</summary>
-    public class Parameter {
+    public partial class Parameter {
+        public Parameter() { }
+        public Parameter(Parameter source) { Name = source.Name; Type = source.Type; Value = source.Value; }
         public string Name { get; set; }
         public Type Type { get; set; }
         public object Value { get; set; }
@@ -201,7 +203,8 @@ namespace DevExpress.XtraReports.Native {
             items.Add(control);
             foreach(var child in control.Controls) Add(child);
         }
-        public object Current { get { return items[index]; } }
+        public XRControl Current { get { return items[index]; } }
+        object IEnumerator.Current { get { return Current; } }
         public bool MoveNext() { return ++index < items.Count; }
         public void Reset() { index = -1; }
         public IEnumerator GetEnumerator() { return items.GetEnumerator(); }

@@ -48,7 +48,7 @@ namespace DevExpress.XtraReports.Native {
 
 namespace DevExpress.XtraReports.Parameters {
     public partial class Parameter {
-        public LookUpSettings LookUpSettings { get; set; }
+        public virtual LookUpSettings LookUpSettings { get; set; }
     }
     public partial class LookUpSettings : DevExpress.Data.IDataContainerBase {
         // Only dynamic lists are bound to data; the other settings hold none.
@@ -82,6 +82,8 @@ namespace DevExpress.XtraReports.Serialization {
 
     /// <summary>The root of a written set of controls, with the names of the extensions used to write it.</summary>
     public class RootXmlObject {
+        public RootXmlObject() { }
+        public RootXmlObject(IEnumerable<IComponent> controls) { Controls.AddRange(controls); }
         public Dictionary<string, string> Extensions { get; } = new Dictionary<string, string>();
         public List<IComponent> Controls { get; } = new List<IComponent>();
     }

@@ -18,7 +18,7 @@ namespace DevExpress.DataAccess {
         public bool Valid { get; set; }
         public string ExceptionMessage { get; set; }
     }
-    public interface IDataComponent : System.ComponentModel.IComponent {
+    public partial interface IDataComponent : System.ComponentModel.IComponent {
         string Name { get; set; }
         string DataMember { get; }
     }
@@ -48,7 +48,7 @@ namespace DevExpress.DataAccess.ConnectionParameters {
 }
 
 namespace DevExpress.DataAccess.Sql {
-    public abstract class SqlQuery {
+    public abstract partial class SqlQuery {
         public string Name { get; set; }
     }
     public class CustomSqlQuery : SqlQuery {
@@ -56,7 +56,7 @@ namespace DevExpress.DataAccess.Sql {
         public CustomSqlQuery(string name, string sql) { Name = name; Sql = sql; }
         public string Sql { get; set; }
     }
-    public class SqlQueryCollection : Collection<SqlQuery> { }
+    public partial class SqlQueryCollection : Collection<SqlQuery> { }
     public class ConfigureDataConnectionEventArgs : EventArgs {
         public ConfigureDataConnectionEventArgs(string connectionName, DataConnectionParametersBase connectionParameters) {
             ConnectionName = connectionName;
@@ -105,11 +105,11 @@ namespace DevExpress.DataAccess.Sql {
         }
     }
 
-    public class Table {
+    public partial class Table {
         public Table(string name) { Name = name; }
         public string Name { get; private set; }
     }
-    public class SelectQuery : SqlQuery {
+    public partial class SelectQuery : SqlQuery {
         public List<Table> Tables { get; } = new List<Table>();
     }
     public class TableQuery : SqlQuery {
@@ -240,18 +240,18 @@ namespace DevExpress.DataAccess.Wizard.Services {
 
 namespace DevExpress.DataAccess.Native.Sql {
     using DevExpress.Xpo.DB;
-    public class DBSchema {
+    public partial class DBSchema {
         public DBSchema(DBTable[] tables) { Tables = tables; }
         public DBTable[] Tables { get; private set; }
     }
 }
 
-namespace DevExpress.DataAccess.Wizard.Views {
-    public interface IWaitFormActivator {
+namespace DevExpress.DataAccess.Wizard.Services {
+    public partial interface IWaitFormActivator {
         void ShowWaitForm(bool fadeIn, bool fadeOut, bool useDelay);
         void CloseWaitForm();
     }
-    public interface IExceptionHandler {
+    public partial interface IExceptionHandler {
         void HandleException(Exception exception);
     }
 }
@@ -259,7 +259,7 @@ namespace DevExpress.DataAccess.Wizard.Views {
 namespace DevExpress.DataAccess.Wizard {
     using DevExpress.DataAccess.Native.Sql;
     using DevExpress.DataAccess.Sql;
-    using DevExpress.DataAccess.Wizard.Views;
+    using DevExpress.DataAccess.Wizard.Services;
     // Loads data for the wizard's pages behind a wait form; a failure goes to the exception handler.
     public class UIDataLoader {
         readonly IWaitFormActivator waitFormActivator;

@@ -9,7 +9,7 @@ using DevExpress.Diagram.Core.Native;
 using DevExpress.Utils;
 
 namespace DevExpress.Diagram.Core.Native {
-    public static class TransactionExtensions {
+    public static partial class TransactionExtensions {
         /// <summary>Runs redo(input) now; undo turns the state back and is recorded on the transaction.</summary>
         public static void Execute<TIn, TOut>(this ITransaction transaction, TIn input, Func<TIn, TOut> redo, Func<TOut, TIn> undo) {
             Execute(transaction, input, redo, undo, null);
@@ -59,6 +59,10 @@ namespace DevExpress.Diagram.Core.Native {
                 restoreSelection.Restore(diagram);
         }
         public static IDiagramItem RootItem(this IDiagramControl diagram) { return diagram.RootItem; }
+        /// <summary>Runs the action inside the given root transaction, or as one undoable step.</summary>
+        public static void Execute(this IDiagramControl diagram, Action<ITransaction> action, TransactionContext context, TransactionWithContext rootTransaction, bool allowMerge = false) {
+            SelectionActions.Execute(diagram, action, context, rootTransaction, allowMerge);
+        }
     }
     public static class IDiagramItemExtensions {
         public static IDiagramItem ParentItem(this IDiagramItem item) { return item == null ? null : item.Owner; }
@@ -72,7 +76,7 @@ namespace DevExpress.Diagram.Core.Native {
             return bounds;
         }
         public static Rect_Angle RotatedDiagramBounds(this IDiagramItem item) { return new Rect_Angle(item.DiagramBounds(), item.Angle); }
-        public static DiagramItemFinder GetFinder(this IDiagramItem item) { return new DiagramItemFinder(item); }
+        public static DiagramItemFinder<T> GetFinder<T>(this T item) where T : class, IDiagramItem { return new DiagramItemFinder<T>(item); }
         public static IEnumerable<IDiagramItem> GetParentsIncludingSelf(this IDiagramItem item) {
             for(IDiagramItem current = item; current != null; current = current.Owner) yield return current;
         }
@@ -100,7 +104,7 @@ namespace DevExpress.Diagram.Core.Native {
         public static Point OffsetPoint(this Point point, Point offset) { return new Point(point.X + offset.X, point.Y + offset.Y); }
         public static Point InvertPoint(this Point point) { return new Point(-point.X, -point.Y); }
     }
-    public static class MathHelper {
+    public static partial class MathHelper {
         public static Point GetCenter(Rect rect) { return new Point(rect.X + rect.Width / 2, rect.Y + rect.Height / 2); }
         public static Rect GetCenteredRect(Point center, Size size) { return new Rect(new Point(center.X - size.Width / 2, center.Y - size.Height / 2), size); }
         public static Point GetOffset(Point from, Point to) { return new Point(to.X - from.X, to.Y - from.Y); }
@@ -126,8 +130,8 @@ namespace DevExpress.Diagram.Core.Native {
         }
     }
     /// <summary>One planned change of an item: a move into an owner at an index, a resize or a delete.</summary>
-    public sealed class ItemMoveInfo {
-        ItemMoveInfo(IDiagramItem item, IDiagramItem owner, Rect_Angle? bounds, int? index, bool delete) { Item = item; Owner = owner; Bounds = bounds; Index = index; IsDelete = delete; }
+    public class ItemMoveInfo {
+        protected ItemMoveInfo(IDiagramItem item, IDiagramItem owner, Rect_Angle? bounds, int? index, bool delete) { Item = item; Owner = owner; Bounds = bounds; Index = index; IsDelete = delete; }
         public IDiagramItem Item { get; private set; }
         public IDiagramItem Owner { get; private set; }
         public Rect_Angle? Bounds { get; private set; }
@@ -138,23 +142,6 @@ namespace DevExpress.Diagram.Core.Native {
         public static ItemMoveInfo Resize(IDiagramItem item, IDiagramItem owner, Rect_Angle bounds) { return new ItemMoveInfo(item, owner, bounds, null, false); }
         public static ItemMoveInfo Delete(IDiagramItem item) { return new ItemMoveInfo(item, item.Owner, null, null, true); }
     }
-    /// <summary>Remembers the position of each nested item of an item and puts the items back there.</summary>
-    public static class DiagramItemIndicesHelper {
-        public static IDictionary<DiagramItemFinderPath, IList<int>> Store(IDiagramItem item) {
-            return item.NestedItems.Select((x, i) => new { x, i }).ToDictionary(x => new DiagramItemFinderPath(x.x), x => (IList<int>)new List<int> { x.i });
-        }
-        public static void Restore(IDiagramItem item, IDictionary<DiagramItemFinderPath, IList<int>> indices) {
-            var list = item.NestedItems as System.Collections.IList;
-            if(list == null) return;
-            foreach(var entry in indices.OrderBy(x => x.Value.FirstOrDefault())) {
-                int current = list.IndexOf(entry.Key.Item);
-                int target = entry.Value.FirstOrDefault();
-                if(current < 0 || current == target || target >= list.Count) continue;
-                list.RemoveAt(current);
-                list.Insert(target, entry.Key.Item);
-            }
-        }
-    }
     public static class DiagramPropertyActions {
         /// <summary>Sets a property of one item and records the old value for undo.</summary>
         public static void SetItemProperty(ITransaction transaction, IDiagramItem item, object value, PropertyDescriptor property) {
@@ -164,18 +151,18 @@ namespace DevExpress.Diagram.Core.Native {
         }
     }
     public static class PropertyActions {
-        public static void SetProperty<T>(ITransaction transaction, object value, T component, PropertyDescriptor property, Func<T, IItemFinder<T>> getFinder, object mergeKey) {
+        public static void SetProperty<T>(ITransaction transaction, object value, T component, PropertyDescriptor property, Func<T, IItemFinder<T>> getFinder, object mergeKey = null) {
             object oldValue = property.GetValue(component);
             property.SetValue(component, value);
             transaction.AddAction(() => property.SetValue(component, value), () => property.SetValue(component, oldValue));
         }
         public static void SetMultipleItemsPropertyValues<TRoot, T>(ITransaction transaction, IEnumerable<TRoot> components, PropertyDescriptor property, IEnumerable<object> values,
-            Func<TRoot, IItemFinder<TRoot>> getFinder, Func<TRoot, T> getComponent) {
+            Func<TRoot, IItemFinder<TRoot>> getFinder, Func<TRoot, T> getComponent, object mergeKey = null) {
             foreach(var pair in components.Zip(values, (c, v) => new { c, v }))
                 SetProperty(transaction, pair.v, getComponent(pair.c), property, null, null);
         }
         public static void ResetMultipleItemsPropertyValues<TRoot, T>(ITransaction transaction, IEnumerable<TRoot> components, PropertyDescriptor property,
-            Func<TRoot, IItemFinder<TRoot>> getFinder, Func<TRoot, T> getComponent) {
+            Func<TRoot, IItemFinder<TRoot>> getFinder, Func<TRoot, T> getComponent, object mergeKey = null) {
             foreach(var component in components.Select(getComponent)) {
                 object oldValue = property.GetValue(component);
                 property.ResetValue(component);
@@ -198,17 +185,10 @@ namespace DevExpress.Diagram.Core.Native {
             else
                 diagram.UndoManager.Execute(action);
         }
-        public static void ExecuteDoMoveItems(IDiagramControl diagram, ItemMoveInfo[] moves, bool updateSelection, object snapInfo = null, bool allowMerge = false,
+        public static void ExecuteDoMoveItems(IDiagramControl diagram, ItemMoveInfo[] moves, bool updateSelection = true, object snapInfo = null, bool allowMerge = false,
             TransactionWithContext rootTransaction = null, object restoreSelection = null, bool forceRouting = false, object routingInfo = null) {
-            Execute(diagram, transaction => {
-                foreach(var move in moves.Where(x => x.Bounds.HasValue)) {
-                    var item = move.Item;
-                    Rect oldBounds = item.Bounds();
-                    Rect newBounds = move.Bounds.Value.Rect;
-                    item.SetBounds(newBounds);
-                    transaction.AddAction(() => item.SetBounds(newBounds), () => item.SetBounds(oldBounds));
-                }
-            }, TransactionContext.Default, rootTransaction, allowMerge);
+            Execute(diagram, transaction => MoveHelper.DoMoveItems(diagram, transaction, moves, updateSelection), TransactionContext.Default, rootTransaction, allowMerge,
+                restoreSelection as RestoreSelectionInfo);
         }
     }
 }

@@ -95,7 +95,8 @@ namespace DevExpress.Xpf.Diagram.Native {
     }
 }
 
-namespace DevExpress.Diagram.Core {
+namespace DevExpress.Xpf {
+    using DevExpress.Diagram.Core;
     public static class AdornerExtensions {
         /// <summary>Marks the adorner to be drawn above the others; the stand-in draws none, so it is handed back as it is.</summary>
         public static IAdorner MakeTopmostEx(this IAdorner adorner) { return adorner; }
@@ -198,7 +199,7 @@ namespace DevExpress.Diagram.Core.InteractiveLayout {
     [Flags]
     public enum Orientations { None = 0, Horizontal = 1, Vertical = 2 }
     /// <summary>The diagram as the layout measures it.</summary>
-    public class DesiredDiagram : IDesiredDiagram, IMeasuredDiagram {
+    public partial class DesiredDiagram : IDesiredDiagram, IMeasuredDiagram {
         internal readonly IDiagramControl diagram;
         public DesiredDiagram(IDiagramControl diagram) { this.diagram = diagram; }
     }
@@ -206,7 +207,7 @@ namespace DevExpress.Diagram.Core.InteractiveLayout {
 
 namespace DevExpress.Diagram.Core.Native {
     using DevExpress.Diagram.Core.InteractiveLayout;
-    public static class ItemLayoutBehaviorHelper {
+    public static partial class ItemLayoutBehaviorHelper {
         /// <summary>The smallest size the item may be resized to: its own minimum size (the stand-in measures no content).</summary>
         public static Size? GetMinResizingSize(IDiagramItem item, bool respectActualSizeConstraints, bool respectPadding, Rect? bounds, IActualPaddingInfo actualPaddingInfo,
             Orientations orientations, Sides sides, IMeasuredDiagram measuredDiagram) {
@@ -218,12 +219,21 @@ namespace DevExpress.Diagram.Core.Native {
     public static class DesiredLayoutExtensions {
         public static IEnumerable<IDiagramItem> DesiredNestedItems(this IDiagramItem item, IMeasuredDiagram measuredDiagram) { return item.NestedItems; }
         public static IEnumerable<IDiagramItem> DesiredNestedItems(this IDiagramItem item, IDesiredDiagram desiredDiagram) { return item.NestedItems; }
-        /// <summary>The bounds the layout measured for the item; null while it measured none (the stand-in measures nothing).</summary>
-        public static ItemBoundsInfo DesiredBoundsInfo(this IDiagramItem item, IMeasuredDiagram measuredDiagram) { return null; }
+        /// <summary>The bounds written for the item in this layout pass; null while none were written.</summary>
+        public static ItemBoundsInfo DesiredBoundsInfo(this IDiagramItem item, IMeasuredDiagram measuredDiagram) {
+            var diagram = measuredDiagram as DesiredDiagram;
+            ItemBoundsInfo info;
+            return diagram != null && diagram.written.TryGetValue(item, out info) ? info : null;
+        }
         /// <summary>A value of the item's desired bounds; the stand-in measures nothing, so the fallback gives it.</summary>
         public static T DesiredBounds<T>(this IDiagramItem item, Func<Rect_Angle, T> getValue, Func<T> fallback, IDesiredDiagram desiredDiagram) { return fallback(); }
         /// <summary>The padding the layout gives the container: its actual padding.</summary>
         public static Thickness DesiredActualPadding(this IDiagramContainerBase item, IMeasuredDiagram measuredDiagram) { return item.ActualPadding; }
+        /// <summary>The rectangle grown by the thickness on each side (shrunk by a negative one).</summary>
+        public static Rect Inflate(this Rect rect, Thickness thickness) {
+            return new Rect(rect.X - thickness.Left, rect.Y - thickness.Top, Math.Max(0, rect.Width + thickness.Left + thickness.Right), Math.Max(0, rect.Height + thickness.Top + thickness.Bottom));
+        }
+        public static Point GetRelativePosition(this IDiagramItem item, Point point) { return item.GetItemRelativePosition(point); }
         public static Thickness Invert(this Thickness thickness) { return new Thickness(-thickness.Left, -thickness.Top, -thickness.Right, -thickness.Bottom); }
         /// <summary>The point (in diagram coordinates) relative to the item's top left corner.</summary>
         public static Point GetItemRelativePosition(this IDiagramItem item, Point point) {
@@ -350,6 +360,7 @@ namespace DevExpress.Xpf.Diagram {
     using DevExpress.Diagram.Core.Native;
     /// <summary>The selection layer of an item that shows no selection: it finds no selected items.</summary>
     public sealed class EmptySelectionLayer : ISelectionLayer {
+        public static readonly EmptySelectionLayer Instance = new EmptySelectionLayer();
         public ISelectionLayerHandler CreateSelectionHandler(IDiagramControl diagram) { return new EmptySelectionLayerHandler(); }
         sealed class EmptySelectionLayerHandler : ISelectionLayerHandler {
             public IEnumerable<IDiagramItem> GetSelectedItems(IDiagramControl diagram) { return Enumerable.Empty<IDiagramItem>(); }
@@ -371,7 +382,7 @@ namespace DevExpress.Diagram.Core.Native {
         }
     }
     /// <summary>Adds items to and removes them from their owners, undoably.</summary>
-    public static class AddRemoveDiagramItemActions {
+    public static partial class AddRemoveDiagramItemActions {
         public static void AddItem(ITransaction transaction, IDiagramItem item, IDiagramItem owner, int? index = null) {
             var items = ((DiagramItem)owner).Items;
             var diagramItem = (DiagramItem)item;
@@ -394,7 +405,7 @@ namespace DevExpress.Diagram.Core.Native {
     }
     public static class MoveHelper {
         /// <summary>Carries out the planned changes: deletes items, moves them into their new owners and gives them their new bounds.</summary>
-        public static void DoMoveItems(IDiagramControl diagram, ITransaction transaction, ItemMoveInfo[] moves, bool updateSelection) {
+        public static void DoMoveItems(IDiagramControl diagram, ITransaction transaction, ItemMoveInfo[] moves, bool updateSelection = true) {
             foreach(var move in moves) {
                 var item = move.Item;
                 if(move.IsDelete) {

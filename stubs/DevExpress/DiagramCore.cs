@@ -34,7 +34,7 @@ namespace DevExpress.Diagram.Core {
 
     public interface IDiagramItem {
         IDiagramItem Owner { get; }
-        IEnumerable<IDiagramItem> NestedItems { get; }
+        IList<IDiagramItem> NestedItems { get; }
         Point Position { get; set; }
         double Width { get; set; }
         double Height { get; set; }
@@ -45,6 +45,9 @@ namespace DevExpress.Diagram.Core {
         bool CanDelete { get; }
         bool CanCopy { get; }
         DevExpress.Xpf.Diagram.DiagramItemController Controller { get; }
+        ISelectionLayer SelectionLayer { get; }
+        Sides Anchors { get; }
+        bool IsSelected { get; }
     }
     public interface IDiagramContainerBase : IDiagramItem {
         System.Windows.Thickness ActualPadding { get; }
@@ -62,7 +65,9 @@ namespace DevExpress.Diagram.Core {
     public interface IAdorner {
         Rect Bounds { get; set; }
     }
-    public interface IDiagramRoot : IDiagramContainerBase { }
+    public interface IDiagramRoot : IDiagramContainerBase {
+        DevExpress.Xpf.Diagram.DiagramControl Diagram { get; }
+    }
     /// <summary>The font state of the item the root edits (bold, italic, size...).</summary>
     public struct ThicknessInfo {
         public ThicknessInfo(double left, double top, double right, double bottom) { Left = left; Top = top; Right = right; Bottom = bottom; }
@@ -71,15 +76,12 @@ namespace DevExpress.Diagram.Core {
         public double Right { get; private set; }
         public double Bottom { get; private set; }
     }
-    public interface ILayersHost { }
     public enum ResizeMode { None, NoResize, Right, Bottom, Horizontal, VerticalOnly }
     public enum Side { Left, Top, Right, Bottom }
     [Flags]
     public enum Sides { None = 0, Left = 1, Top = 2, Right = 4, Bottom = 8, All = 15 }
     public enum Direction { Left, Up, Right, Down }
     public enum OrientationKind { Horizontal, Vertical }
-    [Flags]
-    public enum SnappingMode { None = 0, SnapToGrid = 1, SnapLines = 2 }
     public enum CommandScope { Designer, Diagram }
     public enum MouseButtonKind { Left, Middle, Right }
     [Flags]
@@ -124,7 +126,7 @@ namespace DevExpress.Diagram.Core {
         public static readonly DiagramCommand SelectNextItemCommand = new DiagramCommand();
         public static readonly DiagramCommand SelectPrevItemCommand = new DiagramCommand();
     }
-    public class SelectionModel<T> : DevExpress.Diagram.Core.Native.IMultiModel {
+    public partial class SelectionModel<T> : DevExpress.Utils.CustomTypeDescriptorBase, DevExpress.Diagram.Core.Native.IMultiModel {
         public DevExpress.Diagram.Core.Native.IPropertiesProvider PropertiesProvider { get; set; }
         public SelectionModel(IEnumerable<T> items) { Items = items == null ? new T[0] : items.ToArray(); }
         public event PropertyChangedEventHandler PropertyChanged;
@@ -151,11 +153,6 @@ namespace DevExpress.Diagram.Core {
     public class SelectionToolsModel<T> : SelectionModel<T> {
         public SelectionToolsModel(IEnumerable<T> items) : base(items) { }
     }
-    public class PointFloat {
-        public PointFloat(float x, float y) { X = x; Y = y; }
-        public float X { get; set; }
-        public float Y { get; set; }
-    }
     public class TransactionWithContext {
         public TransactionWithContext(DevExpress.Utils.ITransaction transaction) : this(transaction, TransactionContext.Default) { }
         public TransactionWithContext(DevExpress.Utils.ITransaction transaction, TransactionContext context) { Transaction = transaction; Context = context; }
@@ -167,6 +164,7 @@ namespace DevExpress.Diagram.Core {
 
 namespace DevExpress.Diagram.Core.Native {
     using DevExpress.Diagram.Core;
+    public interface ILayersHost { }
     [Flags]
     public enum TransactionContext { None = 0, Default = 0, BackgroundTransaction = 1 << 0, IsFixed = 1 << 1, Modify = 1 << 2, ChangeProperty = 1 << 3, ContentChange = 1 << 4, Add = 1 << 5, CallerIsExecutor = 1 << 6, ChangeItems = 1 << 7, ChangeSelection = 1 << 8, CollectValues = 1 << 9, CreateHistoryItem = 1 << 10, DataModification = 1 << 11, Delete = 1 << 12, DeleteItem = 1 << 13, DontCareContext = 1 << 14, DropItem = 1 << 15, History = 1 << 16, InteractiveDesigner = 1 << 17, ItemsLayoutChangeUsage = 1 << 18, NotUndoableSelectionRestore = 1 << 19, Other = 1 << 20, Remove = 1 << 21, Resize = 1 << 22, RestorePrimarySelection = 1 << 23, RestoreSelection = 1 << 24, ToolUsage = 1 << 25, Undo = 1 << 26, UpdateSelection = 1 << 27 }
     public struct Rect_Angle {
@@ -182,6 +180,11 @@ namespace DevExpress.Diagram.Core.Native {
         readonly IDiagramItem item;
         public DiagramItemFinder(IDiagramItem item) { this.item = item; }
         public IDiagramItem FindItem() { return item; }
+    }
+    /// <summary>Finds an item of type T.</summary>
+    public class DiagramItemFinder<T> : DiagramItemFinder, IItemFinder<T> where T : class, IDiagramItem {
+        public DiagramItemFinder(T item) : base(item) { }
+        T IItemFinder<T>.FindItem() { return (T)FindItem(); }
     }
     public enum ItemInputElementKind { Default, Selection, Margin }
     public sealed class ContainerLayout {
@@ -240,17 +243,29 @@ namespace DevExpress.Diagram.Core.Native {
             return target == null ? null : new PathPropertyData(new[] { target });
         }
     }
-    public class DiagramItemInputElement : IInputElement {
+    public partial class DiagramItemInputElement : IInputElement {
         public DiagramItemInputElement(IDiagramItem item, ItemInputElementKind kind) { Item = item; Kind = kind; }
+        public DiagramItemInputElement(Func<IDiagramItem> getItem, ItemInputElementKind kind) : this(getItem(), kind) { }
         protected virtual InputState CreatePointerToolMousePressedState(IDiagramControl diagram, IMouseButtonArgs mouseArgs) { return null; }
         internal virtual IDiagramItem GetActualItem(Point diagramPoint) { return Item; }
+        /// <summary>What a press at the point hits (the item itself here).</summary>
+        protected Action<object> GetHitInfo(Point point) { return _ => { }; }
+        /// <summary>The pointer tool's cursor over the item: the move cursor for an item that moves.</summary>
+        protected Func<DiagramCursors, System.Windows.Input.Cursor> GetPointerToolCursor(IDiagramControl diagram, Point point, IMouseArgs mouseArgs) { return x => Item.CanMove ? x.SizeAll : x.Arrow; }
         public IDiagramItem Item { get; private set; }
         public ItemInputElementKind Kind { get; private set; }
         public bool IsPrimaryButton(MouseButtonKind button) { return DefaultInputElement.IsPrimaryButton(button); }
     }
-    public class PropertyDescriptorWrapper : PropertyDescriptor {
+    public partial class PropertyDescriptorWrapper : PropertyDescriptor {
         public PropertyDescriptorWrapper(PropertyDescriptor baseDescriptor) : this(baseDescriptor, null) { }
         public PropertyDescriptorWrapper(PropertyDescriptor baseDescriptor, Attribute[] attributes) : base(baseDescriptor, attributes) { BaseDescriptor = baseDescriptor; }
+        /// <summary>Takes its attributes from the property attributesPropertyName of attributesComponentType (when it has the given type), then the given attributes.</summary>
+        public PropertyDescriptorWrapper(PropertyDescriptor baseDescriptor, Attribute[] attributes, Type attributesComponentType, string attributesPropertyName, Type attributesPropertyType)
+            : this(baseDescriptor, SourceAttributes(attributesComponentType, attributesPropertyName, attributesPropertyType).Concat(attributes ?? new Attribute[0]).ToArray()) { }
+        static IEnumerable<Attribute> SourceAttributes(Type componentType, string propertyName, Type propertyType) {
+            var source = componentType == null || propertyName == null ? null : TypeDescriptor.GetProperties(componentType)[propertyName];
+            return source == null || (propertyType != null && source.PropertyType != propertyType) ? Enumerable.Empty<Attribute>() : source.Attributes.Cast<Attribute>();
+        }
         public PropertyDescriptorWrapper(PropertyDescriptor baseDescriptor, bool keepBaseAttributes) : base(baseDescriptor, keepBaseAttributes ? null : new Attribute[0]) { BaseDescriptor = baseDescriptor; }
         public PropertyDescriptor BaseDescriptor { get; private set; }
         public override Type ComponentType { get { return BaseDescriptor.ComponentType; } }
@@ -273,9 +288,12 @@ namespace DevExpress.Diagram.Core.Native {
     public interface ISelectionLayer {
         ISelectionLayerHandler CreateSelectionHandler(IDiagramControl diagram);
     }
-    public interface ICollectionEditorController { }
+    public partial interface ICollectionEditorController { }
     public enum ItemChangedKind { BoundsInvalidated, ReportExplorerObjectSelected, ReportExplorerObjectDeselected }
-    public interface IMappedList { }
+    /// <summary>A list shown in another order: Map gives, for each shown position, the index in the underlying list.</summary>
+    public interface IMappedList {
+        IList<int> Map { get; set; }
+    }
     public interface IMappedContainer {
         ICollectionWithStorage Collection { get; }
         IMappedList MappedList { get; }
@@ -296,10 +314,23 @@ namespace DevExpress.Diagram.Core.Native {
     }
     [AttributeUsage(AttributeTargets.Property | AttributeTargets.Class)]
     public sealed class StoreAsCloneableAttribute : Attribute { }
-    /// <summary>Names one nested item of an item, for storing and restoring its position.</summary>
-    public sealed class DiagramItemFinderPath {
-        public DiagramItemFinderPath(IDiagramItem item) { Item = item; }
-        public IDiagramItem Item { get; private set; }
+    /// <summary>Names an item by the path of indices from a root down to it; equal paths name the same place.</summary>
+    public sealed class DiagramItemFinderPath : IEquatable<DiagramItemFinderPath> {
+        readonly int[] path;
+        DiagramItemFinderPath(int[] path) { this.path = path; }
+        /// <summary>The path up to the first owner that getRootIndex gives an index for (the root), then the item's index in each owner.</summary>
+        public static DiagramItemFinderPath Create(IDiagramItem item, Func<IDiagramItem, int?> getRootIndex) {
+            var indices = new List<int>();
+            for(IDiagramItem current = item; current != null; current = current.Owner) {
+                int? rootIndex = getRootIndex(current);
+                if(rootIndex.HasValue) { indices.Insert(0, rootIndex.Value); break; }
+                indices.Insert(0, current.Owner == null ? -1 : current.Owner.NestedItems.ToList().IndexOf(current));
+            }
+            return new DiagramItemFinderPath(indices.ToArray());
+        }
+        public bool Equals(DiagramItemFinderPath other) { return other != null && path.SequenceEqual(other.path); }
+        public override bool Equals(object obj) { return Equals(obj as DiagramItemFinderPath); }
+        public override int GetHashCode() { return path.Aggregate(17, (hash, index) => hash * 31 + index); }
     }
 }
 
@@ -319,6 +350,7 @@ namespace DevExpress.Diagram.Core.InteractiveLayout {
     public class AdjustmentData {
         public AdjustmentData() : this(false, new IDiagramItem[0]) { }
         public AdjustmentData(bool isInvalid, IDiagramItem[] invalidatedItems) { IsInvalid = isInvalid; InvalidatedItems = invalidatedItems; }
+        public AdjustmentData(bool isInvalid, IEnumerable<IDiagramItem> invalidatedItems) : this(isInvalid, invalidatedItems.ToArray()) { }
         public bool IsInvalid { get; private set; }
         public IDiagramItem[] InvalidatedItems { get; private set; }
     }
@@ -332,7 +364,12 @@ namespace DevExpress.Diagram.Core.InteractiveLayout {
         public Rect_Angle Bounds { get; private set; }
         public Rect_Angle DiagramBounds { get { return Bounds; } }
     }
-    public class ItemMoveData { }
+    /// <summary>The bounds an item gets in a layout pass.</summary>
+    public class ItemMoveData {
+        public ItemMoveData(IDiagramItem item, Rect_Angle diagramBounds) { Item = item; DiagramBounds = diagramBounds; }
+        public IDiagramItem Item { get; private set; }
+        public Rect_Angle DiagramBounds { get; private set; }
+    }
     public interface ILayoutBehavior<in T> {
         void UpdateLayout(T item);
         void ArrangeNestedItems(T item, IMeasuredDiagram measuredDiagram);
@@ -344,16 +381,19 @@ namespace DevExpress.Diagram.Core.InteractiveLayout {
     /// <summary>An item with the layout behavior that arranges it.</summary>
     public sealed class LayoutTraits {
         readonly Func<Sides, IMeasuredDiagram, Size?> getMinResizingSize;
-        LayoutTraits(object item, object behavior, Func<Sides, IMeasuredDiagram, Size?> getMinResizingSize) {
-            Item = item; Behavior = behavior; this.getMinResizingSize = getMinResizingSize;
+        readonly Action updateLayout;
+        LayoutTraits(object item, object behavior, Func<Sides, IMeasuredDiagram, Size?> getMinResizingSize, Action updateLayout) {
+            Item = item; Behavior = behavior; this.getMinResizingSize = getMinResizingSize; this.updateLayout = updateLayout;
         }
+        /// <summary>Has the behavior lay the item out again.</summary>
+        public void UpdateLayout() { updateLayout(); }
         public object Item { get; private set; }
         public object Behavior { get; private set; }
         public static LayoutTraits Create<T>(T item, ILayoutBehavior<T> behavior) {
-            return new LayoutTraits(item, behavior, (sides, diagram) => behavior.GetMinResizingSize(item, sides, diagram));
+            return new LayoutTraits(item, behavior, (sides, diagram) => behavior.GetMinResizingSize(item, sides, diagram), () => behavior.UpdateLayout(item));
         }
         /// <summary>The layout of an item no behavior arranges: it may shrink to nothing.</summary>
-        public static LayoutTraits Empty(object item) { return new LayoutTraits(item, null, (sides, diagram) => new Size()); }
+        public static LayoutTraits Empty(object item) { return new LayoutTraits(item, null, (sides, diagram) => new Size(), () => { }); }
         public Size? GetMinResizingSize(Sides sides, IMeasuredDiagram diagram) { return getMinResizingSize(sides, diagram); }
     }
 }

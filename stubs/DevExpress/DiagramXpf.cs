@@ -20,9 +20,26 @@ namespace DevExpress.Diagram.Core {
     public interface IMouseButtonArgs : IMouseArgs {
         MouseButtonKind ChangedButton { get; }
     }
-    public sealed class DiagramCursor { }
+    /// <summary>The cursors a surface shows.</summary>
+    public sealed class DiagramCursors {
+        public static readonly DiagramCursors Default = new DiagramCursors();
+        public System.Windows.Input.Cursor Arrow { get { return System.Windows.Input.Cursors.Arrow; } }
+        public System.Windows.Input.Cursor HandDragPreview { get { return System.Windows.Input.Cursors.Hand; } }
+        public System.Windows.Input.Cursor SizeAll { get { return System.Windows.Input.Cursors.SizeAll; } }
+    }
+    /// <summary>The cursor of a gesture: where it started, what it hit there and which cursor it shows.</summary>
+    public sealed class DiagramCursor {
+        public DiagramCursor() : this(new Point(), _ => { }, x => x.Arrow) { }
+        public DiagramCursor(Point position, Action<object> hitInfo, Func<DiagramCursors, System.Windows.Input.Cursor> getCursor) { Position = position; HitInfo = hitInfo; GetCursor = getCursor; }
+        public Point Position { get; private set; }
+        public Action<object> HitInfo { get; private set; }
+        public Func<DiagramCursors, System.Windows.Input.Cursor> GetCursor { get; private set; }
+    }
     public sealed class InputResult {
-        public InputResult(InputState state) { State = state; }
+        public InputResult(InputState state) : this(state, null) { }
+        public InputResult(InputState state, Action action) { State = state; Action = action; }
+        /// <summary>What to run once the input is handled (a native drag), or null.</summary>
+        public Action Action { get; private set; }
         /// <summary>The state the input goes on in.</summary>
         public InputState State { get; private set; }
     }
@@ -30,14 +47,15 @@ namespace DevExpress.Diagram.Core {
     public sealed class IdleInputState : InputState { }
     public static class InputStateExtensions {
         public static InputResult AsHandled(this InputState state) { return new InputResult(state); }
+        public static InputResult AsHandled(this InputState state, Action action) { return new InputResult(state, action); }
     }
     public abstract class InputState {
         protected virtual InputResult MouseMove(IMouseArgs mouseArgs) { return null; }
         protected virtual InputState MouseUp(IMouseButtonArgs mouseArgs) { return this; }
     }
-    public delegate InputState MouseUpHandler(IMouseButtonArgs mouseArgs);
-    public delegate InputState StartNativeDragHandler(IMouseArgs mouseArgs);
-    public delegate InputState StartDragHandler(IMouseArgs mouseArgs);
+    public delegate void MouseUpHandler(IDiagramControl diagram, IMouseButtonArgs mouseArgs);
+    public delegate Action StartNativeDragHandler(IDiagramControl diagram, IMouseArgs mouseArgs, Point startPosition, MouseButtonKind button);
+    public delegate InputState StartDragHandler(IDiagramControl diagram, IMouseArgs mouseArgs, Point startPosition, MouseButtonKind button);
     public abstract class MouseActiveInputState : InputState {
         protected readonly IDiagramControl diagram;
         protected readonly MouseButtonKind button;
@@ -90,7 +108,7 @@ namespace DevExpress.Xpf.Diagram {
         protected override void ClearItems() { foreach(var item in this.Where(x => x.Owner == owner)) item.Owner = null; base.ClearItems(); }
     }
     /// <summary>A diagram element: a WPF control with a position, a size, an angle and nested items.</summary>
-    public class DiagramItem : System.Windows.Controls.Control, IDiagramItem {
+    public partial class DiagramItem : System.Windows.Controls.Control, IDiagramItem {
         DiagramItemController controller;
         public static readonly DependencyProperty TextDecorationsProperty = DependencyProperty.Register("TextDecorations", typeof(TextDecorationCollection), typeof(DiagramItem));
         public TextDecorationCollection TextDecorations {
@@ -111,7 +129,13 @@ namespace DevExpress.Xpf.Diagram {
             Items = new DiagramItemCollection(this);
         }
         public DiagramItemCollection Items { get; private set; }
-        public Point Position { get; set; }
+        Point position;
+        public Point Position {
+            get { return position; }
+            set { Point old = position; position = value; var handler = LocationChanged; if(old != value && handler != null) handler(this, new ChangeEventArgs(old, value)); }
+        }
+        /// <summary>Raised when the item's position changes.</summary>
+        public event EventHandler<ChangeEventArgs> LocationChanged;
         public new double Width { get; set; }
         public new double Height { get; set; }
         public double Angle { get; set; }
@@ -133,7 +157,7 @@ namespace DevExpress.Xpf.Diagram {
         public DiagramItem Owner { get; internal set; }
         internal DiagramControl diagram;
         IDiagramItem IDiagramItem.Owner { get { return Owner; } }
-        IEnumerable<IDiagramItem> IDiagramItem.NestedItems { get { return NestedItems; } }
+        IList<IDiagramItem> IDiagramItem.NestedItems { get { return new NestedItemList(NestedItems); } }
         protected internal virtual IList<DiagramItem> NestedItems { get { return Items; } }
         public DiagramItemController Controller { get { return controller ?? (controller = CreateController()); } }
         protected virtual DiagramItemController CreateController() { return new DiagramItemController(this); }
@@ -149,8 +173,9 @@ namespace DevExpress.Xpf.Diagram {
     /// <summary>The behaviour of one item on the surface: what it may do and which adorners it shows.</summary>
     public partial class DiagramItemController {
         public DiagramItemController(DiagramItem item) { Item = item; }
+        public DiagramItemController(IDiagramItem item) : this((DiagramItem)item) { }
         public DiagramItem Item { get; private set; }
-        protected DiagramControl Diagram { get { return null; } }
+        protected DiagramControl Diagram { get { return Item.GetDiagram(); } }
         internal virtual bool CanDeleteCore() { return Item.CanDelete; }
         internal virtual bool CanCopyCore() { return Item.CanCopy; }
         internal virtual void BeforeDelete(DevExpress.Utils.ITransaction transaction) { }
@@ -184,10 +209,13 @@ namespace DevExpress.Xpf.Diagram {
         protected internal virtual DevExpress.Diagram.Core.Native.IInputElement CreateInputElement(ItemInputElementKind kind) { return new DiagramItemInputElement(Item, kind); }
         protected internal virtual bool CanAddItem(IDiagramItem item) { return true; }
     }
-    public class DiagramRoot : DiagramItem, IDiagramRoot {
-        bool IDiagramContainerBase.IsSnapScope { get; set; }
-        AdjustBoundaryBehavior IDiagramContainerBase.AdjustBoundsBehavior { get; set; }
-        ContainerLayout IDiagramContainerBase.Layout { get; set; }
+    public class DiagramRoot : DiagramContainerBase, IDiagramRoot {
+        public DiagramRoot() { }
+        /// <summary>A root made for the surface: it sits on the surface from the start.</summary>
+        protected DiagramRoot(DiagramControl diagram) { this.diagram = diagram; }
+        /// <summary>The surface the root sits on.</summary>
+        protected internal DiagramControl diagramCore { get { return diagram; } }
+        DiagramControl IDiagramRoot.Diagram { get { return diagram; } }
         protected virtual DiagramRootController CreateRootController() { return new DiagramRootController(this); }
         protected override DiagramItemController CreateController() { return CreateRootController(); }
     }
@@ -195,26 +223,27 @@ namespace DevExpress.Xpf.Diagram {
         public DiagramRootController(IDiagramRoot item) : base((DiagramItem)item) { }
     }
     /// <summary>The design surface: holds the root item and the selection.</summary>
-    public class DiagramControl : System.Windows.Controls.Control, IDiagramControl {
+    public partial class DiagramControl : System.Windows.Controls.Control, IDiagramControl {
         readonly List<DiagramItem> selectedItems = new List<DiagramItem>();
         DiagramItem rootItem;
+        bool creatingRoot;
         public DiagramItem RootItem {
-            get { return rootItem; }
+            get { if(rootItem == null && !creatingRoot) { creatingRoot = true; try { RootItem = CreateRootItem(); } finally { creatingRoot = false; } } return rootItem; }
             set { if(rootItem != null) rootItem.diagram = null; rootItem = value; if(value != null) value.diagram = this; }
         }
         IDiagramItem IDiagramControl.RootItem { get { return RootItem; } }
-        public IReadOnlyList<DiagramItem> SelectedItems { get { return selectedItems.AsReadOnly(); } }
+        public ReadOnlyCollection<DiagramItem> SelectedItems { get { return selectedItems.AsReadOnly(); } }
         IEnumerable<IDiagramItem> IDiagramControl.SelectedItems { get { return selectedItems; } }
         public DiagramItem PrimarySelection { get { return selectedItems.FirstOrDefault(); } }
         IDiagramItem IDiagramControl.PrimarySelection { get { return PrimarySelection; } }
         /// <summary>The selection seen as one object whose properties are the selected items' common values.</summary>
         public SelectionModel<IDiagramItem> SelectionModel { get { return new SelectionModel<IDiagramItem>(selectedItems.Cast<IDiagramItem>()); } }
         public UndoManager UndoManager { get; } = new UndoManager();
-        public void SelectItem(IDiagramItem item) { selectedItems.Clear(); if(item is DiagramItem) selectedItems.Add((DiagramItem)item); }
+        public void SelectItem(IDiagramItem item) { selectedItems.Clear(); if(item is DiagramItem) selectedItems.Add((DiagramItem)item); OnSelectionChanged(new DiagramSelectionChangedEventArgs()); }
         /// <summary>Makes the item the only selected one (a new selection replaces the old one).</summary>
         public void SelectItem(IDiagramItem item, ModifySelectionMode mode) { SelectItem(item); }
-        public void SelectItems(IEnumerable<IDiagramItem> items) { selectedItems.Clear(); selectedItems.AddRange(items.OfType<DiagramItem>()); }
-        public void ClearSelection() { selectedItems.Clear(); }
+        public void SelectItems(IEnumerable<IDiagramItem> items) { selectedItems.Clear(); selectedItems.AddRange(items.OfType<DiagramItem>()); OnSelectionChanged(new DiagramSelectionChangedEventArgs()); }
+        public void ClearSelection() { selectedItems.Clear(); OnSelectionChanged(new DiagramSelectionChangedEventArgs()); }
         public IAdorner CreateAdorner(FrameworkElement element) { return new Adorner(element); }
         public IAdorner CreateBackgroundAdorner(FrameworkElement element) { return new Adorner(element); }
         public IAdorner CreateVRulerAdorner(FrameworkElement element) { return new Adorner(element); }
@@ -229,14 +258,14 @@ namespace DevExpress.Xpf.Diagram {
         DiagramController controller;
         public DiagramController Controller { get { return controller ?? (controller = CreateController()); } }
         protected virtual DiagramController CreateController() { return new DiagramController(this); }
-        public class AdornerFactory {
+        public partial class AdornerFactory {
             public AdornerFactory(DiagramControl diagram) { Diagram = diagram; }
             protected DiagramControl Diagram { get; private set; }
         }
     }
     /// <summary>A diagram control that draws its items through a render layer and keeps page paddings.</summary>
     /// <summary>The surface's state that its items and adorners read: drawing bounds, the clone serializer, item changes.</summary>
-    public class DiagramController {
+    public partial class DiagramController {
         public DiagramController(DiagramControl diagram) { Diagram = diagram; ItemPropertiesCache = new ItemPropertiesCache(); }
         /// <summary>The property lists already made for item types (the property grid's cache).</summary>
         public ItemPropertiesCache ItemPropertiesCache { get; private set; }
@@ -245,7 +274,7 @@ namespace DevExpress.Xpf.Diagram {
         public event Action<IDiagramItem, ItemChangedKind> ItemChangedEvent;
         public void ItemChanged(IDiagramItem item, ItemChangedKind kind) { var handler = ItemChangedEvent; if(handler != null) handler(item, kind); }
     }
-    public class DiagramControlWithRenderLayer : DiagramControl {
+    public partial class DiagramControlWithRenderLayer : DiagramControl {
         public static readonly DependencyProperty LeftPaddingProperty = DependencyProperty.Register("LeftPadding", typeof(double), typeof(DiagramControlWithRenderLayer), new PropertyMetadata(0d));
         public static readonly DependencyProperty RightPaddingProperty = DependencyProperty.Register("RightPadding", typeof(double), typeof(DiagramControlWithRenderLayer), new PropertyMetadata(0d));
         public double LeftPadding { get { return (double)GetValue(LeftPaddingProperty); } set { SetValue(LeftPaddingProperty, value); } }
@@ -259,7 +288,7 @@ namespace DevExpress.Xpf.Diagram {
         public Rect Bounds { get; set; }
     }
     public interface ISelectionPartAdorner { }
-    public class SelectionAdorner : System.Windows.Controls.Control {
+    public class SelectionAdorner : System.Windows.Controls.Control, ISelectionAdorner {
         public SelectionAdorner(DefaultSelectionLayerHandler selectionHandler, double? multipleSelectionMargin) {
             SelectionHandler = selectionHandler;
             MultipleSelectionMargin = multipleSelectionMargin;
@@ -270,7 +299,7 @@ namespace DevExpress.Xpf.Diagram {
         public bool CanRotate { get; private set; }
         internal virtual void UpdateCore(bool canResize, bool canRotate, DevExpress.Diagram.Core.ResizeMode[] modes) { CanResize = canResize; CanRotate = canRotate; }
     }
-    public class SelectionPartAdorner : System.Windows.Controls.Control {
+    public class SelectionPartAdorner : System.Windows.Controls.Control, ISelectionPartAdorner {
         public SelectionPartAdorner(IDiagramItem item, bool isPrimarySelection) { Item = item; IsPrimarySelection = isPrimarySelection; }
         public IDiagramItem Item { get; private set; }
         public bool IsPrimarySelection { get; private set; }
@@ -321,7 +350,7 @@ namespace DevExpress.Xpf.Diagram {
             Rect bounds = adorner.Bounds;
             return new Rect(bounds.X * zoom - offset.X, bounds.Y * zoom - offset.Y, bounds.Width * zoom, bounds.Height * zoom);
         }
-        public AdornerLayer(DiagramControl diagram) { this.diagram = diagram; }
+        public AdornerLayer(DiagramControl diagram) { this.diagram = diagram; if(diagram != null) diagram.adornerLayers.Add(this); }
         protected DiagramControl Diagram { get { return diagram; } }
         internal virtual void UpdateAdorner(Adorner adorner) { }
         internal virtual Rect GetBounds(Adorner adorner) { return GetBoundsDefault(adorner); }
@@ -335,17 +364,6 @@ namespace DevExpress.Xpf.Diagram {
     public sealed class ItemPropertiesCache {
         public void ClearItemProperties() { }
         public void ClearItemEditableProperties() { }
-    }
-    public class LayersHostController {
-        public LayersHostController(ILayersHost layersHost) { LayersHost = layersHost; }
-        protected ILayersHost LayersHost { get; private set; }
-        protected DiagramControl Diagram { get { return null; } }
-        protected virtual double ViewportScale { get { return 1; } }
-        protected virtual ThicknessInfo GetScrollMargin() { return new ThicknessInfo(); }
-        /// <summary>Maps diagram (logical) coordinates to the displayed ones: scaled by the viewport scale.</summary>
-        public System.Windows.Media.Transform CreateLogicToDisplayTransform() { return new System.Windows.Media.ScaleTransform(ViewportScale, ViewportScale); }
-        /// <summary>Brings the layers up to date after the viewport changed; the stand-in's layers draw nothing, so there is nothing to update.</summary>
-        public virtual void UpdateOnChangeViewport() { }
     }
     public class LayersHost : System.Windows.Controls.Grid, ILayersHost {
         LayersHostController controller;
@@ -402,5 +420,29 @@ namespace DevExpress.Xpf.Diagram {
             while(current != null && current.Owner != null) current = current.Owner;
             return current == null ? null : current.diagram;
         }
+    }
+}
+
+namespace DevExpress.Diagram.Core.Native {
+    /// <summary>Places the layers of a layers host: the scale and the offset they are shown at.</summary>
+    public class LayersHostController {
+        public LayersHostController(ILayersHost layersHost) { LayersHost = layersHost; }
+        protected ILayersHost LayersHost { get; private set; }
+        /// <summary>The diagram whose template holds the layers host.</summary>
+        protected DevExpress.Xpf.Diagram.DiagramControl Diagram { get { var element = LayersHost as FrameworkElement; return element == null ? null : element.TemplatedParent as DevExpress.Xpf.Diagram.DiagramControl; } }
+        /// <summary>Where the layers' origin is shown: at the host's origin.</summary>
+        protected virtual Point GetDisplayOffset() { return new Point(); }
+        protected virtual double ViewportScale { get { return 1; } }
+        protected virtual ThicknessInfo GetScrollMargin() { return new ThicknessInfo(); }
+        /// <summary>Maps diagram (logical) coordinates to the displayed ones: scaled by the viewport scale, then moved by the display offset.</summary>
+        public System.Windows.Media.Transform CreateLogicToDisplayTransform() {
+            var transform = new System.Windows.Media.TransformGroup();
+            transform.Children.Add(new System.Windows.Media.ScaleTransform(ViewportScale, ViewportScale));
+            Point offset = GetDisplayOffset();
+            transform.Children.Add(new System.Windows.Media.TranslateTransform(offset.X, offset.Y));
+            return transform;
+        }
+        /// <summary>Brings the layers up to date after the viewport changed; the stand-in's layers draw nothing, so there is nothing to update.</summary>
+        public virtual void UpdateOnChangeViewport() { }
     }
 }

@@ -26,9 +26,10 @@ namespace DevExpress.Xpf.Editors {
 
     public interface IBaseEdit {
         object EditValue { get; set; }
+        System.Windows.Data.BindingExpressionBase SetBinding(DependencyProperty dp, System.Windows.Data.BindingBase binding);
     }
 
-    public class BaseEdit : Control, IBaseEdit {
+    public partial class BaseEdit : Control, IBaseEdit {
         public static readonly DependencyProperty EditValueProperty = DependencyProperty.Register("EditValue", typeof(object), typeof(BaseEdit),
             new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((BaseEdit)d).OnEditValueChanged(e.OldValue, e.NewValue)));
         public static readonly DependencyProperty IsReadOnlyProperty = DependencyProperty.Register("IsReadOnly", typeof(bool), typeof(BaseEdit));
@@ -53,6 +54,7 @@ namespace DevExpress.Xpf.Editors {
         protected virtual void OnEditCoreAssigned() { }
         public event EditValueChangedEventHandler EditValueChanged;
         void OnEditValueChanged(object oldValue, object newValue) {
+            DoValidate();
             EditStrategyCore.EditValueChanged(oldValue, newValue);
             EditStrategyCore.RaiseValueChangedEvents(oldValue, newValue);
             EditValueChanged?.Invoke(this, new EditValueChangedEventArgs(oldValue, newValue));
@@ -73,7 +75,7 @@ namespace DevExpress.Xpf.Editors {
         public bool IsTextEditable { get { return (bool)GetValue(IsTextEditableProperty); } set { SetValue(IsTextEditableProperty, value); } }
     }
 
-    public class PopupBaseEdit : ButtonEdit {
+    public partial class PopupBaseEdit : ButtonEdit {
         public static readonly DependencyProperty IsPopupOpenProperty = DependencyProperty.Register("IsPopupOpen", typeof(bool), typeof(PopupBaseEdit));
         public static readonly DependencyProperty ShowSizeGripProperty = DependencyProperty.Register("ShowSizeGrip", typeof(bool), typeof(PopupBaseEdit));
         public static readonly DependencyProperty PopupFooterButtonsProperty = DependencyProperty.Register("PopupFooterButtons", typeof(PopupFooterButtons), typeof(PopupBaseEdit));
@@ -142,10 +144,7 @@ namespace DevExpress.Xpf.Editors {
         protected virtual void UpdateColorFromThumbs() { }
     }
 
-    // A dialog that edits UITypeEditorValue.Value; Content carries what the editor works on.
-    public interface ICustomDialogService {
-        bool ShowDialog(string title, object viewModel);
-    }
+    // ICustomDialogService (a dialog that edits UITypeEditorValue.Value) stands in DevExpress.Xpf.Core: R4XpfCore.cs.
     public class UITypeEditorValue {
         public UITypeEditorValue(object content, object value) { Content = content; Value = value; OriginalValue = value; }
         public object Content { get; private set; }
@@ -193,7 +192,7 @@ namespace DevExpress.Xpf.Editors {
         public virtual void EditValueChanged(object oldValue, object newValue) { }
         public virtual void RaiseValueChangedEvents(object oldValue, object newValue) { }
         public virtual void OnLoaded() { }
-        protected virtual void UpdateDisplayText() { }
+        public virtual void UpdateDisplayText() { }
     }
     public class EditorValueContainer {
         readonly EditStrategyBase owner;
@@ -227,7 +226,7 @@ namespace DevExpress.Xpf.Editors {
 }
 namespace DevExpress.Xpf.Editors.Settings {
     // The editor a grid column uses for its cells.
-    public class BaseEditSettings : DependencyObject { }
+    public partial class BaseEditSettings : DependencyObject { }
     public class DateEditSettings : BaseEditSettings { }
     public class PopupColorEditSettings : BaseEditSettings { }
 }
@@ -277,6 +276,8 @@ namespace DevExpress.Xpf.Grid {
         public object Header { get; set; }
         public DevExpress.Data.UnboundColumnType UnboundType { get; set; }
         public DevExpress.Xpf.Editors.Settings.BaseEditSettings EditSettings { get; set; }
+        /// <summary>True for a column whose values the grid asks for (not read from the rows).</summary>
+        public bool IsUnbound { get { return UnboundType != DevExpress.Data.UnboundColumnType.Bound; } }
     }
     public class GridColumn : ColumnBase { }
     // Asks for (IsGetData) or hands over the value of an unbound column in one data row.
@@ -302,7 +303,7 @@ namespace DevExpress.Xpf.Grid {
     }
     public delegate void SelectedItemChangedEventHandler(object sender, SelectedItemChangedEventArgs e);
 
-    public abstract class DataControlBase : Control {
+    public abstract partial class DataControlBase : Control {
         public const int NewItemRowHandle = int.MinValue;
         public static readonly DependencyProperty SelectedItemProperty = DependencyProperty.Register("SelectedItem", typeof(object), typeof(DataControlBase),
             new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault,
@@ -345,12 +346,14 @@ namespace DevExpress.Xpf.Grid {
         public event GridSelectionChangedEventHandler SelectionChanged;
         public event EventHandler<CustomColumnDisplayTextEventArgs> CustomColumnDisplayText;
         public GridColumnCollection Columns { get; } = new GridColumnCollection();
+        /// <summary>The controller of the grid's data (focus, updates).</summary>
+        public DevExpress.Data.BaseGridController DataController { get; } = new DevExpress.Data.BaseGridController();
     }
 
     // The cells of a grid row, and the expand button of a tree-list node.
     public class CellsControl : Panel { }
     public class TreeListNodeExpandButton : ToggleButton { }
-    public abstract class DataViewBase : Control {
+    public abstract partial class DataViewBase : Control {
         // The handle of the row an element belongs to (set on row elements, inherited by their parts).
         public static readonly DependencyProperty RowHandleProperty = DependencyProperty.RegisterAttached("RowHandle", typeof(RowHandle), typeof(DataViewBase),
             new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.Inherits));
@@ -390,7 +393,7 @@ namespace DevExpress.Xpf.Grid {
     public delegate void InvalidRowExceptionEventHandler(object sender, InvalidRowExceptionEventArgs e);
     public delegate void RowEventHandler(object sender, RowEventArgs e);
 
-    public class TableView : DataViewBase {
+    public partial class TableView : DataViewBase {
         public GridColumnCollection Columns { get { return (DataControl as GridControl)?.Columns ?? columns; } }
         readonly GridColumnCollection columns = new GridColumnCollection();
         public event GridRowValidationEventHandler ValidateRow;
@@ -424,7 +427,7 @@ namespace DevExpress.Xpf.Grid {
     public delegate void TreeListNodeEventHandler(object sender, TreeListNodeEventArgs e);
     public delegate void TreeListNodeChangedEventHandler(object sender, TreeListNodeChangedEventArgs e);
 
-    public class TreeListView : DataViewBase {
+    public partial class TreeListView : DataViewBase {
         public ObservableCollection<TreeListNode> Nodes { get; } = new ObservableCollection<TreeListNode>();
         public event TreeListNodeChangedEventHandler NodeChanged;
         public event TreeListNodeEventHandler NodeCheckStateChanged;
@@ -475,9 +478,9 @@ namespace DevExpress.Xpf.Bars {
     public class BarPopupExpandable : BarPopupBase { }
     // The bar items (and links) of a menu.
     public class CommonBarItemCollection : ObservableCollection<object> { }
-    public class PopupMenu : BarPopupBase {
+    public class PopupMenu : BarPopupBase, ILinksHolder {
         public CommonBarItemCollection Items { get; } = new CommonBarItemCollection();
-        public ObservableCollection<object> ItemLinks { get; } = new ObservableCollection<object>();
+        public ObservableCollection<BarItemLink> ItemLinks { get; } = new ObservableCollection<BarItemLink>();
         public void ShowPopup(UIElement placementTarget) { PlacementTarget = placementTarget; IsOpen = true; }
     }
     public class GalleryItemControl : Control { }
@@ -493,6 +496,7 @@ namespace DevExpress.Xpf.Bars {
     // An item of a gallery: a caption and glyph the user can check or click.
     public class GalleryItem : FrameworkContentElement {
         public static readonly DependencyProperty CommandProperty = DependencyProperty.Register("Command", typeof(System.Windows.Input.ICommand), typeof(GalleryItem));
+        public object CommandParameter { get; set; }
         public static readonly DependencyProperty IsCheckedProperty = DependencyProperty.Register("IsChecked", typeof(bool), typeof(GalleryItem));
         public System.Windows.Input.ICommand Command { get { return (System.Windows.Input.ICommand)GetValue(CommandProperty); } set { SetValue(CommandProperty, value); } }
         public bool IsChecked { get { return (bool)GetValue(IsCheckedProperty); } set { SetValue(IsCheckedProperty, value); } }
@@ -523,6 +527,8 @@ namespace DevExpress.Xpf.Bars {
         public bool IsItemCaptionVisible { get; set; }
         public DevExpress.Utils.DefaultBoolean IsGroupCaptionVisible { get; set; }
         public int ColCount { get; set; }
+        public bool ItemAutoWidth { get; set; }
+        public HorizontalAlignment ItemContentHorizontalAlignment { get; set; }
         public HorizontalAlignment ItemCaptionHorizontalAlignment { get; set; }
     }
     public static class BarManager {
@@ -536,19 +542,23 @@ namespace DevExpress.Xpf.Bars {
         public bool IsOpen { get { return (bool)GetValue(IsOpenProperty); } set { SetValue(IsOpenProperty, value); } }
         public void ClosePopup() { IsOpen = false; }
     }
-    public class BarItem : FrameworkContentElement {
+    public class BarItem : FrameworkContentElement, IBarManagerControllerAction {
         public static readonly DependencyProperty IsVisibleProperty = DependencyProperty.Register("IsVisible", typeof(bool), typeof(BarItem),
             new PropertyMetadata(true, (d, e) => ((BarItem)d).OnIsVisibleChanged((bool)e.OldValue, (bool)e.NewValue)));
         public static readonly DependencyProperty ContentProperty = DependencyProperty.Register("Content", typeof(object), typeof(BarItem));
         public bool IsVisible { get { return (bool)GetValue(IsVisibleProperty); } set { SetValue(IsVisibleProperty, value); } }
         public object Content { get { return GetValue(ContentProperty); } set { SetValue(ContentProperty, value); } }
         public System.Windows.Input.ICommand Command { get; set; }
+        public System.Windows.Media.ImageSource Glyph { get; set; }
+        public System.Windows.Media.ImageSource LargeGlyph { get; set; }
         public RibbonItemStyles RibbonStyle { get; set; }
         protected virtual void OnIsVisibleChanged(bool oldValue, bool newValue) { }
     }
     [Flags]
     public enum RibbonItemStyles { Default = 0, Large = 1, SmallWithText = 2, SmallWithoutText = 4, All = Large | SmallWithText | SmallWithoutText }
     public class BarEditItem : BarItem {
+        /// <summary>The settings the item's editor is made from.</summary>
+        public DevExpress.Xpf.Editors.Settings.BaseEditSettings EditSettings { get; set; }
         public static readonly DependencyProperty EditValueProperty = DependencyProperty.Register("EditValue", typeof(object), typeof(BarEditItem));
         public object EditValue { get { return GetValue(EditValueProperty); } set { SetValue(EditValueProperty, value); } }
     }
@@ -623,12 +633,15 @@ namespace DevExpress.Xpf.PropertyGrid {
     public enum CategoriesShowMode { Hidden, Visible }
     public enum PropertyGridSortMode { Ascending, Custom }
     // A row of a property grid: a property (or a category) with its value and child rows.
-    public class RowData {
-        public object Value { get; set; }
+    public class RowData : DevExpress.Xpf.Editors.EditableDataObject {
         public Type Type { get; set; }
         public string Header { get; set; }
         public bool IsCategory { get; set; }
         public IList<RowData> Children { get; } = new List<RowData>();
+        /// <summary>The row this row is a child of; null for a top row.</summary>
+        public RowData Parent { get; set; }
+        /// <summary>The top row of this row's branch.</summary>
+        public RowData Root { get { var row = this; while(row.Parent != null) row = row.Parent; return row; } }
     }
     public class PropertyGridSortingEventArgs : EventArgs {
         public PropertyGridSortingEventArgs(IEnumerable<RowData> sourceCollection) { SourceCollection = sourceCollection; ResultCollection = sourceCollection; }
@@ -639,6 +652,8 @@ namespace DevExpress.Xpf.PropertyGrid {
         public CustomExpandEventArgs(RowData row, bool isExpanded) { Row = row; IsExpanded = isExpanded; }
         public RowData Row { get; private set; }
         public bool IsExpanded { get; set; }
+        /// <summary>True while the grid builds its rows for the first time.</summary>
+        public bool IsInitializing { get; set; }
     }
     public class PropertyGridView : Control {
         public ScrollViewer ScrollViewer { get; protected set; }

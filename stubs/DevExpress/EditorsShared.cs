@@ -279,6 +279,8 @@ namespace DevExpress.Mvvm.UI {
             if(ClosingCommand != null && ClosingCommand.CanExecute(e)) ClosingCommand.Execute(e);
         }
         public void Close() { (window ?? Window.GetWindow(AssociatedObject))?.Close(); }
+        /// <summary>The window the element is shown in.</summary>
+        public Window ActualWindow { get { return window ?? (AssociatedObject == null ? null : Window.GetWindow(AssociatedObject)); } }
     }
 }
 

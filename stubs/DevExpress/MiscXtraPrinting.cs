@@ -38,7 +38,7 @@ namespace DevExpress.XtraPrinting {
         }
     }
     // Paddings of a control in units of the given dpi; Undefined marks a padding that is not set.
-    public struct PaddingInfo : IEquatable<PaddingInfo> {
+    public partial struct PaddingInfo : IEquatable<PaddingInfo> {
         public static readonly PaddingInfo Undefined = new PaddingInfo(-1, -1, -1, -1, 0f);
         public PaddingInfo(int left, int right, int top, int bottom, float dpi) : this() {
             Left = left;

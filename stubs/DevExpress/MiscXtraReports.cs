@@ -18,7 +18,7 @@ namespace DevExpress.XtraReports.UI {
     }
     public enum XRColumnSortOrder { None, Ascending, Descending }
     // A field a group or detail band groups or sorts its rows by.
-    public class GroupField {
+    public partial class GroupField {
         public GroupField() : this(string.Empty) { }
         public GroupField(string fieldName) : this(fieldName, XRColumnSortOrder.Ascending) { }
         public GroupField(string fieldName, XRColumnSortOrder sortOrder) {
@@ -28,7 +28,9 @@ namespace DevExpress.XtraReports.UI {
         public string FieldName { get; set; }
         public XRColumnSortOrder SortOrder { get; set; }
     }
-    public partial class GroupFieldCollection : System.Collections.Generic.List<GroupField> { }
+    public partial class GroupFieldCollection : System.Collections.ObjectModel.Collection<GroupField> {
+        public void AddRange(System.Collections.Generic.IEnumerable<GroupField> fields) { foreach(var f in fields) Add(f); }
+    }
     public partial class XRControl {
         // Tab order: controls higher up come first, and of controls at the same height the one further left.
         public int CompareTabOrder(XRControl other) {
@@ -118,7 +120,7 @@ namespace DevExpress {
 
 namespace DevExpress.DataAccess {
     // The base of the data sources a report can bind to.
-    public abstract class DataComponentBase : Component { }
+    public abstract class DataComponentBase : DevExpress.Utils.ServiceContainerComponent { }
 }
 
 namespace DevExpress.XtraReports.Security {

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
 
 namespace DevExpress.Utils {
     public static class Guard {
@@ -62,7 +63,19 @@ namespace DevExpress.Utils.IoC {
     public class IntegrityContainer {
         readonly Dictionary<Type, Func<object>> registrations = new Dictionary<Type, Func<object>>();
         public void RegisterInstance<T>(T instance) { registrations[typeof(T)] = () => instance; }
-        public void RegisterType<TService, TImpl>() where TImpl : TService, new() { registrations[typeof(TService)] = () => new TImpl(); }
+        // The implementation is made through its widest constructor, each argument resolved from the registrations.
+        public void RegisterType<TService, TImpl>() where TImpl : TService {
+            registrations[typeof(TService)] = () => {
+                var ctor = typeof(TImpl).GetConstructors().OrderByDescending(c => c.GetParameters().Length).First();
+                return ctor.Invoke(ctor.GetParameters().Select(p => Resolve(p.ParameterType)).ToArray());
+            };
+        }
+        object Resolve(Type type) {
+            Func<object> f;
+            if(!registrations.TryGetValue(type, out f))
+                throw new InvalidOperationException(string.Format("{0} is not registered.", type));
+            return f();
+        }
         public T Resolve<T>() {
             Func<object> f;
             if(!registrations.TryGetValue(typeof(T), out f))

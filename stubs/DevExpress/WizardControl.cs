@@ -24,7 +24,7 @@ namespace DevExpress.Data.WizardFramework {
 }
 
 namespace DevExpress.Entity.ProjectModel {
-    public interface ISolutionTypesProvider { }
+    public partial interface ISolutionTypesProvider { }
 }
 
 namespace DevExpress.DataAccess.Excel {
@@ -62,8 +62,12 @@ namespace DevExpress.DataAccess.Wizard.Native.Selection {
 
 namespace DevExpress.DataAccess.Wizard.Services {
     public interface IParameterService {
-        IEnumerable<DevExpress.XtraReports.Parameters.Parameter> Parameters { get; }
-        void AddParameter(DevExpress.XtraReports.Parameters.Parameter parameter);
+        bool CanCreateParameters { get; }
+        string AddParameterString { get; }
+        string CreateParameterString { get; }
+        DevExpress.Data.IParameter CreateParameter(Type type);
+        IEnumerable<DevExpress.Data.IParameter> Parameters { get; }
+        void AddParameter(DevExpress.Data.IParameter parameter);
     }
     // The default connection storage: the connections saved during this run of the program.
     public class ConnectionStorageService : IConnectionStorageService {
@@ -101,7 +105,7 @@ namespace DevExpress.DataAccess.Wizard.Services.Implementation.Native {
 }
 
 namespace DevExpress.DataAccess.UI.Wizard {
-    public class SqlWizardSettings {
+    public partial class SqlWizardSettings {
         public bool EnableCustomSql { get; set; }
         public bool MultiQueryWizard { get; set; }
         public bool LegacyMasterDetailEditor { get; set; }
@@ -137,8 +141,12 @@ namespace DevExpress.Xpf.DataAccess.DataSourceWizard.Native {
     }
     // A parameter service with no parameters, for wizards run outside a report.
     public class FakeParameterService : IParameterService {
-        public IEnumerable<DevExpress.XtraReports.Parameters.Parameter> Parameters { get { return new DevExpress.XtraReports.Parameters.Parameter[0]; } }
-        public void AddParameter(DevExpress.XtraReports.Parameters.Parameter parameter) { throw new NotSupportedException("Parameters can't be added here."); }
+        public bool CanCreateParameters { get { return false; } }
+        public string AddParameterString { get { return null; } }
+        public string CreateParameterString { get { return null; } }
+        public DevExpress.Data.IParameter CreateParameter(Type type) { throw new NotSupportedException("Parameters can't be created here."); }
+        public IEnumerable<DevExpress.Data.IParameter> Parameters { get { return new DevExpress.Data.IParameter[0]; } }
+        public void AddParameter(DevExpress.Data.IParameter parameter) { throw new NotSupportedException("Parameters can't be added here."); }
     }
     public static class DataSourceWizardClientHelper {
         public static ISolutionTypesProvider GetSolutionTypesProvider() { return null; }

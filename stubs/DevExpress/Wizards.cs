@@ -87,8 +87,9 @@ namespace DevExpress.DataAccess.Wizard.Services {
 
 namespace DevExpress.XtraReports.Wizards {
     public class XRDataComponentCreator : DevExpress.DataAccess.Wizard.DataComponentCreator { }
-    public static class XRDataSourceType {
-        public static readonly DevExpress.DataAccess.Wizard.Model.DataSourceType NoData = new DevExpress.DataAccess.Wizard.Model.DataSourceType("NoData");
+    public class XRDataSourceType : DevExpress.DataAccess.Wizard.Model.DataSourceType {
+        public XRDataSourceType(string name) : base(name) { }
+        public static readonly XRDataSourceType NoData = new XRDataSourceType("NoData");
     }
     public enum TemplateValueType { Percentage, Fixed }
     public enum TemplateValueRange { Item, Total }
@@ -224,7 +225,7 @@ namespace DevExpress.XtraReports.Wizards.Labels {
 }
 
 namespace DevExpress.XtraReports.Wizards.ColorSchemes {
-    public class ColorScheme {
+    public partial class ColorScheme {
         public string Name { get; set; }
         public string DisplayName { get; set; }
     }

@@ -27,6 +27,7 @@ namespace DevExpress.XtraReports.Wizards {
 
 namespace DevExpress.Xpf.DataAccess.DataSourceWizard {
     public interface IDataSourceWizardCustomizationService {
+        void CustomizeDataSourceWizard(DataSourceWizardCustomizationModel customization, ViewModelSourceIntegrityContainer container);
         bool TryCreateDataSource(IDataSourceModel model, out object dataSource, out string dataMember);
     }
     // A service registration: the service type and how its instance is had.
@@ -84,8 +85,11 @@ namespace DevExpress.Mvvm {
         MessageResult Show(string messageBoxText, string caption, MessageButton button, MessageIcon icon, MessageResult defaultResult);
     }
     public static class MessageBoxServiceExtensions {
-        public static MessageResult ShowMessage(this IMessageBoxService service, string messageBoxText, string caption, MessageButton button, MessageIcon icon) {
+        public static MessageResult ShowMessage(this IMessageBoxService service, string messageBoxText, string caption, MessageButton button = MessageButton.OK, MessageIcon icon = MessageIcon.None) {
             return service.Show(messageBoxText, caption, button, icon, MessageResult.None);
+        }
+        public static MessageResult ShowMessage(this IMessageBoxService service, string messageBoxText, string caption, MessageButton button, MessageIcon icon, MessageResult defaultResult) {
+            return service.Show(messageBoxText, caption, button, icon, defaultResult);
         }
     }
 }

@@ -16,7 +16,7 @@ using DevExpress.XtraPrinting;
 using DevExpress.XtraReports.Parameters;
 
 namespace DevExpress.XtraReports.UI {
-    public class XRControlCollection : Collection<XRControl> {
+    public class XRControlCollection : XRControlCollectionBase {
         readonly XRControl owner;
         public XRControlCollection(XRControl owner) { this.owner = owner; }
         protected override void InsertItem(int index, XRControl item) {
@@ -105,7 +105,7 @@ namespace DevExpress.XtraReports.UI {
             }
         }
     }
-    public class XRSubreport : XRControl {
+    public partial class XRSubreport : XRControl {
         public string ReportSourceUrl { get; set; }
         public XtraReport ReportSource { get; set; }
     }
@@ -161,7 +161,7 @@ namespace DevExpress.XtraReports.UI {
         public object ImageType { get; set; }
         public string IndicatorsPaletteName { get; set; }
         public object Padding { get; set; }
-        public object PaletteBaseColorNumber { get; set; }
+        public int PaletteBaseColorNumber { get { return Chart.PaletteBaseColorNumber; } set { Chart.PaletteBaseColorNumber = value; } }
         public string PaletteName { get; set; }
         public object PivotGridDataSourceOptions { get; set; }
         public object Scripts { get; set; }
@@ -184,14 +184,18 @@ namespace DevExpress.XtraReports.UI {
         internal int LevelInternal { get { return Level; } set { Level = value; } }
     }
     // The bands of a report: its controls that are bands.
-    public class BandCollection : IEnumerable<Band> {
+    public partial class BandCollection : IEnumerable<Band> {
         readonly XRControl owner;
         internal BandCollection(XRControl owner) { this.owner = owner; }
         public int Count { get { return this.Count(); } }
         public Band this[int index] { get { return this.ElementAt(index); } }
         public Band this[BandKind kind] { get { return this.FirstOrDefault(b => b.BandKind == kind); } }
         public Band GetBandByType(Type type) { return this.FirstOrDefault(b => type.IsInstanceOfType(b)); }
-        public void Add(Band band) { owner.Controls.Add(band); }
+        // Adds the band; gives its position among the bands in printing order.
+        public int Add(Band band) {
+            owner.Controls.Add(band);
+            return this.OrderBy(b => b.GetWeightingFactor()).ToList().IndexOf(band);
+        }
         public void Remove(Band band) { owner.Controls.Remove(band); }
         public bool Contains(Band band) { return owner.Controls.Contains(band); }
         public IEnumerator<Band> GetEnumerator() { return owner.Controls.OfType<Band>().GetEnumerator(); }
@@ -203,12 +207,12 @@ namespace DevExpress.XtraReports.UI {
     public class ReportFooterBand : Band { public override BandKind BandKind { get { return BandKind.ReportFooter; } } }
     public class PageHeaderBand : Band { public override BandKind BandKind { get { return BandKind.PageHeader; } } }
     public class PageFooterBand : Band { public override BandKind BandKind { get { return BandKind.PageFooter; } } }
-    public abstract class GroupBand : Band { }
-    public class GroupHeaderBand : GroupBand {
-        public object DrillDownControl { get; set; } public override BandKind BandKind { get { return BandKind.GroupHeader; } } }
-    public class GroupFooterBand : GroupBand { public override BandKind BandKind { get { return BandKind.GroupFooter; } } }
+    public abstract partial class GroupBand : Band { }
+    public partial class GroupHeaderBand : GroupBand, IDrillDownNode {
+        public XRControl DrillDownControl { get; set; } public override BandKind BandKind { get { return BandKind.GroupHeader; } } }
+    public partial class GroupFooterBand : GroupBand { public override BandKind BandKind { get { return BandKind.GroupFooter; } } }
     public partial class DetailBand : Band {
-        public object DrillDownControl { get; set; } public override BandKind BandKind { get { return BandKind.Detail; } } }
+        public XRControl DrillDownControl { get; set; } public override BandKind BandKind { get { return BandKind.Detail; } } }
     public class SubBand : Band { public override BandKind BandKind { get { return BandKind.SubBand; } } }
     public abstract class VerticalBand : Band { }
     public class VerticalHeaderBand : VerticalBand { public override BandKind BandKind { get { return BandKind.VerticalHeader; } } }
@@ -221,25 +225,27 @@ namespace DevExpress.XtraReports.UI {
         public object DataSource { get; set; }
         public string DataMember { get; set; }
         public BandCollection Bands { get { return new BandCollection(this); } }
-        public IEnumerable<Band> AllBands {
+        // The bands of the report and of its detail reports, depth first.
+        public IList<Band> AllBands {
             get {
+                var all = new List<Band>();
                 foreach(var band in Bands) {
-                    yield return band;
+                    all.Add(band);
                     var detail = band as XtraReportBase;
                     if(detail != null)
-                        foreach(var inner in detail.AllBands)
-                            yield return inner;
+                        all.AddRange(detail.AllBands);
                 }
+                return all;
             }
         }
     }
-    public class DetailReportBand : XtraReportBase { public override BandKind BandKind { get { return BandKind.DetailReport; } } }
+    public partial class DetailReportBand : XtraReportBase { public override BandKind BandKind { get { return BandKind.DetailReport; } } }
     public class XRControlStyleSheet : Collection<XRControlStyle> { }
     public class FormattingRuleSheet : Collection<FormattingRule> { }
     public partial class XRControlStyle : Component {
         public string Name { get; set; }
     }
-    public class FormattingRule : Component {
+    public partial class FormattingRule : Component {
         public object Formatting { get; set; }
         public string Name { get; set; }
         public string Condition { get; set; }
@@ -406,19 +412,22 @@ namespace DevExpress.XtraReports.Native {
     using DevExpress.XtraReports.UI;
     public static class ReportHelper {
         // The data source the report's bound controls read: the report's own.
-        public static object GetEffectiveDataSource(XtraReport report) { return report.DataSource; }
+        public static object GetEffectiveDataSource(XtraReportBase report) { return report.DataSource; }
     }
 }
 
 namespace DevExpress.XtraReports.Native.Data {
-    public class XRDataContext : IDisposable {
-        public XRDataContext(object owner, bool suppressListFilling) { }
-        public void Dispose() { }
+    public partial class XRDataContext : DevExpress.Data.Browsing.DataContext {
+        public XRDataContext(object owner, bool suppressListFilling) : base(suppressListFilling) { }
     }
     public class DataContextUtils {
-        readonly XRDataContext context;
-        public DataContextUtils(XRDataContext context) { this.context = context; }
-        // The public properties of the rows the data source gives under dataMember.
+        readonly DevExpress.Data.Browsing.DataContext context;
+        public DataContextUtils(DevExpress.Data.Browsing.DataContext context) { this.context = context; }
+        // The public properties of the rows the data source gives under dataMember, those the filter keeps.
+        public PropertyDescriptor[] GetDisplayedProperties(object dataSource, string dataMember, Func<PropertyDescriptor, bool> filter) {
+            var all = GetDisplayedProperties(dataSource, dataMember, (object)null);
+            return filter == null ? all : all.Where(filter).ToArray();
+        }
         public PropertyDescriptor[] GetDisplayedProperties(object dataSource, string dataMember, object filter) {
             var list = dataSource as IList;
             var source = dataSource as IListSource;
@@ -514,6 +523,7 @@ namespace DevExpress.XtraReports.Parameters {
 namespace DevExpress.XtraPrinting {
     public static partial class GraphicsUnitConverter {
         public static float Convert(float value, float fromDpi, float toDpi) { return value * toDpi / fromDpi; }
+        public static int Convert(int value, float fromDpi, float toDpi) { return (int)Math.Round(value * toDpi / fromDpi); }
     }
     public static class GraphicsUnitExtensions {
         public static float ToDpi(this System.Drawing.GraphicsUnit unit) {
@@ -532,7 +542,7 @@ namespace DevExpress.XtraPrinting {
         public bool Handled { get; set; }
     }
     public delegate void ExceptionEventHandler(object sender, ExceptionEventArgs args);
-    public class PrintingSystemBase {
+    public partial class PrintingSystemBase {
         public List<object> Pages { get; } = new List<object>();
         public event ExceptionEventHandler CreateDocumentException;
         internal void OnCreateDocumentException(ExceptionEventArgs e) { CreateDocumentException?.Invoke(this, e); }

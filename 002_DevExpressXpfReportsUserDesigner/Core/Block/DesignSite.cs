@@ -53,6 +53,8 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native.ReportExtensions {
                 NameOwner.Do(x => x(value));
             }
         }
+        /// <summary>The component's name in the report (the site's Name).</summary>
+        public string ControlName { get { return Name; } }
         public object GetService(Type serviceType) {
             return designerHost.GetService(serviceType);
         }

@@ -19,7 +19,13 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native {
             this.unfreeze = unfreeze;
         }
         SeriesCollection Series { get { return chart.Series; } }
+        /// <summary>Set while a chart property rebuilds the series items itself: changes then pass without freezing the diagram.</summary>
+        public bool IsBlocked { get; set; }
         void Change(Action action) {
+            if(IsBlocked) {
+                action();
+                return;
+            }
             freeze();
             try {
                 action();

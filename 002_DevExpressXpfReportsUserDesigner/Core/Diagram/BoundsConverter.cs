@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Drawing.Printing;
 using System.Windows;
 using DevExpress.Diagram.Core;
+using DevExpress.Utils;
 
 namespace DevExpress.Xpf.Reports.UserDesigner.Native {
     /// <summary>

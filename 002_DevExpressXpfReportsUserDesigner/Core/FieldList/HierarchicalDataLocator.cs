@@ -10,14 +10,16 @@ using DevExpress.Xpf.Reports.UserDesigner.Native.ReportExtensions;
 using DevExpress.XtraReports.Native.Parameters;
 
 namespace DevExpress.Xpf.Reports.UserDesigner.FieldList {
-    // Gives the values of the nodes from the root down to the node that holds a value.
+    // Gives the values of the nodes from the root down to the node that holds a value (the path a lookup
+    // editor's HierarchicalPathProvider gives, as EffectiveDataSourceHierarchicalPathProviderBehavior does).
     public interface IHierarchicalPathProvider {
-        IEnumerable<object> GetPath(object value);
+        DevExpress.Xpf.Editors.HierarchicalPath GetItemPath(object value);
     }
 
     // BindingData(source, "Orders.Lines.Total") lies under (source, ""), (source, "Orders") and (source, "Orders.Lines").
     // A parameter's member is its name alone, so it lies right under its data source's root.
     public class BindingDataHierarchicalPathProvider : IHierarchicalPathProvider {
+        public DevExpress.Xpf.Editors.HierarchicalPath GetItemPath(object value) { return new DevExpress.Xpf.Editors.HierarchicalPath(GetPath(value)); }
         public IEnumerable<object> GetPath(object value) {
             var data = value as BindingData;
             if(data == null)
@@ -59,7 +61,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.FieldList {
                 return FindInTree(items, value);
             IEnumerable level = items;
             object found = null;
-            foreach(object step in pathProvider.GetPath(value)) {
+            foreach(object step in pathProvider.GetItemPath(value).Values) {
                 found = FindAtLevel(level, step);
                 if(found == null)
                     return null;

@@ -25,7 +25,6 @@ using DevExpress.Xpf.Reports.UserDesigner.Native.ReportExtensions;
 using DevExpress.Xpf.Reports.UserDesigner.Services;
 using DevExpress.Xpf.Reports.UserDesigner.XRDiagram;
 using DevExpress.Xpf.Reports.UserDesigner.XRDiagram.Native;
-using DevExpress.Xpf.Reports.UserDesigner.XRDiagram.Utils;
 using DevExpress.XtraCharts;
 using DevExpress.XtraReports.UI;
 

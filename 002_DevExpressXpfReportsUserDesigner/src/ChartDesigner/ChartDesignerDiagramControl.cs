@@ -3,6 +3,7 @@ using System.Linq;
 using System.Windows;
 using DevExpress.Diagram.Core;
 using DevExpress.Internal;
+using DevExpress.Mvvm.Native;
 using DevExpress.Mvvm.UI.Native;
 using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Diagram;
@@ -19,7 +20,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.ChartDesigner {
             DependencyPropertyRegistrator<ChartDesignerDiagramControl>.New().OverrideDefaultStyleKey();
         }
         internal override IAdornerFactory CreateAdornerFactory() {
-            return new DevExpress.Xpf.Reports.UserDesigner.ChartDesigner.Native.ChartDesignerAdornerFactory(this);
+            return new DevExpress.Xpf.Reports.UserDesigner.ChartDesignerAdornerFactory(this);
         }
         protected override DevExpress.Xpf.Reports.UserDesigner.Native.DiagramControlEx.DiagramControllerEx CreateControllerEx() {
             return new ChartDesignerDiagramController(this);

@@ -1,4 +1,5 @@
 namespace DevExpress.Xpf.Reports.UserDesigner.Converter {
+	using DevExpress.Xpf.Reports.UserDesigner.ChartDesigner.Native;
 	using System;
 	using System.Globalization;
 	using System.Windows.Data;

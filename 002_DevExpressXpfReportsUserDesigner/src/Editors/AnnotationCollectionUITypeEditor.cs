@@ -1,3 +1,4 @@
+using DevExpress.Xpf.Diagram.Native;
 using System;
 using System.Linq;
 using System.Linq.Expressions;

@@ -3,7 +3,6 @@ using DevExpress.Diagram.Core.Native;
 using DevExpress.Mvvm;
 using DevExpress.Mvvm.DataAnnotations;
 using DevExpress.Xpf.Reports.UserDesigner.XRDiagram;
-using DevExpress.Xpf.Reports.UserDesigner.XtraReportsUI;
 using DevExpress.XtraReports.UI;
 
 namespace DevExpress.Xpf.Reports.UserDesigner.Editors {

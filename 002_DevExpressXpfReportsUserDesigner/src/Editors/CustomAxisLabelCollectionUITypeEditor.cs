@@ -1,3 +1,4 @@
+using DevExpress.Xpf.Diagram.Native;
 using DevExpress.Mvvm.UI.Native;
 using DevExpress.XtraCharts;
 

@@ -1,3 +1,4 @@
+using DevExpress.Xpf.Reports.UserDesigner.Native.ReportExtensions;
 using System.Windows;
 using DevExpress.Data.Native;
 using DevExpress.Mvvm;
@@ -15,7 +16,6 @@ using DevExpress.Data.Native.Linq;
 using System.ComponentModel;
 using DevExpress.Services.Implementation;
 using DevExpress.Xpf.Reports.UserDesigner.Native;
-using DevExpress.Xpf.Reports.UserDesigner.WizardControls;
 using DevExpress.Xpf.DataAccess.Native;
 using System.Drawing;
 using DevExpress.Utils;

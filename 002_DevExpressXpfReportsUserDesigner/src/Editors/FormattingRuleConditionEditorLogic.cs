@@ -34,7 +34,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Editors {
 
             // A rule without an owner or report passes null calculated fields and null parameters
             // to the validator.
-            XtraReport report = formattingRule.Owner?.Report;
+            XtraReport report = formattingRule.Owner?.Report as XtraReport;
 
             IEnumerable<ICalculatedField> calculatedFields = report?.CalculatedFields;
             IEnumerable<IParameter> parameterCollection = report?.Parameters;

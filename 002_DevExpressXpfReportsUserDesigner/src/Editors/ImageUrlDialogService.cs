@@ -1,3 +1,4 @@
+using DevExpress.Xpf.Reports.UserDesigner.SmartTags;
 using System.Linq;
 using System.Text;
 using System.Drawing.Imaging;

@@ -1,3 +1,4 @@
+using DevExpress.Xpf.Diagram.Native;
 using System;
 using System.Collections.ObjectModel;
 using System.IO;

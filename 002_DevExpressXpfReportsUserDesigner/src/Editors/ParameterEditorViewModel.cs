@@ -13,7 +13,7 @@ using DevExpress.XtraReports.Parameters;
 using DevExpress.Xpf.Reports.UserDesigner.Native.ReportExtensions;
 using DevExpress.Xpf.Reports.UserDesigner.Native;
 using DevExpress.Xpf.Reports.UserDesigner.Native.PropertyConverters;
-using DevExpress.Xpf.Reports.UserDesigner.Native.ReportExtensions.DesignSite;
+using static DevExpress.Xpf.Reports.UserDesigner.Native.ReportExtensions.DesignSite;
 using DevExpress.Xpf.Reports.UserDesigner.Editors.Native;
 using System.Collections.Generic;
 namespace DevExpress.Xpf.Reports.UserDesigner.Editors {

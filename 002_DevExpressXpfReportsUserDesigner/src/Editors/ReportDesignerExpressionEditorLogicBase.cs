@@ -1,3 +1,4 @@
+using DevExpress.Xpf.Reports.UserDesigner.FieldList;
 using DevExpress.Data;
 using DevExpress.Data.ExpressionEditor;
 using DevExpress.Utils;

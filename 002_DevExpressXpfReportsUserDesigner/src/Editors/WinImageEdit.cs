@@ -1,3 +1,4 @@
+using DevExpress.Xpf.Reports.UserDesigner.SmartTags;
 using System;
 using System.ComponentModel;
 using System.Drawing;

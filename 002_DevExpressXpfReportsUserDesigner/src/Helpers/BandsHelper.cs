@@ -186,7 +186,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Helpers {
                 return level + (direction == BandReorderDirection.Up ? -1 : 1);
             throw new NotSupportedException();
         }
-        internal static IEnumerable<BandDiagramItem> GetLeveledBands(XtraReportDiagramItem rootReportItem, Func<BandDiagramItem, bool> bandsEvaluator) {
+        internal static IEnumerable<BandDiagramItem> GetLeveledBands(this XtraReportDiagramItem rootReportItem, Func<BandDiagramItem, bool> bandsEvaluator) {
             // The root report itself is excluded, and only group and detail-report bands that
             // match the predicate are returned.
             var items = rootReportItem.GetSelfAndChildren().Except(rootReportItem.Yield()).OfType<BandDiagramItem>();

@@ -1,4 +1,5 @@
 namespace DevExpress.Xpf.Reports.UserDesigner.Native {
+    using DevExpress.XtraReports;
     using System;
     using System.Linq;
     using System.Windows.Data;

@@ -1,3 +1,4 @@
+using ResizeMode = DevExpress.Diagram.Core.ResizeMode;
 using System;
 using System.Linq;
 using System.Text;

@@ -36,7 +36,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native {
 			);
 		}
 
-		public static void CreateSeries(XRDiagramControl diagram, ViewType viewType) {
+		public static void CreateSeries(this XRDiagramControl diagram, ViewType viewType) {
 			GuardHelper.ArgumentNotNull(diagram, "diagram");
 			var rootItem = diagram.RootItem;
 			var selectedItems = rootItem.Diagram.SelectedItems;
@@ -64,10 +64,10 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native {
 			diagram.SelectItem(newSeries, ModifySelectionMode.New);
 		}
 
-		public static bool CanCreateSeries(XRDiagramControl diagram) {
+		public static bool CanCreateSeries(this XRDiagramControl diagram) {
 			return CanEditElements(diagram);
 		}
-		public static bool CanEditElements(XRDiagramControl diagram) {
+		public static bool CanEditElements(this XRDiagramControl diagram) {
 			GuardHelper.ArgumentNotNull(diagram, "diagram");
 			var items = diagram.SelectedItems;
 			if(items.Count != 1)
@@ -75,7 +75,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native {
 			var selectedItem = items.Single();
 			return selectedItem is XRChartDiagramItem || selectedItem is XRChartElementDiagramItem;
 		}
-		public static void RemoveSeries(XRDiagramControl diagram, ChartSeriesDiagramItem selectedSeries) {
+		public static void RemoveSeries(this XRDiagramControl diagram, ChartSeriesDiagramItem selectedSeries) {
 			GuardHelper.ArgumentNotNull(diagram, "diagram");
 			GuardHelper.ArgumentNotNull(selectedSeries, "selectedSeries");
 			var chartItem = XRChartElementHelper.GetChartDiagramItem(selectedSeries);
@@ -112,7 +112,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native {
 			editor.Commit();
 			diagram.SelectItem(chartItem, ModifySelectionMode.New);
 		}
-		public static bool CanRemoveChartElement<T>(XRDiagramControl diagram) where T : XRChartElementDiagramItem {
+		public static bool CanRemoveChartElement<T>(this XRDiagramControl diagram) where T : XRChartElementDiagramItem {
 			GuardHelper.ArgumentNotNull(diagram, "diagram");
 			var items = diagram.SelectedItems;
 			if(items.Count != 1)
@@ -122,13 +122,13 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native {
 		}
 
 
-		public static void CreateChartImageAnnotation(XRDiagramControl control) {
+		public static void CreateChartImageAnnotation(this XRDiagramControl control) {
 			CreateChartAnnotation(control, new ImageAnnotation());
 		}
-		public static void CreateChartTextAnnotation(XRDiagramControl control) {
+		public static void CreateChartTextAnnotation(this XRDiagramControl control) {
 			CreateChartAnnotation(control, new TextAnnotation());
 		}
-		public static bool CanCreateChartAnnotation(XRDiagramControl control) {
+		public static bool CanCreateChartAnnotation(this XRDiagramControl control) {
 			return CanEditElements(control);
 		}
 		/// <summary>
@@ -165,7 +165,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native {
 			diagram.SelectItem(item, ModifySelectionMode.New);
 		}
 
-		public static void RemoveChartAnnotation(XRDiagramControl diagram, AnnotationDiagramItem annotationItem) {
+		public static void RemoveChartAnnotation(this XRDiagramControl diagram, AnnotationDiagramItem annotationItem) {
 			GuardHelper.ArgumentNotNull(diagram, "diagram");
 			GuardHelper.ArgumentNotNull(annotationItem, "annotationItem");
 			var chartItem = XRChartElementHelper.GetChartDiagramItem(annotationItem);
@@ -198,7 +198,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native {
 		/// other chart element falls back to the chart. Both outputs are null when no chart is
 		/// found.
 		/// </summary>
-		internal static void EnsureAnnotatedComponent(XRDiagramControl diagram, DiagramItem selectedItem, out DiagramItem annotatedItem, out CollectionModel<IDiagramItem, IList<DiagramItem>, DiagramItem> collectionModel) {
+		internal static void EnsureAnnotatedComponent(this XRDiagramControl diagram, DiagramItem selectedItem, out DiagramItem annotatedItem, out CollectionModel<IDiagramItem, IList<DiagramItem>, DiagramItem> collectionModel) {
 			var chartItem = XRChartElementHelper.GetChartDiagramItem(selectedItem);
 
 			if(selectedItem is ChartXYDiagramDiagramItem) {

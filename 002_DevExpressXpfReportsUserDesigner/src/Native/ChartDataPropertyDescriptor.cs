@@ -1,6 +1,7 @@
 using System.ComponentModel;
 using System.Linq;
 using DevExpress.Diagram.Core.Native;
+using DevExpress.Diagram.Core.Native.ProxyPropertyDescriptor;
 using DevExpress.Mvvm.Native;
 using DevExpress.Xpf.Reports;
 using DevExpress.Xpf.Reports.UserDesigner;

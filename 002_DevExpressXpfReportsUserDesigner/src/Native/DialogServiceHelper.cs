@@ -17,7 +17,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native {
 		/// <summary>
 		/// Returns MessageResult.None when the template yields no dialog service.
 		/// </summary>
-		public static MessageResult DoWithDialogServiceWithResult(XtraReportDiagramItem reportModel, DataTemplate dialogTemplate, object viewModel, string title = null, MessageButton buttons = MessageButton.OKCancel) {
+		public static MessageResult DoWithDialogServiceWithResult(this XtraReportDiagramItem reportModel, DataTemplate dialogTemplate, object viewModel, string title = null, MessageButton buttons = MessageButton.OKCancel) {
 			MessageResult result = MessageResult.None;
 			IDialogService dialogService = TemplateHelper.LoadFromTemplate<IDialogService>(dialogTemplate);
 			if(dialogService == null) return result;
@@ -37,7 +37,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native {
 		/// With generateDialogCommands true, OK and Cancel commands are built; otherwise the
 		/// service falls back to its default buttons.
 		/// </summary>
-		public static void DoWithDialogService(XtraReportDiagramItem reportModel, DataTemplate dialogTemplate, object viewModel, bool generateDialogCommands = true, string title = null) {
+		public static void DoWithDialogService(this XtraReportDiagramItem reportModel, DataTemplate dialogTemplate, object viewModel, bool generateDialogCommands = true, string title = null, bool closeButtonVisible = false) {
 			if(dialogTemplate == null) return;
 			IDialogService dialogService = TemplateHelper.LoadFromTemplate<IDialogService>(dialogTemplate);
 			FrameworkElement owner = GetServiceOwner(reportModel) ?? reportModel;

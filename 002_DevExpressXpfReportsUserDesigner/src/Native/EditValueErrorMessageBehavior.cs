@@ -13,7 +13,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native {
     /// Shows a message box when writing an editor's value back to its source throws, then restores
     /// the editor from the source.
     /// </summary>
-    public class EditValueErrorMessageBehavior : Behavior<Editors.BaseEdit> {
+    public class EditValueErrorMessageBehavior : Behavior<DevExpress.Xpf.Editors.BaseEdit> {
         public static readonly DependencyProperty DesignerUIProperty;
 
         public IReportDesignerUI DesignerUI {
@@ -37,7 +37,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native {
         }
 
         void AssociatedObject_Initialized(object sender, EventArgs e) {
-            SetExceptionFilter((Editors.BaseEdit)sender);
+            SetExceptionFilter((DevExpress.Xpf.Editors.BaseEdit)sender);
         }
 
         protected override void OnDetaching() {
@@ -45,8 +45,8 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native {
             base.OnDetaching();
         }
 
-        private void SetExceptionFilter(Editors.BaseEdit editor) {
-            BindingExpression bindingExpression = editor.GetBindingExpression(Editors.BaseEdit.EditValueProperty);
+        private void SetExceptionFilter(DevExpress.Xpf.Editors.BaseEdit editor) {
+            BindingExpression bindingExpression = editor.GetBindingExpression(DevExpress.Xpf.Editors.BaseEdit.EditValueProperty);
             // Updating the source right after attaching reports any error the current value
             // already raises.
             new UpdateSourceExceptionFilter(this).Attach(bindingExpression.ParentBinding);

@@ -63,7 +63,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native {
 		public object Convert(object[] values, Type targetType, object parameter, System.Globalization.CultureInfo culture) {
 			// A null result means no tooltip; only the 3D diagram mode supplies one.
 			if(values.Any(x => x == null || x == DependencyProperty.UnsetValue)) return null;
-			ChartToolTip toolTipPosition = ((XRChartDiagramItem)values[0]).GetShowToolTips();
+			ChartToolTip toolTipPosition = ChartToolTipPropertiesExtensions.GetShowToolTips((XRChartDiagramItem)values[0]);
 			switch(toolTipPosition) {
 				case ChartToolTip.Diagram3D: return Diagram3DToolTip;
 				default: return null;

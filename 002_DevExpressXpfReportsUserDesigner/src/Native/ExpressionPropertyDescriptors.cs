@@ -41,11 +41,13 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native {
 		public bool IsRootProperty { get; private set; }
 		public Type ResultType { get; private set; }
 		public bool HasChildren { get; private set; }
+		public bool HasNoChidrenProperties { get; private set; }
 		/// <summary>
 		/// Defaults describe a non-root leaf whose result type is left unspecified.
 		/// </summary>
-		public ExpressionPropertyAttribute(bool isRootProperty = false, bool hasChildren = false, Type resultType = null) {
+		public ExpressionPropertyAttribute(bool isRootProperty = false, bool hasChildren = false, Type resultType = null, bool hasNoChidrenProperties = false) {
 			IsRootProperty = isRootProperty;
+			HasNoChidrenProperties = hasNoChidrenProperties;
 			HasChildren = hasChildren;
 			ResultType = resultType;
 		}

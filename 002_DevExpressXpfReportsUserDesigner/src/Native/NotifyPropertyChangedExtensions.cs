@@ -1,3 +1,4 @@
+using ExpressionHelper = DevExpress.Mvvm.Native.ExpressionHelper;
 using System;
 using System.Linq.Expressions;
 using DevExpress.Internal;

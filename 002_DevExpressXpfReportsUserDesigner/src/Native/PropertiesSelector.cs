@@ -109,7 +109,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native {
     /// itself as its own container, provides no services, and vetoes component changes; the
     /// container members throw if used.
     /// </summary>
-    sealed class CustomContext : System.ComponentModel.ITypeDescriptorContext {
+    sealed class CustomContext : System.ComponentModel.ITypeDescriptorContext, IContainer {
         readonly object instance;
         readonly PropertyDescriptor descriptor;
 

@@ -2,9 +2,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using DevExpress.Mvvm.Native;
-using DevExpress.Xpf.ReportDesigner.Native.Native;
 using DevExpress.Xpf.Reports.UserDesigner.Localization;
-using DevExpress.Xpf.Reports.UserDesigner.XRControl;
 namespace DevExpress.Xpf.Reports.UserDesigner.Native {
 	public class ReportDesignerDocumentSelector : ReportDesignerDocumentSelectorBase<DependencyObject> {
 	}

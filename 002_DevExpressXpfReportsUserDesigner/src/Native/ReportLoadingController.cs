@@ -1,3 +1,4 @@
+using DevExpress.XtraReports.Localization;
 using System.IO;
 using DevExpress.Mvvm;
 using DevExpress.Utils;

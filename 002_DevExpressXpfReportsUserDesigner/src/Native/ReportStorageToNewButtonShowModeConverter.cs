@@ -2,6 +2,7 @@ using System;
 using System.Windows.Data;
 using System.Windows.Markup;
 using DevExpress.Internal;
+using DevExpress.Mvvm.Native;
 using DevExpress.Xpf.Core;
 
 namespace DevExpress.Xpf.Reports.UserDesigner.Native

@@ -79,7 +79,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native {
         /// </summary>
         public override void OnApplyTemplate() {
             base.OnApplyTemplate();
-            var grid = (Grid)GetTemplateChild("PART_MarginsGrid");
+            var grid = (System.Windows.Controls.Grid)GetTemplateChild("PART_MarginsGrid");
             var columnDefinitions = grid.ColumnDefinitions;
             leftColumn = columnDefinitions.First();
             rightColumn = columnDefinitions.Last();

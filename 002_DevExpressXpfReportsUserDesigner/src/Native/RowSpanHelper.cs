@@ -19,6 +19,21 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native {
 
 		}
 
+		// The report cells a row-spanning cell covers in the rows below it, found by the same scan as the diagram items'.
+		internal static IEnumerable<XRTableCell> GetMergedCells(XRTableCell mainCell) {
+			var rows = mainCell.Row.Table.Rows;
+			for(int i = mainCell.Row.Index + 1; i < System.Math.Min(mainCell.Row.Index + mainCell.RowSpan, rows.Count); i++) {
+				foreach(XRTableCell cell in rows[i].Cells) {
+					if(CellOverlapped(mainCell.LeftF, mainCell.RightF, cell.LeftF, cell.RightF))
+						yield break;
+					if(FloatsComparer.Default.FirstEqualsSecond(mainCell.LeftF, cell.LeftF) && FloatsComparer.Default.FirstEqualsSecond(mainCell.RightF, cell.RightF)) {
+						if(cell.RowSpan > 1 || cell.HasChildren)
+							yield break;
+						yield return cell;
+					}
+				}
+			}
+		}
 		private static IEnumerable<XRTableCellDiagramItem> GetMergedCells(XRTableCellDiagramItem mainCell, XRDiagramControl diagram) {
 			XRTable table = mainCell.XRObject.Row.Table;
 			List<XRTableCellDiagramItem> result = new List<XRTableCellDiagramItem>();

@@ -1,3 +1,4 @@
+using DevExpress.Xpf.Reports.UserDesigner.FieldList;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,3 +1,4 @@
+using DevExpress.XtraReports.Localization;
 using System;
 using System.Drawing;
 using System.Text;

@@ -1,3 +1,4 @@
+using DevExpress.Xpf.Editors;
 using System.Linq.Expressions;
 using System.Windows;
 using DevExpress.Diagram.Core.Native;

@@ -1,5 +1,6 @@
 namespace DevExpress.Xpf.Reports.UserDesigner.Native {
-	using System.Linq.Expressions;
+	using DevExpress.Xpf.Editors;
+using System.Linq.Expressions;
 	using System.Windows;
 	using DevExpress.Diagram.Core.Native;
 	using DevExpress.Xpf.Reports.UserDesigner.Editors;

@@ -8,6 +8,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native {
 	using DevExpress.XtraReports.Parameters;
 	using DevExpress.XtraReports.UI;
 	using DevExpress.XtraReports.UI.PivotGrid;
+	using Parameter = DevExpress.XtraReports.Parameters.Parameter;
 
 	/// <summary>
 	/// Supplies the design-surface item creators for reports, report controls and components,

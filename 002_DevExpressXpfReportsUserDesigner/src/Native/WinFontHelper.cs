@@ -70,7 +70,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native {
 		/// <summary>
 		/// Keeps only the horizontal part; the justify values and anything unlisted become Justify.
 		/// </summary>
-		public static System.Windows.TextAlignment ConvertToTextAlignment(DevExpress.XtraPrinting.TextAlignment alignment) {
+		public static System.Windows.TextAlignment ConvertToTextAlignment(this DevExpress.XtraPrinting.TextAlignment alignment) {
 			switch (alignment) {
 				case DevExpress.XtraPrinting.TextAlignment.TopCenter: return System.Windows.TextAlignment.Center;
 				case DevExpress.XtraPrinting.TextAlignment.MiddleCenter: return System.Windows.TextAlignment.Center;
@@ -87,7 +87,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native {
 		/// <summary>
 		/// Keeps only the vertical part; top values and anything unlisted become Top.
 		/// </summary>
-		public static System.Windows.VerticalAlignment ConvertToVerticalAlignment(DevExpress.XtraPrinting.TextAlignment alignment) {
+		public static System.Windows.VerticalAlignment ConvertToVerticalAlignment(this DevExpress.XtraPrinting.TextAlignment alignment) {
 			switch (alignment) {
 				case DevExpress.XtraPrinting.TextAlignment.MiddleCenter: return System.Windows.VerticalAlignment.Center;
 				case DevExpress.XtraPrinting.TextAlignment.MiddleRight: return System.Windows.VerticalAlignment.Center;
@@ -100,28 +100,28 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native {
 			}
 			return System.Windows.VerticalAlignment.Top;
 		}
-		public static System.Windows.Media.Brush ColorToBrush(Color color)
+		public static System.Windows.Media.Brush ColorToBrush(this Color color)
 		{
 			// Alpha is carried over, so transparent colours stay transparent.
 			return new SolidColorBrush(System.Windows.Media.Color.FromArgb(color.A, color.R, color.G, color.B));
 		}
-		public static System.Windows.Media.Color ColorToColor(Color color)
+		public static System.Windows.Media.Color ColorToColor(this Color color)
 		{
 			return System.Windows.Media.Color.FromArgb(color.A, color.R, color.G, color.B);
 		}
-		public static System.Windows.FontWeight FontToFontWeight(Font font)
+		public static System.Windows.FontWeight FontToFontWeight(this Font font)
 		{
 			if((font.Style & FontStyle.Bold) == 0)
 				return FontWeights.Regular;
 			return FontWeights.Bold;
 		}
-		public static System.Windows.FontStyle FontToFontStyle(Font font)
+		public static System.Windows.FontStyle FontToFontStyle(this Font font)
 		{
 			if ((font.Style & FontStyle.Italic) == 0)
 				return FontStyles.Normal;
 			return FontStyles.Italic;
 		}
-		public static System.Windows.TextDecorationCollection FontToTextDecorations(Font font)
+		public static System.Windows.TextDecorationCollection FontToTextDecorations(this Font font)
 		{
 			bool underline = (font.Style & FontStyle.Underline) != 0;
 			bool strikeout = (font.Style & FontStyle.Strikeout) != 0;
@@ -136,7 +136,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native {
 			// Returns null when there is no underline or strikeout.
 			return null;
 		}
-		public static System.Windows.Media.FontFamily FontToFontFamily(Font font)
+		public static System.Windows.Media.FontFamily FontToFontFamily(this Font font)
 		{
 			// Only the family name is carried over; size and style are converted separately.
 			return new System.Windows.Media.FontFamily(font.FontFamily.Name);

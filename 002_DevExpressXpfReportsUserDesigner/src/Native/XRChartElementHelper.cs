@@ -12,7 +12,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native {
     using DevExpress.XtraReports.Serialization;
     using DevExpress.XtraReports.UI;
     static class XRChartElementHelper {
-        internal static DiagramItem GetAnnotationDiagramItemOwner(AnnotationDiagramItem annotationDiagramItem) {
+        internal static DiagramItem GetAnnotationDiagramItemOwner(this AnnotationDiagramItem annotationDiagramItem) {
             var chartDiagramItem = annotationDiagramItem.Chart;
             var annotationOwner = GetAnnotationOwner(annotationDiagramItem.XRObject);
             // Annotations anchored to the chart belong to the chart item itself; the others get a
@@ -33,7 +33,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native {
         /// <summary>
         /// Walks up the parent chain to the nearest chart item, or returns null at the top.
         /// </summary>
-        internal static XRChartDiagramItem GetChartDiagramItem(IDiagramItem diagramItem) { return diagramItem == null ? null : (diagramItem as XRChartDiagramItem) ?? GetChartDiagramItem(diagramItem.ParentItem()); }
+        internal static XRChartDiagramItem GetChartDiagramItem(this IDiagramItem diagramItem) { return diagramItem == null ? null : (diagramItem as XRChartDiagramItem) ?? GetChartDiagramItem(diagramItem.ParentItem()); }
         /// <summary>
         /// Clones a chart by XML round trip, then copies the chart settings with Assign, so the
         /// clone has no parent. The source chart is left with fake design mode enabled.

@@ -5,6 +5,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native {
     using DevExpress.Mvvm.Native;
     using DevExpress.XtraPrinting.Native;
     using DevExpress.XtraReports.UI;
+    using ContentAlignment = DevExpress.XtraReports.UI.ContentAlignment;
     static class XRControlLayoutHelper {
         internal static float CalculateAverageValue(float[] values) {
             // An empty array averages to 0 rather than dividing by zero.

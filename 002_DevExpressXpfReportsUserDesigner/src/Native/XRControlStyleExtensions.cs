@@ -6,6 +6,7 @@ using DevExpress.Xpf.Diagram;
 using DevExpress.Xpf.Reports.UserDesigner.Native.ReportExtensions;
 using DevExpress.Xpf.Reports.UserDesigner.XRDiagram;
 using DevExpress.XtraReports.UI;
+using DevExpress.XtraPrinting;
 using System.Collections.Generic;
 using System.Linq;
 

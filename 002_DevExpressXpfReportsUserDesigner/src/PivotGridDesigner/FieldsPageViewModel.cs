@@ -14,7 +14,7 @@ using DevExpress.Mvvm.Native;
 using DevExpress.Xpf.Reports.UserDesigner.PivotGridDesigner.Native;
 using DevExpress.XtraPivotGrid;
 using DevExpress.Xpf.Diagram.Native;
-using DevExpress.Xpf.Reports.UserDesigner.Native.ReportExtensions.DesignSite;
+using static DevExpress.Xpf.Reports.UserDesigner.Native.ReportExtensions.DesignSite;
 using System.Windows.Media;
 using DevExpress.Xpf.Core.Native;
 using DevExpress.Xpf.Editors;

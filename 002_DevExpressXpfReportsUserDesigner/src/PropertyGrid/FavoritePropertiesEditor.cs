@@ -177,11 +177,11 @@ namespace DevExpress.Xpf.Reports.UserDesigner.PropertyGrid {
         /// </summary>
         void CollectComponents() {
             components.Clear();
-            ReportExtensions.IReportDesignerHost host = ReportModel.DesignerHost;
+            DevExpress.Xpf.Reports.UserDesigner.Native.ReportExtensions.IReportDesignerHost host = ReportModel.DesignerHost;
             foreach(IComponent comp in host.Container.Components) {
                 // The report itself maps to ReportModel; other components are looked up through
                 // the factory.
-                IXRDiagramItem model = comp is XtraReport ? ReportModel : ReportModel.Factory.GetModel(comp);
+                IXRDiagramItem model = comp is XtraReport ? (IXRDiagramItem)ReportModel : ReportModel.Factory.GetModel(comp);
                 Type componentType = GetComponentType(comp);
                 if(componentType != null)
                     components[componentType] = model;

@@ -40,7 +40,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.XRDiagram {
         /// is missing.
         /// </summary>
         internal BandControlsContainerDiagramItem BandControlsContainer { get { return Items.FirstOrDefault() as BandControlsContainerDiagramItem; } }
-        ICollectionWithStorage IMappedContainer.Collection { get { return Components; } }
+        ICollectionWithStorage IMappedContainer.Collection { get { return (ICollectionWithStorage)Components; } }
         IMappedList IMappedContainer.MappedList { get { return (IMappedList)InnerElements; } }
         public int Level {
             get { return (int)GetValue(LevelProperty); }

@@ -50,7 +50,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.XRDiagram {
             // The band itself is measured when it has no controls container. SingleOrDefault
             // throws if it has more than one.
             var controlsContainer = Item.NestedItems.SingleOrDefault(x => x is BandControlsContainerDiagramItem) ?? Item;
-            var minHeight = reportItem.Return(x => Native.BoundsConverter.ToFloat(controlsContainer.Controller.Layout.GetMinResizingSize(Sides.Bottom, new DesiredDiagram(x.Diagram)).GetValueOrDefault().Height, XRDiagramItemBase.GetDpi(Item)), () => 0f);
+            var minHeight = reportItem.Return(x => BoundsConverter.ToFloat(controlsContainer.Controller.Layout.GetMinResizingSize(Sides.Bottom, new DesiredDiagram(x.Diagram)).GetValueOrDefault().Height, XRDiagramItemBase.GetDpi(Item)), () => 0f);
             var newHeight = Math.Max(minHeight, BandHeightF);
             // The margin side takes the rounded height (47.6 becomes 48). The other three sides
             // are copied.

@@ -100,7 +100,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.XRDiagram.Layout {
 	/// report units to screen units with a fixed dpi captured when the binding is made.
 	/// </summary>
 	public static class DpiBinder {
-		public static void BindFloat<T>(LayoutProperties<T> item, DependencyProperty layoutProperty, DependencyProperty xrProperty, float dpi) where T : Diagram.DiagramItem {
+		public static void BindFloat<T>(this LayoutProperties<T> item, DependencyProperty layoutProperty, DependencyProperty xrProperty, float dpi) where T : Diagram.DiagramItem {
 			// Source is the item itself, so the layout property and the xrProperty live on the
 			// same object; the converter runs in both directions.
 			BindingOperations.SetBinding(item, layoutProperty, new Binding() {
@@ -126,7 +126,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.XRDiagram.Layout {
 				Converter = new MarginsToThicknessWithDpiConverter(dpi)
 			});
 		}
-		public static void BindPoint<T>(LayoutProperties<T> item, DependencyProperty layoutProperty, DependencyProperty xrProperty, float dpi) where T : Diagram.DiagramItem {
+		public static void BindPoint<T>(this LayoutProperties<T> item, DependencyProperty layoutProperty, DependencyProperty xrProperty, float dpi) where T : Diagram.DiagramItem {
 			BindingOperations.SetBinding(item, layoutProperty, new Binding() {
 				Path = new PropertyPath(xrProperty),
 				Source = item,
@@ -134,7 +134,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.XRDiagram.Layout {
 				Converter = new PointFloatToPointWithDpiConverter(dpi)
 			});
 		}
-		public static void BindSize<T>(LayoutProperties<T> item, DependencyProperty layoutProperty, DependencyProperty xrProperty, float dpi) where T : Diagram.DiagramItem {
+		public static void BindSize<T>(this LayoutProperties<T> item, DependencyProperty layoutProperty, DependencyProperty xrProperty, float dpi) where T : Diagram.DiagramItem {
 			BindingOperations.SetBinding(item, layoutProperty, new Binding() {
 				Path = new PropertyPath(xrProperty),
 				Source = item,

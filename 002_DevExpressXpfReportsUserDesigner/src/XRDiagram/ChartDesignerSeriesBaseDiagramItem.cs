@@ -6,6 +6,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.XRDiagram {
 	using DevExpress.Diagram.Core.Native;
 	using DevExpress.Mvvm.Native;
 	using DevExpress.Utils;
+	using DevExpress.Xpf.Reports.UserDesigner.ChartDesigner.Native;
 	using DevExpress.Xpf.Reports.UserDesigner.Native;
 	using DevExpress.Xpf.Reports.UserDesigner.XRDiagram;
 	using DevExpress.Xpf.Reports.UserDesigner.XRDiagram.CustomXRControls;

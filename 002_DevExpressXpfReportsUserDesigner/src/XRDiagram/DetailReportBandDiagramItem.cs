@@ -79,7 +79,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.XRDiagram {
             return base.GetEditableProperties()
                 .InjectProperty(XRDiagramItemProperties.LevelProperty, ExpressionHelper.GetPropertyName<DetailReportBand, int>(x => x.Level))
                 .InjectProperty(new PropertyDescriptorWrapper(DependencyPropertyDescriptor.FromProperty(DataSourceProperty, typeof(DetailReportBandDiagramItem))), null)
-                .InjectProperty(ConvertablePropertyDescriptor.Create(DataMemberProperty, new PropertyConverters.DataMemberPropertyConverter()), null);
+                .InjectProperty(ConvertablePropertyDescriptor.Create(DataMemberProperty, new UserDesigner.Native.PropertyConverters.DataMemberPropertyConverter()), null);
         }
         protected internal override IEnumerable<PropertyDescriptor> InjectBandProperties(IEnumerable<PropertyDescriptor> baseProperties) {
             return baseProperties.InjectProperty(this, x => x.DetailCountAtDesignTime);

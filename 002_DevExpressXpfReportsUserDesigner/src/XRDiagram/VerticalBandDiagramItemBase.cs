@@ -83,7 +83,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.XRDiagram {
 			protected override bool NeedToCreateHeaderAdorner() { return false; }
 			protected override bool NeedToCreateMarginsAdorner() { return false; }
 			protected VerticalBandDiagramItemBase Item {
-				get { return (VerticalBandDiagramItemBase)Controller.Item; }
+				get { return (VerticalBandDiagramItemBase)base.Item; }
 			}
 			protected override void UpdateLayout() {
 				// Keeps the top-left position and takes only the size from the layout properties.

@@ -234,7 +234,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.XRDiagram {
 		}
 
 		public VerticalBandsContainerDiagramItem() {
-			Layout = ContainerLayout.Columns;
+			((IDiagramContainerBase)this).Layout = ContainerLayout.Columns;
 		}
 
 		public override void OnApplyTemplate() {

@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using DevExpress.Charts.Native;
 using DevExpress.Diagram.Core;
 using DevExpress.Diagram.Core.Native;
+using DevExpress.Diagram.Core.Native.ProxyPropertyDescriptor;
 using DevExpress.Diagram.Core.Native.Localization;
 using DevExpress.Mvvm;
 using DevExpress.Mvvm.Native;
@@ -289,14 +290,14 @@ namespace DevExpress.Xpf.Reports.UserDesigner.XRDiagram {
 		private void UpdateToolTip(Point p) {
 			var focusedChartElement = ChartNavigationHelper.GetFocusedAnnotationChartElementByPoint(p, XRObject.Chart);
 			if(focusedChartElement != null && (ModifierKeysHelper.GetKeyboardModifiers() & System.Windows.Input.ModifierKeys.Control) == 0) {
-				this.SetShowToolTips(ChartToolTip.Annotation);
+				ChartToolTipPropertiesExtensions.SetShowToolTips(this, ChartToolTip.Annotation);
 				annotationToolTip.IsOpen = true;
 			} else {
 #pragma warning disable 436
 				if(XRObject.Chart.Diagram is Diagram3D) {
-					this.SetShowToolTips(ChartToolTip.Diagram3D);
+					ChartToolTipPropertiesExtensions.SetShowToolTips(this, ChartToolTip.Diagram3D);
 				} else {
-					this.SetShowToolTips(ChartToolTip.None);
+					ChartToolTipPropertiesExtensions.SetShowToolTips(this, ChartToolTip.None);
 				}
 #pragma warning restore 436
 				annotationToolTip.IsOpen = false;

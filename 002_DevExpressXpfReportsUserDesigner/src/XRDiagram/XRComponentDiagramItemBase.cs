@@ -100,7 +100,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.XRDiagram {
             base.InitializeXRObjectIfNeeded();  
             // The report component maps to the report item itself; every other component gets its
             // model from the factory, so each component shares one model.
-            DesignSite.EnableDesignMode(XRObject, Report.Factory.IsNew(XRObject), Report.DesignerHost, c => c is XtraReport ? Report : Report.Factory.GetModel(c));
+            DesignSite.EnableDesignMode(XRObject, Report.Factory.IsNew(XRObject), Report.DesignerHost, c => c is XtraReport ? (DiagramItem)Report : Report.Factory.GetModel(c));
         }
         /// <summary>
         /// Editable properties are cached per component type, not per item.

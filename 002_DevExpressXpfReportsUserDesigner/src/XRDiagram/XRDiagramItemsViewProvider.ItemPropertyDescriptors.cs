@@ -6,7 +6,6 @@ using DevExpress.Mvvm.Native;
 using DevExpress.Xpf.Diagram;
 using DevExpress.Xpf.Reports.Platform.Native.Serialization.Fonts;
 using DevExpress.Xpf.Reports.UserDesigner.Native;
-using DevExpress.Xpf.Reports.UserDesigner.ExpressionEditor;
 using DevExpress.Xpf.Reports.UserDesigner.Native.ReportExtension;
 using DevExpress.Xpf.Reports.UserDesigner.XRDiagram.TypeConventer;
 using DevExpress.XtraPivotGrid;

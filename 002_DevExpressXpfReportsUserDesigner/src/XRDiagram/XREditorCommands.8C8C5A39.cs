@@ -180,7 +180,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.XRDiagram {
             Action<ConnectionConfigurationViewModel, ObjectDataSource> commitEditorAction = (viewModel, objectDataSource) => {
                 var dataSourceModel = viewModel.DataSourceModel;
 
-                var ds = new DataComponentCreator().CreateDataComponent(dataSourceModel);
+                var ds = (ObjectDataSource)new DataComponentCreator().CreateDataComponent(dataSourceModel);
                 ObjectDataSourceData objectDataSourceData = new ObjectDataSourceData(ds.DataSource, ds.DataMember, ds.Parameters, ds.Constructor, reportModel.Diagram.SelectionModel);
                 // The change is applied as an undoable transaction. The redo and undo delegates
                 // both write a full snapshot back into the same data source, so the old values
@@ -243,7 +243,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.XRDiagram {
             Action<ConnectionConfigurationViewModel, ObjectDataSource> commitEditorAction = (viewModel, objectDataSource) => {
                 var dataSourceModel = viewModel.DataSourceModel;
 
-                var ds = new DataComponentCreator().CreateDataComponent(dataSourceModel);
+                var ds = (ObjectDataSource)new DataComponentCreator().CreateDataComponent(dataSourceModel);
                 var objectDataMemberData = new ObjectDataMemberData(ds.DataMember, ds.Parameters, reportModel.Diagram.SelectionModel);
                 SelectionActions.Execute(reportModel.Diagram, transaction => {
                     transaction.Execute(objectDataMemberData,

@@ -22,12 +22,12 @@ namespace DevExpress.Xpf.Reports.UserDesigner.XRDiagram {
 		}
 		class XRObjectModelCollectionImpl<TFactorySource, TFactorySourceBase, TFactoryTargetBase> : CollectionWithStorage<T, TFactorySource> where TFactorySource : TFactorySourceBase where TFactorySourceBase : class where TFactoryTargetBase : XRDiagramItem {
 			/// <summary>
-			/// First delegate maps a report object to its diagram item through the factory,
-			/// yielding null when the model is not a T; second delegate maps an item back to its
-			/// report object.
+			/// First delegate maps an item back to its report object; second delegate maps a report
+			/// object to its diagram item through the factory, yielding null when the model is not
+			/// a T (the order CollectionWithStorage takes them in).
 			/// </summary>
 			public XRObjectModelCollectionImpl(IList<TFactorySource> xrCollection, ModelFactory<TFactorySourceBase, TFactoryTargetBase> factory)
-				: base(xrCollection, x => factory.GetModel(x) as T, x => (TFactorySource)((XRDiagramItem)(object)x).XRObject) {
+				: base(xrCollection, x => (TFactorySource)((XRDiagramItem)(object)x).XRObject, x => factory.GetModel(x) as T) {
 			}
 		}
 	}

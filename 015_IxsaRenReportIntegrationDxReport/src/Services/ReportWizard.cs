@@ -58,6 +58,11 @@ namespace IxsaRen.ReportIntegration.DxReporting.Services
         }
 
 
+        // The data source wizard keeps its defaults: the fixed connection is set up in CustomizeReportWizard.
+        public void CustomizeDataSourceWizard(DataSourceWizardCustomizationModel customization, ViewModelSourceIntegrityContainer container)
+        {
+        }
+
         public bool TryCreateDataSource(IDataSourceModel model, out object dataSource, out string dataMember)
         {
             var creator = new DataComponentCreator();

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using DevExpress.DataAccess.ConnectionParameters;
 using DevExpress.DataAccess.Sql;
+using DevExpress.DataAccess.Wizard.Services;
 using DevExpress.DataAccess.Wizard.Views;
 using DevExpress.Xpf.Reports.UserDesigner;
 using DevExpress.Xpo.DB;
@@ -27,6 +28,7 @@ namespace IxsaRen.Tests.Designer
         {
             public Exception Handled;
             public void HandleException(Exception exception) => Handled = exception;
+            public bool AnyExceptions => Handled != null;
         }
 
         [Fact]

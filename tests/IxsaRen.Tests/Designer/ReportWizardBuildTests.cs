@@ -16,6 +16,7 @@ namespace IxsaRen.Tests.Designer
         {
             public XtraReport Report;
             public void CustomizeReportWizard(ReportWizardCustomizationModel customization, ViewModelSourceIntegrityContainer container) { }
+            public void CustomizeDataSourceWizard(DataSourceWizardCustomizationModel customization, ViewModelSourceIntegrityContainer container) { }
             public bool TryCreateDataSource(IDataSourceModel model, out object dataSource, out string dataMember) { dataSource = null; dataMember = null; return false; }
             public bool TryCreateReport(XtraReportModel model, out XtraReport report) { report = Report; return true; }
         }

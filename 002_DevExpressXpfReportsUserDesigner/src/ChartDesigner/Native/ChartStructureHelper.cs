@@ -14,7 +14,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.ChartDesigner.Native {
 		/// Searches each root subtree in turn and returns the first match, so an earlier root wins
 		/// over later ones; returns null when nothing matches or the sequence is empty.
 		/// </summary>
-		internal static ChartElementNodeBase FindNodeByComponent(IEnumerable<ChartElementNodeBase> nodes, object component) {
+		internal static ChartElementNodeBase FindNodeByComponent(this IEnumerable<ChartElementNodeBase> nodes, object component) {
 			Guard.ArgumentNotNull(component, "component");
 			foreach(var node in nodes) {
 				var targetNode = node.FindNodeByComponent(component);

@@ -21,7 +21,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.ChartDesigner.Native {
 		/// UpdateDataMember is never reached from here.
 		/// </summary>
 		protected override void SetBindingData(BindingData bindingData) {
-			DesignerXRChartDiagramItem.GetDiagram().SelectionModel.SetPropertyValueCore<XRChart, string>(x => x.SeriesDataMember, bindingData);
+			DesignerXRChartDiagramItem.GetDiagram().SelectionModel.SetPropertyValueCore<XRChart, string>(x => x.SeriesDataMember, bindingData.Member);
 		}
 		protected override bool GetIsDataMemberSet() {
 			return !string.IsNullOrEmpty(GetDataMember());

@@ -1,7 +1,7 @@
+using static DevExpress.Xpf.Reports.UserDesigner.Editors.ColorUITypeEditor;
 using System;
 using System.Windows.Data;
 using System.Windows.Markup;
-using ColorUITypeEditor;
 using DevExpress.Xpf.Reports.UserDesigner.Localization;
 
 namespace DevExpress.Xpf.Reports.UserDesigner.Editors.Native

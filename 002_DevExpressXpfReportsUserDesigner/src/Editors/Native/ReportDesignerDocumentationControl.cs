@@ -119,7 +119,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Editors.Native {
                 // Orders.Id. With no data member, the bare name is used.
                 string itemValue = string.IsNullOrEmpty(dataMemberName) ? item.Name : $"{dataMemberName}.{item.Name}";
                 // Null when no node matches, which clears the editor selection.
-                var selectedFieldNode = (FieldListNodeBase)dataLocator.FindItemByValue(new ReportExtensions.BindingData(dataMemberEditor, itemValue ?? String.Empty));
+                var selectedFieldNode = (FieldListNodeBase)dataLocator.FindItemByValue(new DevExpress.Xpf.Reports.UserDesigner.Native.ReportExtensions.BindingData(dataMemberEditor, itemValue ?? String.Empty));
                 editorControl.SelectedItem = selectedFieldNode;
             }
 

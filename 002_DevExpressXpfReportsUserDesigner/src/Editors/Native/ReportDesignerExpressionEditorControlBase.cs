@@ -71,7 +71,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Editors.Native {
         protected virtual IChildNodesSelector GetChildNodeSelector() {
             if(ContextInstance is CalculatedField)
                 return new FieldListChildNodesSelector {
-                    ExcludeValue = new ReportExtensions.BindingData(ContextInstance.GetEffectiveDataSource(), GetFullPath())
+                    ExcludeValue = new DevExpress.Xpf.Reports.UserDesigner.Native.ReportExtensions.BindingData(ContextInstance.GetEffectiveDataSource(), GetFullPath())
                 };
             else
                 return new FieldListChildNodesSelector();

@@ -16,13 +16,13 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native.Metadata {
             // All four properties share SetPropertyWithUpdateDataSourcesAction, so any edit that
             // affects the field list triggers a data source update.
             builder.Property(x => x.DataMember)
-                .CustomAction<string>(typeof(SetPropertyWithUpdateDataSourcesAction));
+                .CustomAction(typeof(SetPropertyWithUpdateDataSourcesAction));
             builder.Property(x => x.DataSource)
-                .CustomAction<object>(typeof(SetPropertyWithUpdateDataSourcesAction));
+                .CustomAction(typeof(SetPropertyWithUpdateDataSourcesAction));
             builder.Property(x => x.DisplayName)
-                .CustomAction<string>(typeof(SetPropertyWithUpdateDataSourcesAction));
+                .CustomAction(typeof(SetPropertyWithUpdateDataSourcesAction));
             builder.Property(x => x.FieldType)
-                .CustomAction<FieldType>(typeof(SetPropertyWithUpdateDataSourcesAction));
+                .CustomAction(typeof(SetPropertyWithUpdateDataSourcesAction));
         }
     }
 }

@@ -17,12 +17,12 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native.Metadata {
             // Changing the data source goes through a custom action, so dependent lookup state
             // updates and the grid does not just assign the value.
             builder.Property(x => x.DataSource)
-                .CustomAction<object>(typeof(DynamicLookUpSettingsAffectDataSourceAction))
+                .CustomAction(typeof(DynamicLookUpSettingsAffectDataSourceAction))
                 .PropertyGridEditor(new PropertyGridEditorThemeKeyExtension("DevExpress_Xpf_Reports_UserDesigner_PropertyGrid_PropertyDefinitions_DataSource_PropertyGridEditor"));
             // DataMember has its own custom action, separate from the DataSource one, and is
             // edited with the data member picker.
             builder.Property(x => x.DataMember)
-                .CustomAction<string>(typeof(DynamicLookUpSettingsAffectDataMemberAction))
+                .CustomAction(typeof(DynamicLookUpSettingsAffectDataMemberAction))
                 .PropertyGridEditor(new PropertyGridEditorThemeKeyExtension("DevExpress_Xpf_Reports_UserDesigner_PropertyGrid_PropertyDefinitions_DataMember_PropertyGridEditor"));
             // ValueMember, DisplayMember and SortMember share the binding editor that takes no
             // parameters.

@@ -26,7 +26,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native.ReportExtension {
             var watermarkStream = new BrickPageVisualizer(TextMeasurementSystem.Default).SaveToStream(page, 0, 0);
             var watermarkCanvas = (Canvas)XamlReaderHelper.Load(watermarkStream);
 
-            var result = new Grid {Height = report.PageSize.Height, Width = report.PageSize.Width};
+            var result = new System.Windows.Controls.Grid {Height = report.PageSize.Height, Width = report.PageSize.Width};
 
             var border = new Border();
             border.BorderBrush = Brushes.Gray;

@@ -1,3 +1,4 @@
+using DevExpress.Xpf.Reports.UserDesigner.Editors;
 using DevExpress.Mvvm.UI;
 using DevExpress.Mvvm.UI.Native;
 using DevExpress.Utils;

@@ -5,6 +5,7 @@ using System.Windows;
 using DevExpress.Diagram.Core;
 using DevExpress.Diagram.Core.Native;
 using DevExpress.Internal;
+using DevExpress.Mvvm.Native;
 using DevExpress.Utils;
 using DevExpress.XtraReports.UI;
 using DevExpress.Xpf.Reports.UserDesigner.Native;
@@ -36,7 +37,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.ReportExplorer.Native {
         /// <summary>
         /// True only for a constructed ComponentGroup&lt;T&gt;, whatever T is. A null value throws.
         /// </summary>
-        public static bool IsComponentGroup(object value) {
+        public static bool IsComponentGroup(this object value) {
             Type type = value.GetType();
             if(type.IsGenericType && type.GetGenericTypeDefinition() == typeof(ComponentGroup<>)) {
                 return true;

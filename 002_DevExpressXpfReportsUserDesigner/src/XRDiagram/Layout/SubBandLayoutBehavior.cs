@@ -1,3 +1,4 @@
+using DevExpress.Mvvm.Native;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;

@@ -27,7 +27,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.XRDiagram.Native {
 				// values as components.
 				var valuesArray = values.ToArray();
 				foreach(var component in components) {
-					SetProperty(transaction, getComponent(component), property, valuesArray[index++]);
+					SetProperty(transaction, (IDiagramItem)getComponent(component), property, valuesArray[index++]);
 				}
 			}, TransactionContext.Modify, rootTransaction);
 		}

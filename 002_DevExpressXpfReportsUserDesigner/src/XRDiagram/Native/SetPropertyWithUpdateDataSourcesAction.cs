@@ -21,7 +21,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.XRDiagram.Native {
 				// values as components.
 				var valuesArray = values.ToArray();
 				foreach(var component in components)
-					SetPropertyValue(property, transaction, valuesArray[index++], getComponent(component));
+					SetPropertyValue(property, transaction, valuesArray[index++], (IDiagramItem)getComponent(component));
 			}, TransactionContext.Modify, rootTransaction, allowMerge);
 		}
 		void ICustomAction.ResetPropertyValues<TRoot, T>(IDiagramControl diagram, TransactionWithContext rootTransaction, bool allowMerge,
@@ -37,7 +37,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.XRDiagram.Native {
 					// Items whose property cannot be reset are left unchanged.
 					if(!property.CanResetValue(item))
 						continue;
-					SetPropertyValue(property, transaction, defaultValue, item);
+					SetPropertyValue(property, transaction, defaultValue, (IDiagramItem)item);
 				}
 			}, TransactionContext.Modify, rootTransaction, allowMerge);
 		}

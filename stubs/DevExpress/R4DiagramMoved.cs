@@ -1,0 +1,15 @@
+// Stand-in for DevExpress (Utils and XtraReports.UI types that first stood in the diagram stand-in), written from 002's calls.
+namespace DevExpress.Utils {
+    public struct PointFloat {
+        public PointFloat(float x, float y) : this() { X = x; Y = y; }
+        public PointFloat(System.Drawing.PointF point) : this(point.X, point.Y) { }
+        public float X { get; set; }
+        public float Y { get; set; }
+        public System.Drawing.PointF ToPointF() { return new System.Drawing.PointF(X, Y); }
+    }
+}
+namespace DevExpress.XtraReports.UI {
+    /// <summary>What report controls snap to while they are moved on the surface (moved here from Diagram.Core, where 002 does not look for it).</summary>
+    [System.Flags]
+    public enum SnappingMode { None = 0, SnapToGrid = 1, SnapLines = 2 }
+}
