@@ -1,3 +1,4 @@
+using DevExpress.Mvvm.Native;
 using System.ComponentModel;
 using System.Linq.Expressions;
 using System.Windows;

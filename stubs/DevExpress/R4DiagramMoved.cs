@@ -13,3 +13,12 @@ namespace DevExpress.XtraReports.UI {
     [System.Flags]
     public enum SnappingMode { None = 0, SnapToGrid = 1, SnapLines = 2 }
 }
+namespace DevExpress.Internal {
+    /// <summary>The proxy descriptor's factory as src/Editors/DataFilterCollectionUITypeEditor.cs reaches it (it imports no ProxyPropertyDescriptor namespace;
+    /// no file imports both this and DevExpress.Diagram.Core.Native.ProxyPropertyDescriptor).</summary>
+    public static class ProxyPropertyDescriptor {
+        public static System.ComponentModel.PropertyDescriptor Create<T>(System.ComponentModel.PropertyDescriptor property, System.Func<T, object> getSource) {
+            return DevExpress.Diagram.Core.Native.ProxyPropertyDescriptor.ProxyPropertyDescriptor.Create(property, getSource);
+        }
+    }
+}

@@ -195,3 +195,13 @@ namespace DevExpress.Xpf.Core {
         public override object ProvideValue(IServiceProvider serviceProvider) { return null; }
     }
 }
+
+namespace DevExpress.Xpf.ExpressionEditor.Native {
+    using DevExpress.Data.Controls.ExpressionEditor;
+    using DevExpress.DataAccess.Native.ExpressionEditor;
+    /// <summary>The expression editor controller of the report designer (the report's fields, parameters and functions come with the context).</summary>
+    public class ReportExpressionEditorController : ExpressionEditorController {
+        public ReportExpressionEditorController(IntelliSenseRichEdit richEdit, IAutoCompleteWindow autoComplete, IExpressionDocumentationControl documentationControl, IToolTipProvider toolTipProvider, ExpressionEditorContext context)
+            : base(richEdit, autoComplete, documentationControl, toolTipProvider, context) { }
+    }
+}

@@ -37,6 +37,16 @@ namespace DevExpress.Xpf.Reports.UserDesigner.FieldList {
         }
     }
 
+    // The path of a binding in a lookup editor that lists one data source (the effective one): a binding of
+    // another data source has no path there.
+    public static class EffectiveDataSourceHierarchicalPathProvider {
+        public static DevExpress.Xpf.Editors.HierarchicalPath GetItemPath(object itemValue, FieldListNodeBase effectiveDataSource) {
+            var data = itemValue as BindingData;
+            bool inSource = data != null && effectiveDataSource != null && Equals(data.Source, effectiveDataSource.DataSource);
+            return new DevExpress.Xpf.Editors.HierarchicalPath(inSource ? new BindingDataHierarchicalPathProvider().GetPath(itemValue) : null);
+        }
+    }
+
     // Walks the items level by level along the path the provider gives, comparing each item's value (read from
     // the property named valueMember) and going down through the property named childrenMember.
     public class HierarchicalDataLocator {

@@ -34,7 +34,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native {
 		static Span GetSpanByPosition(IDocument document, int position) {
 			ILineDescriptor _;
 			ISpanDescriptor match;
-			Extensions.GetValidDescriptors(document, position, out _, out match);
+			DevExpress.Xpf.CodeView.Extensions.GetValidDescriptors(document, position, out _, out match);
 			return match == null ? Span.Empty : match.Span;
 		}
 		public object[] ConvertBack(object value, Type[] targetTypes, object parameter, CultureInfo culture) {

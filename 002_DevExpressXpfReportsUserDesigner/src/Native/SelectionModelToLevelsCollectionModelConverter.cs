@@ -6,6 +6,7 @@ using DevExpress.Diagram.Core;
 using DevExpress.Diagram.Core.Native;
 using DevExpress.Internal;
 using DevExpress.Mvvm;
+using DevExpress.Mvvm.Native;
 using DevExpress.Xpf.Reports.UserDesigner.XRDiagram;
 
 namespace DevExpress.Xpf.Reports.UserDesigner.Native {

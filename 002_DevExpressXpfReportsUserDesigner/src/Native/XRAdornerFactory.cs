@@ -1,3 +1,4 @@
+using DevExpress.Mvvm.Native;
 using DevExpress.Diagram.Core;
 using DevExpress.Diagram.Core.Native;
 using DevExpress.Internal;
