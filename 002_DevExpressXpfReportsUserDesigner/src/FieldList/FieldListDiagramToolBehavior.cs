@@ -15,6 +15,7 @@ using DevExpress.Xpf.Diagram;
 using DevExpress.Xpf.Editors.Helpers;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Reports.UserDesigner.FieldList;
+using DevExpress.Xpf.Reports.UserDesigner.FieldList.Native;
 
 namespace DevExpress.Xpf.Reports.UserDesigner.FieldList {
 	/// <summary>
