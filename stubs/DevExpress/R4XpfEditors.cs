@@ -205,7 +205,6 @@ namespace DevExpress.Xpf.Core.Native {
 
 namespace DevExpress.Xpf.Editors.NativeRenderer {
     using System.Windows.Media;
-    using System.Windows.Media.Imaging;
     /// <summary>Draws a System.Drawing image (the edit value of the editor given) fitted into the bounds.</summary>
     public class DrawingImageRenderer : INativeImageRenderer {
         readonly BaseEdit owner;
@@ -214,21 +213,15 @@ namespace DevExpress.Xpf.Editors.NativeRenderer {
         public void Render(DrawingContext context, Rect bounds) {
             var image = GetImage();
             if(image == null || bounds.IsEmpty) return;
-            var bitmap = ToBitmapSource(image);
+            var bitmap = ToImageSource(image);
             double scale = Math.Min(1, Math.Min(bounds.Width / bitmap.Width, bounds.Height / bitmap.Height));
             context.DrawImage(bitmap, new Rect(bounds.X, bounds.Y, bitmap.Width * scale, bitmap.Height * scale));
         }
-        static BitmapSource ToBitmapSource(System.Drawing.Image image) {
+        static ImageSource ToImageSource(System.Drawing.Image image) {
             using(var stream = new System.IO.MemoryStream()) {
                 image.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
                 stream.Position = 0;
-                var bitmap = new BitmapImage();
-                bitmap.BeginInit();
-                bitmap.CacheOption = BitmapCacheOption.OnLoad;
-                bitmap.StreamSource = stream;
-                bitmap.EndInit();
-                bitmap.Freeze();
-                return bitmap;
+                return DevExpress.Xpf.Core.Native.ImageSourceHelper.GetImageSource(stream);
             }
         }
     }
