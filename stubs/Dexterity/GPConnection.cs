@@ -1,5 +1,7 @@
 // Stand-in for Microsoft.Dexterity.GPConnection (GPConnNet.dll, the ERP client's SDK), which no registry
-// serves. Written from the add-in's callers (014 DataAccess): Startup and Init answer 0 on success,
+// serves. Written from the add-in's callers (014 DataAccess): Startup answers 0; Init is where the library
+// checks the application's registration key, which this stand-in cannot verify, so it refuses every key
+// (a non-zero code) unless a test's own call has set AcceptApplicationKeys; nothing outside the tests sets it.
 // Connect completes the caller's SqlConnection with the host's server and SQL login, opens it and sets bit 0
 // of ReturnCode when it is open.
 using System;
@@ -12,6 +14,11 @@ namespace Microsoft.Dexterity
     {
         private string applicationName;
 
+        private const int KeyNotVerified = 1;
+
+        /// <summary>Set by tests only: Init then takes any non-empty key.</summary>
+        public static bool AcceptApplicationKeys { get; set; }
+
         public int ReturnCode { get; private set; }
 
         public static int Startup()
@@ -21,9 +28,9 @@ namespace Microsoft.Dexterity
 
         public int Init(string applicationName, string applicationKey)
         {
-            if (string.IsNullOrEmpty(applicationName) || string.IsNullOrEmpty(applicationKey))
+            if (!AcceptApplicationKeys || string.IsNullOrEmpty(applicationName) || string.IsNullOrEmpty(applicationKey))
             {
-                return 1;
+                return KeyNotVerified;
             }
 
             this.applicationName = applicationName;

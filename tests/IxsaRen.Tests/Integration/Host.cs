@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using IxsaRen.ReportIntegration.DexAssembly;
+using Microsoft.Dexterity;
 using Xunit;
 
 namespace IxsaRen.Tests.Integration
@@ -17,9 +18,11 @@ namespace IxsaRen.Tests.Integration
     {
         /// <summary>
         /// What the ERP client hands the add-in at start, pointed at the fake server (or at a closed port).
+        /// The tests begin behind the ERP connection's key check: the stand-in is set to accept here.
         /// </summary>
         internal static void Initialize(FakeSqlServer server, bool productFullySetup = false)
         {
+            GPConnection.AcceptApplicationKeys = true;
             var dataFolder = Path.Combine(Path.GetTempPath(), "IxsaRen.Tests.Integration");
             Directory.CreateDirectory(dataFolder);
             var dataSource = server?.DataSource ?? "127.0.0.1,1";

@@ -1,5 +1,6 @@
 using System;
 using IxsaRen.ReportIntegration.DexAssembly;
+using Microsoft.Dexterity;
 using Xunit;
 
 namespace IxsaRen.Tests.Integration
@@ -19,6 +20,17 @@ namespace IxsaRen.Tests.Integration
             Assert.Equal("productVersion", error.ParamName);
             Assert.False(Dex.IsInitialized);
             Assert.Throws<InvalidOperationException>(() => new DataAccess(UseDatabase.System));
+        }
+
+        [Fact]
+        public void DataAccessStopsAtTheConnectionKeyCheckUnlessTheHostAcceptsTheKey()
+        {
+            Host.Initialize(null);
+            GPConnection.AcceptApplicationKeys = false;
+
+            var error = Assert.Throws<Exception>(() => new DataAccess(UseDatabase.System));
+
+            Assert.StartsWith("GPConnection.Init() failed with code: ", error.Message);
         }
     }
 }
