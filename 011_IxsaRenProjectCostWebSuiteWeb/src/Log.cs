@@ -37,7 +37,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Web
         /// The Web API form of Warn: the category is the calling member's name, and the error log
         /// table is written off the request thread.
         /// </summary>
-        internal static System.Threading.Tasks.Task WarnAsync(string message, string loginUserId = null, Exception exception = null, [CallerMemberName] string callerName = null)
+        internal static System.Threading.Tasks.Task WarnAsync(string message, string loginUserId = null, Exception exception = null, [CallerMemberName] string callerName = null, [CallerFilePath] string callerFilePath = null, [CallerLineNumber] int callerLineNumber = 0)
         {
             var category = string.Format("{0}()", callerName);
             WriteTrace(true, category, message, exception);
@@ -49,7 +49,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Web
             WriteTrace(true, string.Format("{0}()", callerName), message, null);
         }
 
-        internal static void WriteTrace(string message = null, [CallerMemberName] string callerName = null)
+        internal static void WriteTrace(string message = null, [CallerMemberName] string callerName = null, [CallerFilePath] string callerFilePath = null, [CallerLineNumber] int callerLineNumber = 0)
         {
             WriteTrace(false, string.Format("{0}()", callerName), message, null);
         }

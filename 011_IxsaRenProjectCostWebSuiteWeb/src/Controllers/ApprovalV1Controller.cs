@@ -10,6 +10,7 @@ using IxsaRen.ProjectCost.WebSuite.DataContracts.V1;
 using IxsaRen.ProjectCost.WebSuite.DataContracts.V1.Approval;
 using IxsaRen.ProjectCost.WebSuite.Shared.Extensions;
 using IxsaRen.ProjectCost.WebSuite.Web.Models.Approval;
+using Request = IxsaRen.ProjectCost.WebSuite.DataContracts.V1.Request;
 
 namespace IxsaRen.ProjectCost.WebSuite.Web.Controllers
 {
@@ -56,10 +57,10 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Controllers
 				// built just before this block, so the catch can log its company and user ids.
 				try
 				{
-					// WorkflowStatus.Ready selects items awaiting approval. GetReviewApprovedData
+					// WorkflowStatus.Submitted selects items awaiting approval. GetReviewApprovedData
 					// calls the same model method with Approved, so both endpoints share one
 					// result shape.
-					var uResponse = await ApprovalModel.GetApprovalDataAsync(WorkflowStatus.Ready, uContext);
+					var uResponse = await ApprovalModel.GetApprovalDataAsync(WorkflowStatus.Submitted, uContext);
 					return Ok(uResponse);
 				}
 				catch (Exception e)

@@ -1119,7 +1119,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Controllers
 
         [HttpPost]
         [Route("PrepareViewAttachment")]
-        public async Task<IHttpActionResult> PrepareViewAttachmentAsync([FromBody]PrepareViewAttachmentRequest request)
+        public async Task<IHttpActionResult> PrepareViewAttachmentAsync([FromBody]DataContracts.V2.PrepareViewAttachmentRequest request)
         {
             Log.WriteTrace("Start", "PrepareViewAttachmentAsync");
 

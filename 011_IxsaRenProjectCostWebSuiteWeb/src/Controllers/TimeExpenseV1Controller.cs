@@ -8,7 +8,6 @@ using System.Data.SqlClient;
 using IxsaRen.ProjectCost.WebSuite.DataContracts.V1.TimeExpense;
 using IxsaRen.ProjectCost.WebSuite.Web.Models.TimeExpense;
 using IxsaRen.ProjectCost.WebSuite.Web.Models;
-using IxsaRen.ProjectCost.WebSuite.Web.Models.Connection.Authentication;
 using IxsaRen.ProjectCost.WebSuite.DataContracts.V1;
 using IxsaRen.ProjectCost.WebSuite.Shared.Extensions;
 using V2 = IxsaRen.ProjectCost.WebSuite.DataContracts.V2.TimeExpense;

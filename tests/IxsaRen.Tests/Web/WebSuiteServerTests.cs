@@ -11,6 +11,7 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Web;
+using System.Web.Http;
 using System.Xml;
 using IxsaRen.Common.Registration;
 using IxsaRen.Common.Registration.Version3;
@@ -173,6 +174,21 @@ namespace IxsaRen.Tests.Web
             Assert.Equal("-42.50", transaction.SelectSingleNode("TRNAMT").InnerText);
             Assert.Equal("Hotel & Spa", transaction.SelectSingleNode("NAME").InnerText);
             Assert.Equal("4111222233334444", xml.SelectSingleNode("//CCACCTFROM/ACCTID").InnerText);
+        }
+
+        [Fact]
+        public async Task UnversionedGetInfo_IsAnsweredByTheV1Controller()
+        {
+            var config = new HttpConfiguration();
+            WebApiConfig.Register(config);
+            using (var client = new HttpClient(new HttpServer(config)))
+            {
+                var reply = await client.GetAsync("http://127.0.0.1/api/GetInfo");
+
+                Assert.Equal(HttpStatusCode.OK, reply.StatusCode);
+                // V1's Info names its members in Pascal case (V2's in camel case).
+                Assert.Contains("\"Product\": \"Project Cost\"", await reply.Content.ReadAsStringAsync());
+            }
         }
     }
 }
