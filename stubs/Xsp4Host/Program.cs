@@ -166,6 +166,7 @@ namespace Xsp4Host
     internal class WorkerRequest : HttpWorkerRequest
     {
         private readonly RequestData data;
+        private readonly string filePath;
         private readonly MemoryStream body = new MemoryStream();
         internal readonly ManualResetEvent Done = new ManualResetEvent(false);
         internal readonly ResponseData Response = new ResponseData();
@@ -173,6 +174,16 @@ namespace Xsp4Host
         public WorkerRequest(RequestData data)
         {
             this.data = data;
+            // As xsp4 splits it: the path up to the first file of the site, and the rest as path info (Handler.ashx/name).
+            filePath = data.Path;
+            for (var end = data.Path.IndexOf('/', 1); end > 0; end = data.Path.IndexOf('/', end + 1))
+            {
+                if (File.Exists(MapPath(data.Path.Substring(0, end))))
+                {
+                    filePath = data.Path.Substring(0, end);
+                    break;
+                }
+            }
         }
 
         public override string GetUriPath() => data.Path;
@@ -188,9 +199,9 @@ namespace Xsp4Host
         public override string GetServerName() => data.LocalAddress;
         public override string GetAppPath() => HttpRuntime.AppDomainAppVirtualPath;
         public override string GetAppPathTranslated() => HttpRuntime.AppDomainAppPath;
-        public override string GetFilePath() => data.Path;
-        public override string GetFilePathTranslated() => MapPath(data.Path);
-        public override string GetPathInfo() => string.Empty;
+        public override string GetFilePath() => filePath;
+        public override string GetFilePathTranslated() => MapPath(filePath);
+        public override string GetPathInfo() => data.Path.Substring(filePath.Length);
         public override string MapPath(string virtualPath) =>
             Path.Combine(HttpRuntime.AppDomainAppPath, (virtualPath ?? string.Empty).TrimStart('~').TrimStart('/').Replace('/', Path.DirectorySeparatorChar));
 

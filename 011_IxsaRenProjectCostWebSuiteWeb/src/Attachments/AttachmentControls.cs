@@ -1,6 +1,10 @@
+using System;
+using System.IO;
+using System.Web;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
+using ExcelDataReader;
 
 namespace IxsaRen.ProjectCost.WebSuite.Web.Attachments
 {
@@ -10,6 +14,12 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Attachments
     public class ErrorControl : UserControl
     {
         protected HtmlGenericControl errorMessageElement;
+
+        public string Message
+        {
+            get { return errorMessageElement.InnerText; }
+            set { errorMessageElement.InnerText = value; }
+        }
     }
 
     /// <summary>
@@ -18,6 +28,27 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Attachments
     public class ExcelControl : UserControl
     {
         protected PlaceHolder excelContainer;
+
+        /// <summary>Puts the workbook's (xls or xlsx) first sheet into excelContainer as a table.</summary>
+        public void ShowWorkbook(byte[] workbook)
+        {
+            using (var reader = ExcelReaderFactory.CreateReader(new MemoryStream(workbook)))
+            {
+                var table = new Table();
+                while (reader.Read())
+                {
+                    var row = new TableRow();
+                    for (var i = 0; i < reader.FieldCount; i++)
+                    {
+                        row.Cells.Add(new TableCell { Text = HttpUtility.HtmlEncode(Convert.ToString(reader.GetValue(i))) });
+                    }
+
+                    table.Rows.Add(row);
+                }
+
+                excelContainer.Controls.Add(table);
+            }
+        }
     }
 
     /// <summary>

@@ -18,5 +18,11 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Models
             HttpRuntime.Cache.Insert("SessionModel." + contextId, Tuple.Create(loginUserId, request), null, Cache.NoAbsoluteExpiration, Lifetime);
             return Task.CompletedTask;
         }
+
+        /// <summary>The login user id and the request kept under the context id; null once it has expired.</summary>
+        public static Task<Tuple<string, object>> GetAsync(string contextId)
+        {
+            return Task.FromResult(HttpRuntime.Cache.Get("SessionModel." + contextId) as Tuple<string, object>);
+        }
     }
 }
