@@ -12,6 +12,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Web;
 using System.Web.Http;
+using System.Web.Http.Dispatcher;
 using System.Xml;
 using IxsaRen.Common.Registration;
 using IxsaRen.Common.Registration.Version3;
@@ -181,6 +182,9 @@ namespace IxsaRen.Tests.Web
         {
             var config = new HttpConfiguration();
             WebApiConfig.Register(config);
+            // Controllers are looked up in the site's assembly, as in the site's bin; this test domain also
+            // holds the other parts' WPF assemblies, whose types Mono cannot load.
+            config.Services.Replace(typeof(IAssembliesResolver), new SiteAssemblies());
             using (var client = new HttpClient(new HttpServer(config)))
             {
                 var reply = await client.GetAsync("http://127.0.0.1/api/GetInfo");
@@ -189,6 +193,11 @@ namespace IxsaRen.Tests.Web
                 // V1's Info names its members in Pascal case (V2's in camel case).
                 Assert.Contains("\"Product\": \"Project Cost\"", await reply.Content.ReadAsStringAsync());
             }
+        }
+
+        private class SiteAssemblies : IAssembliesResolver
+        {
+            public ICollection<Assembly> GetAssemblies() => new[] { typeof(WebApiConfig).Assembly };
         }
     }
 }
