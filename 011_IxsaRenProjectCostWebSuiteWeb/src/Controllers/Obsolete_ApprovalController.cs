@@ -3,6 +3,7 @@ using IxsaRen.ProjectCost.WebSuite.DataContracts.V1;
 using IxsaRen.ProjectCost.WebSuite.DataContracts.V1.Approval;
 using IxsaRen.ProjectCost.WebSuite.Shared.Extensions;
 using IxsaRen.ProjectCost.WebSuite.Web.Models.Approval;
+using Request = IxsaRen.ProjectCost.WebSuite.DataContracts.V1.Request;
 using System;
 using System.Data.SqlClient;
 using System.Net;
@@ -48,10 +49,10 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Controllers
                 var context = new DataAccessContext(Authentication.LoginUserId, request.CompanyId, Authentication.LoginUserId);
                 try
                 {
-                    // Started selects approvals still in progress. ReviewApproved makes the same
-                    // call with Finished. The cast assumes the model returns this response type;
+                    // Submitted selects approvals still in progress. ReviewApproved makes the same
+                    // call with Approved. The cast assumes the model returns this response type;
                     // any other type throws and ends up as a 500.
-                    var response = (GetApprovalDataResponse)await ApprovalModel.GetApprovalDataAsync(WorkflowStatus.Started, context);
+                    var response = (GetApprovalDataResponse)await ApprovalModel.GetApprovalDataAsync(WorkflowStatus.Submitted, context);
                     if (response == null)
                     {
                         // The model signals "nothing to return" with null, which the client sees
@@ -241,9 +242,9 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Controllers
                 var context = new DataAccessContext(Authentication.LoginUserId, request.CompanyId, Authentication.LoginUserId);
                 try
                 {
-                    // Finished instead of Started is the only difference from the Approval
+                    // Approved instead of Submitted is the only difference from the Approval
                     // endpoint. Both return GetApprovalDataResponse.
-                    var response = (GetApprovalDataResponse)await ApprovalModel.GetApprovalDataAsync(WorkflowStatus.Finished, context);
+                    var response = (GetApprovalDataResponse)await ApprovalModel.GetApprovalDataAsync(WorkflowStatus.Approved, context);
                     if (response == null)
                     {
                         return NotFound();

@@ -1,5 +1,4 @@
 using IxsaRen.Common;
-using IxsaRen.ProjectCost.WebSuite.DataContracts;
 using IxsaRen.ProjectCost.WebSuite.DataContracts.V1;
 using IxsaRen.ProjectCost.WebSuite.Shared.Extensions;
 using IxsaRen.ProjectCost.WebSuite.Web.Models;
@@ -471,9 +470,9 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Controllers
                 }
 
                 var context = new DataAccessContext(Authentication.LoginUserId, request.CompanyId, request.UserId);
-                // Unknown is turned away before any data access. The model is only ever called
+                // None is turned away before any data access. The model is only ever called
                 // with a concrete transaction type.
-                if (request.TransactionType == TransactionType.Unknown)
+                if (request.TransactionType == DataContracts.TransactionType.None)
                 {
                     await Log.WarnAsync($"TransactionType is out of range; {request.TransactionType}", context?.LoginUserId);
                     return BadRequest($"TransactionType is out of range; {request.TransactionType}");
@@ -481,7 +480,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Controllers
 
                 try
                 {
-                    // By this point TransactionType has been checked against Unknown.
+                    // By this point TransactionType has been checked against None.
                     var response = (GetPayCodeRatesResponse)await CompanyModel.GetPayCodeRatesAsync((V2.GetPayCodeRatesRequest)request, context);
                     if (response == null)
                     {
@@ -1002,7 +1001,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Controllers
         //--  POST: {{base_url}}/api/Attachment/View/Prepare  ----------------------------
         [HttpPost]
         [Route("Attachment/View/Prepare")]
-        public async Task<IHttpActionResult> PrepareViewAttachmentAsync([FromBody] PrepareViewAttachmentRequest request)
+        public async Task<IHttpActionResult> PrepareViewAttachmentAsync([FromBody] V2.PrepareViewAttachmentRequest request)
         {
             Log.WriteTrace("Start", nameof(PrepareViewAttachmentAsync));
             try

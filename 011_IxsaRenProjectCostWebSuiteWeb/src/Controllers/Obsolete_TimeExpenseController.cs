@@ -8,11 +8,11 @@ using IxsaRen.ProjectCost.WebSuite.DataContracts;
 using IxsaRen.ProjectCost.WebSuite.DataContracts.V1.TimeExpense;
 using IxsaRen.ProjectCost.WebSuite.Shared;
 using IxsaRen.ProjectCost.WebSuite.Shared.Extensions;
-using IxsaRen.ProjectCost.WebSuite.Shared.Security;
 using IxsaRen.ProjectCost.WebSuite.Web.Models;
 using IxsaRen.ProjectCost.WebSuite.Web.Models.TimeExpense;
 using Request = IxsaRen.ProjectCost.WebSuite.DataContracts.V1.Request;
 using CountResponse = IxsaRen.ProjectCost.WebSuite.DataContracts.V1.CountResponse;
+using GetEmulateUsersRequest = IxsaRen.ProjectCost.WebSuite.DataContracts.V1.TimeExpense.GetEmulateUsersRequest;
 using GetMonthSummaryRequest = IxsaRen.ProjectCost.WebSuite.DataContracts.V1.TimeExpense.GetMonthSummaryRequest;
 using GetMonthSummaryResponse = IxsaRen.ProjectCost.WebSuite.DataContracts.V1.TimeExpense.GetMonthSummaryResponse;
 

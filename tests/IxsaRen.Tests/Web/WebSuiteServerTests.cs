@@ -180,12 +180,7 @@ namespace IxsaRen.Tests.Web
         [Fact]
         public async Task UnversionedGetInfo_IsAnsweredByTheV1Controller()
         {
-            var config = new HttpConfiguration();
-            WebApiConfig.Register(config);
-            // Controllers are looked up in the site's assembly, as in the site's bin; this test domain also
-            // holds the other parts' WPF assemblies, whose types Mono cannot load.
-            config.Services.Replace(typeof(IAssembliesResolver), new SiteAssemblies());
-            using (var client = new HttpClient(new HttpServer(config)))
+            using (var client = SiteApiClient())
             {
                 var reply = await client.GetAsync("http://127.0.0.1/api/GetInfo");
 
@@ -193,6 +188,32 @@ namespace IxsaRen.Tests.Web
                 // V1's Info names its members in Pascal case (V2's in camel case).
                 Assert.Contains("\"Product\": \"Project Cost\"", await reply.Content.ReadAsStringAsync());
             }
+        }
+
+        [Fact]
+        public async Task GetInfo_IsAnsweredByTheObsoleteController_WithoutExtendedUnlessAsked()
+        {
+            using (var client = SiteApiClient())
+            {
+                var reply = await client.GetAsync("http://127.0.0.1/api/Info");
+                var text = await reply.Content.ReadAsStringAsync();
+
+                Assert.Equal(HttpStatusCode.OK, reply.StatusCode);
+                Assert.Contains("\"Product\": \"Project Cost\"", text);
+                Assert.DoesNotContain("\"Extended\"", text);
+                // No SQL Server here: the extended part carries the failure in its state.
+                Assert.Contains("\"State\": \"Exception: ", await client.GetStringAsync("http://127.0.0.1/api/Info?includeExtended=true"));
+            }
+        }
+
+        private static HttpClient SiteApiClient()
+        {
+            var config = new HttpConfiguration();
+            WebApiConfig.Register(config);
+            // Controllers are looked up in the site's assembly, as in the site's bin; this test domain also
+            // holds the other parts' WPF assemblies, whose types Mono cannot load.
+            config.Services.Replace(typeof(IAssembliesResolver), new SiteAssemblies());
+            return new HttpClient(new HttpServer(config));
         }
 
         private class SiteAssemblies : IAssembliesResolver
