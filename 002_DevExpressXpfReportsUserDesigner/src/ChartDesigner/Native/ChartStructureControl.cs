@@ -51,10 +51,10 @@ namespace DevExpress.Xpf.Reports.UserDesigner.ChartDesigner.Native {
 			FillNodes();
 			ConfigureSelectedItem();
 			// The hard cast assumes every chart object exposes IChartInteractionProvider; hovering
-			// an element with no diagram item casts null and clears HotTrackNode.
+			// an element with no diagram item clears HotTrackNode.
 			var provider = (IChartInteractionProvider)EditingChartDiagramItem.XRObject;
 			provider.ObjectHotTracked += (s, e) =>
-				HotTrackNode = FindNodeByDiagramItem((XRDiagramItem)GetDiagramItem(e.Object));
+				HotTrackNode = GetDiagramItem(e.Object).With(x => FindNodeByDiagramItem((XRDiagramItem)x));
 		}
 		/// <summary>
 		/// Nodes not yet loaded are skipped so that building the tree does not push selection back
