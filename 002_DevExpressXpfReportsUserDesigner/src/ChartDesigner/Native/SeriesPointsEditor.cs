@@ -206,6 +206,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.ChartDesigner.Native {
 				point.IsEmpty = true;
 			}
 			else {
+				point.IsEmpty = false;
 				var valuesAccessor = CreatePointValuesAccessor(point, series.ValueScaleType);
 				valuesAccessor[state.ValueIndex] = state.NewValue;
 			}
