@@ -88,7 +88,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
 		public const string AlignTop = Prefix + "bAlignTop";
 		public const string AlignHorizontalCenters = Prefix + "bAlignHorizontalCenters";
 		public const string AlignBottom = Prefix + "bAlignBottom";
-		public const string LayoutGroup = "rgLayout";
+		public const string LayoutGroup = Prefix + "rgLayout";
 		public const string SizeToGrid = Prefix + "bSizeToGrid";
 		public const string SizeToControlWidth = Prefix + "bSizeToControlWidth";
 		public const string SizeToControlHeight = Prefix + "bSizeToControlHeight";
