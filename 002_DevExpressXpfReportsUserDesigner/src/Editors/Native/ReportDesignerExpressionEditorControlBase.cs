@@ -134,7 +134,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Editors.Native {
         /// "Orders.Total" give "Total". Any other member is returned unchanged.
         /// </summary>
         string GetSelectedDataMember(string dataMember) {
-            if(string.IsNullOrEmpty(GetDataMember()) || string.IsNullOrEmpty(dataMember) || !dataMember.StartsWith(GetDataMember()))
+            if(string.IsNullOrEmpty(GetDataMember()) || string.IsNullOrEmpty(dataMember) || !dataMember.StartsWith(GetDataMember() + "."))
                 return dataMember;
             return dataMember.Substring(GetDataMember().Length + 1);
         }
