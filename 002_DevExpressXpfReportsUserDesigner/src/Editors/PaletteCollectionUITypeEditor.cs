@@ -159,9 +159,10 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Editors {
                 dialog.Filter = "XtraCharts Palette (*.xcp)|*.xcp|All Files (*.*)|*.*";
                 dialog.DefaultFileName = CurrentPalette.Name;
                 if(dialog.ShowDialog()) {
-                    // OpenWrite does not truncate an existing file, so a shorter palette written
-                    // over a longer file leaves the old tail bytes.
+                    // OpenWrite does not truncate an existing file, so the stream is emptied
+                    // before the palette is written.
                     using(Stream stream = dialog.File.OpenWrite()) {
+                        stream.SetLength(0);
                         PaletteSerializer.SaveToStream(CurrentPalette, stream);
                     }
                 }
