@@ -57,6 +57,10 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Editors {
         void InitializeSubreportData() {
             if(ReportModel != null && reportDesigner != null && EditValue != null) {
                 subreport = GetSubreport();
+                if(reportSource != null) {
+                    reportSource.Dispose();
+                    reportSource = null;
+                }
                 if(!string.IsNullOrEmpty(subreport.ReportSourceUrl))
                     reportSource = reportDesigner.ReportStorage.LoadOrFail(subreport.ReportSourceUrl, reportDesigner.ReportSerializer);
             }
