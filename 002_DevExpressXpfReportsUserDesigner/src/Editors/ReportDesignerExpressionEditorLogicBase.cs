@@ -46,7 +46,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Editors {
             }
         }
         /// <summary>
-        /// After the base refresh, the injected field list is visible only while the Parameters
+        /// After the base refresh, the injected field list is visible only while the Fields
         /// input type is selected. Showing it also clears the description.
         /// </summary>
         protected override void RefreshInputParameters() {
@@ -55,9 +55,9 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Editors {
             var fieldListControl = getExpressionEditorCoreControlsFunc.Invoke()
                 .With(x => x.OfType<ExpressionEditorFieldListControl>().FirstOrDefault());
             if(selectedInputType != null && fieldListControl != null) {
-                // Matched by localized display text, so the list item and the localizer string
-                // must agree.
-                if(selectedInputType.ToString() == EditorLocalizer.GetString(EditorStringId.ExpressionParameters)) {
+                // Matched by display text, the same resource string that fills the input type
+                // list.
+                if(selectedInputType.ToString() == editor.GetResourceString("Fields.Text")) {
                     fieldListControl.Visibility = Visibility.Visible;
                     getDescriptionEditFunc.Invoke().Do(x => x.Text = string.Empty);
                 }
