@@ -44,7 +44,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Editors {
 			// Items is left unchanged when the primary selection is not a 2D axis, so the editor
 			// keeps showing the previous list.
 			axisDiagramItem = ReportModel.Diagram.PrimarySelection as XRChartElementDiagramItem;
-			if(!(axisDiagramItem.XRObject is Axis2D)){
+			if(axisDiagramItem == null || !(axisDiagramItem.XRObject is Axis2D)){
 				return;
 			}
 			Axis2D axis = (Axis2D)axisDiagramItem.XRObject;
