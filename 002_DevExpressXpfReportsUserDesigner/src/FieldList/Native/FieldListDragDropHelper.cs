@@ -11,7 +11,12 @@ namespace DevExpress.Xpf.Reports.UserDesigner.FieldList.Native {
 		public void DoDragDrop(ContentElement dragSource, object data, DragDropEffects allowedEffects, QueryContinueDragEventHandler queryContinueDragEventHandler, GiveFeedbackEventHandler giveFeedbackEventHandler) {
 			dragSource.QueryContinueDrag += queryContinueDragEventHandler;
 			dragSource.GiveFeedback += giveFeedbackEventHandler;
-			System.Windows.DragDrop.DoDragDrop(dragSource, data, allowedEffects);
+			try {
+				System.Windows.DragDrop.DoDragDrop(dragSource, data, allowedEffects);
+			} finally {
+				dragSource.QueryContinueDrag -= queryContinueDragEventHandler;
+				dragSource.GiveFeedback -= giveFeedbackEventHandler;
+			}
 		}
 	}
 }
