@@ -77,9 +77,9 @@ namespace DevExpress.Xpf.Reports.UserDesigner.GroupSort.Native
 						// The detail sort fields are captured before the loop, so undo can re-add
 						// exactly these fields to the detail band.
 						var result = new { DetailBandFinder = redo.DetailBandFinder, GroupHeaderFinder = redo.GroupHeaderFinder, SortFields = detailBand.SortFields.ToArray(), UpdateAction = redo.UpdateAction };
-						for(var i = 0; i < detailBand.SortFields.Count; i++)
+						for(var i = 0; i < result.SortFields.Length; i++)
 						{
-							groupBand.GroupFields.Insert(i, detailBand.SortFields[i]);
+							groupBand.GroupFields.Insert(i, result.SortFields[i]);
 						}
 						groupBand.Level = 0;
 						redo.UpdateAction();
@@ -259,7 +259,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.GroupSort.Native
 					var sortbBand = Utils.GetControlFromFinder<Band>(undo.SortBandFinder);
 					// Undo puts the group band's second-to-last entry back at the front of the
 					// sort band, mirroring the redo insert.
-					sortbBand.SortFieldsInternal.Insert(0, groupBand.SortFieldsInternal[groupBand.SortFieldsInternal.Count - 1]);
+					sortbBand.SortFieldsInternal.Insert(0, groupBand.SortFieldsInternal[groupBand.SortFieldsInternal.Count - 2]);
 					undo.Update();
 					return new
 					{
@@ -785,7 +785,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.GroupSort.Native
 		/// </summary>
 		internal static string GetValidFieldName(string dataSourceMember, string bindingMember)
 		{
-			if(!string.IsNullOrEmpty(dataSourceMember) && bindingMember.StartsWith(dataSourceMember))
+			if(!string.IsNullOrEmpty(dataSourceMember) && bindingMember.StartsWith(dataSourceMember) && bindingMember.Length > dataSourceMember.Length)
 			{
 				return bindingMember.Substring(dataSourceMember.Length + 1);
 			}
