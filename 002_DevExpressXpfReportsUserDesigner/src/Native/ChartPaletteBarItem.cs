@@ -64,8 +64,8 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native {
 			newValue.Do(x => x.RootItem.DesignerHost.ChangeService.ComponentChanged += OnComponentChanged);
 		}
 		void OnComponentChanged(object sender, ComponentChangedEventArgs e) {
-			// Changes to any component other than a chart are ignored.
-			if (!(sender is XRChart)) return;
+			// Changes to any component other than the selected chart are ignored.
+			if (e.Component == null || e.Component != Chart) return;
 			// A change with no member name may have touched the appearance, so the whole gallery
 			// is rebuilt, as it is for an AppearanceName change.
 			if(e.Member == null || e.Member.Name == ExpressionHelper.GetPropertyName((XRChart c) => c.AppearanceName)) {
