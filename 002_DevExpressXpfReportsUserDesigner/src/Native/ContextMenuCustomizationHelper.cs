@@ -23,10 +23,10 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native {
 					yield return action;
 				}
 				// An action with no container name is offered to every menu.
-				if(string.IsNullOrEmpty(actionContainerName)) {
+				else if(string.IsNullOrEmpty(actionContainerName)) {
 					yield return action;
 				}
-				if(actionContainerName == containerName) {
+				else if(actionContainerName == containerName) {
 					yield return action;
 				}
 			}
