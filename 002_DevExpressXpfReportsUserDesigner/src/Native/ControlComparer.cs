@@ -3,7 +3,7 @@ using DevExpress.XtraReports.UI;
 
 namespace DevExpress.Xpf.Reports.UserDesigner.Native {
 	/// <summary>
-	/// Non-SubBand controls compare equal to a SubBand, a SubBand sorts after a non-SubBand,
+	/// Non-SubBand controls sort before a SubBand, a SubBand sorts after a non-SubBand,
 	/// otherwise tab order decides.
 	/// </summary>
 	public class ControlComparer : IComparer<XRControl> {
@@ -11,7 +11,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native {
 			SubBand xSubBand = x as SubBand;
 			SubBand ySubBand = y as SubBand;
 			if(xSubBand == null && ySubBand != null)
-				return 0;
+				return -1;
 			if(xSubBand != null && ySubBand == null)
 				return 1;
 			return x.CompareTabOrder(y);
