@@ -49,7 +49,8 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native {
 			}
 			// Focus goes to the view even when no editing behavior is present to receive the
 			// position.
-			AssociatedObject.Focus();
+			if(AssociatedObject != null)
+				AssociatedObject.Focus();
 		}
 	}
 }
