@@ -83,7 +83,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native {
                     redo => {
                         var targetControl = ((XRControlDiagramItem)redo.ControlFinder.FindItem()).XRObject;
                         var targetRemovedComponent = ((XRComponentDiagramItem)redo.RemovedComponentFinder.FindItem()).XRObject;
-                        IEnumerable<XRBinding> invalidDataBindings = control.GetInvalidDataBindings(targetRemovedComponent);
+                        IEnumerable<XRBinding> invalidDataBindings = targetControl.GetInvalidDataBindings(targetRemovedComponent);
                         invalidDataBindings.ForEach(x => x.DataSource = null);
                         // The property names of the cleared bindings are stored so that undo can
                         // give each one back the restored component.
