@@ -148,7 +148,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native {
 		}
 		static Attribute[] GetAttributes(string eventName) {
 			var attributes = new List<Attribute> {
-				new ExpressionPropertyAttribute(hasChildren: false, hasNoChidrenProperties: true),
+				new ExpressionPropertyAttribute(hasChildren: true, hasNoChidrenProperties: true),
 				new CategoryAttribute(eventName),
 				new DefaultValueAttribute(string.Empty)
 			};
@@ -219,7 +219,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native {
 				}
 				var attrs = new List<Attribute>(new Attribute[] { BrowsableAttribute.Yes, new DefaultValueAttribute(string.Empty), new DisplayNameAttribute(property.DisplayName) });
 				var props = GetBrowsableProperties(descr, property.Name);
-				ExpressionEditPropertyDescriptor expr = new ExpressionEditPropertyDescriptor(component.GetType(), property.PropertyType, eventName, property.Name, property.DisplayName);
+				ExpressionEditPropertyDescriptor expr = new ExpressionEditPropertyDescriptor(component.GetType(), property.PropertyType, eventName, property.Name, property.DisplayName, props);
 				list.Add(expr);
 			}
 			var nodeExpressions = GetExpressionProperties(component, nodes, eventName);
