@@ -10,10 +10,10 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native {
 	public class ObjectEqualityConverter : MarkupExtension, IMultiValueConverter {
 		object IMultiValueConverter.Convert(object[] values, Type targetType, object parameter, CultureInfo culture) {
 			// While any binding is unresolved the items count as different; only the first two
-			// values are compared, and a null first value would throw.
+			// values are compared, and a null first value counts as different.
 			if(values.Any(x => x == DependencyProperty.UnsetValue))
 				return false;
-			return values[0].Equals(values[1]);
+			return values[0] != null && values[0].Equals(values[1]);
 		}
 		object[] IMultiValueConverter.ConvertBack(object value, Type[] targetTypes, object parameter, CultureInfo culture) {
 			throw new NotSupportedException();
