@@ -56,10 +56,11 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native {
 		}
 		public static void ClearPaletteEntries(ITransaction transaction, XRChartDiagramItem chartDiagramItem, PaletteRepository paletteRepository, string paletteName) {
 			var paletteRepositoryAccessor = GetPaletteRepositoryAccessor(chartDiagramItem.XRObject, paletteRepository);
-			// The palette is re-read on every pass, and the entry at index 0 is always removed.
+			// The entry at index 0 is removed once for each entry the palette holds at the start.
 			// Each removal is its own undoable step, so undo puts the entries back one by one in
 			// reverse order.
-			while(!paletteRepository[paletteName].IsEmpty) {
+			var entryCount = paletteRepository[paletteName].Count;
+			for(int i = 0; i < entryCount; i++) {
 				transaction.Execute(
 					new RemovePaletteEntryState(chartDiagramItem.GetFinder(), paletteRepositoryAccessor, paletteName, 0),
 					s => RemovePaletteEntry(s),
