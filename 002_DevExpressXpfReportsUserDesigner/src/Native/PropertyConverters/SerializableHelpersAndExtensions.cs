@@ -272,8 +272,8 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native.PropertyConverters {
         public System.Type VirtualPropertyType { get { return typeof(string); } }
         static readonly System.Type defaultType = typeof(object);
         /// <summary>
-        /// Friendly names used in the grid; types not listed here are shown by their short
-        /// Type.Name.
+        /// Friendly names used in the grid; types not listed here are shown by a name that
+        /// Type.GetType can resolve.
         /// </summary>
         static readonly Dictionary<System.Type, string> typeToTypeNameMap = new Dictionary<System.Type, string> {
             { typeof(string), "String" },
@@ -293,7 +293,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native.PropertyConverters {
             System.Type type = (System.Type)value;
             string typeName;
             if(!typeToTypeNameMap.TryGetValue(type, out typeName))
-                return type.Name;
+                return type.Assembly == typeof(object).Assembly ? type.FullName : type.AssemblyQualifiedName;
             return typeName;
         }
         public object ConvertBack(object value, object owner) {
