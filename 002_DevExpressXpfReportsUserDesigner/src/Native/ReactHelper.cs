@@ -82,13 +82,13 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native {
 			var collection = getCollection(source);
 			var notify = collection as INotifyCollectionChanged;
 			if(notify != null) {
-				// Throws KeyNotFoundException if source was never stored; only notifying
-				// collections have an entry.
+				// Throws KeyNotFoundException if source was never stored; every added item has
+				// an entry.
 				notify.CollectionChanged -= storage[source].Handler;
-				storage.Remove(source);
 			}
+			storage.Remove(source);
 			foreach(TOwner item in collection) {
-				Unsubscribe(storage, item, getCollection);
+				RemoveItem(storage, item, getCollection);
 			}
 		}
 		/// <summary>
