@@ -16,9 +16,10 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native.ReportExtensions {
         }
 
         protected override void OnSourceChanged() {
-            // The source control is set only once. Choosing another parameter later does not
-            // replace it.
-            if(SourceControl == null && SelectedParameter != null && ReportModel != null) {
+            // The source control is set from the selected parameter. Choosing another parameter
+            // later replaces it, and its columns replace the earlier ones.
+            if(SelectedParameter != null && ReportModel != null) {
+                PropertyList.Clear();
                 SetSourceControl(SelectedParameter.LookUpSettings);
             }
         }
