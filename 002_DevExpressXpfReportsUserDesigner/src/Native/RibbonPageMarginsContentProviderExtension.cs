@@ -30,7 +30,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native {
                     break;
                 case PredefinedMargins.Wide:
                     displayName = PreviewStringId.Stnd_MarginKind_Wide.GetString();
-                    margins = new MarginsF(1f, 1f, 2f, 2f);
+                    margins = new MarginsF(2f, 2f, 1f, 1f);
                     break;
                 default:
                     // Any PredefinedMargins value without a case here throws, so a new enum member
