@@ -128,8 +128,8 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native {
             if(propertyName == ExpressionHelper.GetPropertyName<SplitCellsEditorViewModel, int>(x => x.RowCount) && !validRowCount.Contains(RowCount)) {
                 return "Invalid value. Available values: " + string.Join(", ", validRowCount);
             } else if(propertyName == ExpressionHelper.GetPropertyName<SplitCellsEditorViewModel, int>(x => x.ColumnCount)) {
-                // Zero passes this check; only negatives and values above 64 are rejected.
-                if(this.ColumnCount < 0 || this.ColumnCount > maxColumnCount)
+                // Values below 1 and values above 64 are rejected.
+                if(this.ColumnCount < 1 || this.ColumnCount > maxColumnCount)
                     return "Value is out of range";
             }
             return null;
