@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Collections.Specialized;
 using DevExpress.Xpf.Core;
 
@@ -17,7 +18,15 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native
         /// </summary>
         public static void StartSync(ILogicalOwner owner, INotifyCollectionChanged collection, Action<object> addLogicalItem, Action<object> removeLogicalItem)
         {
-            collection.CollectionChanged += (_, e) => OnCollectionChanged(e, owner, addLogicalItem, removeLogicalItem);
+            var children = new List<object>();
+            Action<object> add = item => { children.Add(item); addLogicalItem(item); };
+            Action<object> remove = item => { children.Remove(item); removeLogicalItem(item); };
+            collection.CollectionChanged += (_, e) =>
+            {
+                if (e.Action == NotifyCollectionChangedAction.Reset)
+                    RemoveLogicItems(owner, children.ToArray(), remove);
+                OnCollectionChanged(e, owner, add, remove);
+            };
         }
 
         static void OnCollectionChanged(NotifyCollectionChangedEventArgs args, ILogicalOwner owner, Action<object> addLogicalItem, Action<object> removeLogicalItem)
@@ -36,8 +45,8 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native
                     RemoveLogicItems(owner, args.OldItems, removeLogicalItem);
                     AddLogicItems(owner, args.NewItems, addLogicalItem);
                     break;
-                // Reset usually carries null OldItems and NewItems, so both calls return early and
-                // the children are left as they were.
+                // Reset usually carries null OldItems and NewItems, so both calls return early; the
+                // children added so far are removed in StartSync before this runs.
                 case NotifyCollectionChangedAction.Reset:
                     RemoveLogicItems(owner, args.OldItems, removeLogicalItem);
                     AddLogicItems(owner, args.NewItems, addLogicalItem);
