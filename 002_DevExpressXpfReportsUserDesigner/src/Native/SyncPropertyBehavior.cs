@@ -40,9 +40,15 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native {
 			base.OnAttached();
 			SyncEditorWithModel(Parameters);
 			AssociatedObject.EditValueChanged += AssociatedObject_EditValueChanged;
+			if(Parameters != null && Parameters.SelectionModel != null) {
+				Parameters.SelectionModel.PropertyChanged -= SelectionModel_PropertyChanged;
+				Parameters.SelectionModel.PropertyChanged += SelectionModel_PropertyChanged;
+			}
 		}
 		protected override void OnDetaching() {
 			AssociatedObject.EditValueChanged -= AssociatedObject_EditValueChanged;
+			if(Parameters != null && Parameters.SelectionModel != null)
+				Parameters.SelectionModel.PropertyChanged -= SelectionModel_PropertyChanged;
 			base.OnDetaching();
 		}
 		/// <summary>
@@ -72,7 +78,8 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native {
 			}
 		}
 		void SelectionModel_PropertyChanged(object sender, PropertyChangedEventArgs e) {
-			SyncEditorWithModel(Parameters);
+			if(AssociatedObject != null)
+				SyncEditorWithModel(Parameters);
 		}
 		/// <summary>
 		/// Values that fail validation never reach the model.
