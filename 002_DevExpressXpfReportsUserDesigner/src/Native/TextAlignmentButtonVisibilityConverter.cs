@@ -9,8 +9,8 @@ using TextAlignment = System.Windows.TextAlignment;
 namespace DevExpress.Xpf.Reports.UserDesigner.Native
 {
     /// <summary>
-    /// Hides the button whose alignment is in the bound collection; a missing or non-collection
-    /// value hides it too.
+    /// Shows the button only when its alignment is in the bound collection; a missing or non-collection
+    /// value hides it.
     /// </summary>
     public class TextAlignmentButtonVisibilityConverter : IValueConverter
     {
@@ -20,9 +20,9 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native
             var list = value as ICollection<TextAlignment>;
             if (list == null)
                 return Visibility.Collapsed;
-            // Membership means Collapsed, so the collection lists alignments to exclude, not to
-            // show.
-            return list.Contains(TextAlignment) ? Visibility.Collapsed : Visibility.Visible;
+            // Membership means Visible, so the collection lists alignments to show, not to
+            // exclude.
+            return list.Contains(TextAlignment) ? Visibility.Visible : Visibility.Collapsed;
         }
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
