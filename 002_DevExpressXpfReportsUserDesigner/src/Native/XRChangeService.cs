@@ -245,7 +245,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native {
         /// </summary>
         public void Dispose() {
             if(dataSourcePropertiesChanged) {
-                Transaction.Execute(reportModel, x => x, state => state.Do(x => { x.UpdateDataSources(); }));
+                Transaction.Execute(reportModel, state => state.Do(x => { x.UpdateDataSources(); }), state => state.Do(x => { x.UpdateDataSources(); }));
             }
         }
         static bool ValueIsIComponent(object component, PropertyDescriptor propertyDescriptor) {
