@@ -22,7 +22,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native {
                    x.BorderColor == y.BorderColor &&
                    x.BorderDashStyle == y.BorderDashStyle &&
                    x.BorderWidth == y.BorderWidth &&
-                   x.Font == y.Font &&
+                   object.Equals(x.Font, y.Font) &&
                    x.ForeColor == y.ForeColor &&
                    x.Padding == y.Padding &&
                    x.TextAlignment == y.TextAlignment;
