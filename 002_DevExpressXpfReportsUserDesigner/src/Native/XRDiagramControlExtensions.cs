@@ -166,7 +166,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native {
             double height = containerItem.NestedItems.Any() ? containerItem.NestedItems.First().Bounds().Height : ((XRControl)newBandDiagramItem.XRObject).HeightF.ToDouble(((XRControl)newBandDiagramItem.XRObject).Dpi);
             Size newBandSize = new Size(width, height);
             Point containerBandPoint = containerItem.DiagramBounds().TopLeft;
-            return new Rect(containerItem.NestedItems.Count > 0 && index != 0 ? containerItem.NestedItems[index - 1].DiagramBounds().TopLeft : containerBandPoint, newBandSize);
+            return new Rect(containerItem.NestedItems.Count > 0 && index != 0 ? containerItem.NestedItems[index - 1].DiagramBounds().TopRight : containerBandPoint, newBandSize);
         }
     }
 }
