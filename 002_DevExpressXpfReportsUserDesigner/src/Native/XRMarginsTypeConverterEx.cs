@@ -39,9 +39,9 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native {
                 else {
                     return base.ConvertFrom(context, culture, value);
                 }
-                // Margins takes left, right, top, bottom, which maps to paddings[1], [2], [3],
-                // [0]. For "5;10" that gives left 5, right 10, top 10, bottom 5.
-                return new Margins(paddings[1], paddings[2], paddings[3], paddings[0]);
+                // Margins takes left, right, top, bottom, which maps to paddings[0], [1], [2],
+                // [3]. For "5;10" that gives left 5, right 5, top 10, bottom 10.
+                return new Margins(paddings[0], paddings[1], paddings[2], paddings[3]);
             }
             return base.ConvertFrom(context, culture, value);
         }
