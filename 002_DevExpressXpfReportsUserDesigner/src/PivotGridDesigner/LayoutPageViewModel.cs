@@ -101,7 +101,11 @@ namespace DevExpress.Xpf.Reports.UserDesigner.PivotGridDesigner {
                     options.Columns.AddNewColumns = false;
                     // Restores into the report's grid. The editing copy is then rebuilt from that
                     // grid.
-                    GetXRPivotGrid().RestoreLayoutCore((XmlXtraSerializer)GetXRPivotGrid().GetData().CreateXmlXtraSerializer(), dialog.GetFullFileName(), options);
+                    try {
+                        GetXRPivotGrid().RestoreLayoutCore((XmlXtraSerializer)GetXRPivotGrid().GetData().CreateXmlXtraSerializer(), dialog.GetFullFileName(), options);
+                    } catch(Exception ex) {
+                        doWithMessageBoxService(x => x.ShowMessage(ex.Message, "Error"));
+                    }
                     UpdatePivotGrid();
                 }
             });
@@ -120,7 +124,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.PivotGridDesigner {
                         this.GetService<IPivotGridEditService>().Do(x => x.SyncGrids());
                         serializer.SerializeObject(Grid, dialog.GetFullFileName(), data.AppName, options);
                     } catch(Exception ex) {
-                        Console.Write(ex.Message);
+                        doWithMessageBoxService(x => x.ShowMessage(ex.Message, "Error"));
                     }
                 }
             });
