@@ -339,11 +339,13 @@ namespace DevExpress.Xpf.Reports.UserDesigner.PivotGridDesigner.Native {
                     instance.ValueFormat.FormatString = field.ValueFormat;
                 }
             }
-            // This second pass walks source and destination fields by the same index. It runs
-            // after all matched fields have been copied and entered in the map.
+            // This second pass pairs each grid field with its matched report field through the
+            // map. It runs after all matched fields have been copied and entered in the map.
             for(int i = 0; i < source.Fields.Count; i++) {
                 PivotGridField pivotField = source.Fields[i];
-                XRPivotGridField xrField = dest.Fields[i];
+                if(!d.ContainsKey(pivotField))
+                    continue;
+                XRPivotGridField xrField = (XRPivotGridField)d[pivotField];
                 if(pivotField.Group != null) {
                     if(xrField.Group == null) {
                         // A new report pivot group is created around this field when it is not
