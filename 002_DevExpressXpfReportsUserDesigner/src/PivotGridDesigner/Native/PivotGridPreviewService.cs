@@ -36,6 +36,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.PivotGridDesigner.Native {
                 // The export writes through to the end of the stream; the bitmap is given the same
                 // stream afterwards.
                 imgLink.ExportToImage(stream, new ImageExportOptions(System.Drawing.Imaging.ImageFormat.Png) { RetainBackgroundTransparency = true });
+                stream.Position = 0;
                 img.StreamSource = stream;
                 // OnLoad makes EndInit read the whole stream right away; without it the image
                 // would try to decode after the using block has disposed the stream.
