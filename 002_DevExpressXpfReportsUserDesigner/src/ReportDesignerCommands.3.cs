@@ -267,7 +267,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
         /// </summary>
         protected virtual bool CanOpenDocument() {
             AssertAttached();
-            return Designer.ReportStorage.CanOpen();
+            return Designer.ReportStorage.Return(x => x.CanOpen(), () => false);
         }
         protected virtual void CloseDocument() {
             AssertAttached();
@@ -447,7 +447,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
         }
         protected virtual bool CanNewDocument() {
             AssertAttached();
-            return Designer.ReportStorage.CanCreateNew();
+            return Designer.ReportStorage.Return(x => x.CanCreateNew(), () => true);
         }
         protected virtual void SaveDocument() {
             AssertAttached();
