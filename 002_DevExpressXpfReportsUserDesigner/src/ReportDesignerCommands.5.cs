@@ -205,7 +205,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
 			// "BeforePrint.Text" gives "BeforePrint". Otherwise "BeforePrint" is always used.
 			string sourceType = model.DataBindingMode == DataBindingMode.ExpressionsAdvanced ? propertyPath.Split('.').First() : "BeforePrint";
 			var editedItem = (XRControl)model.SelectedModel.XRObject;
-			return DevExpress.XtraReports.Native.ExpressionEditor.ExpressionEditorSettings.CreateForExpressionBinding(resultType, parseDevExpressSumOnly, propertyPath, sourceType, editedItem, DataBindingMode.Expressions);
+			return DevExpress.XtraReports.Native.ExpressionEditor.ExpressionEditorSettings.CreateForExpressionBinding(resultType, parseDevExpressSumOnly, propertyPath, sourceType, editedItem, model.DataBindingMode);
 		}
 		protected void RunExpressionEditor(Editors.Native.ExpressionData expressionData) {
 			AssertAttached();
