@@ -51,6 +51,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.ReportWizard.Native {
             {
                 arrowBody.SetArrowDirection(direction);
                 body = arrowBody.GetGeometry();
+                leftHead = null;
                 return this;
             }
             /// <summary>
@@ -424,8 +425,8 @@ namespace DevExpress.Xpf.Reports.UserDesigner.ReportWizard.Native {
                         formatterWidthList.Add(itemFormatter.Width);
                     }               
                 }
-                // Max throws if Text contains only spaces, since no word is measured then.
-                maxFormatterWidth = formatterWidthList.Max() + 2;
+                // The widest word counts as 0 if Text contains only spaces, since no word is measured then.
+                maxFormatterWidth = formatterWidthList.DefaultIfEmpty(0).Max() + 2;
                 formattedText.MaxTextWidth = maxFormatterWidth + HeadWidth * 2 > finalSize.Width ? finalSize.Width : maxFormatterWidth;
                 return formattedText;
             }
@@ -448,19 +449,22 @@ namespace DevExpress.Xpf.Reports.UserDesigner.ReportWizard.Native {
         }
         /// <summary>
         /// In an unbounded direction the size is taken from the caption plus 10 and two head sizes;
-        /// this needs Text to be set, as the formatter is null otherwise.
+        /// without Text the formatter is null and only the gap and heads count.
         /// </summary>
         protected override Size MeasureOverride(Size constraint)
         {
             if(double.IsInfinity(constraint.Height))
             {
                 FormattedText formattedText = CreateLabelFormatter();
-                return new Size(constraint.Width, formattedText.Height + 10 + arrowHeadRight.Height*2);
+                double textWidth = formattedText != null ? formattedText.Width : 0;
+                double textHeight = formattedText != null ? formattedText.Height : 0;
+                double width = double.IsInfinity(constraint.Width) ? textWidth + 10 + arrowHeadRight.Width * 2 : constraint.Width;
+                return new Size(width, textHeight + 10 + arrowHeadRight.Height*2);
             }
             if(double.IsInfinity(constraint.Width))
             {
                 FormattedText formattedText = CreateLabelFormatter();
-                return new Size(formattedText.Width + 10 + arrowHeadRight.Width * 2, constraint.Height);
+                return new Size((formattedText != null ? formattedText.Width : 0) + 10 + arrowHeadRight.Width * 2, constraint.Height);
             }
             return constraint;
         }
