@@ -26,8 +26,8 @@ namespace DevExpress.Xpf.Reports.UserDesigner.ReportWizard.Native {
 				if(stackPanel != null) {
 					var sample = stackPanel.Children.OfType<ListBoxEditItem>().First();
 					margin = CalcMargins(sample.ActualWidth);
-					// Reads the sample's current margins before they are overwritten below.
-					width = sample.ActualWidth + sample.Margin.Left + sample.Margin.Right;
+					// Uses the newly computed margins that are applied to every item below.
+					width = sample.ActualWidth + margin + margin;
 					stackPanel.Children.OfType<ListBoxEditItem>().ForEach(x => { x.Margin = new Thickness(margin, 0d, margin, 0d); });
 				}
 			}
