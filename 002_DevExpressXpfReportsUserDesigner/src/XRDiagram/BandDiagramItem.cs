@@ -155,6 +155,8 @@ namespace DevExpress.Xpf.Reports.UserDesigner.XRDiagram {
         /// container parent and the band belongs to a report.
         /// </summary>
         void OnBandLevelChanged() {
+            if(locker.IsLocked)
+                return;
             var owner = this.ParentItem() as IXRDiagramContainer;
             if(owner == null || ((XRControl)XRObject).Report == null)
                 return;
