@@ -15,7 +15,7 @@ using DevExpress.XtraReports.UI;
 
 namespace DevExpress.Xpf.Reports.UserDesigner.XRDiagram {
     public sealed class BandLayoutProperties : LayoutProperties<BandDiagramItemBase> {
-        internal static readonly IEnumerable<BandKind> LeveledBandKinds = new[] { BandKind.ReportHeader, BandKind.ReportFooter };
+        internal static readonly IEnumerable<BandKind> LeveledBandKinds = new[] { BandKind.GroupHeader, BandKind.GroupFooter, BandKind.DetailReport };
         static readonly Locker locker = new Locker();
         /// <summary>
         /// Changing it clamps the band to its minimum height and, for margin bands, updates the
