@@ -73,10 +73,10 @@ namespace DevExpress.Xpf.Reports.UserDesigner.XRDiagram.Layout {
 			// edge. LastOrDefault lets a nested band win over its enclosing band, because Flatten
 			// lists parents before their children.
 			var bandItem = toReturn.LastOrDefault(x => x.DiagramBounds().Top <= bounds.Top && x.DiagramBounds().Bottom > bounds.Top);
-			// When the hit is a vertical band, the start band is the nearest band listed before
-			// it, cast to BandDiagramItem. If nothing contains the top edge, the first band is
+			// When the hit is a vertical band, the start band is the nearest non-vertical band listed
+			// before it, cast to BandDiagramItem. If nothing contains the top edge, the first band is
 			// used.
-			return bandItem is VerticalBandDiagramItemBase ? (BandDiagramItem)toReturn.TakeWhile(x => x != bandItem).LastOrDefault() : bandItem ??
+			return bandItem is VerticalBandDiagramItemBase ? (BandDiagramItem)toReturn.TakeWhile(x => x != bandItem).LastOrDefault(x => !(x is VerticalBandDiagramItemBase)) : bandItem ??
 				toReturn.FirstOrDefault();
 		}
 		static IEnumerable<BandDiagramItemBase> GetAllBands(IEnumerable<BandDiagramItemBase> bands, IMeasuredDiagram measuredDiagram) {
