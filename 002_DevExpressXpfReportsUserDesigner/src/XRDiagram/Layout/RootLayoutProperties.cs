@@ -142,8 +142,8 @@ namespace DevExpress.Xpf.Reports.UserDesigner.XRDiagram.Layout {
                 suppressBandsResizing = false;
             });
             if(suppressLayoutUpdate.Value) {
-                UpdateDiagramPageSize();
                 suppressLayoutUpdate = false;
+                UpdateDiagramPageSize();
             }
         }
 
@@ -151,11 +151,12 @@ namespace DevExpress.Xpf.Reports.UserDesigner.XRDiagram.Layout {
             (Item as XtraReportDiagramItem).XRObject.Do(x => {
                 // Layout updates are held while margins are reapplied so the diagram page size is
                 // recomputed only once, after the new width lands in Page.
+                bool? previousSuppressLayoutUpdate = suppressLayoutUpdate;
                 suppressLayoutUpdate = true;
                 suppressBandsResizing = true;
                 PageMarginF = x.Margins;
                 suppressBandsResizing = false;
-                suppressLayoutUpdate = false;
+                suppressLayoutUpdate = previousSuppressLayoutUpdate ?? false;
             });
             Page = Page.SetPageWidth(newValue);
         }
