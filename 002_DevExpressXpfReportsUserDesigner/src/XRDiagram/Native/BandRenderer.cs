@@ -185,7 +185,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.XRDiagram.Native {
 			XRDiagramControl diagram = currentDiagramItem.GetDiagram() as XRDiagramControl;
 			VerticalBandsContainerDiagramItem container = currentDiagramItem.GetParents().OfType<VerticalBandsContainerDiagramItem>().Single();
 			Rect newRect = container.DiagramBounds();
-			newRect = newRect.TransformRect(currentDiagramItem.GetDiagram().layersHost.Controller.CreateLogicToDisplayTransform());
+			newRect = newRect.TransformRect(diagram.layersHost.Controller.CreateLogicToDisplayTransform());
 			var scale = GetScale();
 			newRect.Scale(scale, scale);
 			Rectangle r = newRect.ToWinFormsRectangle();
