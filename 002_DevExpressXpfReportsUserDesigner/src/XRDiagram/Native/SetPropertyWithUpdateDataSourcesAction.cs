@@ -28,9 +28,9 @@ namespace DevExpress.Xpf.Reports.UserDesigner.XRDiagram.Native {
 		   IEnumerable<TRoot> components, PropertyDescriptor property,
 		   Func<TRoot, IItemFinder<TRoot>> getFinder, Func<TRoot, T> getComponent) {
 			diagram.Execute(transaction => {
-				// The default comes from the first component's type: a zero instance for value
-				// types, otherwise null. An empty selection throws here.
-				var type = components.First().GetType();
+				// The default comes from the property's type: a zero instance for value
+				// types, otherwise null.
+				var type = property.PropertyType;
 				var defaultValue = type.IsValueType ? Activator.CreateInstance(type) : null;
 				foreach(var component in components) {
 					var item = getComponent(component);
