@@ -15,8 +15,8 @@ namespace DevExpress.Xpf.Reports.UserDesigner.XRDiagram {
 		public ISelectionLayerHandler CreateSelectionHandler(IDiagramControl diagram) {
 			var selectedItemsFunc = new System.Func<IDiagramControl, IEnumerable<IDiagramItem>>(d => {
 				XRDiagramControl xrDiagram = (XRDiagramControl)d;
-				// The cast expects every selected item to be a table cell item.
-				var selectedItems = d.SelectedItems.Cast<XRTableCellDiagramItem>().Where(x => x.IsRowSpanningCell) ;
+				// Only table cell items among the selected items are considered.
+				var selectedItems = d.SelectedItems.OfType<XRTableCellDiagramItem>().Where(x => x.IsRowSpanningCell) ;
 				if(!selectedItems.Any())
 					return d.SelectedItems;
 				var result = new List<IDiagramItem>();
