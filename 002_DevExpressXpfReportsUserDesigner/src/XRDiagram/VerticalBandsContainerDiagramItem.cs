@@ -110,9 +110,9 @@ namespace DevExpress.Xpf.Reports.UserDesigner.XRDiagram {
 					var horizontalBandsWidth = Item.NestedItems.Select(x => x.Width).Sum();
 					VerticalBandsContainerDiagramItem.SetVerticalBandsWidth(Item, horizontalBandsWidth);
 				} else if(kind == ItemChangedKind.ReportExplorerObjectSelected) {
-					// Reserves TopOffset scaled by zoom above the bands while a band is selected
-					// in the report explorer; at zoom 2 this is 42.
-					Item.Padding = new Thickness(Item.ActualPadding.Left, TopOffset * Diagram.ZoomFactor, 0, 0);
+					// Reserves TopOffset divided by zoom above the bands while a band is selected
+					// in the report explorer; at zoom 2 this is 10.5.
+					Item.Padding = new Thickness(Item.ActualPadding.Left, TopOffset / Diagram.ZoomFactor, 0, 0);
 				}
 				else if(kind == ItemChangedKind.ReportExplorerObjectDeselected) {
 					Item.Padding = new Thickness(Item.ActualPadding.Left, 0, 0, 0);
