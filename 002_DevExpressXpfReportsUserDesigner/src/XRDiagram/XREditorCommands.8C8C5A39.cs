@@ -81,11 +81,10 @@ namespace DevExpress.Xpf.Reports.UserDesigner.XRDiagram {
             runRichTextEditorCommand = new DelegateCommand(RunRichTextEditor, false);
             configureConnectionCommand = new DelegateCommand(RunConfigureConnectionEditor, false);
             runStyleSheetEditorCommand = new DelegateCommand(RunStyleSheetEditor, false);
-            // Split Cells can run only while every selected item is a table cell. Because All
-            // returns true on an empty sequence, it can also run with nothing selected, and
-            // SplitTableCells then fails on First.
+            // Split Cells can run only while at least one item is selected and every selected
+            // item is a table cell.
             splitCellsCommand = new DelegateCommand(DoSplitCells, () => {
-                return reportModel.Diagram.SelectedItems.All(x => x is XRTableCellDiagramItem);
+                return reportModel.Diagram.SelectedItems.Count > 0 && reportModel.Diagram.SelectedItems.All(x => x is XRTableCellDiagramItem);
             }, true);
 
             runObjectConstructorEditorCommand = new DelegateCommand(RunObjectConstructorEditor, false);
@@ -424,11 +423,10 @@ namespace DevExpress.Xpf.Reports.UserDesigner.XRDiagram {
                                               newValue => AssignConnection(newValue, dataSource), 
                                               oldValue => AssignConnection(oldValue, dataSource))
                                           );
-                    // The service is detached only when the user confirms with OK. If the dialog
-                    // is cancelled, the service stays attached to its owner.
-                    service.Detach();
                     reportModel.Diagram.SelectionModel.RaisePropertyChanged("");
                 }
+                // The service is detached whichever way the dialog closes.
+                service.Detach();
             });
         }
 
