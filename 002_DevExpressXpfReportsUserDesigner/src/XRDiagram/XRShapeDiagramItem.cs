@@ -85,9 +85,9 @@ namespace DevExpress.Xpf.Reports.UserDesigner.XRDiagram {
                         return Escape(mouseArgs);
                     }
                     protected override InputResult MouseMove(IMouseArgs mouseArgs) {
-                        // Ctrl alone, with no other modifier, switches to rotation at once, before
-                        // the drag distance is checked.
-                        if(mouseArgs.Modifiers == ModifierKeys.Control) {
+                        // Ctrl alone, with no other modifier, switches to rotation once the pointer
+                        // has moved at least MinDragDistance.
+                        if(mouseArgs.Modifiers == ModifierKeys.Control && MathHelper.IsDragGesture(mouseArgs.Position, startPosition, Diagram.MinDragDistance)) {
                             return new RotateXRShapeInputState(Diagram, inputElement.Item, new DiagramCursor(startPosition, _ => { }, x => x.HandDragPreview), button, startPosition)
                                 .AsHandled();
                         }
