@@ -34,7 +34,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.XRDiagram {
 				// At root level only a Detail band can be added. Any other item leaves owner null,
 				// so nothing is added.
 				if(owner is IDiagramRoot) {
-					owner = (item as BandDiagramItem).If(x => x.BandKind == BandKind.Detail);
+					owner = (item as BandDiagramItem).If(x => x.BandKind == BandKind.Detail) != null ? owner : null;
 				}
 				if(owner == null)
 					return;
