@@ -104,8 +104,8 @@ namespace IxsaRen.ProjectCost.WebSuite.Setup.Client
             // index.html.
             var baseHrefChanged = BaseHref != originalBaseHref;
             var titleChanged = Title != originalTitle;
-            // A pending logo exists only after SetLogo, and it is cleared in the finally block
-            // whether the save succeeds or fails.
+            // A pending logo exists only after SetLogo, and it is cleared once it has been
+            // written, so a failed save keeps it for the next try.
             var imageFileChanged = fileMemoryStream != null;
             if (!(baseHrefChanged || titleChanged || imageFileChanged))
                 return true;
@@ -157,6 +157,8 @@ namespace IxsaRen.ProjectCost.WebSuite.Setup.Client
                         fileMemoryStream.CopyTo(stream);
                         stream.Flush();
                     }
+                    fileMemoryStream.Dispose();
+                    fileMemoryStream = null;
                 }
 
                 // The baseline moves only after every write succeeded, so a failed save is
@@ -170,11 +172,6 @@ namespace IxsaRen.ProjectCost.WebSuite.Setup.Client
             {
                 MessageBox.Show("Error updating file: " + ex.Message);
                 return false;
-            }
-            finally
-            {
-                fileMemoryStream?.Dispose();
-                fileMemoryStream = null;
             }
         }
 
