@@ -66,8 +66,8 @@ namespace IxsaRen.ProjectCost.WebSuite.Setup
                 string appPath = null;
 				var anonymousAuthentication = false;
 				var windowsAuthentication = false;
-                var httpBindings = new List<Binding>();
-                var httpsBindings = new List<Binding>();
+                var httpBindings = new List<string>();
+                var httpsBindings = new List<string>();
 
 #pragma warning disable IDE0068 // Use recommended dispose pattern
                 // ServerManager is disposed by the using block below. All reads from it must
@@ -99,8 +99,8 @@ namespace IxsaRen.ProjectCost.WebSuite.Setup
                         section = serverManager.GetApplicationHostConfiguration().GetSection(WindowsAuthenticationSection, path2);
                         windowsAuthentication = (section?["enabled"] as bool?) == true;
 
-                        httpBindings.AddRange(siteInfo.site.Bindings.Where(b => b.Protocol == "http"));
-                        httpsBindings.AddRange(siteInfo.site.Bindings.Where(b => b.Protocol == "https"));
+                        httpBindings.AddRange(siteInfo.site.Bindings.Where(b => b.Protocol == "http").Select(b => b.BindingInformation));
+                        httpsBindings.AddRange(siteInfo.site.Bindings.Where(b => b.Protocol == "https").Select(b => b.BindingInformation));
                     }
                 }
 
@@ -115,7 +115,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Setup
 					{
 						foreach (var binding in httpBindings)
 						{
-							var parts = binding.BindingInformation.Split(':');
+							var parts = binding.Split(':');
 							if (parts.Length == 3)
 							{
                                 var host = !string.IsNullOrWhiteSpace(parts[2]) ? $", Host: {parts[2]}" : string.Empty;
@@ -123,7 +123,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Setup
 							}
 							else
 							{
-								retval.Add(new Data("Http Binding", binding.BindingInformation));
+								retval.Add(new Data("Http Binding", binding));
 							}
 						}
 					}
@@ -134,7 +134,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Setup
                     {
 						foreach ( var binding in httpsBindings)
 						{
-							var parts = binding.BindingInformation.Split(':');
+							var parts = binding.Split(':');
 							if (parts.Length == 3)
 							{
 								var host = !string.IsNullOrWhiteSpace(parts[2]) ? $", Host: {parts[2]}" : string.Empty;
@@ -142,7 +142,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Setup
 							}
 							else
 							{
-								retval.Add(new Data("Https Binding", binding.BindingInformation));
+								retval.Add(new Data("Https Binding", binding));
 							}
 						}
                     }
