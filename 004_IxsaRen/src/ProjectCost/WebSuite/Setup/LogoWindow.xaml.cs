@@ -173,6 +173,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Setup
 				}
 				catch (Exception X)
 				{
+					HandleChanges(true);
 					MessageBox.Show( this, string.Format("Error reading image file: {0}", X.Message), "Error", MessageBoxButton.OK,  MessageBoxImage.Error);
 				}
 			}
