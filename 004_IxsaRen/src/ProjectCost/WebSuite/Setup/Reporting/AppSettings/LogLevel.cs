@@ -60,9 +60,8 @@ namespace IxsaRen.ProjectCost.WebSuite.Setup.Reporting.AppSettings
 
         void UpdateLocals()
         {
-            // A missing "Default" key makes the indexer return null, so ToObject would throw. The
-            // key must exist whenever the section exists.
-            defaultLoggingLevel = logLevel[Strings.Default].ToObject<LoggingLevel?>();
+            // A missing "Default" key makes the indexer return null, which leaves the level unset.
+            defaultLoggingLevel = logLevel[Strings.Default]?.ToObject<LoggingLevel?>();
         }
 
         static internal class Defaults
