@@ -16,6 +16,8 @@ namespace IxsaRen.ProjectCost.WebSuite.Setup
     {
         private readonly XDocument webConfigXml;
 
+        private readonly XNamespace configurationNamespace;
+
         internal WebConfigBase(String webConfigFilePath)
         {
             WebConfigFilePath = webConfigFilePath;
@@ -31,13 +33,14 @@ namespace IxsaRen.ProjectCost.WebSuite.Setup
                 System.Environment.Exit(0);
             }
 
-            if (webConfigXml.Element("configuration") == null)
+            if (webConfigXml.Root?.Name.LocalName != "configuration")
             {
                 MessageBox.Show("Invalid Root element for " + WebConfigFilePath);
                 System.Environment.Exit(0);
             }
 
             XElement root = webConfigXml.Root;
+            configurationNamespace = root.Name.Namespace;
             // Stripping the namespace lets the plain, unqualified XPath and element names below
             // match elements that were declared with a default namespace.
             if (root != null)
@@ -86,6 +89,8 @@ namespace IxsaRen.ProjectCost.WebSuite.Setup
                 // Sections are reordered before every save so configSections stays the first
                 // child, which the configuration system requires.
                 SortSections();
+                // The file's own namespace, stripped on load, is put back for the write.
+                Configuration.ChangeNamespace(XNamespace.None, configurationNamespace);
                 webConfigXml.Save(WebConfigFilePath);
             }
             catch (Exception ex)
