@@ -71,7 +71,8 @@ namespace IxsaRen.ProjectCost.WebSuite.Client.Approval
         {
             if (e.View == View.Main)
             {
-                mainViewModel.ViewDisposed();
+                if (mainViewModel != null)
+                    mainViewModel.ViewDisposed();
                 mainViewModel = null;
 
                 App.Data.Initialized -= Data_Initialized;
