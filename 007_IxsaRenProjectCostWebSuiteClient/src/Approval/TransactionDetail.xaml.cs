@@ -186,6 +186,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Client.Approval
             if (e.View == View.Main)
             {
                 App.Current.ViewDisposed -= new EventHandler<ViewDisposedEventArgs>(App_ViewDisposed);
+                App.Data.Initialized -= new EventHandler<EventArgs>(Data_Initialized);
 
                 App.Current.RootVisual.GotFocus -= new RoutedEventHandler(RootVisual_FocusChanged);
                 App.Current.RootVisual.LostFocus -= new RoutedEventHandler(RootVisual_FocusChanged);
