@@ -29,16 +29,22 @@ namespace IxsaRen.ProjectCost.WebSuite.Client
 		protected override void OnClick()
 		{
 			// With no parameter set, a DelegateCommand<Control> gets the previously focused
-			// control; the value is kept for later clicks.
+			// control; the value applies to this click only.
+			bool parameterAssigned = false;
 			if (this.Command is DelegateCommand<Control>)
 			{
 				if (this.CommandParameter == null)
 				{
 					this.CommandParameter = PreviousFocusedControl;
+					parameterAssigned = true;
 				}
 			}
 
 			base.OnClick();
+			if (parameterAssigned)
+			{
+				this.CommandParameter = null;
+			}
 			Click?.Invoke(this, new Button2ClickEventArgs(PreviousFocusedControl));
 			// Cleared after each click, so a click without a mouse press, such as one from the
 			// keyboard, passes null.
