@@ -68,7 +68,11 @@ namespace IxsaRen.ProjectCost.WebSuite.Client.ChildWindows
         {
             dataRetrieved = true;
 
-            if (isOpened) { LookupDataGrid.ItemsSource = LookupItems; }
+            if (isOpened)
+            {
+                LookupDataGrid.ItemsSource = LookupItems;
+                this.IsBusy = false;
+            }
         }
 
         void LookupDataGrid_SelectionChanged(object sender, SelectionChangedEventArgs e)
