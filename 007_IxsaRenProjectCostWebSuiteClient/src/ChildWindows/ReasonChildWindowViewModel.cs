@@ -102,6 +102,8 @@ namespace IxsaRen.ProjectCost.WebSuite.Client.ChildWindows
           // id.
           reasonCodeField = null;
 
+          Validate();
+
           if (!string.IsNullOrWhiteSpace(value))
             GetReasonCode(value);
           else
