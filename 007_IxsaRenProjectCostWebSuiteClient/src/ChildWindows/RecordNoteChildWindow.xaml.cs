@@ -170,9 +170,6 @@ namespace IxsaRen.ProjectCost.WebSuite.Client.ChildWindows
             recordNoteField.NoteState = RecordNoteState.Changed;
           }
 
-          if (callbackField != null)
-            callbackField(recordNoteField);
-
           DialogResult = true;
         }
       };
@@ -188,8 +185,8 @@ namespace IxsaRen.ProjectCost.WebSuite.Client.ChildWindows
         // which brings it back here with true and skips the prompt.
         e.Cancel = true;
       }
-      else
-        dialogResult(false);
+      else if (callbackField != null)
+        callbackField(recordNoteField);
     }
 
     void WordWrapCheckBox_CheckedChanged(object sender, RoutedEventArgs e)
