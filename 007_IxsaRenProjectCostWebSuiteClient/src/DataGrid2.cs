@@ -40,15 +40,15 @@ namespace IxsaRen.ProjectCost.WebSuite.Client
         /// <summary>
         /// Runs only when the value actually changes, so leaving the default Visible never touches
         /// the column. The property maps one-based to the zero-based column index (Column1 is
-        /// Columns[0]). The grid must already hold the column when a non-default value is set; a
-        /// value applied before the columns exist is not re-applied later.
+        /// Columns[0]). A value set before the grid holds the column is skipped and not re-applied
+        /// later.
         /// </summary>
         private static void OnColumn1VisibilityChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var dataGrid2 = d as DataGrid2;
-            // The null-conditional covers an instance that is not a DataGrid2. The index itself
-            // must be within Columns.Count.
-            if (dataGrid2?.Columns[0] != null)
+            // The null-conditional covers an instance that is not a DataGrid2; the count check
+            // skips a column the grid does not hold.
+            if (dataGrid2?.Columns.Count > 0 && dataGrid2.Columns[0] != null)
             {
                 // The new value is pushed straight onto the column. Changing the column's
                 // Visibility elsewhere does not update this property.
@@ -67,12 +67,12 @@ namespace IxsaRen.ProjectCost.WebSuite.Client
             set { SetValue(Column2VisibilityProperty, value); }
         }
         /// <summary>
-        /// Callback for Columns[1]; it requires at least two columns to exist.
+        /// Callback for Columns[1]; it acts only when at least two columns exist.
         /// </summary>
         private static void OnColumn2VisibilityChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var dataGrid2 = d as DataGrid2;
-            if (dataGrid2?.Columns[1] != null)
+            if (dataGrid2?.Columns.Count > 1 && dataGrid2.Columns[1] != null)
             {
                 dataGrid2.Columns[1].Visibility = (Visibility)e.NewValue;
             }
@@ -91,7 +91,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Client
         private static void OnColumn3VisibilityChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var dataGrid2 = d as DataGrid2;
-            if (dataGrid2?.Columns[2] != null)
+            if (dataGrid2?.Columns.Count > 2 && dataGrid2.Columns[2] != null)
             {
                 dataGrid2.Columns[2].Visibility = (Visibility)e.NewValue;
             }
@@ -110,7 +110,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Client
         private static void OnColumn4VisibilityChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var dataGrid2 = d as DataGrid2;
-            if (dataGrid2?.Columns[3] != null)
+            if (dataGrid2?.Columns.Count > 3 && dataGrid2.Columns[3] != null)
             {
                 dataGrid2.Columns[3].Visibility = (Visibility)e.NewValue;
             }
@@ -129,7 +129,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Client
         private static void OnColumn5VisibilityChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var dataGrid2 = d as DataGrid2;
-            if (dataGrid2?.Columns[4] != null)
+            if (dataGrid2?.Columns.Count > 4 && dataGrid2.Columns[4] != null)
             {
                 dataGrid2.Columns[4].Visibility = (Visibility)e.NewValue;
             }
@@ -148,7 +148,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Client
         private static void OnColumn6VisibilityChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var dataGrid2 = d as DataGrid2;
-            if (dataGrid2?.Columns[5] != null)
+            if (dataGrid2?.Columns.Count > 5 && dataGrid2.Columns[5] != null)
             {
                 dataGrid2.Columns[5].Visibility = (Visibility)e.NewValue;
             }
@@ -167,7 +167,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Client
         private static void OnColumn7VisibilityChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var dataGrid2 = d as DataGrid2;
-            if (dataGrid2?.Columns[6] != null)
+            if (dataGrid2?.Columns.Count > 6 && dataGrid2.Columns[6] != null)
             {
                 dataGrid2.Columns[6].Visibility = (Visibility)e.NewValue;
             }
@@ -186,7 +186,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Client
         private static void OnColumn8VisibilityChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var dataGrid2 = d as DataGrid2;
-            if (dataGrid2?.Columns[7] != null)
+            if (dataGrid2?.Columns.Count > 7 && dataGrid2.Columns[7] != null)
             {
                 dataGrid2.Columns[7].Visibility = (Visibility)e.NewValue;
             }
@@ -205,7 +205,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Client
         private static void OnColumn9VisibilityChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var dataGrid2 = d as DataGrid2;
-            if (dataGrid2?.Columns[8] != null)
+            if (dataGrid2?.Columns.Count > 8 && dataGrid2.Columns[8] != null)
             {
                 dataGrid2.Columns[8].Visibility = (Visibility)e.NewValue;
             }
@@ -224,7 +224,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Client
         private static void OnColumn10VisibilityChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var dataGrid2 = d as DataGrid2;
-            if (dataGrid2?.Columns[9] != null)
+            if (dataGrid2?.Columns.Count > 9 && dataGrid2.Columns[9] != null)
             {
                 dataGrid2.Columns[9].Visibility = (Visibility)e.NewValue;
             }
@@ -243,7 +243,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Client
         private static void OnColumn11VisibilityChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var dataGrid2 = d as DataGrid2;
-            if (dataGrid2?.Columns[10] != null)
+            if (dataGrid2?.Columns.Count > 10 && dataGrid2.Columns[10] != null)
             {
                 dataGrid2.Columns[10].Visibility = (Visibility)e.NewValue;
             }
@@ -262,7 +262,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Client
         private static void OnColumn12VisibilityChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var dataGrid2 = d as DataGrid2;
-            if (dataGrid2?.Columns[11] != null)
+            if (dataGrid2?.Columns.Count > 11 && dataGrid2.Columns[11] != null)
             {
                 dataGrid2.Columns[11].Visibility = (Visibility)e.NewValue;
             }
@@ -281,7 +281,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Client
         private static void OnColumn13VisibilityChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var dataGrid2 = d as DataGrid2;
-            if (dataGrid2?.Columns[12] != null)
+            if (dataGrid2?.Columns.Count > 12 && dataGrid2.Columns[12] != null)
             {
                 dataGrid2.Columns[12].Visibility = (Visibility)e.NewValue;
             }
@@ -300,7 +300,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Client
         private static void OnColumn14VisibilityChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var dataGrid2 = d as DataGrid2;
-            if (dataGrid2?.Columns[13] != null)
+            if (dataGrid2?.Columns.Count > 13 && dataGrid2.Columns[13] != null)
             {
                 dataGrid2.Columns[13].Visibility = (Visibility)e.NewValue;
             }
@@ -319,7 +319,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Client
         private static void OnColumn15VisibilityChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var dataGrid2 = d as DataGrid2;
-            if (dataGrid2?.Columns[14] != null)
+            if (dataGrid2?.Columns.Count > 14 && dataGrid2.Columns[14] != null)
             {
                 dataGrid2.Columns[14].Visibility = (Visibility)e.NewValue;
             }
@@ -338,7 +338,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Client
         private static void OnColumn16VisibilityChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var dataGrid2 = d as DataGrid2;
-            if (dataGrid2?.Columns[15] != null)
+            if (dataGrid2?.Columns.Count > 15 && dataGrid2.Columns[15] != null)
             {
                 dataGrid2.Columns[15].Visibility = (Visibility)e.NewValue;
             }
@@ -357,7 +357,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Client
         private static void OnColumn17VisibilityChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var dataGrid2 = d as DataGrid2;
-            if (dataGrid2?.Columns[16] != null)
+            if (dataGrid2?.Columns.Count > 16 && dataGrid2.Columns[16] != null)
             {
                 dataGrid2.Columns[16].Visibility = (Visibility)e.NewValue;
             }
@@ -376,7 +376,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Client
         private static void OnColumn18VisibilityChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var dataGrid2 = d as DataGrid2;
-            if (dataGrid2?.Columns[17] != null)
+            if (dataGrid2?.Columns.Count > 17 && dataGrid2.Columns[17] != null)
             {
                 dataGrid2.Columns[17].Visibility = (Visibility)e.NewValue;
             }
@@ -395,7 +395,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Client
         private static void OnColumn19VisibilityChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var dataGrid2 = d as DataGrid2;
-            if (dataGrid2?.Columns[18] != null)
+            if (dataGrid2?.Columns.Count > 18 && dataGrid2.Columns[18] != null)
             {
                 dataGrid2.Columns[18].Visibility = (Visibility)e.NewValue;
             }
@@ -415,7 +415,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Client
         private static void OnColumn20VisibilityChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var dataGrid2 = d as DataGrid2;
-            if (dataGrid2?.Columns[19] != null)
+            if (dataGrid2?.Columns.Count > 19 && dataGrid2.Columns[19] != null)
             {
                 dataGrid2.Columns[19].Visibility = (Visibility)e.NewValue;
             }
