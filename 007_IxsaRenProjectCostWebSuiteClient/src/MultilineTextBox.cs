@@ -35,7 +35,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Client
         public static readonly DependencyProperty LineLengthProperty = DependencyProperty.Register("LineLength",
             typeof(int),
             typeof(MultilineTextBox),
-            new PropertyMetadata(OnLineLengthChanged));
+            new PropertyMetadata(50, OnLineLengthChanged));
 
         /// <summary>
         /// Identifies the MaxLines dependency property.
@@ -43,7 +43,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Client
         public static readonly DependencyProperty MaxLinesProperty = DependencyProperty.Register("MaxLines",
             typeof(int),
             typeof(MultilineTextBox),
-            new PropertyMetadata(OnMaxLinesChanged));
+            new PropertyMetadata(4, OnMaxLinesChanged));
 
         /// <summary>
         /// Identifies the WarnOnOverflow dependency property.
@@ -113,8 +113,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Client
         private static void OnMaxLinesChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             MultilineTextBox mlt = d as MultilineTextBox;
-            // Changing MaxLines, LineLength or WarnOnOverflow rebuilds Lines, though wrapping
-            // itself always uses 50 and 4.
+            // Changing MaxLines, LineLength or WarnOnOverflow rebuilds Lines.
             mlt?.SetLines();
         }
 
@@ -156,18 +155,18 @@ namespace IxsaRen.ProjectCost.WebSuite.Client
         }
 
         /// <summary>
-        /// Wraps the text into lines, keeping at most four of them.
+        /// Wraps the text into lines, keeping at most MaxLines of them.
         /// </summary>
         /// <returns>True if the text has more lines than are kept.</returns>
         private bool SetLines()
         {
-            // Wraps at 50 characters and drops trailing empty lines, so blank lines at the end
+            // Wraps at LineLength characters and drops trailing empty lines, so blank lines at the end
             // never count toward overflow.
-            var lines = this.Text.WordWrap(50, RemoveEmptyLines.Trailing).ToList();
-            // Keeps at most the first four lines; e.g. six wrapped lines keep lines one to four
+            var lines = this.Text.WordWrap(this.LineLength, RemoveEmptyLines.Trailing).ToList();
+            // Keeps at most the first MaxLines lines; e.g. with four, six wrapped lines keep lines one to four
             // and report overflow.
-            this.Lines = new Collection<string>(lines.GetRange(0, System.Math.Min(lines.Count, 4)));
-            return lines.Count > 4;
+            this.Lines = new Collection<string>(lines.GetRange(0, System.Math.Min(lines.Count, this.MaxLines)));
+            return lines.Count > this.MaxLines;
         }
 
         #endregion
