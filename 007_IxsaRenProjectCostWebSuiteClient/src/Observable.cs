@@ -222,7 +222,11 @@ namespace IxsaRen.ProjectCost.WebSuite.Client
                     }
                 }
 
-                errors.Clear();
+                if (errors.Count > 0)
+                {
+                    errors.Clear();
+                    OnPropertyChanged("HasErrors");
+                }
             }
         }
     }
