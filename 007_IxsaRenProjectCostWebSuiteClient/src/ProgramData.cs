@@ -1448,9 +1448,10 @@ namespace IxsaRen.ProjectCost.WebSuite.Client
             else if (loadDataCallback == null)
             {
                 // A null argument here means a fetch callback delivered nothing. For GetPayGroup
-                // this happens when the response holds no pay group. The method still goes on and
-                // requests the same pay group again.
+                // this happens when the response holds no pay group. The load then stops here.
                 MessageWindow.Show("Error Loading Data", "Error", Images.Alert);
+                App.Current.NotBusy();
+                return;
             }
 
             // This order matters. CurrentUser depends on CurrentCompany, and CurrentPayGroup
@@ -1766,8 +1767,8 @@ namespace IxsaRen.ProjectCost.WebSuite.Client
                 client.CloseAsync(e.UserState);
                 client = null;
 
-                // The result is read without CheckErrors, so a faulted call throws here instead of
-                // showing a message.
+                // The result is read only after CheckErrors, so a faulted call is reported there.
+                if (!ProjectCostServiceClient.CheckErrors(e)) return;
                 if (e.Result.Success) return;
 
                 MessageWindow.ShowResponseErrorMessage(e);
