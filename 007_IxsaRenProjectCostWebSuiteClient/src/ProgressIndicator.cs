@@ -96,6 +96,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Client {
                 if (p != null) {
                     if ((bool)e.NewValue) {
                         // Each new run starts the bar at its minimum.
+                        p.timer.Stop();
                         p.ProgressValue = p.ProgressMinimum;
                         p.IsBusy = true;
                         p.UpdateProgressBar();
