@@ -88,6 +88,11 @@ namespace IxsaRen.ProjectCost.WebSuite.Client
 
             currentAttachment = 0;
             currentAttachmentPart = 0;
+            if (totalAttachments == 0)
+            {
+                OnCompleted();
+                return;
+            }
             SaveContinue();
         }
 
