@@ -114,8 +114,11 @@ namespace IxsaRen.ProjectCost.WebSuite.Client.TimeExpense
             // Other views' disposal is ignored; only the main view tears this control down.
             if (e.View == View.Main)
             {
-                mainViewModel.PropertyChanged -= MainViewModel_PropertyChanged;
-                mainViewModel.ViewDisposed();
+                if (mainViewModel != null)
+                {
+                    mainViewModel.PropertyChanged -= MainViewModel_PropertyChanged;
+                    mainViewModel.ViewDisposed();
+                }
                 mainViewModel = null;
                 App.Data.Initialized -= Data_Initialized;
                 App.Current.TimeExpenseWebSuiteModule.DaySelected -= App_TimeExpense_DaySelected;
