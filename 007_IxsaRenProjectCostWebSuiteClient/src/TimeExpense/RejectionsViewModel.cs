@@ -349,6 +349,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Client.TimeExpense
                                     // striping restarts with a white first row.
                                     RejectedTransactionRowControl rtr = new RejectedTransactionRowControl(this.RejectedTransactionRowItems.Count)
                                     {
+                                        DisplayBy = this.DisplayBy,
                                         Expense = rt.ExpenseAmount,
                                         ProjectDescription = rt.ProjectDescription,
                                         ProjectId = rt.ProjectId,
