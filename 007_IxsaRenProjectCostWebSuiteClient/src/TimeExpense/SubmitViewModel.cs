@@ -550,6 +550,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Client.TimeExpense
                     // Forgets any save still in flight, so its late response fails the id check
                     // and cannot trigger another refresh.
                     CurrentSaveSubmissionTransactionsRequest = Guid.Empty;
+                    IsBusy = false;
                     SelectedSubmission = null;
                     SubmissionList.Clear();
                     // Placeholder row shown while the first page loads; it is not removed by the
