@@ -1020,7 +1020,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Client.TimeExpense
 								ToolTipService.SetToolTip(this.expenseRectangles[day],
 														  string.Format("{0}  {1}", TransactionIsClosedMessage, DoubleClickForTransactionViewMessage));
 							}
-							else if (this.ExpenseClosed?[day] == true && weekViewDaySummary.ExpenseCount == 1)
+							else if (expenseClosed == true && weekViewDaySummary.ExpenseCount == 1)
 							{
 								this.expenseDecimalTextBoxes[day].Foreground = RedColorBrush;
 								ToolTipService.SetToolTip(this.expenseDecimalTextBoxes[day],
@@ -1028,7 +1028,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Client.TimeExpense
 								ToolTipService.SetToolTip(this.expenseRectangles[day],
 														  string.Format("{0}  {1}", PeriodIsClosedMessage, DoubleClickForTransactionViewMessage));
 							}
-							else if (this.ExpenseClosed?[day] == true)
+							else if (expenseClosed == true)
 							{
 								this.expenseDecimalTextBoxes[day].Foreground = RedColorBrush;
 								ToolTipService.SetToolTip(this.expenseDecimalTextBoxes[day],
@@ -1088,7 +1088,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Client.TimeExpense
 							ToolTipService.SetToolTip(this.timeRectangles[day],
 													  string.Format("{0}  {1}", TransactionIsClosedMessage, DoubleClickForTransactionViewMessage));
 						}
-						else if (this.TimeClosed?[day] == true && weekViewDaySummary.TimeCount == 1)
+						else if (timeClosed == true && weekViewDaySummary.TimeCount == 1)
 						{
 							this.timeDecimalTextBoxes[day].IsEnabled = false;
 							this.timeDecimalTextBoxes[day].Foreground = RedColorBrush;
@@ -1097,7 +1097,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Client.TimeExpense
 							ToolTipService.SetToolTip(this.timeRectangles[day],
 													  string.Format("{0}  {1}", PeriodIsClosedMessage, DoubleClickForTransactionViewMessage));
 						}
-						else if (this.TimeClosed?[day] == true)
+						else if (timeClosed == true)
 						{
 							this.timeDecimalTextBoxes[day].IsEnabled = false;
 							this.timeDecimalTextBoxes[day].Foreground = RedColorBrush;
