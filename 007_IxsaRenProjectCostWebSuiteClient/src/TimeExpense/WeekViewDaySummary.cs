@@ -173,6 +173,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Client.TimeExpense
 					this.TimeCount = 0;
 					this.TimeHours = 0m;
 					this.TimeIsOpen = false;
+					this.TimeIsRejected = false;
 					this.TimeTransactionNumber = 0;
 				}
 
