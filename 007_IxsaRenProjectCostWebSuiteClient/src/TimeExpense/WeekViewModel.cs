@@ -1243,8 +1243,8 @@ namespace IxsaRen.ProjectCost.WebSuite.Client.TimeExpense
 
         /// <summary>
         /// Recomputes totals from the cells on screen instead of the service, so pending and
-        /// confirmed edits are reflected. The loop casts every item to WeekRowControl, so it would
-        /// throw if a header label were present, as in the all-companies view.
+        /// confirmed edits are reflected. The loop skips items that are not WeekRowControl, such
+        /// as the header labels of the all-companies view.
         /// </summary>
         private void UpdateTotals()
         {
@@ -1253,7 +1253,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Client.TimeExpense
             string[] expenseStringArray = new String[7];
             string[] timeStringArray = new String[7];
 
-            foreach (WeekRowControl row in WeekRowItems)
+            foreach (WeekRowControl row in WeekRowItems.OfType<WeekRowControl>())
             {
                 if (row.DaySummaries != null)
                 {
