@@ -128,9 +128,8 @@ namespace IxsaRen.ProjectCost.WebSuite.Shared.Extensions
 		{
 			isNew = false;
 
-			// Throws if any element with this name lacks the key attribute, since Attribute
-			// returns null there.
-			XElement element = container.Elements( name ).FirstOrDefault( e => e.Attribute( keyAttribute.Name ).Value == keyAttribute.Value );
+			// Elements with this name that lack the key attribute are skipped.
+			XElement element = container.Elements( name ).FirstOrDefault( e => (string)e.Attribute( keyAttribute.Name ) == keyAttribute.Value );
 
 			if( element == null )
 			{
