@@ -61,12 +61,12 @@ namespace IxsaRen.ProjectCost.WebSuite.Reporting.Services {
           {
             // An unknown user and a wrong password both return null, so callers cannot tell the
             // two apart.
-            return null;
+            return Task.FromResult<LoginResponse>(null);
           }
           var isPasswordValid = Encryption.ValidatePassword(password, user.EncryptedPassword);
           if(!isPasswordValid)
           {
-            return null;
+            return Task.FromResult<LoginResponse>(null);
           }
           // A null profile, which means no companies, still reaches BuildLoginResponse and fails
           // there on user.Id.
