@@ -15,8 +15,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Controllers
     [RoutePrefix("api/v2/debug")]
     public class DebugController : ApiController
     {
-        [AllowAnonymous,
-            HttpPost,
+        [HttpPost,
             Route("set-user-password")]
         public async Task<IHttpActionResult> SetUserPassword(string userId,
             string password)
