@@ -334,6 +334,9 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Controllers
                                 continue;
 
                             case "settings":
+                                if (User == null || !User.IsInRole("ProjectCostUser"))
+                                    continue;
+
                                 if (!nv.Any(kv => kv.Value.ToBooleanOrDefault() || String.IsNullOrWhiteSpace(kv.Value)))
                                     continue;
 
