@@ -333,6 +333,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Controllers
                                 break;
                             case "settings":
                                 if (!parameters.Any(kv => kv.Value.ToBooleanOrDefault() || string.IsNullOrWhiteSpace(kv.Value))) break;
+                                if (User?.IsInRole("ProjectCostUser") != true) break;
 
                                 extended = true;
                                 settings = GetAppSettings();
