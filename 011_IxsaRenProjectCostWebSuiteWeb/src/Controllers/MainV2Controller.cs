@@ -264,7 +264,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Controllers {
                                 continue;
 
                             case "settings":
-                                if (queryStringList.Any(kv => kv.Value.ToBooleanOrDefault() || string.IsNullOrWhiteSpace(kv.Value))) {
+                                if (User != null && User.IsInRole("ProjectCostUser") && queryStringList.Any(kv => kv.Value.ToBooleanOrDefault() || string.IsNullOrWhiteSpace(kv.Value))) {
                                     extended = true;
                                     appSettings = GetAppSettings();
                                 }
