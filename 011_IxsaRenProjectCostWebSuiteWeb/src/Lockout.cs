@@ -52,6 +52,8 @@ namespace IxsaRen.ProjectCost.WebSuite.Web
     {
         private const string FailedLoginAttemptsKey = "FailedLoginAttempts";
 
+        private static readonly object SyncRoot = new object();
+
         internal static void IncorrectPassword(string internetAddress)
         {
             // Old entries are purged before the feature switch is checked, so stale data is
@@ -114,82 +116,94 @@ namespace IxsaRen.ProjectCost.WebSuite.Web
 
         private static FailedLoginAttempt GetRecord(IPAddress internetAddress)
         {
-            var httpApplicationState = HttpContext.Current.Application;
-            var failedAttempts = httpApplicationState[FailedLoginAttemptsKey] as List<FailedLoginAttempt>;
-
-            /* return null if there are no failed login attempts */
-            if (failedAttempts == null)
+            lock (SyncRoot)
             {
-                return null;
+                var httpApplicationState = HttpContext.Current.Application;
+                var failedAttempts = httpApplicationState[FailedLoginAttemptsKey] as List<FailedLoginAttempt>;
+
+                /* return null if there are no failed login attempts */
+                if (failedAttempts == null)
+                {
+                    return null;
+                }
+
+                var matchingAttempt = failedAttempts.FirstOrDefault(fa => fa.IPAddress.Equals(internetAddress));
+
+                return matchingAttempt;
             }
-
-            var matchingAttempt = failedAttempts.FirstOrDefault(fa => fa.IPAddress.Equals(internetAddress));
-
-            return matchingAttempt;
         }
 
         private static void SaveRecord(FailedLoginAttempt failedLoginAttempt)
         {
-            var httpApplicationState = HttpContext.Current.Application;
-            var failedAttempts = httpApplicationState[FailedLoginAttemptsKey] as List<FailedLoginAttempt>;
-
-            if (failedAttempts == null)
+            lock (SyncRoot)
             {
-                failedAttempts = new List<FailedLoginAttempt>();
+                var httpApplicationState = HttpContext.Current.Application;
+                var failedAttempts = httpApplicationState[FailedLoginAttemptsKey] as List<FailedLoginAttempt>;
+
+                if (failedAttempts == null)
+                {
+                    failedAttempts = new List<FailedLoginAttempt>();
+                }
+
+                failedAttempts.Add(failedLoginAttempt);
+
+                httpApplicationState[FailedLoginAttemptsKey] = failedAttempts;
             }
-
-            failedAttempts.Add(failedLoginAttempt);
-
-            httpApplicationState[FailedLoginAttemptsKey] = failedAttempts;
         }
 
         private static void DeleteRecord(FailedLoginAttempt failedLoginAttempt)
         {
-            var httpApplicationState = HttpContext.Current.Application;
-            var failedAttempts = httpApplicationState[FailedLoginAttemptsKey] as List<FailedLoginAttempt>;
-
-            if (failedAttempts != null)
+            lock (SyncRoot)
             {
-                // i is not moved back after RemoveAt, so an entry right after a removed one is
-                // skipped; only one record per address is ever added, though.
-                for (var i = 0; i < failedAttempts.Count; i++)
-                {
-                    if (failedAttempts[i].IPAddress.Equals(failedLoginAttempt.IPAddress))
-                    {
-                        failedAttempts.RemoveAt(i);
-                    }
-                }
+                var httpApplicationState = HttpContext.Current.Application;
+                var failedAttempts = httpApplicationState[FailedLoginAttemptsKey] as List<FailedLoginAttempt>;
 
-                // The key is dropped once the list is empty, so readers see null rather than an
-                // empty list.
-                if (failedAttempts.Count > 0)
+                if (failedAttempts != null)
                 {
-                    httpApplicationState[FailedLoginAttemptsKey] = failedAttempts;
-                }
-                else
-                {
-                    httpApplicationState.Remove(FailedLoginAttemptsKey);
+                    // i is not moved back after RemoveAt, so an entry right after a removed one is
+                    // skipped; only one record per address is ever added, though.
+                    for (var i = 0; i < failedAttempts.Count; i++)
+                    {
+                        if (failedAttempts[i].IPAddress.Equals(failedLoginAttempt.IPAddress))
+                        {
+                            failedAttempts.RemoveAt(i);
+                        }
+                    }
+
+                    // The key is dropped once the list is empty, so readers see null rather than an
+                    // empty list.
+                    if (failedAttempts.Count > 0)
+                    {
+                        httpApplicationState[FailedLoginAttemptsKey] = failedAttempts;
+                    }
+                    else
+                    {
+                        httpApplicationState.Remove(FailedLoginAttemptsKey);
+                    }
                 }
             }
         }
 
         private static void CleanUp(int minutes)
         {
-            var httpApplicationState = HttpContext.Current.Application;
-            var failedAttempts = httpApplicationState[FailedLoginAttemptsKey] as List<FailedLoginAttempt>;
-
-            if (failedAttempts != null)
+            lock (SyncRoot)
             {
-                // An entry expires once its last attempt is more than the window's minutes old,
-                // whatever its lockout time.
-                failedAttempts.RemoveAll(fa => fa.LastAttempt.AddMinutes(minutes) < DateTime.Now);
-                if (failedAttempts.Count > 0)
+                var httpApplicationState = HttpContext.Current.Application;
+                var failedAttempts = httpApplicationState[FailedLoginAttemptsKey] as List<FailedLoginAttempt>;
+
+                if (failedAttempts != null)
                 {
-                    httpApplicationState[FailedLoginAttemptsKey] = failedAttempts;
-                }
-                else
-                {
-                    httpApplicationState.Remove(FailedLoginAttemptsKey);
+                    // An entry expires once its last attempt is more than the window's minutes old,
+                    // whatever its lockout time.
+                    failedAttempts.RemoveAll(fa => fa.LastAttempt.AddMinutes(minutes) < DateTime.Now);
+                    if (failedAttempts.Count > 0)
+                    {
+                        httpApplicationState[FailedLoginAttemptsKey] = failedAttempts;
+                    }
+                    else
+                    {
+                        httpApplicationState.Remove(FailedLoginAttemptsKey);
+                    }
                 }
             }
         }
