@@ -245,7 +245,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Models.TimeExpense
                 {
                     var error = new ServiceError($"A reference to the {statementProject.Key} project cannot be found.");
                     transactions
-                        .Where(s => s.ProjectId.ToLowerInvariant() == statementProject.Key)
+                        .Where(s => s.ProjectId != null && s.ProjectId.ToLowerInvariant() == statementProject.Key)
                         .ToList()
                         .ForEach(s => { s.ProjectInvalid = true; s.TaskInvalid = true; });
 
@@ -255,7 +255,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Models.TimeExpense
                 // Tasks are only checked within the project group, so the same unknown task id
                 // under two projects yields two errors. The task lookup here ignores the project,
                 // and so does not reject a task that belongs to another project.
-                foreach (var statementTask in transactions.Where(s => s.ProjectId.ToLowerInvariant() == statementProject.Key && !string.IsNullOrWhiteSpace(s.TaskId)).GroupBy(s => s.TaskId.ToLowerInvariant()))
+                foreach (var statementTask in transactions.Where(s => s.ProjectId != null && s.ProjectId.ToLowerInvariant() == statementProject.Key && !string.IsNullOrWhiteSpace(s.TaskId)).GroupBy(s => s.TaskId.ToLowerInvariant()))
                 {
                     // This uses TaskId after any replacement above, so a line resolved through its
                     // employee task id is not reported again.
@@ -263,7 +263,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Models.TimeExpense
                     {
                         var error = new ServiceError($"A reference to the task with the id of {statementTask.Key} cannot be found.");
                         transactions
-                            .Where(s => s.ProjectId.ToLowerInvariant() == statementProject.Key && s.TaskId.ToLowerInvariant() == statementTask.Key)
+                            .Where(s => s.ProjectId != null && s.ProjectId.ToLowerInvariant() == statementProject.Key && s.TaskId.ToLowerInvariant() == statementTask.Key)
                             .ToList()
                             .ForEach(t => t.TaskInvalid = true);
 
