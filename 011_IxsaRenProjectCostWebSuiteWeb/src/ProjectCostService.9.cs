@@ -240,7 +240,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Web
 
                                     sqlCommand.AddString("@TransactionType", 15, importedStatementTransaction.TransactionType);
 
-                                    sqlCommand.AddString("@UserID", 15, importedStatementTransaction.UserId);
+                                    sqlCommand.AddString("@UserID", 15, dataAccessContext.UserId);
                                         #endregion Add Parameters
 
                                     sqlCommand.ExecuteNonQuery();
@@ -267,7 +267,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Web
                                     sqlCommand.AddString("@TaskID", 20, statementTransaction.TaskId);
                                     sqlCommand.AddString("@TransactionDescription", 60, statementTransaction.TransactionDescription);
                                     sqlCommand.AddString("@TransactionIDHash", 64, statementTransaction.TransactionIdHash);
-                                    sqlCommand.AddString("@UserID", 15, statementTransaction.UserId);
+                                    sqlCommand.AddString("@UserID", 15, dataAccessContext.UserId);
 
                                     #endregion Add Parameters
 
