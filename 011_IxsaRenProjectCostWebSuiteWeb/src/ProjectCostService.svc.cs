@@ -50,7 +50,6 @@ namespace IxsaRen.ProjectCost.WebSuite.Web
         // all case-specific parameters are added, because it executes the reader there.
         var addSqlParameters = (Action<SqlCommand>)delegate(SqlCommand cmd)
         {
-          cmd.AddString("@ProcessUserID", 15, context.LoginUserId);
           using (var reader = cmd.ExecuteReader())
           {
             while (reader.Read())
