@@ -57,9 +57,9 @@ namespace IxsaRen.Reporting.WebSuite.Services
                     // null, so callers cannot tell them apart.
                     var user = cn.QueryFirstOrDefault<LoginUser>(sqlService.GetSql("Sql\\GetProjectCostUser.sql"), parameters, null, app.SqlCommandTimeout);
 
-                    if (user == null) return null;
+                    if (user == null) return Task.FromResult<LoginResponse>(null);
 
-                    if (!Encryption.ValidatePassword(password, user.EncryptedPassword)) return null;
+                    if (!Encryption.ValidatePassword(password, user.EncryptedPassword)) return Task.FromResult<LoginResponse>(null);
 
                     return BuildLoginResponse(BuildUserProfile(user));
                 }
@@ -81,7 +81,7 @@ namespace IxsaRen.Reporting.WebSuite.Services
                 sqlService.CreateSqlParameter(parameters, SqlParam.WindowsID, windowsID);
                 var user = cn.QueryFirstOrDefault<LoginUser>(sqlService.GetSql("Sql\\GetWindowsLoginUser.sql"), parameters, null, app.SqlCommandTimeout);
 
-                if (user == null) return null;
+                if (user == null) return Task.FromResult<LoginResponse>(null);
 
                 return BuildLoginResponse(BuildUserProfile(user));
             }
@@ -96,7 +96,7 @@ namespace IxsaRen.Reporting.WebSuite.Services
                 sqlService.CreateSqlParameter(parameters, SqlParam.Username, username);
                 var user = cn.QueryFirstOrDefault<LoginUser>(sqlService.GetSql("Sql\\GetProjectCostUser.sql"), parameters, null, app.SqlCommandTimeout);
 
-                if (user == null) return null;
+                if (user == null) return Task.FromResult<UserProfile>(null);
 
                 return Task.FromResult(BuildUserProfile(user));
             }
