@@ -80,7 +80,7 @@ namespace IxsaRen.Reporting.WebSuite.Services
                 // For ProjectCost the company ID becomes the database name; a null company leaves
                 // InitialCatalog empty, so the login's default database is used.
                 var dbName = activeCompany;
-                connStringBuilder.InitialCatalog = dbName;
+                connStringBuilder.InitialCatalog = dbName ?? string.Empty;
             }
 
             return connStringBuilder.ConnectionString;
