@@ -35,7 +35,7 @@ namespace IxsaRen.ReportIntegration.DexAssembly.Controls
 
         public GridView GridView
         {
-            get => (GridView2)GetValue(GridViewProperty);
+            get => (GridView)GetValue(GridViewProperty);
 
             // SetCurrentValue keeps any binding or local value on GridView intact.
             set => SetCurrentValue(GridViewProperty, value);
