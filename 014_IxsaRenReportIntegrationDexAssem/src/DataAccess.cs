@@ -216,7 +216,7 @@ namespace IxsaRen.ReportIntegration.DexAssembly
             // statements can reach the system database whatever it is called. With a system
             // database named "SYS1", "[DYNAMICS]..TBL" becomes "[SYS1]..TBL".
             sqlCommand.CommandText = sqlStatement.Replace("[DYNAMICS]", "[" + Dex.SystemDatabaseName + "]");
-            if (Transaction != null)
+            if (Transaction != null && Transaction.Connection == Connection)
             {
                 sqlCommand.Transaction = Transaction;
             }
