@@ -192,6 +192,7 @@ namespace IxsaRen.ReportIntegration.DexAssembly.ReportsSetup
             {
                 if(Delete())
                 {
+                    isSaved = false;
                     if(companyItemsControl.Items.OfType<CheckBox>().Any(c => c.IsChecked == true))
                     {
                         using(var data = new DataAccess(UseDatabase.System))
