@@ -139,6 +139,9 @@ namespace IxsaRen.ReportIntegration.DxReporting
                 }
                 else
                 {
+                    var winMgr = new Views.ReportManager();
+                    ReportManager = winMgr;
+                    activeWindow = winMgr;
                     activeWindow.Closed += (s, e) => { activeWindow = null; };
                     activeWindow.Show();
                 }
