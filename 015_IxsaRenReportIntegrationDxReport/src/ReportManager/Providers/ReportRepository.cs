@@ -142,6 +142,8 @@ namespace ReportManager.Providers
                 {
                     // The cache is only changed once the database reports an affected row; zero
                     // rows returns null and leaves the list as it was.
+                    if (reports == null)
+                        reports = new ObservableCollection<Report>();
                     reports.Add(newReport);
                     return newReport;
                 }
