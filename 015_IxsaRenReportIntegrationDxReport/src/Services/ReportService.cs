@@ -85,7 +85,7 @@ namespace IxsaRen.ReportIntegration.DxReporting.Services
                         XRSubreport xrSb = (control as XRSubreport);
                         // Subreports whose data source is not a SqlDataSource keep their own data
                         // source untouched.
-                        if (xrSb.ReportSource.DataSource is SqlDataSource)
+                        if (xrSb.ReportSource != null && xrSb.ReportSource.DataSource is SqlDataSource)
                         {
                             (xrSb.ReportSource.DataSource as SqlDataSource).ConnectionParameters = GetConnParams();
                             (xrSb.ReportSource.DataSource as SqlDataSource).ConnectionName = ReportService.REPORT_CONNECTION_NAME;
@@ -184,9 +184,9 @@ namespace IxsaRen.ReportIntegration.DxReporting.Services
                 IxsaRen.ReportIntegration.DexAssembly.Reports.GetConnectionString(sqlBuilder);
 
 
-                // The SqlConnection made here is not wrapped in its own using; only the command is
-                // disposed.
-                using (SqlCommand cmd = new SqlCommand("SELECT zUserID FROM [dbo].[de00400] WHERE zGPUserID = @UserID", new SqlConnection(sqlBuilder.ConnectionString)))
+                // The SqlConnection made here is wrapped in its own using, and so is the command.
+                using (SqlConnection con = new SqlConnection(sqlBuilder.ConnectionString))
+                using (SqlCommand cmd = new SqlCommand("SELECT zUserID FROM [dbo].[de00400] WHERE zGPUserID = @UserID", con))
                 {
                     if (cmd.Connection.State == ConnectionState.Closed)
                     {
