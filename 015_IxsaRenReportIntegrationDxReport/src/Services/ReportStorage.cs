@@ -74,7 +74,7 @@ namespace IxsaRen.ReportIntegration.DxReporting.Services
                 MsSqlConnectionParameters msSqlParams = ReportService.GetConnParams();
                 foreach (XRControl control in report.AllControls<XRControl>())
                 {
-                    if (control is XRSubreport)
+                    if (control is XRSubreport && (control as XRSubreport).ReportSource != null)
                     {
                         var subDataSource = (control as XRSubreport).ReportSource.DataSource as DevExpress.DataAccess.Sql.SqlDataSource;
                         if (subDataSource != null)
