@@ -67,8 +67,8 @@ namespace IxsaRen.ReportIntegration.DxReporting.Services
         {
             var creator = new DataComponentCreator();
             dataSource = creator.CreateDataComponent(model);
-            // The cast throws if the model is not an IEFDataSourceModel.
-            dataMember = ((IEFDataSourceModel)model).DataMember;
+            // The data member is null if the model is not an IEFDataSourceModel.
+            dataMember = (model as IEFDataSourceModel)?.DataMember;
 
             // Both must be non-null; otherwise the designer is told no data source was created.
             if (dataSource != null && dataMember != null)
