@@ -56,9 +56,9 @@ namespace IxsaRen.ReportIntegration.DxReporting.Utils
                     param = cmd.Parameters.Add("@DateCreated", SqlDbType.DateTime);
                     break;
                 case ParamNames.DateModified:
-                    // DateModified adds a parameter named "@DateCreated", so one command cannot
+                    // DateModified adds a parameter named "@DateModified", so one command can
                     // hold both date parameters.
-                    param = cmd.Parameters.Add("@DateCreated", SqlDbType.DateTime);
+                    param = cmd.Parameters.Add("@DateModified", SqlDbType.DateTime);
                     break;
                 case ParamNames.UserID:
                     param = cmd.Parameters.Add("@UserID", SqlDbType.Char);
