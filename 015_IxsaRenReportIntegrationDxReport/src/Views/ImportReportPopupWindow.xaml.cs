@@ -328,8 +328,8 @@ namespace IxsaRen.ReportIntegration.DxReporting.Views
             try
             {
 
-                // A parse failure leaves ReportContent unset, and btnOK_Click then stops because
-                // it is null.
+                // A parse failure clears ReportContent, and btnOK_Click then stops because it is
+                // null.
                 XtraReport xtraReport = XtraReport.FromFile(txtReportFile.Text, true);
                 // Create in-memory stream for saving in database
                 using (MemoryStream stream = new MemoryStream())
@@ -340,6 +340,7 @@ namespace IxsaRen.ReportIntegration.DxReporting.Views
             }
             catch (Exception)
             {
+                report.ReportContent = null;
                 // Exception thrown here is a parse error with file header. It is when parsing a raw browser xml output. Requires to edit in Notepad++ to set enocding correctly (right-click set encoding, search for file header <?xml...> and fix quotes if nessary)
                 string message = "Retry File Load?";
                 // Yes clears the path so that a new file has to be picked. No closes the dialog
