@@ -78,6 +78,22 @@ namespace IxsaRen.Tests.Integration
         }
 
         [Fact]
+        public void ReportImportedIntoAnEmptyReportsTableIsListed()
+        {
+            // The company has no reports yet: the table answers no rows.
+            using (var server = new FakeSqlServer(call => call.Sql == ReportSql.SelectAll ? FakeSqlResult.Table(new[] { "zGuid" }) : Answer(call)))
+            {
+                Host.Initialize(server);
+                var repository = new ReportRepository();
+                var report = new Report("22222222-2222-2222-2222-222222222222") { ReportName = "Hours", ReportDescription = "Hours by project", ReportContent = Layout };
+
+                Assert.Same(report, repository.ImportReport(report));
+
+                Assert.Same(report, repository.GetReportList().Single());
+            }
+        }
+
+        [Fact]
         public void StoredReportOpensWithEveryDataSourceOnTheReportsLogin()
         {
             using (var server = new FakeSqlServer(Answer))
@@ -106,6 +122,26 @@ namespace IxsaRen.Tests.Integration
         }
 
         [Fact]
+        public void StoredReportWithALinkedSubreportOpensOnTheReportsLogin()
+        {
+            // A subreport that links its layout by URL has no report source when the report is read.
+            var main = new XtraReport { Name = "Hours", DataSource = new SqlDataSource { Name = "Hours", ConnectionName = "Design" } };
+            main.Controls.Add(new XRSubreport { ReportSourceUrl = "Detail.repx" });
+            var layout = new MemoryStream();
+            main.SaveLayout(layout);
+            using (var server = new FakeSqlServer(call => call.Sql.StartsWith("SELECT zPicture") ? FakeSqlResult.Table(new[] { "zPicture" }, new object[] { layout.ToArray() }) : Answer(call)))
+            {
+                Host.Initialize(server);
+
+                var report = ReportService.GetDbReportById("44444444-4444-4444-4444-444444444444");
+
+                var dataSource = (SqlDataSource)report.DataSource;
+                Assert.Equal("GP_CONNECTION", dataSource.ConnectionName);
+                Assert.Equal("ReportIntegrationReports_DYNAMICS", ((MsSqlConnectionParameters)dataSource.ConnectionParameters).UserName);
+            }
+        }
+
+        [Fact]
         public void ExportedLayoutFileLoadsIntoTheDesignerOnTheReportsLogin()
         {
             using (var server = new FakeSqlServer(Answer))
@@ -123,6 +159,34 @@ namespace IxsaRen.Tests.Integration
                     var dataSource = (SqlDataSource)report.DataSource;
                     Assert.Equal("GP_CONNECTION", dataSource.ConnectionName);
                     Assert.Equal("TWO", ((MsSqlConnectionParameters)dataSource.ConnectionParameters).DatabaseName);
+                }
+                finally
+                {
+                    File.Delete(file);
+                }
+            }
+        }
+
+        [Fact]
+        public void LayoutFileWithALinkedSubreportOrNoDataSourceLoadsIntoTheDesigner()
+        {
+            using (var server = new FakeSqlServer(Answer))
+            {
+                Host.Initialize(server);
+                var file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".repx");
+                try
+                {
+                    var main = new XtraReport { Name = "Hours", DataSource = new SqlDataSource { Name = "Hours", ConnectionName = "Design" } };
+                    main.Controls.Add(new XRSubreport { ReportSourceUrl = "Detail.repx" });
+                    main.SaveLayoutToXml(file);
+
+                    var report = new ReportStorage().Load(file, null);
+
+                    Assert.Equal("GP_CONNECTION", ((SqlDataSource)report.DataSource).ConnectionName);
+
+                    // A layout without a data source (such as a subreport bound to its parent's data) still opens.
+                    new XtraReport { Name = "Detail" }.SaveLayoutToXml(file);
+                    Assert.Equal("Detail", new ReportStorage().Load(file, null).Name);
                 }
                 finally
                 {
