@@ -1,9 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Drawing;
+using System.Drawing.Printing;
+using System.Globalization;
 using DevExpress.Xpf.Reports.UserDesigner;
 using DevExpress.Xpf.Reports.UserDesigner.Native;
 using DevExpress.Xpf.Reports.UserDesigner.XRDiagram;
+using DevExpress.XtraReports.UI;
 using Xunit;
 
 namespace IxsaRen.Tests.Designer
@@ -90,6 +94,26 @@ namespace IxsaRen.Tests.Designer
             factory.MarkAsNew(bold);
             Assert.True(factory.IsNew(bold));
             Assert.Throws<ArgumentException>(() => factory.Register(typeof(string), () => new Model()));
+        }
+
+        // The report's margins typed as two numbers: the first fills left and right, the second
+        // top and bottom.
+        [Fact]
+        public void TwoMarginValuesFillLeftRightThenTopBottom()
+        {
+            var margins = (Margins)new XRMarginsTypeConverterEx().ConvertFrom(null, CultureInfo.InvariantCulture, "5,10");
+            Assert.Equal(new Margins(5, 5, 10, 10), margins);
+        }
+
+        // Remove Duplicate Styles finds two styles that look the same, each with its own font.
+        [Fact]
+        public void StylesWithEqualFontsAreDuplicates()
+        {
+            var styles = new XRControlStyleSheet {
+                new XRControlStyle { Name = "A", Font = new Font("Arial", 10f) },
+                new XRControlStyle { Name = "B", Font = new Font("Arial", 10f) }
+            };
+            Assert.Equal(new[] { "B" }, styles.GetDuplicateStyles().ConvertAll(x => x.Name));
         }
     }
 }
