@@ -197,9 +197,12 @@ namespace IxsaRen.ProjectCost.WebSuite.Client.Approval
                 alertImage.MouseLeave -= new MouseEventHandler(AlertImage_MouseLeave);
                 alertImage.MouseLeftButtonUp -= new MouseButtonEventHandler(AlertImage_MouseLeftButtonUp);
 
-                transactionDetailViewModel.MoveFocus -= new EventHandler<MoveFocusEventArgs>(DetailViewModel_MoveFocus);
-                transactionDetailViewModel.PropertyChanged -= new PropertyChangedEventHandler(DetailViewModel_PropertyChanged);
-                transactionDetailViewModel.ErrorsChanged -= new EventHandler<DataErrorsChangedEventArgs>(DetailViewModel_ErrorsChanged);
+                if (transactionDetailViewModel != null)
+                {
+                    transactionDetailViewModel.MoveFocus -= new EventHandler<MoveFocusEventArgs>(DetailViewModel_MoveFocus);
+                    transactionDetailViewModel.PropertyChanged -= new PropertyChangedEventHandler(DetailViewModel_PropertyChanged);
+                    transactionDetailViewModel.ErrorsChanged -= new EventHandler<DataErrorsChangedEventArgs>(DetailViewModel_ErrorsChanged);
+                }
                 // Dropping the view model makes OnTransactionViewChanged return early from now on.
                 transactionDetailViewModel = null;
             }
