@@ -94,7 +94,8 @@ namespace IxsaRen.ProjectCost.WebSuite.Client.TimeExpense
 			// from App and RootVisual to this control.
 			if (e.View == View.Main)
 			{
-				statementsViewModel.MoveFocus -= new EventHandler<MoveFocusEventArgs>(StatementsViewModel_MoveFocus);
+				if (statementsViewModel != null)
+					statementsViewModel.MoveFocus -= new EventHandler<MoveFocusEventArgs>(StatementsViewModel_MoveFocus);
 				this.DataContext = null;
 				this.statementsViewModel = null;
 
