@@ -216,6 +216,38 @@ namespace IxsaRen.Tests.Client
         }
 
         [Fact]
+        public void WeekCell_ADeletedRejectedEntry_NoLongerShowsAsRejected()
+        {
+            var cell = new client::IxsaRen.ProjectCost.WebSuite.Client.TimeExpense.WeekViewDaySummary("P1", "T1", 7,
+                new IxsaRen.ProjectCost.WebSuite.DataContracts.TimeExpense.GetWeekSummaryResponse.ProjectTask.Day
+                {
+                    Date = new DateTime(2018, 4, 2),
+                    Expense = new IxsaRen.ProjectCost.WebSuite.DataContracts.TimeExpense.GetWeekSummaryResponse.ProjectTask.Day.ExpenseData(),
+                    Time = new IxsaRen.ProjectCost.WebSuite.DataContracts.TimeExpense.GetWeekSummaryResponse.ProjectTask.Day.TimeData { Count = 1, Hours = 3m, TransactionOpen = true, RejectedTransaction = true, TransactionNumber = 11 }
+                });
+
+            cell.Deleting();
+            cell.Deleted(true);
+
+            Assert.Equal(0, cell.TimeCount);
+            Assert.False(cell.TimeIsRejected);
+        }
+
+        [Fact]
+        public void Attachments_SavingNoneAdded_CompletesWithoutACall()
+        {
+            var upload = new client::IxsaRen.ProjectCost.WebSuite.Client.SaveAttachments();
+            client::IxsaRen.ProjectCost.WebSuite.Client.SaveAttachmentsCompletedEventArgs completed = null;
+            upload.Completed += (s, e) => completed = e;
+
+            upload.Add(7, new client::IxsaRen.ProjectCost.WebSuite.Client.Attachment[0]);
+            upload.Save();
+
+            Assert.NotNull(completed);
+            Assert.True(completed.Success);
+        }
+
+        [Fact]
         public void Submission_OnlyTheUnsubmittedBatchIsTicked_AndTheFilterKeepsTheTicks()
         {
             var served = new[]
