@@ -33,7 +33,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.ReportWizard.Native {
 			return NormalizeDataMember(dataMember);
 		}
 		string GetSelectedDataMember(string dataMember, string effectiveDataMember) {
-			if(string.IsNullOrEmpty(effectiveDataMember) || string.IsNullOrEmpty(dataMember) || !dataMember.StartsWith(effectiveDataMember))
+			if(string.IsNullOrEmpty(effectiveDataMember) || string.IsNullOrEmpty(dataMember) || !dataMember.StartsWith(effectiveDataMember + "."))
 				return dataMember;
 			// Drops the effective data member and the one separator after it, so "Orders.Amount"
 			// with "Orders" gives "Amount".
