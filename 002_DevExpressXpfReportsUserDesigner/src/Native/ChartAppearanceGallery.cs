@@ -87,7 +87,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native {
 		}
 
 		private void OnComponentChanged(object sender, ComponentChangedEventArgs e) {
-			if (!(sender is XRChart))
+			if (!(e.Component is XRChart))
 				return;
 			// A null Member means an unspecified change to the chart, so the gallery is rebuilt
 			// then as well.
