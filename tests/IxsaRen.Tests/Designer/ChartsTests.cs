@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using DevExpress.Xpf.Reports.UserDesigner.Native;
 using DevExpress.XtraCharts;
 using DevExpress.XtraReports.UI;
@@ -38,6 +39,25 @@ namespace IxsaRen.Tests.Designer
 
             Assert.Equal("Costs", Assert.Single(chart.Series).Name);
             Assert.Same(chart.Diagram, freezer.Diagram);
+        }
+
+        class Node { public ObservableCollection<Node> Children = new ObservableCollection<Node>(); }
+
+        [Fact]
+        public void ItemSharedByTwoParentsStillReportsAfterOneParentIsRemoved()
+        {
+            var shared = new Node();
+            var first = new Node { Children = { shared } };
+            var second = new Node { Children = { shared } };
+            var root = new Node { Children = { first, second } };
+            var changes = 0;
+            ReactHelper.Subscribe(root, x => x.Children, e => changes++);
+
+            root.Children.Remove(first);
+            shared.Children.Add(new Node());
+            root.Children.Remove(second);
+
+            Assert.Equal(3, changes);
         }
     }
 }

@@ -115,5 +115,17 @@ namespace IxsaRen.Tests.Designer
             };
             Assert.Equal(new[] { "B" }, styles.GetDuplicateStyles().ConvertAll(x => x.Name));
         }
+
+        // A band's explorer entries list its controls before its sub-bands.
+        [Fact]
+        public void ControlsSortBeforeSubBands()
+        {
+            var subBand = new SubBand();
+            var label = new XRLabel();
+            var comparer = new ControlComparer();
+
+            Assert.True(comparer.Compare(label, subBand) < 0);
+            Assert.True(comparer.Compare(subBand, label) > 0);
+        }
     }
 }

@@ -44,5 +44,20 @@ namespace IxsaRen.Tests.Designer
             Assert.Equal(1, editor.RowCount);
             Assert.True(editor.CanSave());
         }
+
+        [Fact]
+        public void ZeroColumnsCannotBeSaved()
+        {
+            var table = new XRTable { WidthF = 300 };
+            var row = table.CreateRow();
+            row.CreateCell();
+            row.CreateCell();
+
+            var editor = SplitCellsEditorViewModel.Create(new List<XRTableCell> { row.Cells[0] });
+            editor.ColumnCount = 0;
+
+            Assert.Equal("Value is out of range", ((IDataErrorInfo)editor)["ColumnCount"]);
+            Assert.False(editor.CanSave());
+        }
     }
 }
