@@ -85,7 +85,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Reporting.Services {
         user = pcConnection.QueryFirstOrDefault<LoginUser>(sqlService.GetSql(@"Sql\GetWindowsLoginUser.sql"),parameters,commandTimeout: app.SqlCommandTimeout, commandType: CommandType.Text);
         if(user == null)
         {
-          return null;
+          return Task.FromResult<LoginResponse>(null);
         }
         return BuildLoginResponse(BuildUserProfile(user));
       }
@@ -102,7 +102,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Reporting.Services {
         user = pcConnection.QueryFirstOrDefault<LoginUser>(sqlService.GetSql(@"Sql\GetProjectCostUser.sql"),parameters,commandTimeout: app.SqlCommandTimeout,commandType: CommandType.Text); 
         if(user == null)
         {
-          return null;
+          return Task.FromResult<UserProfile>(null);
         }
       } 
       return Task.FromResult(BuildUserProfile(user));
