@@ -76,6 +76,22 @@ namespace IxsaRen.Tests.Setup
         }
 
         [Fact]
+        public void WebConfigWithADefaultNamespaceIsReadAndSavedInIt()
+        {
+            const string ns = "http://schemas.microsoft.com/.NetConfiguration/v2.0";
+            File.WriteAllText(Path.Combine(folder, "web.config"),
+                "<?xml version=\"1.0\"?><configuration xmlns=\"" + ns + "\"><appSettings><add key=\"SqlServer\" value=\"old\" /></appSettings></configuration>");
+            var webConfig = new PC.WebConfig.WebConfig();
+            Assert.Equal("old", webConfig.SqlServer);
+
+            webConfig.SqlServer = "127.0.0.1";
+            Assert.True(webConfig.Save());
+
+            Assert.Equal(XName.Get("configuration", ns), XDocument.Load(Path.Combine(folder, "web.config")).Root.Name);
+            Assert.Equal("127.0.0.1", new PC.WebConfig.WebConfig().SqlServer);
+        }
+
+        [Fact]
         public void WebConfigFileReadsAndSavesTheServiceBindings()
         {
             // Mono's web configuration host opens the parent "/" of the constructor's "/WebSuite" map ("Invalid virtual
