@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data.SqlClient;
 using System.Linq;
 using Dapper;
 using Microsoft.Extensions.DependencyInjection;
@@ -7,6 +8,7 @@ using Microsoft.IdentityModel.Tokens;
 using IxsaRen.Reporting.WebSuite;
 using IxsaRen.Reporting.WebSuite.Services;
 using IxsaRen.Reporting.WebSuite.Shared;
+using Xunit;
 
 namespace IxsaRen.Reporting.Tests
 {
@@ -29,6 +31,13 @@ namespace IxsaRen.Reporting.Tests
             var parameters = new DynamicParameters();
             foreach (SqlParam param in Enum.GetValues(typeof(SqlParam))) Services.GetRequiredService<ISqlService>().CreateSqlParameter(parameters, param, null);
             return parameters.ParameterNames.Select(name => "@" + name);
+        }
+
+        [Fact]
+        public void ProjectCostConnectionWithoutACompanyLeavesTheCatalogEmpty()
+        {
+            var connectionString = Services.GetRequiredService<IConnectionService>().GetConnectionString(DatabaseType.ProjectCost);
+            Assert.Equal(string.Empty, new SqlConnectionStringBuilder(connectionString).InitialCatalog);
         }
     }
 }
