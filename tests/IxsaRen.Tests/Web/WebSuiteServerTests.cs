@@ -187,6 +187,8 @@ namespace IxsaRen.Tests.Web
                 Assert.Equal(HttpStatusCode.OK, reply.StatusCode);
                 // V1's Info names its members in Pascal case (V2's in camel case).
                 Assert.Contains("\"Product\": \"Project Cost\"", await reply.Content.ReadAsStringAsync());
+                // The server's settings are for signed-in users only.
+                Assert.DoesNotContain("\"DebugControllerEnabled\"", await client.GetStringAsync("http://127.0.0.1/api/GetInfo?settings=true"));
             }
         }
 
