@@ -1,7 +1,8 @@
 // Stand-in for the SgmlReader library's SgmlReader and SgmlDtd (namespace Sgml), written from the
-// callers in 011 (ProjectCostService.7.cs, TimeExpenseModel.3.cs): reads an SGML document such as
-// an OFX 1.x file as a stream of element, text and end-element nodes. An element whose end tag the
-// DTD lets be left out ("- O") is closed where its text ends, as the SGML rules imply.
+// callers in 011 (ProjectCostService.OfxImportDeleteAndContext.cs, TimeExpenseModel.SummariesAndOfx.cs):
+// reads an SGML document such as an OFX 1.x file as a stream of element, text and end-element
+// nodes. An element whose end tag the DTD lets be left out ("- O") is closed where its text ends,
+// as the SGML rules imply.
 using System;
 using System.Collections.Generic;
 using System.IO;
