@@ -526,19 +526,19 @@ namespace IxsaRen.ReportIntegration.DexAssembly.SqlMaintenance.SqlTables
 									var transforms = tableInfo.PreviousVersions.Where(pv => pv.Version >= tableInfo.TransformStartAtVersion).OrderBy(pv => pv.Version).ToArray();
 									for (int i = 0; i < transforms.Length; i++)
 									{
-										// The first transform writes into the real table; every
-										// later one writes into a temp table. With three
-										// transforms, i=0 has a temp source and a real
+										// Only the first transform reads from a non-temp source
+										// (the backup); every later source is a temp table that
+										// the step before it created, so those temp sources are
+										// dropped once they have been read. With three
+										// transforms, i=0 has a real source and a temp
 										// destination, i=1 has temp on both sides, and i=2 has a
-										// real source (the backup) and a temp destination.
-										var destinationIsTemp = i != 0;
-										// Only the last transform reads from a non-temp source;
-										// every earlier source is a temp table that a later step
-										// created, so those temp sources are dropped once they
-										// have been read.
-										var sourceIsTemp = (i + 1) != transforms.Length;
+										// temp source and the real table as its destination.
+										var sourceIsTemp = i != 0;
+										// The last transform writes into the real table; every
+										// earlier one writes into a temp table.
+										var destinationIsTemp = (i + 1) != transforms.Length;
 
-										var step = new TransformTableProcessStep(tableInfo.TableSqlName, tableInfo.BackupTableSqlName, transforms[i], destinationIsTemp, sourceIsTemp);
+										var step = new TransformTableProcessStep(tableInfo.TableSqlName, tableInfo.BackupTableSqlName, transforms[i], sourceIsTemp, destinationIsTemp);
 
 										// Every transform script is checked before any step runs,
 										// so a missing script stops the upgrade before the backup,
