@@ -60,8 +60,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Controllers
                         return NotFound();
                     }
 
-                    var ok = Ok(response);
-                    return ok;
+                    return Ok(response);
 
                 }
                 catch (Exception ex)
@@ -132,8 +131,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Controllers
                         return NotFound();
                     }
 
-                    var ok = Ok(response);
-                    return ok;
+                    return Ok(response);
 
                 }
                 catch (Exception ex)
@@ -191,8 +189,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Controllers
                         return NotFound();
                     }
 
-                    var ok = Ok(response);
-                    return ok;
+                    return Ok(response);
 
                 }
                 catch (Exception ex)
@@ -250,8 +247,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Controllers
                         return NotFound();
                     }
 
-                    var ok = Ok(response);
-                    return ok;
+                    return Ok(response);
 
                 }
                 catch (Exception ex)
@@ -314,8 +310,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Controllers
                         return NotFound();
                     }
 
-                    var ok = Ok(response);
-                    return ok;
+                    return Ok(response);
 
                 }
                 catch (Exception ex)
@@ -432,8 +427,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Controllers
                         return NotFound();
                     }
 
-                    var ok = Ok(response);
-                    return ok;
+                    return Ok(response);
 
                 }
                 catch (Exception ex)
