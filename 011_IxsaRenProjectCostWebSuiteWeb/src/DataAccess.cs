@@ -461,7 +461,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Web
             catch (SqlException sqlException)
             {
                 Log.Warn(MethodBase.GetCurrentMethod(), "SqlConnection.Open() Sql exception", sqlException, null, false);
-                if (sqlException.Number == 923 || sqlException.Number == 924)
+                if (sqlException.Number == SqlErrors.DatabaseInRestrictedUserMode || sqlException.Number == SqlErrors.DatabaseInSingleUserMode)
                 {
                     throw;
                 }

@@ -11,8 +11,8 @@ namespace IxsaRen.ProjectCost.WebSuite.Web
         /// <summary>
         /// SQL Server error numbers. Unlisted numbers fall through to a generic message.
         /// </summary>
-        private const int DatabaseInRestrictedUserMode = 923;
-        private const int DatabaseInSingleUserMode = 924;
+        internal const int DatabaseInRestrictedUserMode = 923;
+        internal const int DatabaseInSingleUserMode = 924;
         private const int CouldNotFindStoredProcedure = 2812;
 
         public static string GetMessage(int errorNumber)
