@@ -684,7 +684,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Client.Approval
 
         private void UpdateActiveTransactionsApprovedState()
         {
-            var activeTransactionsonMergedView = activeTransactionsApprovedState;
+            var previousActiveTransactionsApprovedState = activeTransactionsApprovedState;
 
             // Some if any entry is partly approved, or if None and All are mixed. All if only All
             // is present. Otherwise None, which includes an empty list. Examples: [All, None]
@@ -704,9 +704,8 @@ namespace IxsaRen.ProjectCost.WebSuite.Client.Approval
                 activeTransactionsApprovedState = ApprovedState.NoneApproved;
             }
 
-            // activeTransactionsonMergedView holds the previous value, so HeaderIsChecked is
-            // raised only on a real change.
-            if (activeTransactionsApprovedState != activeTransactionsonMergedView)
+            // Comparing with the previous value raises HeaderIsChecked only on a real change.
+            if (activeTransactionsApprovedState != previousActiveTransactionsApprovedState)
             {
                 OnPropertyChanged("HeaderIsChecked");
             }
