@@ -188,7 +188,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Client.TimeExpense
             // for this type.
             var control = d as MonthCellControl;
             control.SetCellBorderBrush();
-            control.SetlOpacity();
+            control.SetOpacity();
             control.SetToolTip();
         }
 
@@ -341,7 +341,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Client.TimeExpense
             ToolTipService.SetToolTip(expenseTextBox, toolTip);
         }
 
-        private void SetlOpacity()
+        private void SetOpacity()
         {
             // Half opacity dims every text element while busy; 1.0 restores full visibility.
             double opacity = Busy ? 0.5 : 1.0;

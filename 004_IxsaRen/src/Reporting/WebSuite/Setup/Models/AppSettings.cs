@@ -34,12 +34,12 @@ namespace IxsaRen.Reporting.WebSuite.Setup.Models
         /// <summary>
         /// Default for IncludeScopes; it is off.
         /// </summary>
-        private readonly bool includeScoopsDefault = false;
+        private readonly bool includeScopesDefault = false;
 
         public LoggingConfiguration()
         {
             this.LogLevel = new LogLevel();
-            this.IncludeScopes = this.includeScoopsDefault;
+            this.IncludeScopes = this.includeScopesDefault;
         }
 
         [DataMember]
