@@ -16,8 +16,7 @@ namespace IxsaRen.ReportIntegration.DxReporting
 
         public Response LoadReportsModule()
         {
-            Response res = new Response();
-            return res;
+            return new Response();
         }
 
         public static void Load()
