@@ -49,7 +49,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Editors {
 				// With no AnnotatedComponent set, no item counts as an editor item.
 				return item => {
 					Annotation annotation = item.GetUnderlyingItem().XRObject as Annotation;
-					return annotation != null && AnnotatedComponent != null && ((IAnnotatedComponent)(object)AnnotatedComponent).Annotations.Contains(annotation);
+					return annotation != null && AnnotatedComponent != null && ((IAnnotatedComponent)AnnotatedComponent).Annotations.Contains(annotation);
 				};
 			}
 		}
@@ -70,11 +70,11 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Editors {
 		}
 		protected override void MoveItems(bool moveDown) {
 			controller.DoWithEditorItems(firstIndex => {
-				var model = (EditCollectionHelper.StandaloneCollectionModel<IDiagramItem, System.Collections.Generic.IList<DiagramItem>, DiagramItem>)(object)this.EditableCollectionModel;
+				var model = (EditCollectionHelper.StandaloneCollectionModel<IDiagramItem, System.Collections.Generic.IList<DiagramItem>, DiagramItem>)this.EditableCollectionModel;
 				var secondIndex = controller.GeNextEditorItemIndex(firstIndex, moveDown);
 				// Keeps the target index from before the swap; after the exchange that slot holds
 				// the moved item, so the selection follows it.
-				var foo = secondIndex;
+				var newIndex = secondIndex;
 				if(moveDown)
 					Swap(ref firstIndex, ref secondIndex);
 				var item1 = GetCloneEditorItem(model.ElementAt(firstIndex));
@@ -86,7 +86,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Editors {
 				model.RemoveAt(secondIndex);
 				model.Insert(secondIndex, item1);
 				model.Insert(firstIndex, item2);
-				SetSelected(model.ElementAt(foo));
+				SetSelected(model.ElementAt(newIndex));
 			}, x => ItemIsSelected(x), moveDown, false);
 		}
 		AnnotationDiagramItem GetCloneEditorItem(IMultiModel multiModel) {
@@ -97,11 +97,11 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Editors {
 			// Needs AnnotatedComponent to be set.
 			var containingChart = AnnotatedComponent.GetChartDiagramItem();
 			var annotation = kind.CreateAnnotation();
-			var annotationCollection = ((IAnnotatedComponent)(object)AnnotatedComponent).Annotations;
+			var annotationCollection = ((IAnnotatedComponent)AnnotatedComponent).Annotations;
 			// The name uses the annotation's own prefix and is made unique within the component's
 			// collection.
 			annotation.Name = annotationCollection.GenerateName(((INamedElement)annotation).NamePrefix);
-			return (AnnotationDiagramItem)(object)containingChart.ItemFactory(annotation);
+			return (AnnotationDiagramItem)containingChart.ItemFactory(annotation);
 		}
 		/// <summary>
 		/// Items come only from the dialog in AddItem.

@@ -32,7 +32,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Editors {
             base.OnBeginEditCollection();
             // Owners outside an XRDiagramControl are not tracked. The same check in
             // OnEndEditCollection keeps each Push paired with a Pop.
-            var diagram = ((DiagramItem)(object)this.controller.GetCollectionOwner()).GetDiagram() as XRDiagramControl;
+            var diagram = ((DiagramItem)this.controller.GetCollectionOwner()).GetDiagram() as XRDiagramControl;
             if(diagram == null)
                 return;
             var openedCollectionEditors = diagram.OpenedCollectionEditors;
@@ -40,7 +40,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Editors {
         }
         internal override void OnEndEditCollection() {
             base.OnEndEditCollection();
-            var diagram = ((DiagramItem)(object)this.controller.GetCollectionOwner()).GetDiagram() as XRDiagramControl;
+            var diagram = ((DiagramItem)this.controller.GetCollectionOwner()).GetDiagram() as XRDiagramControl;
             if(diagram == null)
                 return; 
             var openedCollectionEditors = diagram.OpenedCollectionEditors;

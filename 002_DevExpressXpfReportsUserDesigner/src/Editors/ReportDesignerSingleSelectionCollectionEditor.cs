@@ -34,7 +34,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Editors {
             base.OnBeginEditCollection();
             // If the owner's diagram is not an XRDiagramControl, nothing is pushed.
             // OnEndEditCollection then skips its Pop as well.
-            var diagram = ((DiagramItem)(object)this.controller.GetCollectionOwner()).GetDiagram() as XRDiagramControl;
+            var diagram = ((DiagramItem)this.controller.GetCollectionOwner()).GetDiagram() as XRDiagramControl;
             if(diagram == null)
                 return;
             var openedCollectionEditors = diagram.OpenedCollectionEditors;
@@ -44,7 +44,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Editors {
         }
         internal override void OnEndEditCollection() {
             base.OnEndEditCollection();
-            var diagram = ((DiagramItem)(object)this.controller.GetCollectionOwner()).GetDiagram() as XRDiagramControl;
+            var diagram = ((DiagramItem)this.controller.GetCollectionOwner()).GetDiagram() as XRDiagramControl;
             if(diagram == null)
                 return; 
             var openedCollectionEditors = diagram.OpenedCollectionEditors;

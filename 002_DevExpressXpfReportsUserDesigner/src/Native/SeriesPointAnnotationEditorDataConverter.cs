@@ -24,8 +24,8 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native {
 			// If the selection is not a single series point, the exception is swallowed and the
 			// editor gets null component and annotations.
 			try {
-				selectedComponent = (ChartSeriesPointDiagramItem)(object)MultiModelExtensions.GetUnderlyingItem(selection);
-				annotations = (CollectionModel<IDiagramItem, IList<DiagramItem>, DiagramItem>)(object)selection.GetPropertyValueCore((SeriesPoint x) => x.Annotations);
+				selectedComponent = (ChartSeriesPointDiagramItem)MultiModelExtensions.GetUnderlyingItem(selection);
+				annotations = (CollectionModel<IDiagramItem, IList<DiagramItem>, DiagramItem>)selection.GetPropertyValueCore((SeriesPoint x) => x.Annotations);
 			} catch {
 			}
 			return new EditorData(reportDiagramItem, selectedComponent, annotations);

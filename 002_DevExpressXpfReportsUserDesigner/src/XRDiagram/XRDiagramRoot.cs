@@ -210,7 +210,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.XRDiagram
                         // cast assumes such a root is an XtraReportDiagramItem, and any other type
                         // throws here.
                         if(((ISmartTagOwner)Item).ShouldCreateSmartTag)
-                            yield return Diagram.CreateAdorner(new XtraReportSmartTagAdorner((XtraReportDiagramItem)(object)Item));
+                            yield return Diagram.CreateAdorner(new XtraReportSmartTagAdorner((XtraReportDiagramItem)Item));
                         // The horizontal ruler scale is topmost while its background is not, so
                         // the scale is drawn over the background.
                         yield return Diagram.CreateHRulerAdorner(new XRHorizontalRulerScale(Diagram)).MakeTopmostEx();

@@ -27,7 +27,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.XRDiagram {
 			/// a T (the order CollectionWithStorage takes them in).
 			/// </summary>
 			public XRObjectModelCollectionImpl(IList<TFactorySource> xrCollection, ModelFactory<TFactorySourceBase, TFactoryTargetBase> factory)
-				: base(xrCollection, x => (TFactorySource)((XRDiagramItem)(object)x).XRObject, x => factory.GetModel(x) as T) {
+				: base(xrCollection, x => (TFactorySource)((XRDiagramItem)x).XRObject, x => factory.GetModel(x) as T) {
 			}
 		}
 	}

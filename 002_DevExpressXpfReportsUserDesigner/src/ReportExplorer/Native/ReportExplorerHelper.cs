@@ -50,7 +50,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.ReportExplorer.Native {
             if(!diagramItem.IsSelected) {
                 diagram.SelectItem(diagramItem);
             }
-            CollectionModel<IDiagramItem, FormattingRuleCollection, FormattingRule> model = (CollectionModel<IDiagramItem, FormattingRuleCollection, FormattingRule>)(object)diagram.SelectionModel.GetPropertyValueCore((XRControl x) => x.FormattingRules);
+            CollectionModel<IDiagramItem, FormattingRuleCollection, FormattingRule> model = (CollectionModel<IDiagramItem, FormattingRuleCollection, FormattingRule>)diagram.SelectionModel.GetPropertyValueCore((XRControl x) => x.FormattingRules);
             // The rule is added through a collection edit that is committed as one step.
             var collectionEditor = DevExpress.Xpf.Diagram.Native.DiagramCollectionEditorHelper.BeginEdit(model, null);
             collectionEditor.Model.Add(formattingRule);

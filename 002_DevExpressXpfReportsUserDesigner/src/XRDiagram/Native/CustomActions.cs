@@ -27,7 +27,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.XRDiagram.Native {
 				var propertyValues = values.ToArray();
 				foreach(var component in components) {
 					var actualComponent = getComponent(component);
-					SetProperty(transaction, (IDiagramItem)(object)actualComponent, property, propertyValues[i++]);
+					SetProperty(transaction, (IDiagramItem)actualComponent, property, propertyValues[i++]);
 				}
 				// Runs after every component has been set, so overrides see the new values; the
 				// base implementation does nothing.
