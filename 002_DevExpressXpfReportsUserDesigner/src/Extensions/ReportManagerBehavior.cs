@@ -12,14 +12,14 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Extensions {
     /// </summary>
     [TargetType(typeof(BarSplitButtonItem))]
     public class ReportManagerBehavior : ReportManagerBehaviorBase<DependencyObject> {
-        const string Exception1 = "The ReportManagerBehavior can be used only with the BarSplitButtonItem and AppBarButton components.";
+        const string UnsupportedTargetMessage = "The ReportManagerBehavior can be used only with the BarSplitButtonItem and AppBarButton components.";
         protected override void OnAttached() {
             base.OnAttached();
             // The check runs after base.OnAttached, so Update has already reached UpdateTarget,
             // which ignores other types; the exception then rejects the attachment.
             if(AssociatedObject is BarSplitButtonItem) return;
             if(AssociatedObject is AppBarButton) return;
-            throw new InvalidOperationException(Exception1);
+            throw new InvalidOperationException(UnsupportedTargetMessage);
         }
         protected override void UpdateTarget(IEnumerable<ReportManagerBehaviorBase<DependencyObject>.ReportCommand> commands) {
             if(AssociatedObject is BarSplitButtonItem) { UpdateBarSplitButtonItem((BarSplitButtonItem)AssociatedObject, commands); return; }

@@ -375,9 +375,9 @@ namespace DevExpress.Xpf.Reports.UserDesigner.XRDiagram {
 				var d = Diagram;
 				var indexMap = DiagramItemIndicesHelper.Store(Item);
 				var serializer = d.Controller.CloneSerializer;
-				var deserialized = serializer.Serialize(Item.YieldToArray<IDiagramItem>());
+				var serialized = serializer.Serialize(Item.YieldToArray<IDiagramItem>());
 				return () => {
-					var item = serializer.Deserialize(deserialized, null).UnwrapException<UnknownItemKindException, IList<IDiagramItem>>().Single();
+					var item = serializer.Deserialize(serialized, null).UnwrapException<UnknownItemKindException, IList<IDiagramItem>>().Single();
 					DiagramItemIndicesHelper.Restore(item, indexMap);
 					return item;
 				};
