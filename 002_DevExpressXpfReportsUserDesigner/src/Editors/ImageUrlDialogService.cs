@@ -17,8 +17,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Editors {
 				ImageCodecInfo[] codecs = ImageCodecInfo.GetImageDecoders();
 				StringBuilder allExtensions = new StringBuilder();
 				StringBuilder filter = new StringBuilder();
-				ImageCodecInfo [] array = codecs;
-				foreach (ImageCodecInfo i in array) {
+				foreach (ImageCodecInfo i in codecs) {
 					filter.AppendFormat(string.Format("{0} ({1})|{1}|", i.FormatDescription, i.FilenameExtension), new object[0]);
 					if (allExtensions.Length > 0) {
 						allExtensions.Append(";");

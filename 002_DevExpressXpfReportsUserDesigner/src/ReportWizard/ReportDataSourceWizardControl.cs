@@ -27,7 +27,6 @@ namespace DevExpress.Xpf.Reports.UserDesigner.ReportWizard {
 				dataSourceWizardSettings.SqlWizardSettings.QueryBuilderDiagramView = false;
 				dataSourceWizardSettings.SqlWizardSettings.QueryBuilderLight = false;
 			}
-			var settings = dataSourceWizardSettings;
 			// Without a parameter service, a placeholder is used, so the client always gets one.
 			var parameterService = base.ParameterService ?? (DevExpress.DataAccess.Wizard.Services.IParameterService)new FakeParameterService();
 			var solutionTypesProvider = DataSourceWizardClientHelper.GetSolutionTypesProvider();
@@ -39,7 +38,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.ReportWizard {
 			// XPObject is always offered in addition to the standard source types.
 			dataSources.Add(DataSourceType.XPObject);
 			// EditLayout is always added to the SQL options, whatever the settings say.
-			return new ReportDataSourceWizardClient<IDataSourceModel>(new ConnectionStorageService(), parameterService, solutionTypesProvider, new DevExpress.DataAccess.Native.RuntimeConnectionStringsProvider(), null, null, null, OperationMode.Both, settings, null, new DevExpress.DataAccess.Excel.ExcelSchemaProvider(), dataSources, new CustomQueryValidator(), null) { Options = (settings.SqlWizardSettings.ToSqlWizardOptions() | DevExpress.DataAccess.Wizard.SqlWizardOptions.EditLayout), EFOptions = settings.EFWizardSettings.ToEFWizardOptions() };
+			return new ReportDataSourceWizardClient<IDataSourceModel>(new ConnectionStorageService(), parameterService, solutionTypesProvider, new DevExpress.DataAccess.Native.RuntimeConnectionStringsProvider(), null, null, null, OperationMode.Both, dataSourceWizardSettings, null, new DevExpress.DataAccess.Excel.ExcelSchemaProvider(), dataSources, new CustomQueryValidator(), null) { Options = (dataSourceWizardSettings.SqlWizardSettings.ToSqlWizardOptions() | DevExpress.DataAccess.Wizard.SqlWizardOptions.EditLayout), EFOptions = dataSourceWizardSettings.EFWizardSettings.ToEFWizardOptions() };
 		}
 	}
 }
