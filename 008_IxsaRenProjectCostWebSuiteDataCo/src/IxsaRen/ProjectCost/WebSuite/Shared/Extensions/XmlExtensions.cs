@@ -202,7 +202,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Shared.Extensions
 		internal static XElement XPathSelectElement( this XNode node , params string[] nodeNames )
 		{
 			string path = string.Join( "/" , nodeNames );
-			return node.XPathSelectElement( path );
+			return System.Xml.XPath.Extensions.XPathSelectElement( node , path );
 		}
 	}
 }
