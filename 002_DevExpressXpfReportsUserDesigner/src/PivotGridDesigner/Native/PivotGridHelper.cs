@@ -168,13 +168,17 @@ namespace DevExpress.Xpf.Reports.UserDesigner.PivotGridDesigner.Native {
             xrPivotGrid.OptionsChartDataSource.ProvideCellValuesAsType = pivotGridControl.ChartProvideCellValuesAsType;
             xrPivotGrid.OptionsBehavior.CopyToClipboardWithFieldValues = pivotGridControl.CopyToClipboardWithFieldValues;
             // The grid's selection mode is written back to the report's OptionsSelection flags
-            // held in its pivot data.
+            // held in its pivot data, as the load above reads them: Multiple and Single both turn
+            // cell selection on and set MultiSelect to match.
             if (pivotGridControl.SelectMode == DevExpress.Xpf.PivotGrid.SelectMode.None)
                 xrPivotGrid.GetData().OptionsSelection.CellSelection = false;
-            else if (pivotGridControl.SelectMode == DevExpress.Xpf.PivotGrid.SelectMode.Multiple)
-                xrPivotGrid.GetData().OptionsSelection.MultiSelect = true;
-            else
+            else if (pivotGridControl.SelectMode == DevExpress.Xpf.PivotGrid.SelectMode.Multiple) {
                 xrPivotGrid.GetData().OptionsSelection.CellSelection = true;
+                xrPivotGrid.GetData().OptionsSelection.MultiSelect = true;
+            } else {
+                xrPivotGrid.GetData().OptionsSelection.CellSelection = true;
+                xrPivotGrid.GetData().OptionsSelection.MultiSelect = false;
+            }
         }
         /// <summary>
         /// Rebuilds all grid fields from the report fields. It copies per-field settings, options
