@@ -222,6 +222,30 @@ namespace IxsaRen.Tests.Setup
             var viewer = XDocument.Load(Path.Combine(folder, "Viewer", "Web.config"));
             Assert.Equal("127.0.0.1", (string)viewer.Descendants("add").Single(e => (string)e.Attribute("key") == "SqlServer").Attribute("value"));
             Assert.Equal("true", (string)viewer.Descendants("trace").Single().Attribute("enabled"));
+
+            // The setup window shows the stored sign-in mode, and HTTPS alone chosen over both protocols is an edit.
+            json["App"]["UseWindowsAuthentication"] = true;
+            json["App"]["HttpsEnabled"] = true;
+            File.WriteAllText(Path.Combine(folder, "appsettings.json"), json.ToString());
+            var viewModel = new RS.ViewModels.SetupViewModel();
+            Assert.True(viewModel.WindowsAuthentication);
+            viewModel.BindingTypeHttps = true;
+            Assert.True(viewModel.IsChanged);
+
+            // A save that fails tells the user why.
+            File.Delete(Path.Combine(folder, "Viewer", "Web.config"));
+            var shown = new StringWriter();
+            var error = Console.Error;
+            Console.SetError(shown);
+            try
+            {
+                Assert.False(settings.Save());
+            }
+            finally
+            {
+                Console.SetError(error);
+            }
+            Assert.Contains("Web.config", shown.ToString());
         }
 
         [Fact]

@@ -88,8 +88,9 @@ namespace IxsaRen.Reporting.WebSuite.Setup.Models
                 SaveWebConfig();
                 return true;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                System.Windows.MessageBox.Show(ex.ToString());
                 return false;
             }
         }

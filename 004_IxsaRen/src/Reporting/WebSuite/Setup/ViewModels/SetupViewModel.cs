@@ -72,6 +72,10 @@ namespace IxsaRen.Reporting.WebSuite.Setup.ViewModels
 
             GetDomainInfo();
 
+            // Held in a field instead of the config so that a change of sign-in mode can be
+            // checked against the saved value in SaveAsync.
+            windowsAuthenticationField = appConfigFile.WindowsAuthentication;
+
             // Assignments made during loading must not count as user edits. Otherwise closing
             // straight away would prompt to save.
             IsChanged = false;
@@ -99,7 +103,8 @@ namespace IxsaRen.Reporting.WebSuite.Setup.ViewModels
             {
                 // Only a true value has an effect. The false that a radio group sends to the
                 // option being unchecked is ignored, so exactly one mode stays selected. Choosing
-                // a mode updates HttpBinding and HttpsBinding, which mark the settings changed.
+                // a mode updates HttpBinding and HttpsBinding, which mark the settings changed;
+                // HTTPS alone chosen over both changes neither, so its setter marks the change.
                 if ( value && bindingType != BindingType.Http )
                 {
                     bindingType = BindingType.Http;
@@ -140,6 +145,7 @@ namespace IxsaRen.Reporting.WebSuite.Setup.ViewModels
                     bindingType = BindingType.Https;
                     HttpBinding = false;
                     HttpsBinding = true;
+                    IsChanged = true;
                     OnPropertyChanged( nameof( BindingTypeHttp ) );
                     OnPropertyChanged( nameof( BindingTypeHttps ) );
                     OnPropertyChanged( nameof( BindingTypeHttpAndHttps ) );
@@ -671,7 +677,7 @@ namespace IxsaRen.Reporting.WebSuite.Setup.ViewModels
             // captured through the closure.
             await Task.WhenAll( Task.Run( () => { return webConfigSaveResult = appConfigFile.Save(); } ) );
 
-            // A failed write keeps IsChanged true and still returns null, so no message is shown.
+            // A failed write shows its own error, keeps IsChanged true and still returns null.
             // Callers that close only when IsChanged is false keep the window open.
             if ( webConfigSaveResult )
             {
