@@ -974,7 +974,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Setup
             bool xapSaveResult = false, webConfigSaveResult = false, sessionKeySaveResult = false;
 
             // The three files are written in parallel; IsChanged is cleared only if all three
-            // report success, and a failure gives no message.
+            // report success; each file shows its own error.
             await Task.WhenAll(Task.Run(() => xapSaveResult = xapFile.Save()), Task.Run(() => webConfigSaveResult = webConfigFile.Save()), Task.Run(() => sessionKeySaveResult = SessionKey.Save()));
 
             if (xapSaveResult && webConfigSaveResult && sessionKeySaveResult)
