@@ -26,10 +26,9 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Native {
 					isFreezed = true;
 				} else {
 					freezedLabel = null;
-					// Leaving a swift-plot view keeps the getter frozen, now returning null, until
-					// a label is assigned.
+					// Leaving a swift-plot view unfreezes, so the getter returns the series' label again.
 					if(seriesBase.View is SwiftPlotSeriesViewBase)
-						isFreezed = true;
+						isFreezed = false;
 				}
 				seriesBase.View = value;
 			}

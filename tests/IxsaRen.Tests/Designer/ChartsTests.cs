@@ -41,6 +41,19 @@ namespace IxsaRen.Tests.Designer
             Assert.Same(chart.Diagram, freezer.Diagram);
         }
 
+        // A series switched to a swift-plot view and back shows the label of its series again.
+        [Fact]
+        public void SeriesLeavingSwiftPlotViewShowsItsLabelAgain()
+        {
+            var series = new Series("Sales", ViewType.Line);
+            var controller = new SeriesBaseController(series);
+
+            controller.View = new SwiftPlotSeriesView();
+            controller.View = new XYSeriesView();
+
+            Assert.Same(series.Label, controller.Label);
+        }
+
         class Node { public ObservableCollection<Node> Children = new ObservableCollection<Node>(); }
 
         [Fact]
