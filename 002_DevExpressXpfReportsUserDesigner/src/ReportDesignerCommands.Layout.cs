@@ -470,13 +470,13 @@ namespace DevExpress.Xpf.Reports.UserDesigner {
             }, true);
         }
         /// <summary>
-        /// 200 on every side, twice the Normal preset.
+        /// Wider sides than Normal, 200 left and right, with top and bottom kept at 100.
         /// </summary>
         protected virtual void SetPageMarginWide() {
             AssertAttached();
             var reportModel = Designer.ActiveDocument.ReportModel;
             reportModel.Diagram.UndoManager.Execute((transaction) => {
-                DiagramPropertyActions.SetItemProperty(transaction, reportModel, new Margins(200, 200, 200, 200), XRDiagramItemProperties.PageMarginsFProperty);
+                DiagramPropertyActions.SetItemProperty(transaction, reportModel, new Margins(200, 200, 100, 100), XRDiagramItemProperties.PageMarginsFProperty);
             }, true);
         }
     }
