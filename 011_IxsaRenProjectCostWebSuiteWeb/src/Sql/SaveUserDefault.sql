@@ -6,5 +6,4 @@ EXEC [dbo].[sp_SaveUserDefault]
 	   ,@TransactionIdentifier					= @TransactionIdentifier
 	   ,@RequestedTime						    = @RequestedTime
 	   ,@RequestingUser						    = @RequestingUser
-	   ,@OlympicRegistrationIdentifier	        = @OlympicRegistrationIdentifier
 ;

@@ -426,7 +426,6 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Sql {
         ///	   ,@TransactionIdentifier					= @TransactionIdentifier
         ///	   ,@RequestedTime						    = @RequestedTime
         ///	   ,@RequestingUser						    = @RequestingUser
-        ///	   ,@OlympicRegistrationIdentifier	        = @OlympicRegistrationIdentifier
         ///;.
         /// </summary>
         internal static string SaveUserDefault {
@@ -475,7 +474,6 @@ namespace IxsaRen.ProjectCost.WebSuite.Web.Sql {
         ///	   ,@TransactionIdentifier			= @TransactionIdentifier
         ///	   ,@RequestedTime					= @RequestedTime
         ///	   ,@RequestingUser					= @RequestingUser
-        ///	   ,@OlympicRegistrationIdentifier	= @OlympicRegistrationIdentifier
         ///	;.
         /// </summary>
         internal static string UpdateUserDefaults {

@@ -6,5 +6,4 @@ EXEC [dbo].[sp_UpdateUserDefaults]
 	   ,@TransactionIdentifier			= @TransactionIdentifier
 	   ,@RequestedTime					= @RequestedTime
 	   ,@RequestingUser					= @RequestingUser
-	   ,@OlympicRegistrationIdentifier	= @OlympicRegistrationIdentifier
 	;
