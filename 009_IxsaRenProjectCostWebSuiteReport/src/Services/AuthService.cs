@@ -68,8 +68,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Reporting.Services {
           {
             return Task.FromResult<LoginResponse>(null);
           }
-          // A null profile, which means no companies, still reaches BuildLoginResponse and fails
-          // there on user.Id.
+          // A null profile, which means no company to open, gives a null response as above.
           return BuildLoginResponse(BuildUserProfile(user));
         }
     }
@@ -124,6 +123,7 @@ namespace IxsaRen.ProjectCost.WebSuite.Reporting.Services {
 
     private Task<LoginResponse> BuildLoginResponse(UserProfile user)
     {
+        if (user == null) return Task.FromResult<LoginResponse>(null);
         var tokenResponse = BuildToken(user.Id, user.ActiveCompany);
         return Task.FromResult(new LoginResponse
         {
@@ -137,13 +137,13 @@ namespace IxsaRen.ProjectCost.WebSuite.Reporting.Services {
     private UserProfile BuildUserProfile(LoginUser user)
     {
       var companies = GetUserCompanies(user.UserId);
-      if(companies == null) {
+      // A user with no default company and no companies has no company to open.
+      if(companies == null || (string.IsNullOrEmpty(user.DefaultCompany) && !companies.Any())) {
         return null;
       }
 
       if(string.IsNullOrEmpty(user.DefaultCompany))
       {
-        // When the user has no companies, FirstOrDefault returns null and this line throws.
         user.DefaultCompany = companies.FirstOrDefault().CompanyID;
       }
       var userProfile = new UserProfile(user, companies);

@@ -117,6 +117,8 @@ namespace IxsaRen.Reporting.WebSuite.Services
 
         private Task<LoginResponse> BuildLoginResponse(UserProfile user)
         {
+            if (user == null) return Task.FromResult<LoginResponse>(null);
+
             var response = BuildToken(user.Id, user.ActiveCompany);
 
             return Task.FromResult(new LoginResponse()
@@ -131,13 +133,12 @@ namespace IxsaRen.Reporting.WebSuite.Services
         {
             var companies = GetUserCompanies(user.UserId);
 
-            // Query never returns null, so this guard does not fire; a user with no companies
-            // instead fails below.
-            if (companies == null) return null;
+            // A user with no default company and no companies has no company to open, so no
+            // profile is built and the login is refused.
+            if (companies == null || (string.IsNullOrEmpty(user.DefaultCompany) && !companies.Any())) return null;
 
             if (string.IsNullOrEmpty(user.DefaultCompany))
             {
-                // With an empty company list FirstOrDefault is null and reading CompanyID throws.
                 user.DefaultCompany = companies.FirstOrDefault().CompanyID;
             }
 
