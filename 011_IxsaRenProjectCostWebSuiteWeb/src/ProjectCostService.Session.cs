@@ -377,8 +377,8 @@ namespace IxsaRen.ProjectCost.WebSuite.Web
                         $"Login failed: {ex}",
                         context.LoginUserId,
                         true);
-                // The message carries the full exception text back to the client, not just a
-                // status.
+                // The message carries only the reason's short label (LoginFailedException.ToString),
+                // with no exception message or stack trace.
                 return new LoginResponse(LoginStatus.InvalidCredentials,$"Login failed: {ex}");
             }
             catch (MustChangePasswordException)
