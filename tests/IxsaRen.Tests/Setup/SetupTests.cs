@@ -227,10 +227,23 @@ namespace IxsaRen.Tests.Setup
             json["App"]["UseWindowsAuthentication"] = true;
             json["App"]["HttpsEnabled"] = true;
             File.WriteAllText(Path.Combine(folder, "appsettings.json"), json.ToString());
-            var viewModel = new RS.ViewModels.SetupViewModel();
-            Assert.True(viewModel.WindowsAuthentication);
-            viewModel.BindingTypeHttps = true;
-            Assert.True(viewModel.IsChanged);
+            // The window is made on the UI thread, which here is this test's: the client tests may have run on another.
+            var deployment = Type.GetType("System.Windows.Deployment, System.Windows.Controls", true);
+            var uiThread = deployment.GetField("dispatcher", BindingFlags.NonPublic | BindingFlags.Instance);
+            var current = deployment.GetProperty("Current").GetValue(null);
+            var dispatcher = uiThread.GetValue(current);
+            uiThread.SetValue(current, System.Windows.Threading.Dispatcher.CurrentDispatcher);
+            try
+            {
+                var viewModel = new RS.ViewModels.SetupViewModel();
+                Assert.True(viewModel.WindowsAuthentication);
+                viewModel.BindingTypeHttps = true;
+                Assert.True(viewModel.IsChanged);
+            }
+            finally
+            {
+                uiThread.SetValue(current, dispatcher);
+            }
 
             // A save that fails tells the user why.
             File.Delete(Path.Combine(folder, "Viewer", "Web.config"));
